@@ -1,0 +1,22 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace dalbelix.data.payment.markets
+{
+    public class UpdateMarketPriceVK : synelix.IUpdateCallback
+    {
+        public UpdateMarketPriceVK()
+        {
+
+        }
+
+
+        /// <summary>
+        /// No store price is fetched; every request is reported as handled.
+        /// </summary>
+        public bool execute(List<string> a)
+        {
+            return true;
+        }
+    }//UpdateMarketPriceVK
+}

@@ -1,0 +1,111 @@
+using System.Collections.Generic;
+using dalbelix.components;
+using dalbelix.data;
+using dalbelix.data.model;
+using UnityEngine;
+
+namespace dalbelix.ui.bank
+{
+	/// <summary>
+	/// One category group in the promo detail view.
+	/// </summary>
+	public class BankDetailCard : Control
+	{
+		[SerializeField]
+		private ManagedLabel lblItemsGroupNameLabel;
+		[SerializeField]
+		private GameObject goCenterContainer;
+		[SerializeField]
+		private GameObject goFrameGrid;
+		private int _category;
+		private BankDetailControl _parentCard;
+		private const int DELTA = 20;
+		private List<Control> _cards = new List<Control>();
+		private Dictionary<int, int> _items = new Dictionary<int, int>();
+
+		public override ControlType getType()
+		{
+			return ControlType.SliderCard;
+		}
+
+		public BankDetailCard SetParent(BankDetailControl parent)
+		{
+			_parentCard = parent;
+			return this;
+		}
+
+		/// <summary>
+		/// SetParent must run first. _items then refers to the parent's dictionary, so
+		/// HideControl's Clear empties the parent's entry too.
+		/// </summary>
+		public BankDetailCard SetItems(int category)
+		{
+			_category = category;
+			if (_parentCard._awardItems.ContainsKey(category))
+			{
+				_items = _parentCard._awardItems[category];
+			}
+			return this;
+		}
+
+		public override void ShowControl()
+		{
+			base.ShowControl();
+			FillCard();
+		}
+
+		public override void HideControl()
+		{
+			base.HideControl();
+			_items.Clear();
+			clearGrid();
+		}
+
+		private void clearGrid()
+		{
+			foreach (Control card in _cards)
+			{
+				card.RemoveControl();
+			}
+			_cards.Clear();
+		}
+
+		private void FillCard()
+		{
+			clearGrid();
+			foreach (int key in _items.Keys)
+			{
+				// Category 1 holds units, so those rows use the mercenary card type 2.
+				BankDetailCardItem component = Controls.get<BankDetailCardItem>(goFrameGrid).SetItem(key, (_category == 1) ? 2 : 1, _items[key]);
+				component.ShowControl();
+				_cards.Add(component);
+			}
+			UIGrid component2 = goFrameGrid.GetComponent<UIGrid>();
+			component2.Reposition();
+			int count = _items.Keys.Count;
+			// The height is rows times cell height plus DELTA. For example, 3 rows of 100 give
+			// 320.
+			goCenterContainer.GetComponent<UISprite>().height = (int)((float)count * component2.cellHeight) + 20;
+		}
+
+		protected string getItemsGroupNameLabelText(ManagedLabel mLabel)
+		{
+			// Category 2 returns empty, since resources have their own card.
+			switch (_category)
+			{
+				case 3:
+					return Localization.Get("ACCELERATIONS");
+				case 4:
+					return Localization.Get("BUFFS");
+				case 5:
+					return Localization.Get("HERO_OBJECTS");
+				case 6:
+					return Localization.Get("OTHERS");
+				case 1:
+					return Localization.Get("UNITS");
+				default:
+					return string.Empty;
+			}
+		}
+	}
+}

@@ -1,0 +1,195 @@
+using System.Collections;
+using System.Collections.Generic;
+using dalbelix.components;
+using dalbelix.data;
+using dalbelix.data.model;
+using dalbelix.data.payment;
+using UnityEngine;
+
+namespace dalbelix.ui.bank
+{
+	/// <summary>
+	/// Detail window for one promo. It sorts award items into categories 1 to 6, matching
+	/// BankControl's PREMIUM_ITEM_CATEGORY values, and stacks a card per category in a table.
+	/// </summary>
+	public class BankDetailControl : Control
+	{
+		[SerializeField]
+		private UISprite spriteControlCloseButton;
+		[SerializeField]
+		private GameObject goScrollView;
+		[SerializeField]
+		private GameObject goBackgroundTable;
+		private PremiumItems _item ;
+		private PriceListNew.Promo _promo;
+		public const int CONTROL_TOP_OFFSET = -120;
+		private Control parentControl;
+		private List<Control> cards = new List<Control>();
+		public Dictionary<int, Dictionary<int, int>> _awardItems = new Dictionary<int, Dictionary<int, int>>();
+
+		public override ControlType getType()
+		{
+			return ControlType.Interface;
+		}
+
+		public BankDetailControl SetPromo(PriceListNew.Promo promo)
+		{
+			_promo = promo;
+			_item = _promo.pocketPosition.getSkuPremiumItem();
+			return this;
+		}
+
+		public BankDetailControl SetParentControl(Control control)
+		{
+			parentControl = control;
+			return this;
+		}
+
+		public override void ShowControl()
+		{
+			base.ShowControl();
+			FillGrid();
+			goScrollView.GetComponent<UIPanel>().depth = GetComponent<UIPanel>().depth;
+			ControlManager.AddPanel(goScrollView.GetComponent<UIPanel>(), false);
+			goScrollView.GetComponent<UIScrollView>().ResizeScrollViewOnMobiles(CONTROL_TOP_OFFSET);
+			// The coroutine lays the table out again after 0.01s, once the new cards exist, and
+			// resets the scroll then as well.
+			StartCoroutine(UpdatePosition());
+			goScrollView.GetComponent<UIScrollView>().ResetPosition();
+		}
+
+		public override void HideControl()
+		{
+			// Child cards are cleared before the window itself hides.
+			ClearGrid();
+			base.HideControl();
+		}
+
+		private void ClearGrid()
+		{
+			_awardItems.Clear();
+			foreach (Control card in cards)
+			{
+				card.HideControl();
+				card.RemoveControl();
+			}
+			cards.Clear();
+		}
+
+		private void FillGrid()
+		{
+			// Clearing first stops a second show from duplicating cards or summing counts twice.
+			ClearGrid();
+			for (int i = 0; i < PremiumItemsExt.getAward(_item).PremiumItemsLength; i++)
+			{
+				int num = 0;
+				PremiumItems premiumItem = PremiumItemsExt.getAward(_item).getPremiumItem(i);
+				int value = PremiumItemsExt.getAward(_item).PremiumItems(i).GetValueOrDefault().Count;
+				// Mapping from FType to category: 3 to 1, 2 to 2, 4 to 3, 1 to 4, and 15, 16, 31
+				// and 39 to 5. Anything else goes to 6.
+				switch (premiumItem.FType)
+				{
+					case 2:
+						num = 2;
+						break;
+					case 4:
+						num = 3;
+						break;
+					case 1:
+						num = 4;
+						break;
+					case 15:
+					case 16:
+					case 31:
+					case 39:
+						num = 5;
+						break;
+					case 3:
+						num = 1;
+						break;
+					default:
+						num = 6;
+						break;
+				}
+				if (!_awardItems.ContainsKey(num))
+				{
+					_awardItems.Add(num, new Dictionary<int, int>());
+				}
+				// Repeated ids within a category add their counts.
+				if (_awardItems[num].ContainsKey(premiumItem.Id))
+				{
+					_awardItems[num][premiumItem.Id] = _awardItems[num][premiumItem.Id] + value;
+				}
+				else
+				{
+					_awardItems[num].Add(premiumItem.Id, value);
+				}
+			}
+			// Mercenaries fill category 1 as troop id to count.
+			if (_promo.pocketPosition.getPromoPanelItemsType() == 3)
+			{
+				_awardItems.Add(1, new Dictionary<int, int>());
+				List<Mercenaries> mercenaries = PremiumItemsExt.getAward(_item).getMercenaries();
+				foreach (Mercenaries item in mercenaries)
+				{
+					_awardItems[1].Add(item.TroopId, item.TroopCount);
+				}
+			}
+			BankDetailTopCard component = Controls.get<BankDetailTopCard>(goBackgroundTable).SetPromo(_promo);
+			component.ShowControl();
+			bool active = false;
+			// The resources card is always created and tracked, but it is shown only when category
+			// 2 exists.
+			BankDetailResourcesCard component2 = Controls.get<BankDetailResourcesCard>(goBackgroundTable);
+			if (_awardItems.ContainsKey(2))
+			{
+				component2.SetResources(_awardItems[2], 1);
+				component2.ShowControl();
+				active = true;
+			}
+			int num2 = 1;
+			while (num2 <= 6)
+			{
+				// Category 2 gets a generic card only when the resources card did not already show
+				// it.
+				if (_awardItems.ContainsKey(num2) && _awardItems[num2].Count > 0 && (num2 != 2 || !active))
+				{
+					BankDetailCard component3 = Controls.get<BankDetailCard>(goBackgroundTable).SetParent(this).SetItems(num2);
+					cards.Add(component3);
+					component3.ShowControl();
+				}
+				num2++;
+			}
+			// The top and resources cards are tracked too, so ClearGrid removes them with the
+			// rest.
+			cards.Add(component);
+			cards.Add(component2);
+			goBackgroundTable.GetComponent<UITable>().Reposition();
+		}
+
+		protected string getCostLabelText(ManagedLabel mLabel)
+		{
+			return _promo.pocketPosition.Price;
+		}
+
+		protected bool buyButtonClick(GameObject go)
+		{
+			PriceListNew.Position pocketPosition = _promo.pocketPosition;
+			PaymentHelper.BuyForReal(pocketPosition.currentArticul, pocketPosition.marketSkuName, pocketPosition.skuBaseQuantity + pocketPosition.skuAddQuantity, pocketPosition.Price, pocketPosition.UEPrice, pocketPosition.CurPrice);
+			return true;
+		}
+
+		private string getCrystalsCountText(ManagedLabel mLabel)
+		{
+			DALBELIXHelper.AddSubsciption(mLabel, DALBELIXDataSources.User, GameState.selfUserId);
+			return DALBELIXHelper.getFormattedNumber(GameState.selfUser.Money);
+		}
+
+		public IEnumerator UpdatePosition()
+		{
+			yield return new WaitForSeconds(0.01f);
+			goBackgroundTable.GetComponent<UITable>().Reposition();
+			goScrollView.GetComponent<UIScrollView>().ResetPosition();
+		}
+	}
+}

@@ -1,0 +1,25 @@
+using UnityEngine;
+
+using dalbelix.components;
+using dalbelix.data.model;
+
+using com.synelix.proto;
+using synelix.subscription;
+
+namespace dalbelix.ui.reports
+{
+	/// <summary>
+	/// Card with no content of its own; it only reports the SliderCard type.
+	/// </summary>
+	public class ReportScoutingReinforcementCard : Control
+	{
+		public ReportScoutingReinforcementCard()
+		{
+		}
+		
+		public override ControlType getType()
+		{
+			return ControlType.SliderCard;
+		}
+	}
+}
