@@ -1,0 +1,2 @@
+// NGUI-side namespace that the game imports and uses nothing from.
+namespace NGUI.synelix { }
