@@ -181,3 +181,13 @@ namespace systemex.buffer { }
 namespace ui.map { }
 namespace ui.viewport { }
 namespace unityengine.extension { }
+// Outside libraries' namespaces that the files import and use nothing from (an empty namespace
+// only counts in the compilation that declares it, so they stand here rather than in stubs/).
+namespace CielaSpike { }
+namespace DG.Tweening { }
+namespace RTLTMPro { }
+namespace UnityAsync { }
+namespace FlatBuffers { }
+namespace NGUI.synelix { }
+namespace UnityEngine.SceneManagement { }
+namespace UnityEngine.EventSystems { }

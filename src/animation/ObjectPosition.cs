@@ -106,6 +106,15 @@ namespace dalbelix.animation
 				destroyed = true;
 			}
 		}
+
+		/// <summary>
+		/// City objects: drawn in lay 1 (static) and lay 2 (animated), never inverted. drawBounds
+		/// (outlining the click areas) is passed as false by every caller and draws nothing.
+		/// </summary>
+		public ObjectPosition(ObjectsCollection collection, int id, int ot, bool visible, MapObject mo, LayerType activeLayer, Vector2 pos, bool drawBounds = false, int depth = 0)
+			: this(collection, id, ot, visible, mo, activeLayer, pos, false, depth, 1, 2)
+		{
+		}
 		
 		public int Id
 		{

@@ -306,7 +306,7 @@ namespace dalbelix.communication {
 		/// <summary>
 		/// ids must not be null, since foreach over null throws.
 		/// </summary>
-		public static void GetData(DALBELIXDataSources src, int[] ids) {
+		public static void GetData(DALBELIXDataSources src, params int[] ids) {
 			if(null == _instance || _instance.stateListener.CurrentState != ScState.Authenticated) {
 				return;
 			}

@@ -112,7 +112,7 @@ namespace dalbelix.communication
 
         public new void onAuthentication(ScSocket socket, bool status)
         {
-            currentState = status ? ScState.Authenticated : ScState.LoggedOut;
+            currentState = status ? ScState.Authenticated : ScState.NotAuthenticated;
             stateChanged = previousState != currentState;
             if (stateChanged)
             {

@@ -1,4 +1,3 @@
-using dalbelix.Debug;
 using dalbelix.communication.scclient;
 
 namespace dalbelix.communication

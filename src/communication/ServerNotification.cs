@@ -275,7 +275,7 @@ namespace dalbelix.communication
                         JSONObject jAssistance = JSONObject.FromString(data);
                         int coord = jAssistance.getInt("coord");
                         int userId = jAssistance.getInt("userId");
-                        int cityId = jAssistance.getInt("cityId");
+                        int assistCityId = jAssistance.getInt("cityId");
                         // The coordinate packs x and y into one int. For example, coord 1230456
                         // gives x = 123 and y = 456.
                         int x = coord / 10000;
@@ -290,7 +290,7 @@ namespace dalbelix.communication
                             asscast.Set(2
                                       , String.Format(Localization.Get("REINFORCEMENT_NEED"), login, location)
                                       , Localization.Get("SEND_REINFORCE"), null);
-                            asscast.SetAction(6, cityId).ShowControl();
+                            asscast.SetAction(6, assistCityId).ShowControl();
                         }
                         break;
                     case NotificationType.USER_VIP_LEVEL_UPGRADED:

@@ -9,6 +9,7 @@ namespace dalbelix.components {
 		Viewport,
 		Notification,
 		Indicator,
-		SmallInterface
+		SmallInterface,
+		Dialog = Window
 	}	
 }

@@ -616,7 +616,7 @@ namespace dalbelix.controllers
 					.Find (x => x.CityId == cityId && x.BuildTime > GameState.currentServerTime);
 				// The queue counts as busy if any building in this city still has a build time in
 				// the future.
-				bool queueOccupied = findedCQB != null;
+				bool queueOccupied = findedCQB.Id != 0;
 				Action_WRAPPER_BUILDING_START.create(cityId, buildBuilding.BuildingId, movingObject.serverPosition(), buildBuilding.ForMoney, queueOccupied);
 				// После отправки на сервер запроса на начало строительства блокируем участок этого объекта на карте
 				SetTilesBlockedForObject(PixelToTile(movingObject.Pos), movingObject.MO.TileSize);

@@ -272,7 +272,7 @@ namespace dalbelix.controllers
             SoundPlayerFunctions.PlaySoundMainBackgroundOnChangeView(targetMode);
         }
 
-        public static void ShowGlobalMapOnTile(Vector2 tile, System.Action callback)
+        public static void ShowGlobalMapOnTile(Vector2 tile, System.Action callback = null)
         {
             targetMode = GameMode.Map;
             // The camera moves right away, while the mode switch itself happens on the next

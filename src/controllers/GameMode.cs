@@ -1,9 +1,9 @@
 namespace dalbelix.controllers {
 	public enum GameMode {
 		/// <summary>
-		/// None is 0, so an unset GameMode is None rather than City.
+		/// NoMode is 0, so an unset GameMode is NoMode rather than City.
 		/// </summary>
-		None,
+		NoMode,
 		City,
 		Map,
 		LoadScreen,

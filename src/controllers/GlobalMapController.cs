@@ -828,7 +828,7 @@ namespace dalbelix.controllers
 			}
 		}
 
-		public void MoveGlobalMapToTile(Vector2 tile, float time, Action callback)
+		public void MoveGlobalMapToTile(Vector2 tile, float time, Action callback = null)
 		{
 			mTouchController.MoveGlobalMapToTile(tile, time, callback, true);
 			updateMap();

@@ -26,7 +26,7 @@ namespace dalbelix.data {
 		/// Returns a default Subscription when the table is None, the id is negative, the receiver
 		/// is not a Component, or there is no publisher. An id of 0 is accepted.
 		/// </summary>
-		public static synelix.subscription.Subscription AddSubsciption(this SubscribeAble<Component> subscribeAble, DALBELIXDataSources table, int id = 0, string signal = DALBELIXPublisher.UpdateControl) {
+		public static synelix.subscription.Subscription AddSubsciption(this SubscribeAble<Component> subscribeAble, DALBELIXDataSources table, int id = 0, string dataKeySubscribe = DALBELIXPublisher.UpdateControl) {
 			if (table == DALBELIXDataSources.None || id < 0 || !(subscribeAble is Component)) {
 				return default(synelix.subscription.Subscription);
 			}
@@ -35,7 +35,7 @@ namespace dalbelix.data {
 			if ((publisher = subscribeAble.getPublisher()) == null) {
 				return default(synelix.subscription.Subscription);
 			} else {
-				return publisher.Subscribe(new synelix.subscription.Subscription((int)table, id), (Component)subscribeAble, signal);
+				return publisher.Subscribe(new synelix.subscription.Subscription((int)table, id), (Component)subscribeAble, dataKeySubscribe);
 			}
 		}
 		/// <summary>

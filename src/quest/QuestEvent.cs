@@ -1,7 +1,7 @@
 namespace dalbelix.quest {
 	using UnityEngine;
 	
-	public class QuestEvent {
+	public partial class QuestEvent {
 		private int eventType;
 		private int eventSubType;
 		private int eventSubEvent;

@@ -162,7 +162,7 @@ namespace dalbelix.communication.action {
 			this.paidQueue = paidQueue;
         }
 				
-		public static bool create(int city, int buildingId, int position, bool forGold, bool paidQueue)
+		public static bool create(int city, int buildingId, int position, bool forGold, bool paidQueue = false)
         {
             AbstractAction action = new Action_WRAPPER_BUILDING_START(city, buildingId, position, forGold, paidQueue);
             if (!action.registered)

@@ -66,7 +66,7 @@ namespace dalbelix.communication.action
             }
             // The quest event fires as soon as the request is queued, before the server answers. A
             // later server refusal does not undo it.
-            QuestHelper.generateQuestEvent(5, 5, troopId.ToString(), cityId: cityId.ToString());
+            QuestHelper.generateQuestEvent(5, 5, troopId.ToString(), param5: cityId.ToString());
             return true;
         }
 

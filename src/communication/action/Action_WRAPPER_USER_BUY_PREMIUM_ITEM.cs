@@ -24,7 +24,7 @@ namespace dalbelix.communication.action
         /// forRespect adds a third argument, {"for_respect":true}. When it is false, that argument
         /// is left out entirely rather than sent as false.
         /// </summary>
-        public static bool create(int premId, int cityId, bool forRespect)
+        public static bool create(int premId, int cityId, bool forRespect = false)
         {
             AbstractAction action = new Action_WRAPPER_USER_BUY_PREMIUM_ITEM(premId, cityId);
             if (!action.registered)

@@ -6,6 +6,7 @@ namespace dalbelix.data.model
 {
 	public static class HeroItemsStaticExt
 	{
+		public const int SLOT_HELMETS = CommonConstants.Equipment.HELMET, SLOT_ARMOR = CommonConstants.Equipment.BODY, SLOT_AMULETS = CommonConstants.Equipment.DEVICE, SLOT_BOOTS = CommonConstants.Equipment.BOOTS, SLOT_WEAPONS = CommonConstants.Equipment.WEAPON, SLOT_GLOVES = CommonConstants.Equipment.GLOVES;
 		/// <summary>
 		/// These match HeroItemsStatic.FType. TYPE_UNIQUE gets no craft cost discount below.
 		/// </summary>

@@ -14,7 +14,7 @@ namespace dalbelix.data.model
         /// </summary>
         public static StaticDataVersions GetRootAsStaticDataVersions(ByteBuffer _bb, StaticDataVersions obj) { return (obj.__assign(_bb.GetInt(_bb.Position) + _bb.Position, _bb)); }
         public static bool StaticDataVersionsBufferHasIdentifier(ByteBuffer _bb) { return Table.__has_identifier(_bb, "DSTC"); }
-        public void __init(int _i, ByteBuffer _bb) { __p.bb_pos = _i; __p.bb = _bb; }
+        public void __init(int _i, ByteBuffer _bb) { __p = new Table(_i, _bb); }
         public StaticDataVersions __assign(int _i, ByteBuffer _bb) { __init(_i, _bb); return this; }
         /// <summary>
         /// Yields null when the field was never written.

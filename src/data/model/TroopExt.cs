@@ -686,7 +686,7 @@ public static long GetCountUnitForHire(this Troop self, long maxCount)
         }
 
         //общая логика расчета Защит для юнита с учетом аргументов
-        public static int getTroopDefence(Troop troop, Dictionary<int, float> bonuses)
+        public static int getTroopDefence(this Troop troop, Dictionary<int, float> bonuses = null)
         {
             // With a non-empty bonus table, each of the four defence values gets its own bonus and
             // is cut to int before summing. DefenceInf 100 with a bonus of 0.255 gives 125, not

@@ -121,7 +121,7 @@ namespace dalbelix.data.model
 		/// Gender 0 selects the female images and 1 the male ones. Any other value returns the
 		/// empty male avatar whatever inCity is.
 		/// </summary>
-		public static string getHeroAvatarName(this User self, bool inCity)
+		public static string getHeroAvatarName(this User self, bool inCity = false)
 		{
 			int gender = self.Gender;
 			if (gender == 0)

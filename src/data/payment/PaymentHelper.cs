@@ -249,9 +249,9 @@ namespace dalbelix.data.payment
             }
 
             
-            // A payment past NotInitialized is left alone, so a second click during a running
+            // A payment past New is left alone, so a second click during a running
             // purchase does nothing.
-            if (dalbelix.payment.PaymentState.NotInitialized == payment.getState())
+            if (dalbelix.payment.PaymentState.New == payment.getState())
             {
                 // The listener goes on before registering so the Registered transition, which
                 // opens the form, is seen.

@@ -30,6 +30,7 @@ namespace dalbelix.ui.acceleration {
 
 		int queueId = 0;
 		int queueType = 0;
+		public const int QueueTypeArmyMoving = CommonConstants.Queue.ARMY;
 
 		const int MOBILE_BOTTOM_PANEL_HEIGHT = 370; 
 

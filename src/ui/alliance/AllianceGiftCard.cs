@@ -34,9 +34,9 @@ namespace dalbelix.ui.alliance {
         [SerializeField]
         private GameObject goDurationTimeCountDown = null;
 
-        private ClanPrizeUserPrizes _allianceGift = null;
-        private ClanPrizeChests _chest = null;
-        private PremiumItems _premiumItem = null;
+        private ClanPrizeUserPrizes _allianceGift = default;
+        private ClanPrizeChests _chest = default;
+        private PremiumItems _premiumItem = default;
         private KHAWUICountDown _durationTimer = null;
 
         public AllianceGiftCard()

@@ -8,7 +8,7 @@ using dalbelix.data.model;
 using dalbelix.ui.popups;
 using UnityAsync;
 using UnityEngine;
-using Action = dalbelix.communication.action.Action;
+using Action = dalbelix.communication.action.AbstractAction;
 
 namespace dalbelix.ui.alliance
 {

@@ -4,7 +4,7 @@ using dalbelix.data;
 using dalbelix.data.model;
 using dalbelix.ui.popups;
 using UnityEngine;
-using Action = dalbelix.communication.action.Action;
+using Action = dalbelix.communication.action.AbstractAction;
 
 namespace dalbelix.ui.alliance
 {

@@ -25,6 +25,7 @@ namespace dalbelix.ui.army {
 /// and travel time are kept in step with the troop cards.
 /// </summary>
 public class ArmySendControl : Control {
+	public const int ARMY_SEND_REINFORCEMENT = Missions.MISSION_REINFORCEMENT, ARMY_SEND_CLANMATE_FIELD_ATTACK = Missions.MISSION_ZONE_ATTACK, ARMY_SEND_CLANMATE_FIELD_SCOUTING = Missions.MISSION_SCOUTS;
 
 
 	[SerializeField]
@@ -307,7 +308,7 @@ public class ArmySendControl : Control {
 			if (index >= 0) {
 				clanAttack = GameState.clanAttacksList[index];
 				clanAttackMaxTime = DALBELIXHelper.getMaxAllianceArmyTime(clanAttack);
-				goAllyTimeLeft.GetComponent<KHAWUICountDown>().time = (clanAttack.StartTime - GameState.currentServerTime);
+				goAllyTimeLeft.GetComponent<KHAWUICountDown>().time = (float) (clanAttack.StartTime - GameState.currentServerTime);
 				goAllyTimeLeft.GetComponent<KHAWUICountDown>().start();
 				attackType = ATTACK_TYPE_GROUP;
 				lblAttackTypeLabel.setResourcesLocalizedKey(attackTypes[attackType]);

@@ -206,9 +206,9 @@ public class ArmySendTroopCard : Control
 
         // Attack, destruction and capacity come from the city troop getters, which take the hero
         // flag (and the target city for attack).
-        attackPoints = cityTroop.getAttack(armySendControl._destCityId, armySendControl.withHero) * selectTroopCount;
-        destructionPoints = cityTroop.getDestruction(armySendControl.withHero) * selectTroopCount;
-        capacityPoints = cityTroop.getCapacity(armySendControl.withHero) * selectTroopCount;
+        attackPoints = (float) cityTroop.getAttack(armySendControl._destCityId, armySendControl.withHero) * selectTroopCount;
+        destructionPoints = (float) cityTroop.getDestruction(armySendControl.withHero) * selectTroopCount;
+        capacityPoints = (float) cityTroop.getCapacity(armySendControl.withHero) * selectTroopCount;
         // Defence is the base stat scaled by the bonus. Example: DefenceInf 10, bonus 0.5 and 4
         // troops give 60.
         defenceInfantryPoints = troop.DefenceInf * (1 + defenceBonus) * selectTroopCount;

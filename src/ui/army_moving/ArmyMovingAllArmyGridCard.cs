@@ -115,7 +115,7 @@ namespace dalbelix.ui.army_moving
                 // bonuses, science and an active VIP is summed.
                 var bonusesGeneral = new Dictionary<int, float>();
                 
-                var talentBonuses = Bonus.getTalentHeroBonus(army.UserId, (army.HeroId > 0));
+                var talentBonuses = Bonus.getTalentHeroBonus(army.HeroId, (army.HeroId > 0));
                 foreach (Bonus bonus in talentBonuses)
                 {
                     if(!bonusesGeneral.ContainsKey(bonus.type))

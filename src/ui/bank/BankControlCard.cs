@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using dalbelix.components;
+using dalbelix.data;
 using dalbelix.data.model;
 using dalbelix.data.payment;
 using UnityEngine;

@@ -107,7 +107,7 @@ namespace dalbelix.ui.city_profile
                 return;                
             }   
             
-            this._cityRecord.SetParentControl(this).SetCityRecord(city, loadSurroundings: false).ShowControl();
+            this._cityRecord.SetParentControl(this).SetCityRecord(city, goToCityCoords: false).ShowControl();
             KHAWUIHelper.setControlImage(this.spritePlayerAvatar, user.getUserAvatarName());
 
             _clanId = user.ClanId;

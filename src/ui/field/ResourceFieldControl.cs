@@ -312,10 +312,10 @@ namespace dalbelix.ui.field
             // Another player's field shows a single count. My own field shows passed/full.
             if(city.UserId != GameState.selfUserId)
             {
-                return ResourcePoints.getCollectProgressCountEnemy(point, army).ToString();
+                return ResourcePointsExt.getCollectProgressCountEnemy(point, army).ToString();
             }
-			int progressFull = ResourcePoints.getCollectFullCount(point, army, city);
-			int progressPassed = ResourcePoints.getCollectProgressCount(point, army, progressFull);
+			int progressFull = ResourcePointsExt.getCollectFullCount(point, army, city);
+			int progressPassed = ResourcePointsExt.getCollectProgressCount(point, army, progressFull);
 
 			return string.Format("{0}/{1}", progressPassed, progressFull);
 		}
@@ -501,7 +501,7 @@ namespace dalbelix.ui.field
 					resPerHour = ((point.RateOfAccumulation / 60.0f) * 3600.0f); // per min->per hour
 					return Localization.Format("RATE_OF_ACCUMULATION_PER_HOUR", (int)Math.Floor(resPerHour));
 				}
-				resPerHour = ResourcePoints.getResourceCollectSpeed(point, UserId, HeroId > 0);
+				resPerHour = ResourcePointsExt.getResourceCollectSpeed(point, UserId, HeroId > 0);
 				return Localization.Format("RATE_OF_ACCUMULATION", resPerHour);
 			}
 			// Placeholder until the field has an owner, a point and a stationed army.

@@ -92,7 +92,7 @@ namespace dalbelix.ui.indicators
 		/// The hole size comes from its UISprite, or is 0×0 when it has none, which puts the arrow
 		/// at the centre and collapses the dark parts.
 		/// </summary>
-		public UIArrowIndicator SetArrowType(int arrowType, int darknessType, GameObject focusObject, bool needDarkness)
+		public UIArrowIndicator SetArrowType(int arrowType, int darknessType, GameObject focusObject, bool needDarkness = true)
 		{
 			this._arrowType = arrowType;
 			this._darknessType = darknessType;

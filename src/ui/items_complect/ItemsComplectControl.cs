@@ -6,7 +6,6 @@ using dalbelix.data.model;
 using dalbelix.components;
 using dalbelix.ui.player_profile;
 using UnityEngine;
-using Localization=synelix.localization.Localization;
 
 namespace dalbelix.ui.items_complect
 {

@@ -8,7 +8,6 @@ using dalbelix.communication.action;
 using dalbelix.ui.popups;
 using dalbelix.ui.player_profile;
 using dalbelix.ui.science;
-using Localization=synelix.localization.Localization;
 
 namespace dalbelix.ui.jail
 {

@@ -284,7 +284,7 @@ namespace dalbelix.ui.mail
             // instead of the accept action.
             if (GameState.selfClanMember.isClanLeader())
             {
-              Controls.get<AssistantSmallControl>().Set(1, Localization.Get("YOU_ARE_LEADER_CANT_INVITE_INTO_CLAN"), Localization.Get("OK"), (Action) null).ShowControl();
+              Controls.get<AssistantSmallControl>().Set(1, Localization.Get("YOU_ARE_LEADER_CANT_INVITE_INTO_CLAN"), Localization.Get("OK"), (Control) null).ShowControl();
             }
             else
             {
@@ -299,7 +299,7 @@ namespace dalbelix.ui.mail
           }
         }
         else
-          Controls.get<AssistantSmallControl>().Set(1, Localization.Get("CLAN_MEMBER_IS_FULL"), Localization.Get("CLOSE"), (Action) null).ShowControl();
+          Controls.get<AssistantSmallControl>().Set(1, Localization.Get("CLAN_MEMBER_IS_FULL"), Localization.Get("CLOSE"), (Control) null).ShowControl();
       }
       else if (this._inviteType == 3)
       {

@@ -541,9 +541,9 @@ namespace dalbelix.ui.player_profile {
                     if (_dressedItems[openedSlot].Id > 0) {
                         // The dressed item is moved to the front, ahead of the FType-then-Id
                         // order.
-                        HeroItemsStatic dressed = _dressedItems[openedSlot];
-                        heroItemses.Remove(dressed);
-                        heroItemses.Insert(0, dressed);
+                        HeroItemsStatic dressedItem = _dressedItems[openedSlot];
+                        heroItemses.Remove(dressedItem);
+                        heroItemses.Insert(0, dressedItem);
                     }
                 if (needRecount) {
                     equipmentToolTipCard.SetCard(heroItemses, GetComponent<UIPanel>(), openedSlot - 1).UpdateControl();

@@ -39,6 +39,7 @@ namespace dalbelix.ui.popups
 		public const int ACTION_TYPE_SCOUTING_CLANMATE_FIELD = 9;
 		public const int ACTION_TYPE_RELOAD_GAME = 10;
 		public const int ACTION_TYPE_UPDATE_CLIENT = 11;
+		public const int TYPE_INFORMATIVE = 1;
 		
 		[SerializeField]
 		private UISprite spriteRunning = null;
@@ -75,7 +76,7 @@ namespace dalbelix.ui.popups
 		/// Resets the action to ACTION_NONE, so SetAction has to be chained after Set, never before
 		/// it.
 		/// </summary>
-		public AssistantSmallControl Set(int showType, string descriptionText, string buttonText, Control controlForShow)
+		public AssistantSmallControl Set(int showType, string descriptionText, string buttonText, Control controlForShow = null)
 		{	
 			_showType = showType;
 			_buttonText = buttonText;

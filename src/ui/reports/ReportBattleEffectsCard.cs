@@ -133,7 +133,7 @@ namespace dalbelix.ui.reports {
 			tmpBonuses.AddRange(army.BonusesRoom);
 			tmpBonuses.AddRange(army.BonusesScience);
 			tmpBonuses.AddRange(army.BonusesVip);
-			if (army.hasHeroDetails() && (army.HeroDetails as HeroDetails).Level > 0) {
+			if (army.hasHeroDetails() && (army.HeroDetails as BattleHeroDetails).Level > 0) {
 				tmpBonuses.AddRange(army.BonusesItem);
 				tmpBonuses.AddRange(army.BonusesTalent);
 			}
@@ -201,7 +201,7 @@ namespace dalbelix.ui.reports {
 							attackerBonusesIds.Add(283);
 							attackerBonusesIds.Add(357);
 							
-							if (army.hasHeroDetails() && (army.HeroDetails as HeroDetails).Level > 0) {
+							if (army.hasHeroDetails() && (army.HeroDetails as BattleHeroDetails).Level > 0) {
 								attackerBonusesIds.Add(24);
 								attackerBonusesIds.Add(25);
 							}
@@ -274,7 +274,7 @@ namespace dalbelix.ui.reports {
 							attackerBonusesIds.Add(279);
 							attackerBonusesIds.Add(356);
 							
-							if (army.hasHeroDetails() && (army.HeroDetails as HeroDetails).Level > 0) {
+							if (army.hasHeroDetails() && (army.HeroDetails as BattleHeroDetails).Level > 0) {
 								attackerBonusesIds.Add(23);
 							}
 

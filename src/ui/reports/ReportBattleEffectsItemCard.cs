@@ -92,6 +92,10 @@ namespace dalbelix.ui.reports {
 			return this;
 		}
 
+		public override ControlType getType() {
+			return ControlType.SliderCard;
+		}
+
 		public override void ShowControl() {
 			base.ShowControl();
 		}

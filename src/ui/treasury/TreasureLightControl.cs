@@ -223,7 +223,7 @@ namespace dalbelix.ui.treasury
 			case 21:
 				itemName = Localization.Get ("ENERGY");
 				itemLabelData = GameState.selfHero.getCurrentEnergy ();
-				itemLabelMaxData = GameState.selfHero.getHeroMaxEnergy ();
+				itemLabelMaxData = (long) GameState.selfHero.getHeroMaxEnergy ();
 				break;
 			}
 			// Unlike the header in SetCategory, amounts here pass through getFormattedNumber.

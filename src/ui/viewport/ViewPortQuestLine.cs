@@ -6,6 +6,7 @@ using dalbelix.data.model;
 using dalbelix.quest;
 using dalbelix.ui.quest_line;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Z.Linq;
 

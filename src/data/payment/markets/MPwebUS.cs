@@ -9,7 +9,7 @@ namespace dalbelix.data.payment.markets
   /// Price source for the US web store. SKU data lives in a static table filled once by the static
   /// constructor, so every instance sees the same entries.
   /// </summary>
-  public class MPwebUS : synelix.IMarketPrice
+  public class MPwebUS : IMarketPrice
   {
     /// <summary>
     /// Display price strings keyed by market SKU, filled through updatePriceValue.

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace dalbelix.data.payment.markets
 {
-    public class UpdateMarketPriceIos : synelix.IUpdateCallback
+    public class UpdateMarketPriceIos : IUpdateCallback
     {
         public UpdateMarketPriceIos()
         {

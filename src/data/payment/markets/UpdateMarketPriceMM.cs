@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace dalbelix.data.payment.markets
 {
-    public class UpdateMarketPriceMM : synelix.IUpdateCallback
+    public class UpdateMarketPriceMM : IUpdateCallback
     {
         public UpdateMarketPriceMM()
         {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace dalbelix.data.payment.markets
 {
-    public class UpdateMarketPriceOK : synelix.IUpdateCallback
+    public class UpdateMarketPriceOK : IUpdateCallback
     {
         public UpdateMarketPriceOK()
         {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace dalbelix.data.payment.markets
 {
-    public class UpdateMarketPriceVK : synelix.IUpdateCallback
+    public class UpdateMarketPriceVK : IUpdateCallback
     {
         public UpdateMarketPriceVK()
         {

@@ -4,7 +4,7 @@ using UnityEngine;
 
 namespace dalbelix.data.payment.markets
 {
-    public class UpdateMarketPriceViaJava : synelix.IUpdateCallback
+    public class UpdateMarketPriceViaJava : IUpdateCallback
     {
         public UpdateMarketPriceViaJava()
         {

@@ -3,7 +3,7 @@ using UnityEngine;
 
 namespace dalbelix.data.payment.markets
 {
-    internal class UpdateMarketPriceWeb : synelix.IUpdateCallback
+    internal class UpdateMarketPriceWeb : IUpdateCallback
     {
         public UpdateMarketPriceWeb()
         {

@@ -1,0 +1,46 @@
+// The start (host): the platform side of the game (the web page or the phone app that hosts it), as the
+// game reaches it through synelix.ExternalInterface. "Login" answers with a session token of the player's
+// account that names the server to connect to and the language; the other services (push, account
+// binding) are not here and answer with an error.
+using System;
+using com.synelix.json;
+using dalbelix.communication;
+using UnityEngine;
+
+namespace Host {
+	public static class Platform {
+		public const int ErrorNotAvailable = 1;
+
+		/// <summary>
+		/// Registers the handler. serverUrl is the WebSocket address of the game server, language a
+		/// locale such as "en_US".
+		/// </summary>
+		public static void Register(string serverUrl, string language) {
+			string token = LoginToken(serverUrl, language);
+			synelix.ExternalInterface.SetHandler(delegate(string method, object args, Action<int, string> callback, bool async) {
+				int code = method == "Login" ? 0 : ErrorNotAvailable;
+				string answer = code == 0 ? token : null;
+				if (callback == null)
+					return;
+				// The platform answers later, on the game's main thread.
+				if (async)
+					PlayerLoop.Post(() => callback(code, answer));
+				else
+					callback(code, answer);
+			});
+		}
+
+		/// <summary>
+		/// A Login token of the account of the user running the program; the server answers it with the
+		/// token of the game session.
+		/// </summary>
+		public static string LoginToken(string serverUrl, string language) {
+			JSONObject token = new JSONObject();
+			token.put("sub", Environment.UserName);
+			token.put("token_type", (int)SessionTokenType.Login);
+			token.put("server_urls", new JSONArray().put(serverUrl));
+			token.put("lang", language);
+			return token.ToString();
+		}
+	}
+}

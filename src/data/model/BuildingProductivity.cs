@@ -1,0 +1,23 @@
+namespace dalbelix.data.model
+{
+    using global::System;
+    using global::Google.FlatBuffers;
+
+    public struct BuildingProductivity : IFlatbufferObject
+    {
+        private Table __p;
+        public ByteBuffer ByteBuffer { get { return __p.bb; } }
+        public void __init(int _i, ByteBuffer _bb) { __p = new Table(_i, _bb); }
+        public BuildingProductivity __assign(int _i, ByteBuffer _bb) { __init(_i, _bb); return this; }
+
+        public int Id { get { int o = __p.__offset(4); return o != 0 ? __p.bb.GetInt(o + __p.bb_pos) : (int)0; } }
+        public float Amount { get { int o = __p.__offset(6); return o != 0 ? __p.bb.GetFloat(o + __p.bb_pos) : (float)0.0f; } }
+        public int BuildingId { get { int o = __p.__offset(8); return o != 0 ? __p.bb.GetInt(o + __p.bb_pos) : (int)0; } }
+
+        public static void StartBuildingProductivity(FlatBufferBuilder builder) { builder.StartTable(3); }
+        public static void AddId(FlatBufferBuilder builder, int id) { builder.AddInt(0, id, 0); }
+        public static void AddAmount(FlatBufferBuilder builder, float amount) { builder.AddFloat(1, amount, 0.0f); }
+        public static void AddBuildingId(FlatBufferBuilder builder, int buildingId) { builder.AddInt(2, buildingId, 0); }
+        public static Offset<BuildingProductivity> EndBuildingProductivity(FlatBufferBuilder builder) { int o = builder.EndTable(); return new Offset<BuildingProductivity>(o); }
+    }
+}

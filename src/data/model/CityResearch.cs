@@ -1,0 +1,23 @@
+namespace dalbelix.data.model
+{
+    using global::System;
+    using global::Google.FlatBuffers;
+
+    public struct CityResearch : IFlatbufferObject
+    {
+        private Table __p;
+        public ByteBuffer ByteBuffer { get { return __p.bb; } }
+        public void __init(int _i, ByteBuffer _bb) { __p = new Table(_i, _bb); }
+        public CityResearch __assign(int _i, ByteBuffer _bb) { __init(_i, _bb); return this; }
+
+        public int Id { get { int o = __p.__offset(4); return o != 0 ? __p.bb.GetInt(o + __p.bb_pos) : (int)0; } }
+        public int CityId { get { int o = __p.__offset(6); return o != 0 ? __p.bb.GetInt(o + __p.bb_pos) : (int)0; } }
+        public int ResearchId { get { int o = __p.__offset(8); return o != 0 ? __p.bb.GetInt(o + __p.bb_pos) : (int)0; } }
+
+        public static void StartCityResearch(FlatBufferBuilder builder) { builder.StartTable(3); }
+        public static void AddId(FlatBufferBuilder builder, int id) { builder.AddInt(0, id, 0); }
+        public static void AddCityId(FlatBufferBuilder builder, int cityId) { builder.AddInt(1, cityId, 0); }
+        public static void AddResearchId(FlatBufferBuilder builder, int researchId) { builder.AddInt(2, researchId, 0); }
+        public static Offset<CityResearch> EndCityResearch(FlatBufferBuilder builder) { int o = builder.EndTable(); return new Offset<CityResearch>(o); }
+    }
+}

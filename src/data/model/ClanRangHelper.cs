@@ -1,0 +1,21 @@
+namespace dalbelix.data.model
+{
+    using global::System;
+    using global::Google.FlatBuffers;
+
+    public struct ClanRangHelper : IFlatbufferObject
+    {
+        private Table __p;
+        public ByteBuffer ByteBuffer { get { return __p.bb; } }
+        public void __init(int _i, ByteBuffer _bb) { __p = new Table(_i, _bb); }
+        public ClanRangHelper __assign(int _i, ByteBuffer _bb) { __init(_i, _bb); return this; }
+
+        public int Id { get { int o = __p.__offset(4); return o != 0 ? __p.bb.GetInt(o + __p.bb_pos) : (int)0; } }
+        public int HelpCount { get { int o = __p.__offset(6); return o != 0 ? __p.bb.GetInt(o + __p.bb_pos) : (int)0; } }
+
+        public static void StartClanRangHelper(FlatBufferBuilder builder) { builder.StartTable(2); }
+        public static void AddId(FlatBufferBuilder builder, int id) { builder.AddInt(0, id, 0); }
+        public static void AddHelpCount(FlatBufferBuilder builder, int helpCount) { builder.AddInt(1, helpCount, 0); }
+        public static Offset<ClanRangHelper> EndClanRangHelper(FlatBufferBuilder builder) { int o = builder.EndTable(); return new Offset<ClanRangHelper>(o); }
+    }
+}

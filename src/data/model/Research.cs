@@ -1,0 +1,23 @@
+namespace dalbelix.data.model
+{
+    using global::System;
+    using global::Google.FlatBuffers;
+
+    public struct Research : IFlatbufferObject
+    {
+        private Table __p;
+        public ByteBuffer ByteBuffer { get { return __p.bb; } }
+        public void __init(int _i, ByteBuffer _bb) { __p = new Table(_i, _bb); }
+        public Research __assign(int _i, ByteBuffer _bb) { __init(_i, _bb); return this; }
+
+        public int Id { get { int o = __p.__offset(4); return o != 0 ? __p.bb.GetInt(o + __p.bb_pos) : (int)0; } }
+        public int Data { get { int o = __p.__offset(6); return o != 0 ? __p.bb.GetInt(o + __p.bb_pos) : (int)0; } }
+        public int FType { get { int o = __p.__offset(8); return o != 0 ? __p.bb.GetInt(o + __p.bb_pos) : (int)0; } }
+
+        public static void StartResearch(FlatBufferBuilder builder) { builder.StartTable(3); }
+        public static void AddId(FlatBufferBuilder builder, int id) { builder.AddInt(0, id, 0); }
+        public static void AddData(FlatBufferBuilder builder, int data) { builder.AddInt(1, data, 0); }
+        public static void AddFType(FlatBufferBuilder builder, int fType) { builder.AddInt(2, fType, 0); }
+        public static Offset<Research> EndResearch(FlatBufferBuilder builder) { int o = builder.EndTable(); return new Offset<Research>(o); }
+    }
+}

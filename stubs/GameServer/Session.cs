@@ -1,0 +1,258 @@
+// Stand-in game server (the real one is not rebuilt here): one client connection. It answers the handshake,
+// pings, acks every emit that carries a call id, and answers each request on its own event, emitting only
+// events the client has said (with "state") it listens to. Wrapper requests are printed and answered as done;
+// nothing in the store changes.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net.WebSockets;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using dalbelix.communication;
+using dalbelix.communication.scclient;
+using dalbelix.data;
+using dalbelix.data.model;
+using Newtonsoft.Json.Linq;
+
+namespace GameServer {
+	public class Session {
+		readonly Server server;
+		readonly Store store;
+		readonly WebSocket socket;
+		readonly string id;
+		readonly SemaphoreSlim sending = new SemaphoreSlim(1, 1);
+		HashSet<string> listening = new HashSet<string>();
+		bool authenticated;
+
+		public Session(Server server, WebSocket socket, string id) {
+			this.server = server;
+			this.store = server.store;
+			this.socket = socket;
+			this.id = id;
+		}
+
+		public async Task Run(CancellationToken stop) {
+			Task pings = ping(stop);
+			byte[] buffer = new byte[64 * 1024];
+			try {
+				while (socket.State == WebSocketState.Open && !stop.IsCancellationRequested) {
+					MemoryStream frame = new MemoryStream();
+					WebSocketReceiveResult r;
+					do {
+						r = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), stop);
+						frame.Write(buffer, 0, r.Count);
+					} while (!r.EndOfMessage && r.MessageType != WebSocketMessageType.Close);
+					if (r.MessageType == WebSocketMessageType.Close)
+						break;
+					if (r.MessageType != WebSocketMessageType.Binary) {
+						server.Log("{0}: text frame ignored", id);
+						continue;
+					}
+					ClientMessage m = null;
+					try {
+						m = Wire.Read(frame.ToArray());
+					}
+					catch (Exception e) {
+						server.Log("{0}: unreadable frame: {1}", id, e.Message);
+					}
+					if (m != null)
+						await handle(m);
+				}
+			}
+			catch (Exception e) when (e is WebSocketException || e is OperationCanceledException) {
+			}
+			server.Log("{0} disconnected", id);
+		}
+
+		async Task ping(CancellationToken stop) {
+			try {
+				while (socket.State == WebSocketState.Open) {
+					await Task.Delay(store.pingSeconds * 1000, stop);
+					await send(Wire.Ping());
+				}
+			}
+			catch (Exception e) when (e is WebSocketException || e is OperationCanceledException) {
+			}
+		}
+
+		async Task send(byte[] frame) {
+			await sending.WaitAsync();
+			try {
+				if (socket.State == WebSocketState.Open)
+					await socket.SendAsync(new ArraySegment<byte>(frame), WebSocketMessageType.Binary, true, CancellationToken.None);
+			}
+			finally {
+				sending.Release();
+			}
+		}
+
+		/// <summary>
+		/// Emits on an event the client listens to; otherwise the message is dropped.
+		/// </summary>
+		Task emit(string eventName, int typeId, byte[] payload) {
+			if (!listening.Contains(eventName)) {
+				server.Log("{0}: not listening to {1}, dropped", id, eventName);
+				return Task.CompletedTask;
+			}
+			return send(Wire.EmitFrame(eventName, typeId, payload));
+		}
+
+		Task ack(int cid, string error) {
+			return send(Wire.AckFrame(cid, Wire.TError, error == null ? Wire.Nil() : Wire.Error(error)));
+		}
+
+		async Task handle(ClientMessage m) {
+			// Pongs, the client's acks and channel subscriptions (no channel is used) need no answer.
+			if (m.code != Wire.Emit)
+				return;
+			if (m.eventId == Wire.Handshake) {
+				await handshake(m);
+				return;
+			}
+			string name = Wire.EventName(m.eventId);
+			string error = null;
+			if (!authenticated)
+				error = "not authenticated";
+			else if (name == "wrapper" && m.cid != Wire.Unset) {
+				// The request is acked before its answer, which frees its place in the client's queue.
+				await ack(m.cid, null);
+				m.cid = Wire.Unset;
+			}
+			if (error == null && !await answer(name, m.payload)) {
+				error = "unsupported";
+				server.Log("{0}: {1} ({2}) not answered", id, name ?? m.eventId.ToString(), m.payload);
+			}
+			if (m.cid != Wire.Unset)
+				await ack(m.cid, error);
+		}
+
+		/// <summary>
+		/// The token (JSON, or a web token whose middle part is JSON in URL-safe Base64) must be a PlayMode
+		/// token of this server with a wrapper id, or a Login token, which is answered with a PlayMode
+		/// token by #setAuthToken.
+		/// </summary>
+		async Task handshake(ClientMessage m) {
+			JObject token = readToken(m.payload as string);
+			SessionTokenType type = token != null ? (SessionTokenType)((int?)token["token_type"] ?? 0) : SessionTokenType.Empty;
+			authenticated = type == SessionTokenType.Login
+				|| type == SessionTokenType.PlayMode && (int?)token["server_id"] == store.serverId && (int?)token["wrapper_id"] >= 1;
+			server.Log("{0}: handshake with {1} token, authenticated: {2}", id, type, authenticated);
+			if (m.cid != Wire.Unset)
+				await send(Wire.AckFrame(m.cid, Wire.THandshake, Wire.HandshakeAnswer(id, authenticated)));
+			if (authenticated && type == SessionTokenType.Login) {
+				token["token_type"] = (int)SessionTokenType.PlayMode;
+				token["server_id"] = store.serverId;
+				token["wrapper_id"] = store.wrapperId;
+				token["global_id"] = store.User["GlobalId"];
+				token["local_id"] = store.User["Id"];
+				token.Remove("exp");
+				await send(Wire.SystemFrame("#setAuthToken", Wire.TString, Wire.Str(token.ToString(Newtonsoft.Json.Formatting.None))));
+			}
+		}
+
+		static JObject readToken(string text) {
+			if (string.IsNullOrEmpty(text))
+				return null;
+			try {
+				if (text[0] != '{') {
+					string[] parts = text.Split('.');
+					if (parts.Length != 3)
+						return null;
+					string s = parts[1].Replace('-', '+').Replace('_', '/');
+					text = Encoding.UTF8.GetString(Convert.FromBase64String(s.PadRight(s.Length + (4 - s.Length % 4) % 4, '=')));
+				}
+				return JObject.Parse(text);
+			}
+			catch (Exception e) when (e is FormatException || e is Newtonsoft.Json.JsonException) {
+				return null;
+			}
+		}
+
+		/// <summary>
+		/// False for a request it has no answer for.
+		/// </summary>
+		async Task<bool> answer(string name, object payload) {
+			ScDataIntArray ints = payload as ScDataIntArray;
+			switch (name) {
+				case "state":
+					listening = new HashSet<string>(((ScDataStringArray)payload).param);
+					return true;
+				case "get_time":
+					ScDataDoubleArray time = (ScDataDoubleArray)payload;
+					await emit(name, Wire.TDoubleArray, Wire.DoubleArray(time.id, time.param.FirstOrDefault(), Server.Now()));
+					return true;
+				case "get_static":
+					await emit(name, Wire.TStatic, Tables.Static(store.staticTables, store.staticVersion));
+					return true;
+				case "get_login":
+					await emit(name, Wire.TIntArray, Wire.IntArray(ints.id, (int)store.User["GlobalId"], store.serverId, (int)store.User["Id"]));
+					return true;
+				case "get_login_data":
+					// The count, one DynamicData per source of the player's rows, then the end marker.
+					await emit(name, Wire.TIntArray, Wire.IntArray(1, store.login.Count));
+					foreach (JProperty p in store.login.Properties())
+						await emit(name, Wire.TDynamic, Tables.Dynamic(Tables.SourceOf(p.Name), p.Value));
+					await emit(name, Wire.TIntArray, Wire.IntArray(0, 0));
+					return true;
+				case "logged_in":
+					return true;
+				case "get_data_source":
+					DALBELIXDataSources source = (DALBELIXDataSources)ints.id;
+					// Map names come with the map's collections.
+					if (source == DALBELIXDataSources.CityNames || source == DALBELIXDataSources.UserLogins)
+						await emit("get_layer2", Wire.TMapCollections, Wire.MapCollections(WorldMap.Collections(store, null)));
+					else
+						await emit(name, Wire.TDynamic, Tables.Dynamic(source, store.ByKeys(source, ints.param)));
+					return true;
+				case "getter":
+					DalbelixDatabaseGetter getter = (DalbelixDatabaseGetter)payload;
+					DALBELIXDataSources getterSource;
+					JArray rows;
+					if (!store.Getter(getter.GetterName, getter.Params ?? new int[0], out getterSource, out rows))
+						return false;
+					await emit(name, Wire.TDynamic, Tables.Dynamic(getterSource, rows));
+					return true;
+				case "get_messages":
+					DALBELIXDataSources messages;
+					JArray found = store.Messages(ints.id, ints.param, out messages);
+					await emit(name, Wire.TDynamic, Tables.Dynamic(messages, found));
+					return true;
+				case "enter_map":
+					await emit(name, Wire.TDynamic, Tables.Dynamic(DALBELIXDataSources.City,
+						new JArray(store.Rows(DALBELIXDataSources.City).Where(c => (int?)c["CellCoordinates"] > 0))));
+					return true;
+				case "leave_map":
+					await emit(name, Wire.TData, Wire.Data(0));
+					return true;
+				case "sync_map":
+				case "get_layer2":
+					await emit(name, Wire.TMapCollections, Wire.MapCollections(WorldMap.Collections(store, payload as MapVersionsMP)));
+					return true;
+				case "get_rating":
+					RatingRequest rating = (RatingRequest)payload;
+					await emit(name, Wire.TRating, Tables.Rating(store.Rating(rating.TypeId, rating.ClientPageSize, rating.PageIds)));
+					return true;
+				case "wrapper":
+					await wrapper((ScDataStringArray)payload);
+					return true;
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// A wrapper request is [wrapper id; session wrapper id, request key, params...]. It is printed and
+		/// answered as an accepted action with a new event id, then that event as finished (status 4).
+		/// </summary>
+		async Task wrapper(ScDataStringArray request) {
+			List<string> p = request.param;
+			string rk = p.Count > 1 ? p[1] : "0";
+			server.Log("{0}: wrapper {1} (session wrapper {2}, rk {3}): {4}", id, request.id, p.Count > 0 ? p[0] : "?", rk,
+				string.Join(" | ", p.Skip(2).Select(Wire.DescribeParam)));
+			int eventId = server.NextEventId();
+			await emit("wrapper", Wire.TString, Wire.Str(string.Format("{{\"m\":[{{\"ans\":1,\"getter_id\":{0},\"rk\":{1},\"event_id\":{2}}}]}}", request.id, rk, eventId)));
+			await emit("wrapper", Wire.TString, Wire.Str(string.Format("e#{0}#{1}", eventId, (int)ServerEventStatus.STATUS_FINISHED)));
+		}
+	}
+}

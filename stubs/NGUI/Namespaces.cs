@@ -1,2 +1,0 @@
-// NGUI-side namespace that the game imports and uses nothing from.
-namespace NGUI.synelix { }
