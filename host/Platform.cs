@@ -3,8 +3,9 @@
 // account that names the server to connect to and the language; the other services (push, account
 // binding) are not here and answer with an error.
 using System;
-using com.synelix.json;
 using dalbelix.communication;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
 
 namespace Host {
@@ -35,12 +36,13 @@ namespace Host {
 		/// token of the game session.
 		/// </summary>
 		public static string LoginToken(string serverUrl, string language) {
-			JSONObject token = new JSONObject();
-			token.put("sub", Environment.UserName);
-			token.put("token_type", (int)SessionTokenType.Login);
-			token.put("server_urls", new JSONArray().put(serverUrl));
-			token.put("lang", language);
-			return token.ToString();
+			JObject token = new JObject {
+				{ "sub", Environment.UserName },
+				{ "token_type", (int)SessionTokenType.Login },
+				{ "server_urls", new JArray(serverUrl) },
+				{ "lang", language }
+			};
+			return token.ToString(Formatting.None);
 		}
 	}
 }

@@ -191,3 +191,4 @@ namespace FlatBuffers { }
 namespace NGUI.synelix { }
 namespace UnityEngine.SceneManagement { }
 namespace UnityEngine.EventSystems { }
+namespace dalbelix.ui.@base { }

@@ -24,6 +24,8 @@ namespace dalbelix.components {
         public void MarkChanged(){
         }
 
+        protected static T get<T>() where T : Control { return Controls.get<T>(); }
+
         public ComponentPublisher<Component> getPublisher () {
             return DALBELIXPublisher.instance;
         }

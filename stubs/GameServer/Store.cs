@@ -146,7 +146,8 @@ namespace GameServer {
 				pageList.Add(new JObject { { "PageId", page }, { "Records", new JArray(records.Skip(page * pageSize).Take(pageSize)) } });
 			if (position >= 0)
 				pageList.Add(new JObject { { "PageId", position + 1 }, { "Records", new JArray(records[position]) } });
-			return new JObject { { "CurrentPosition", Math.Max(position, 0) }, { "Pages", pageList } };
+			// A player not in the list (a clan rating without a clan) is placed after its end.
+			return new JObject { { "CurrentPosition", position >= 0 ? position : records.Count }, { "Pages", pageList } };
 		}
 	}
 }

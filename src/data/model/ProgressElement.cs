@@ -18,6 +18,7 @@ namespace dalbelix.data.model
         public const int CARD_TYPE_ARMY = 9;
         public const int CARD_TYPE_TRADE_CARRIAGE = 10;
         public const int CARD_TYPE_ALLIANCE_ATTACK = 11;
+        public enum ProgressElementType { HeroResearch = CARD_TYPE_TROOP_UPGRADE }
 
         private City _resourcePointCity;
         public CityBuildingQueueProduction _troopHire;

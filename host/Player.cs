@@ -1,0 +1,115 @@
+// The start (host): the player at the screen. Runs the engine's frames and carries out the player's lines:
+// "click NAME-OR-PATH" (the button's ButtonClick gets OnClick), "type NAME-OR-PATH TEXT" (the text goes into
+// the UIInput), "screen" (the visible UI and its buttons), "wait SECONDS" (frames go on), "quit".
+// NAME-OR-PATH is an object's name or the end of its path under "UI Root"; of several visible matches the
+// last one, the one drawn on top, is taken.
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Text;
+using System.Threading;
+using dalbelix.components;
+using UnityEngine;
+
+namespace Host {
+	public class Player {
+		public const int FrameMilliseconds = 16;
+		public const string Usage = "click NAME-OR-PATH | type NAME-OR-PATH TEXT | screen | wait SECONDS | quit";
+
+		readonly Scene scene;
+		readonly TextWriter output;
+
+		public Player(Scene scene, TextWriter output) {
+			this.scene = scene;
+			this.output = output;
+		}
+
+		/// <summary>
+		/// Carries out one line; false for quit.
+		/// </summary>
+		public bool Execute(string line) {
+			string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+				return true;
+			float seconds;
+			switch (words[0]) {
+				case "click" when words.Length >= 2:
+					ButtonClick button = find<ButtonClick>(line.Trim().Substring(words[0].Length).Trim());
+					if (button != null)
+						button.OnClick();
+					break;
+				case "type" when words.Length == 3:
+					UIInput input = find<UIInput>(words[1]);
+					if (input != null)
+						input.value = words[2];
+					break;
+				case "screen" when words.Length == 1:
+					// A blank line ends each screen.
+					output.WriteLine(Describe());
+					break;
+				case "wait" when words.Length == 2 && float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out seconds):
+					Run(seconds);
+					break;
+				case "quit" when words.Length == 1:
+					scene.Quit();
+					// The connection closes in the frames that follow.
+					Run(0.5f);
+					return false;
+				default:
+					output.WriteLine(Usage);
+					break;
+			}
+			output.Flush();
+			return true;
+		}
+
+		/// <summary>
+		/// Runs frames for the given wall-clock time (one frame at least).
+		/// </summary>
+		public static void Run(float seconds) {
+			Stopwatch clock = Stopwatch.StartNew();
+			do {
+				PlayerLoop.RunFrame();
+				Thread.Sleep(FrameMilliseconds);
+			} while (clock.Elapsed.TotalSeconds < seconds);
+		}
+
+		/// <summary>
+		/// The visible UI as the NGUI screen prints it, then the buttons that can be clicked.
+		/// </summary>
+		public string Describe() {
+			StringBuilder sb = new StringBuilder(UIScreen.Describe(scene.uiRoot));
+			foreach (ButtonClick button in visible<ButtonClick>())
+				sb.Append(path(button.transform)).Append(": button\n");
+			return sb.ToString();
+		}
+
+		T find<T>(string nameOrPath) where T : Behaviour {
+			T found = null;
+			foreach (T c in visible<T>()) {
+				string p = path(c.transform);
+				if (c.name == nameOrPath || p == nameOrPath || p.EndsWith("/" + nameOrPath))
+					found = c;
+			}
+			if (found == null)
+				output.WriteLine("no visible {0} \"{1}\"", typeof(T).Name, nameOrPath);
+			return found;
+		}
+
+		List<T> visible<T>() where T : Behaviour {
+			List<T> list = new List<T>();
+			foreach (T c in scene.uiRoot.GetComponentsInChildren<T>())
+				if (c.enabled)
+					list.Add(c);
+			return list;
+		}
+
+		static string path(Transform t) {
+			string p = t.name;
+			for (t = t.parent; t != null; t = t.parent)
+				p = t.name + "/" + p;
+			return p;
+		}
+	}
+}
