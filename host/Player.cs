@@ -52,9 +52,7 @@ namespace Host {
 					Run(seconds);
 					break;
 				case "quit" when words.Length == 1:
-					scene.Quit();
-					// The connection closes in the frames that follow.
-					Run(0.5f);
+					Quit(scene);
 					return false;
 				default:
 					output.WriteLine(Usage);
@@ -62,6 +60,15 @@ namespace Host {
 			}
 			output.Flush();
 			return true;
+		}
+
+		/// <summary>
+		/// Unity's quit: OnApplicationQuit to the scene and no frame after it; the socket's own thread is
+		/// given a moment to close the connection.
+		/// </summary>
+		public static void Quit(Scene scene) {
+			scene.Quit();
+			Thread.Sleep(500);
 		}
 
 		/// <summary>

@@ -52,8 +52,7 @@ namespace Host {
 				// A frame after each line, so that the next one sees what this one did.
 				Player.Run(0f);
 			}
-			scene.Quit();
-			Player.Run(0.5f);
+			Player.Quit(scene);
 			return 0;
 		}
 	}

@@ -2,6 +2,7 @@ using com.synelix.feudals2;
 using com.synelix.json;
 using dalbelix.communication.action;
 using dalbelix.data.payment;
+using dalbelix.payment;
 
 namespace dalbelix.communication {
 	/// <summary>
@@ -9,6 +10,7 @@ namespace dalbelix.communication {
 	/// </summary>
 	public static class WrapperHelper {
 		public const int GetPromo = 3002;
+		public const int RegisterPayment = 36;
 
 		/// <summary>
 		/// Queues the request; the request key, or 0 or below when it could not be made.
@@ -19,9 +21,16 @@ namespace dalbelix.communication {
 
 		/// <summary>
 		/// An answer other than OK fails the action waiting on that wrapper id, with the answer as its
-		/// error code; an OK answer to the promo request carries the promo list.
+		/// error code; an OK answer to the promo request carries the promo list. The answer to a payment
+		/// registration (PaymentHelper.webglPayment) goes to the payment waiting for it.
 		/// </summary>
 		public static void processWrapperJsoResponse(int wrapperId, int code, JSONObject jso) {
+			if (wrapperId == RegisterPayment && null != PaymentListener.instance) {
+				PaymentCallback payment = PaymentListener.instance.GetCurrentPayment();
+				if (null != payment && payment.getState() == PaymentState.Registering)
+					payment.notify(code == WrapperErrorCodes.OK ? PaymentState.Registered : PaymentState.Failed, jso);
+				return;
+			}
 			if (code != WrapperErrorCodes.OK) {
 				foreach (AbstractAction action in ActionCollection.activeActions.ToArray()) {
 					if (action.WrapperId == wrapperId) {

@@ -19,7 +19,7 @@ namespace dalbelix.controllers
         /// </summary>
         private static GameMode currentMode;
         private static GameMode targetMode;
-        public static CityMode CurrentCityMode = CityMode.Normal;
+        public static CityMode CurrentCityMode;
         private static CityMode targetCityMode = CityMode.Normal;
         public static int CurrentCityId = -1;
         private static int targetCityId = -1;

@@ -1,7 +1,7 @@
 // Stand-in game server (the real one is not rebuilt here): one client connection. It answers the handshake,
 // pings, acks every emit that carries a call id, and answers each request on its own event, emitting only
-// events the client has said (with "state") it listens to. Wrapper requests are printed and answered as done;
-// nothing in the store changes.
+// events the client listens to (its "state" list, or the token's client_listeners). Wrapper requests are
+// printed and answered as done; nothing in the store changes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -24,6 +24,7 @@ namespace GameServer {
 		readonly string id;
 		readonly SemaphoreSlim sending = new SemaphoreSlim(1, 1);
 		HashSet<string> listening = new HashSet<string>();
+		string requested;
 		bool authenticated;
 
 		public Session(Server server, WebSocket socket, string id) {
@@ -34,7 +35,7 @@ namespace GameServer {
 		}
 
 		public async Task Run(CancellationToken stop) {
-			Task pings = ping(stop);
+			_ = ping(stop);
 			byte[] buffer = new byte[64 * 1024];
 			try {
 				while (socket.State == WebSocketState.Open && !stop.IsCancellationRequested) {
@@ -44,8 +45,10 @@ namespace GameServer {
 						r = await socket.ReceiveAsync(new ArraySegment<byte>(buffer), stop);
 						frame.Write(buffer, 0, r.Count);
 					} while (!r.EndOfMessage && r.MessageType != WebSocketMessageType.Close);
-					if (r.MessageType == WebSocketMessageType.Close)
+					if (r.MessageType == WebSocketMessageType.Close) {
+						await socket.CloseOutputAsync(WebSocketCloseStatus.NormalClosure, null, CancellationToken.None);
 						break;
+					}
 					if (r.MessageType != WebSocketMessageType.Binary) {
 						server.Log("{0}: text frame ignored", id);
 						continue;
@@ -57,8 +60,13 @@ namespace GameServer {
 					catch (Exception e) {
 						server.Log("{0}: unreadable frame: {1}", id, e.Message);
 					}
-					if (m != null)
-						await handle(m);
+					try {
+						if (m != null)
+							await handle(m);
+					}
+					catch (Exception e) when (!(e is WebSocketException)) {
+						server.Log("{0}: {1} not answered: {2}", id, Wire.EventName(m.eventId), e.Message);
+					}
 				}
 			}
 			catch (Exception e) when (e is WebSocketException || e is OperationCanceledException) {
@@ -89,10 +97,12 @@ namespace GameServer {
 		}
 
 		/// <summary>
-		/// Emits on an event the client listens to; otherwise the message is dropped.
+		/// Emits on an event the client listens to, or on the one it has just sent a request on (the
+		/// client switches an event on before it emits on it; after a reconnect its "state" follows its
+		/// first request); otherwise the message is dropped.
 		/// </summary>
 		Task emit(string eventName, int typeId, byte[] payload) {
-			if (!listening.Contains(eventName)) {
+			if (!listening.Contains(eventName) && eventName != requested) {
 				server.Log("{0}: not listening to {1}, dropped", id, eventName);
 				return Task.CompletedTask;
 			}
@@ -139,6 +149,9 @@ namespace GameServer {
 			authenticated = type == SessionTokenType.Login
 				|| type == SessionTokenType.PlayMode && (int?)token["server_id"] == store.serverId && (int?)token["wrapper_id"] >= 1;
 			server.Log("{0}: handshake with {1} token, authenticated: {2}", id, type, authenticated);
+			// The token names the events the client listened to when it was given.
+			if (token != null && token["client_listeners"] is JArray)
+				listening = new HashSet<string>(token["client_listeners"].ToObject<string[]>());
 			if (m.cid != Wire.Unset)
 				await send(Wire.AckFrame(m.cid, Wire.THandshake, Wire.HandshakeAnswer(id, authenticated)));
 			if (authenticated && type == SessionTokenType.Login) {
@@ -175,6 +188,7 @@ namespace GameServer {
 		/// </summary>
 		async Task<bool> answer(string name, object payload) {
 			ScDataIntArray ints = payload as ScDataIntArray;
+			requested = name;
 			switch (name) {
 				case "state":
 					listening = new HashSet<string>(((ScDataStringArray)payload).param);

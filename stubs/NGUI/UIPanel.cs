@@ -126,6 +126,7 @@ public class UIRoot : MonoBehaviour {
 	}
 }
 
+[RequireComponent(typeof(UIPanel))]
 public class UIScrollView : MonoBehaviour {
 	public UIWidget.Pivot contentPivot = UIWidget.Pivot.TopLeft;
 

@@ -13,7 +13,7 @@ namespace dalbelix.data.parser {
         /// <summary>
         /// Секундомер для внутреннего отсчёта времени.
         /// </summary>
-        private static Stopwatch localTime = new Stopwatch();
+        private static Stopwatch localTime = Stopwatch.StartNew();
 
         /// <summary>
         /// Дельта между серверным временем и локальным.

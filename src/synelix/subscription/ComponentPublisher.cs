@@ -5,38 +5,27 @@ namespace synelix.subscription
 	/// <summary>
 	/// Publisher for Unity components. A destroyed component is dropped rather than told. Changes
 	/// come in batches: StartChanges opens one (batches may nest), FinishChanges closes it and
-	/// returns how many publications the outermost batch made.
+	/// returns the publisher's change version, the number of outermost batches finished so far, so
+	/// a finished batch reads above zero whether or not it published anything (the login data is
+	/// parsed without publishing and must still count as parsed).
 	/// </summary>
 	public abstract class ComponentPublisher<T> : Publisher<T> where T : Component
 	{
 		private int batchDepth;
-		private int published;
+		private int version;
 
 		public void StartChanges()
 		{
-			if (batchDepth == 0)
-			{
-				published = 0;
-			}
 			batchDepth++;
 		}
 
 		public int FinishChanges()
 		{
-			if (batchDepth > 0)
+			if (batchDepth > 0 && --batchDepth == 0)
 			{
-				batchDepth--;
+				version++;
 			}
-			return published;
-		}
-
-		public override void Publish(Subscription subscription)
-		{
-			if (batchDepth > 0)
-			{
-				published++;
-			}
-			base.Publish(subscription);
+			return version;
 		}
 
 		protected override bool isAlive(Receiver<T> receiver)

@@ -22,15 +22,16 @@ namespace Game.Tests.Host
         public void PlayerReachesTheCityAndOpensTheHudWindows()
         {
             int port = FreePort();
-            Server server = new Server(port, Path.Combine(AppContext.BaseDirectory, Store.FileName), TextWriter.Null);
+            GameServer.Server server = new GameServer.Server(port, Path.Combine(AppContext.BaseDirectory, Store.FileName), TextWriter.Null);
             server.Start();
             try
             {
                 using (Process host = StartHost(string.Format("ws://127.0.0.1:{0}/", port)))
                 {
-                    string screen = ScreenWhen(host, s => s.Contains(CityName), 90);
+                    string screen = ScreenWhen(host, s => s.Contains(CityName) && s.Contains("FuelStoreAmount"), 90);
+                    Assert.Contains("/CityName: label \"" + CityName + "\"", screen);
+                    Assert.Matches("/FuelStoreAmount: label \".*800.*\"", screen);
                     Assert.Contains("ViewPortRight_instance1/AllianceButton: button", screen);
-                    Assert.Contains("1500", screen.Replace("1 500", "1500"));
 
                     foreach (string window in new[] { "AllianceButton:AllianceCreateControl", "MailButton:MailDialogControl", "MoreButton:MoreControl" })
                     {

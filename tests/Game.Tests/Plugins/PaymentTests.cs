@@ -1,14 +1,32 @@
+using System;
+using System.Reflection;
 using com.synelix.json;
 using dalbelix.communication;
+using dalbelix.communication.scclient;
 using dalbelix.data.payment;
 using dalbelix.payment;
+using Game.Tests.Network;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Plugins
 {
-	public class PaymentTests
+	[Collection("Network")]
+	public class PaymentTests : IDisposable
 	{
+		public PaymentTests()
+		{
+			ScSocket.wsFactory = new FakeWs();
+			synelix.ExternalInterface.SetHandler((method, args, cb, async) => { if (method == "Login") cb(0, ConnectionFixture.Token); });
+		}
+
+		public void Dispose()
+		{
+			MyConn.Shutdown();
+			typeof(MyConn).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+			synelix.ExternalInterface.SetHandler(null);
+		}
+
 		/// <summary>
 		/// A bank purchase on the Google market: the server registers it, the store stand-in refuses
 		/// to charge, and the flow ends Failed with nothing paid.

@@ -47,12 +47,13 @@ namespace Game.Tests.Server
         public static bool RunUntil(Func<bool> done, double seconds = 20)
         {
             Stopwatch sw = Stopwatch.StartNew();
-            while (!done() && sw.Elapsed.TotalSeconds < seconds)
+            bool result;
+            while (!(result = done()) && sw.Elapsed.TotalSeconds < seconds)
             {
                 PlayerLoop.RunFrame();
                 System.Threading.Thread.Sleep(5);
             }
-            return done();
+            return result;
         }
 
         public void Dispose()
