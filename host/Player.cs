@@ -1,5 +1,5 @@
 // The start (host): the player at the screen. Runs the engine's frames and carries out the player's lines:
-// "click NAME-OR-PATH" (the button's ButtonClick gets OnClick), "type NAME-OR-PATH TEXT" (the text goes into
+// "click NAME-OR-PATH" (the button or toggle gets OnClick), "type NAME-OR-PATH TEXT" (the text goes into
 // the UIInput), "screen" (the visible UI and its buttons), "wait SECONDS" (frames go on), "quit".
 // NAME-OR-PATH is an object's name or the end of its path under "UI Root"; of several visible matches the
 // last one, the one drawn on top, is taken.
@@ -35,12 +35,13 @@ namespace Host {
 			float seconds;
 			switch (words[0]) {
 				case "click" when words.Length >= 2:
-					ButtonClick button = find<ButtonClick>(line.Trim().Substring(words[0].Length).Trim());
-					if (button != null)
-						button.OnClick();
+					// As NGUI's camera does: OnClick to every script of the object clicked.
+					MonoBehaviour clicked = find<MonoBehaviour>(line.Trim().Substring(words[0].Length).Trim(), c => c is ButtonClick || c is UIToggle);
+					if (clicked != null)
+						clicked.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 					break;
 				case "type" when words.Length == 3:
-					UIInput input = find<UIInput>(words[1]);
+					UIInput input = find<UIInput>(words[1], c => true);
 					if (input != null)
 						input.value = words[2];
 					break;
@@ -92,15 +93,15 @@ namespace Host {
 			return sb.ToString();
 		}
 
-		T find<T>(string nameOrPath) where T : Behaviour {
+		T find<T>(string nameOrPath, Predicate<T> kind) where T : Behaviour {
 			T found = null;
-			foreach (T c in visible<T>()) {
+			foreach (T c in visible<T>().FindAll(kind)) {
 				string p = path(c.transform);
 				if (c.name == nameOrPath || p == nameOrPath || p.EndsWith("/" + nameOrPath))
 					found = c;
 			}
 			if (found == null)
-				output.WriteLine("no visible {0} \"{1}\"", typeof(T).Name, nameOrPath);
+				output.WriteLine("nothing visible to {0} named \"{1}\"", typeof(T) == typeof(UIInput) ? "type in" : "click", nameOrPath);
 			return found;
 		}
 

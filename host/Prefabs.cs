@@ -5,8 +5,11 @@
 // "Xxx"; windows also get the close and back buttons Control handles; each control a [SerializeField] field
 // names (a card inside a window) is a child built the same way, linked to its parent. The engine stand-in
 // fills the other serialized fields as Unity's serializer does; where the control's code asks an object of
-// its fields for a component (goGrid.GetComponent<UIGrid>(), read from the compiled code), the object
-// carries it.
+// its fields, or that object's parent, for a component (goGrid.GetComponent<UIGrid>(),
+// lblName.transform.parent.GetComponent<UIInput>(), read from the compiled code), that object carries it:
+// a parent asked for is put between the field's object and the control (an input over its label). A
+// control with onSelectTab(UIToggle) has tabs: its toggle lists hold "Tab_1" to "Tab_4", each calling
+// onSelectTab when it changes and showing its own page, the entry of the same place in its grid lists.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -70,6 +73,7 @@ namespace Host {
 					}
 				}
 			}
+			tabs(go, ctrl);
 			if (nesting >= MaxNesting)
 				return;
 			for (Type t = type; t != typeof(Control); t = t.BaseType) {
@@ -78,16 +82,74 @@ namespace Host {
 					    && f.GetValue(ctrl) == null)
 						f.SetValue(ctrl, part(child(go, childName(f.Name)), f.FieldType, ctrl, nesting));
 				}
-				foreach (KeyValuePair<FieldInfo, Type> asked in componentsAsked(t)) {
-					GameObject target = asked.Key.GetValue(ctrl) as GameObject;
-					if (target == null || asked.Value.IsAbstract || target.GetComponent(asked.Value) != null)
+				foreach (Asked asked in componentsAsked(t)) {
+					object value = asked.field.GetValue(ctrl);
+					GameObject target = value as GameObject ?? (value as Component)?.gameObject;
+					if (target == null || asked.component.IsAbstract || !typeof(Component).IsAssignableFrom(asked.component))
 						continue;
-					if (typeof(Control).IsAssignableFrom(asked.Value))
-						part(target, asked.Value, ctrl, nesting);
-					else if (typeof(Component).IsAssignableFrom(asked.Value) && !asked.Value.IsAbstract)
-						target.AddComponent(asked.Value);
+					if (asked.parent) {
+						GameObject holder = target.transform.parent.gameObject;
+						if (holder == go) {
+							holder = child(go, target.name + asked.component.Name.Replace("UI", ""));
+							target.transform.SetParent(holder.transform, false);
+						}
+						target = holder;
+					}
+					if (target.GetComponent(asked.component) != null)
+						continue;
+					if (typeof(Control).IsAssignableFrom(asked.component))
+						part(target, asked.component, ctrl, nesting);
+					else if (target.AddComponent(asked.component) is UIInput input)
+						input.label = target.GetComponentInChildren<UILabel>(true);
 				}
 			}
+		}
+
+		const int TabCount = 4;
+
+		/// <summary>
+		/// The tabs of a control that has onSelectTab(UIToggle): TabCount toggles in each empty serialized
+		/// list or array of toggles, TabCount grids in each of grids; tab i shows grid i.
+		/// </summary>
+		static void tabs(GameObject go, Control ctrl) {
+			if (ctrl.GetType().GetMethod("onSelectTab", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(UIToggle) }, null) == null)
+				return;
+			List<FieldInfo> toggles = new List<FieldInfo>(), grids = new List<FieldInfo>();
+			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
+				foreach (FieldInfo f in t.GetFields(Members)) {
+					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) || (f.GetValue(ctrl) as System.Collections.ICollection)?.Count != 0)
+						continue;
+					Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+					if (element == typeof(UIToggle))
+						toggles.Add(f);
+					else if (element == typeof(UIGrid))
+						grids.Add(f);
+				}
+			}
+			foreach (FieldInfo f in grids)
+				fillList(ctrl, f, i => child(go, objectName(childName(f.Name)) + "_" + i).AddComponent<UIGrid>());
+			foreach (FieldInfo f in toggles) {
+				fillList(ctrl, f, i => {
+					GameObject tab = child(go, "Tab_" + i);
+					UIToggle toggle = tab.AddComponent<UIToggle>();
+					EventDelegate.Add(toggle.onChange, new EventDelegate(ctrl, "onSelectTab", toggle));
+					UIToggledObjects page = tab.AddComponent<UIToggledObjects>();
+					foreach (FieldInfo g in grids)
+						page.activate.Add(((Component)((System.Collections.IList)g.GetValue(ctrl))[i - 1]).gameObject);
+					return toggle;
+				});
+			}
+		}
+
+		/// <summary>
+		/// Sets the list or array field to TabCount items made by make(1) to make(TabCount).
+		/// </summary>
+		static void fillList(Control ctrl, FieldInfo f, Func<int, Component> make) {
+			Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+			Array items = Array.CreateInstance(element, TabCount);
+			for (int i = 1; i <= TabCount; i++)
+				items.SetValue(make(i), i - 1);
+			f.SetValue(ctrl, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
 		}
 
 		static Control part(GameObject go, Type type, Control parent, int nesting) {
@@ -97,26 +159,42 @@ namespace Host {
 			return ctrl;
 		}
 
+		struct Asked {
+			public FieldInfo field;
+			public bool parent;
+			public Type component;
+		}
+
 		/// <summary>
-		/// The GameObject fields of type whose object its code asks for a component, with that component's
-		/// type: an ldfld of the field right before a call of GameObject.GetComponent&lt;T&gt;().
+		/// The GameObject and component fields of type whose object, or that object's parent, its code asks
+		/// for a component: an ldfld of the field, then calls of get_gameObject, get_transform and at most
+		/// one get_parent, then GetComponent&lt;T&gt;().
 		/// </summary>
-		static List<KeyValuePair<FieldInfo, Type>> componentsAsked(Type type) {
-			List<KeyValuePair<FieldInfo, Type>> found = new List<KeyValuePair<FieldInfo, Type>>();
+		static List<Asked> componentsAsked(Type type) {
+			List<Asked> found = new List<Asked>();
 			List<MethodBase> methods = new List<MethodBase>(type.GetMethods(Members | BindingFlags.Static));
 			foreach (Type nested in type.GetNestedTypes(BindingFlags.NonPublic))
 				methods.AddRange(nested.GetMethods(Members | BindingFlags.Static));
 			foreach (MethodBase m in methods) {
 				byte[] il = m.GetMethodBody()?.GetILAsByteArray();
 				for (int i = 0; il != null && i + 10 <= il.Length; i++) {
-					if (il[i] != Ldfld || il[i + 5] != Callvirt && il[i + 5] != Call)
+					if (il[i] != Ldfld)
 						continue;
 					try {
 						FieldInfo f = m.Module.ResolveField(BitConverter.ToInt32(il, i + 1));
-						MethodBase call = m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 6));
-						if (f.FieldType == typeof(GameObject) && f.DeclaringType == type && call.Name == "GetComponent"
-						    && call.DeclaringType == typeof(GameObject) && call.IsGenericMethod)
-							found.Add(new KeyValuePair<FieldInfo, Type>(f, call.GetGenericArguments()[0]));
+						if (f.DeclaringType != type || f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType))
+							continue;
+						int parents = 0;
+						for (int j = i + 5; j + 5 <= il.Length && (il[j] == Callvirt || il[j] == Call) && parents < 2; j += 5) {
+							MethodBase call = m.Module.ResolveMethod(BitConverter.ToInt32(il, j + 1));
+							if (call.Name == "get_parent")
+								parents++;
+							else if (call.Name == "GetComponent" && call.IsGenericMethod && (call.DeclaringType == typeof(GameObject) || call.DeclaringType == typeof(Component))) {
+								found.Add(new Asked { field = f, parent = parents == 1, component = call.GetGenericArguments()[0] });
+								break;
+							} else if (call.Name != "get_gameObject" && call.Name != "get_transform")
+								break;
+						}
 					} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
 						// not an instruction start: the bytes only looked like one
 					}
