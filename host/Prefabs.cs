@@ -7,9 +7,18 @@
 // fills the other serialized fields as Unity's serializer does; where the control's code asks an object of
 // its fields, or that object's parent, for a component (goGrid.GetComponent<UIGrid>(),
 // lblName.transform.parent.GetComponent<UIInput>(), read from the compiled code), that object carries it:
-// a parent asked for is put between the field's object and the control (an input over its label). A
+// a parent asked for is put between the field's object and the control (an input over its label); so does
+// the control's own object for what its code asks of it (gameObject.GetComponent<TweenAlpha>()). A
 // control with onSelectTab(UIToggle) has tabs: its toggle lists hold "Tab_1" to "Tab_4", each calling
 // onSelectTab when it changes and showing its own page, the entry of the same place in its grid lists.
+// The controls a control finds among its registered controls (getRegisteredControls()[0].GetComponent<
+// ScienceInfoWindow>()) are registered children, a window among them hidden; a list the code reads at fixed
+// places (tabs[11]) holds items up to there; a [Serializable] holder of references gets its objects; a
+// control that is a toggle tells OnControlToggle of itself, or of its parent, of its change. A button is
+// a sprite too; a public Control field the code never sets is a child like a serialized one; an input with
+// no label of its own shows its text on the control's label named with Output for Input
+// (ColliderInputNameLabel: OutputNameLabel); a slider has its foreground and thumb and calls the
+// control's On<slider>ValueChange() (SliderFuel: OnSliderFuelValueChange).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -45,6 +54,7 @@ namespace Host {
 			Control ctrl = (Control)go.AddComponent(type);
 			ctrl.initialize(type.Name);
 			fill(go, ctrl, 0);
+			toggled(ctrl, null);
 			return ctrl;
 		}
 
@@ -74,33 +84,224 @@ namespace Host {
 				}
 			}
 			tabs(go, ctrl);
-			if (nesting >= MaxNesting)
-				return;
+			indexed(go, ctrl);
+			holders(go, ctrl);
+			// Parts (controls inside the control) go MaxNesting levels deep; each level gets what its code asks.
 			for (Type t = type; t != typeof(Control); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(Members)) {
-					if (f.IsDefined(typeof(SerializeField)) && typeof(Control).IsAssignableFrom(f.FieldType) && !f.FieldType.IsAbstract
-					    && f.GetValue(ctrl) == null)
+					if (nesting < MaxNesting && (f.IsDefined(typeof(SerializeField)) || f.IsPublic && !storedByCode(type, f)) && typeof(Control).IsAssignableFrom(f.FieldType)
+					    && !f.FieldType.IsAbstract && f.GetValue(ctrl) == null)
 						f.SetValue(ctrl, part(child(go, childName(f.Name)), f.FieldType, ctrl, nesting));
 				}
-				foreach (Asked asked in componentsAsked(t)) {
-					object value = asked.field.GetValue(ctrl);
-					GameObject target = value as GameObject ?? (value as Component)?.gameObject;
-					if (target == null || asked.component.IsAbstract || !typeof(Component).IsAssignableFrom(asked.component))
-						continue;
-					if (asked.parent) {
-						GameObject holder = target.transform.parent.gameObject;
-						if (holder == go) {
-							holder = child(go, target.name + asked.component.Name.Replace("UI", ""));
-							target.transform.SetParent(holder.transform, false);
-						}
-						target = holder;
+				foreach (Type r in nesting < MaxNesting ? registered(t) : new List<Type>()) {
+					if (!ctrl.getRegisteredControls().Exists(r.IsInstanceOfType)) {
+						Control registered = part(child(go, r.Name), r, ctrl, nesting);
+						// a window waits hidden for the code to show it
+						registered.gameObject.SetActive(registered.getType() != ControlType.Window);
+						ctrl.getRegisteredControls().Add(registered);
 					}
-					if (target.GetComponent(asked.component) != null)
+				}
+				foreach (Asked asked in componentsAsked(t)) {
+					object value = asked.field == null ? go : asked.field.GetValue(ctrl);
+					// A grid field the code sets itself (the shown tab's grid) stands for each grid of the tabs.
+					if (value == null && asked.field.FieldType == typeof(UIGrid)) {
+						foreach (Component grid in listed<UIGrid>(ctrl))
+							carry(go, ctrl, grid.gameObject, asked, nesting);
+					} else
+						carry(go, ctrl, value as GameObject ?? (value as Component)?.gameObject, asked, nesting);
+				}
+			}
+			foreach (UIInput input in go.GetComponentsInChildren<UIInput>(true)) {
+				if (input.label == null)
+					input.label = outputLabel(go, input.name);
+			}
+			// A slider tells its change to the control's On<slider>ValueChange() (SliderFuel: OnSliderFuelValueChange).
+			for (Type t = type; t != typeof(Control); t = t.BaseType) {
+				foreach (MethodInfo m in t.GetMethods(Members)) {
+					if (!m.IsPublic || m.GetParameters().Length != 0 || !m.Name.StartsWith("On") || !m.Name.EndsWith(ValueChange))
 						continue;
-					if (typeof(Control).IsAssignableFrom(asked.component))
-						part(target, asked.component, ctrl, nesting);
-					else if (target.AddComponent(asked.component) is UIInput input)
-						input.label = target.GetComponentInChildren<UILabel>(true);
+					string slider = m.Name.Substring(2, m.Name.Length - 2 - ValueChange.Length);
+					foreach (UIProgressBar bar in go.GetComponentsInChildren<UIProgressBar>(true)) {
+						if (bar.name == slider) {
+							EventDelegate.Add(bar.onChange, new EventDelegate(ctrl, m.Name));
+							break;
+						}
+					}
+				}
+			}
+		}
+
+		const string ValueChange = "ValueChange";
+
+		/// <summary>
+		/// The label an input with none of its own shows its text on: the control's label named as the input
+		/// from "Input" on, with "Output" for "Input" (ColliderInputNameLabel types into OutputNameLabel).
+		/// </summary>
+		static UILabel outputLabel(GameObject go, string input) {
+			int i = input.IndexOf("Input", StringComparison.Ordinal);
+			foreach (UILabel l in go.GetComponentsInChildren<UILabel>(true)) {
+				if (i >= 0 && l.name == "Output" + input.Substring(i + "Input".Length))
+					return l;
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Gives target (or its parent, when the code asks that) the component the code asks of it.
+		/// </summary>
+		static void carry(GameObject go, Control ctrl, GameObject target, Asked asked, int nesting) {
+			if (target == null || asked.component.IsAbstract || !typeof(Component).IsAssignableFrom(asked.component))
+				return;
+			if (asked.parent) {
+				GameObject holder = target.transform.parent.gameObject;
+				if (holder == go) {
+					holder = child(go, target.name + asked.component.Name.Replace("UI", ""));
+					target.transform.SetParent(holder.transform, false);
+				}
+				target = holder;
+			}
+			if (target.GetComponent(asked.component) != null)
+				return;
+			if (typeof(Control).IsAssignableFrom(asked.component)) {
+				if (nesting < MaxNesting)
+					part(target, asked.component, ctrl, nesting);
+			}
+			else {
+				Component added = target.AddComponent(asked.component);
+				if (added is UIInput input)
+					input.label = target.GetComponentInChildren<UILabel>(true);
+				else if (added is UIProgressBar bar) {
+					// A bar or scroll bar is drawn by its foreground and thumb sprites.
+					bar.foregroundWidget = child(target, "Foreground").AddComponent<UISprite>();
+					bar.thumb = child(target, "Thumb").AddComponent<UISprite>().transform;
+				}
+			}
+		}
+
+		/// <summary>
+		/// The items of ctrl's serialized lists and arrays of T.
+		/// </summary>
+		static List<Component> listed<T>(Control ctrl) where T : Component {
+			List<Component> items = new List<Component>();
+			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
+				foreach (FieldInfo f in t.GetFields(Members)) {
+					if (f.GetValue(ctrl) is System.Collections.IEnumerable list && (f.FieldType.IsArray ? f.FieldType.GetElementType() == typeof(T)
+					    : f.FieldType.IsGenericType && f.FieldType.GetGenericArguments()[0] == typeof(T))) {
+						foreach (object item in list)
+							if (item is T c)
+								items.Add(c);
+					}
+				}
+			}
+			return items;
+		}
+
+		/// <summary>
+		/// Whether a method of type or of its base classes stores field (a public field the code sets itself,
+		/// as a selection, is not one the prefab held).
+		/// </summary>
+		static bool storedByCode(Type type, FieldInfo field) {
+			for (Type t = type; t != typeof(Control); t = t.BaseType) {
+				foreach (MethodBase m in t.GetMethods(Members)) {
+					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+					for (int i = 0; il != null && i + 5 <= il.Length; i++) {
+						if (il[i] == Stfld && m.Module == field.Module && BitConverter.ToInt32(il, i + 1) == field.MetadataToken)
+							return true;
+					}
+				}
+			}
+			return false;
+		}
+
+		/// <summary>
+		/// For a behaviour of the scene, as for a control of a prefab: each object its fields name, or its own
+		/// object, carries the components its code asks of it (goDistance.GetComponent&lt;MapDistanceShadow&gt;()).
+		/// </summary>
+		public static void AddAsked(MonoBehaviour behaviour) {
+			for (Type t = behaviour.GetType(); t != typeof(MonoBehaviour); t = t.BaseType) {
+				foreach (Asked asked in componentsAsked(t)) {
+					object value = asked.field == null ? behaviour.gameObject : asked.field.GetValue(behaviour);
+					GameObject target = value as GameObject ?? (value as Component)?.gameObject;
+					if (target != null && !asked.parent && !asked.component.IsAbstract && typeof(Component).IsAssignableFrom(asked.component)
+					    && target.GetComponent(asked.component) == null)
+						target.AddComponent(asked.component);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Each empty serialized list or array of components that the code reads at fixed places
+		/// (tabs[11].value = true) holds items up to the highest place read: children named after the field
+		/// and the place ("Tabs_11"), carrying the component.
+		/// </summary>
+		static void indexed(GameObject go, Control ctrl) {
+			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
+				Dictionary<FieldInfo, int> highest = new Dictionary<FieldInfo, int>();
+				foreach (MethodBase m in t.GetMethods(Members)) {
+					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+					for (int i = 0; il != null && i + 7 <= il.Length; i++) {
+						if (il[i] != Ldfld)
+							continue;
+						int place = il[i + 5] >= LdcI4_0 && il[i + 5] <= LdcI4_8 ? il[i + 5] - LdcI4_0 : il[i + 5] == LdcI4S ? il[i + 6] : -1;
+						int next = il[i + 5] == LdcI4S ? i + 7 : i + 6;
+						if (place < 0 || next + 5 > il.Length)
+							continue;
+						try {
+							FieldInfo f = m.Module.ResolveField(BitConverter.ToInt32(il, i + 1));
+							bool read = il[next] == LdelemRef || il[next] == Callvirt && m.Module.ResolveMethod(BitConverter.ToInt32(il, next + 1)).Name == "get_Item";
+							if (read && f.DeclaringType == t && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
+							    && (f.GetValue(ctrl) as System.Collections.ICollection)?.Count == 0 && (!highest.ContainsKey(f) || highest[f] < place))
+								highest[f] = place;
+						} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+							// not an instruction start
+						}
+					}
+				}
+				foreach (KeyValuePair<FieldInfo, int> h in highest) {
+					FieldInfo f = h.Key;
+					Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
+					if (!typeof(Component).IsAssignableFrom(element) || element.IsAbstract || typeof(Control).IsAssignableFrom(element))
+						continue;
+					Array items = Array.CreateInstance(element, h.Value + 1);
+					for (int i = 0; i <= h.Value; i++)
+						items.SetValue(child(go, objectName(childName(f.Name)) + "_" + i).AddComponent(element), i);
+					f.SetValue(ctrl, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
+				}
+			}
+		}
+
+		/// <summary>
+		/// Each serialized field of a [Serializable] class of the game (a holder of references, as
+		/// LinkedGameObjects) gets an instance, as Unity's serializer gives it, whose GameObject and component
+		/// fields name children of the control made by the engine's rule for a field, carrying what the
+		/// control's code asks of them.
+		/// </summary>
+		static void holders(GameObject go, Control ctrl) {
+			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
+				foreach (FieldInfo f in t.GetFields(Members)) {
+					Type h = f.FieldType;
+					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) || !h.IsClass || h.Assembly != typeof(Control).Assembly
+					    || !h.IsDefined(typeof(SerializableAttribute), false) || f.GetValue(ctrl) != null)
+						continue;
+					object holder = Activator.CreateInstance(h);
+					foreach (FieldInfo r in h.GetFields(BindingFlags.Instance | BindingFlags.Public)) {
+						Type rt = r.FieldType;
+						if (rt == typeof(GameObject))
+							r.SetValue(holder, child(go, childName(r.Name)));
+						else if (typeof(Component).IsAssignableFrom(rt) && !rt.IsAbstract && !typeof(Control).IsAssignableFrom(rt)) {
+							GameObject c = child(go, childName(r.Name));
+							r.SetValue(holder, c.GetComponent(rt) ?? c.AddComponent(rt));
+						}
+					}
+					// what the control's code asks of the holder's objects (linked.LinkVertical.GetComponent<UISprite>())
+					foreach (Asked asked in componentsAsked(t, h)) {
+						object value = asked.field?.GetValue(holder);
+						GameObject target = value as GameObject ?? (value as Component)?.gameObject;
+						if (target != null && !asked.parent && !asked.component.IsAbstract && !typeof(Control).IsAssignableFrom(asked.component)
+						    && typeof(Component).IsAssignableFrom(asked.component) && target.GetComponent(asked.component) == null)
+							target.AddComponent(asked.component);
+					}
+					f.SetValue(ctrl, holder);
 				}
 			}
 		}
@@ -156,7 +357,25 @@ namespace Host {
 			Control ctrl = (Control)go.AddComponent(type);
 			Control.Link(ctrl, parent, parent);
 			fill(go, ctrl, nesting + 1);
+			toggled(ctrl, parent);
 			return ctrl;
+		}
+
+		/// <summary>
+		/// A control whose own object is a toggle (a selectable card) tells of its change to the
+		/// OnControlToggle(UIToggle) of the card itself or, where only its parent has one, of the parent.
+		/// </summary>
+		static void toggled(Control ctrl, Control parent) {
+			UIToggle toggle = ctrl.GetComponent<UIToggle>();
+			if (toggle == null || toggle.onChange.Count > 0)
+				return;
+			Control target = handlesToggle(ctrl) ? ctrl : parent != null && handlesToggle(parent) ? parent : null;
+			if (target != null)
+				EventDelegate.Add(toggle.onChange, new EventDelegate(target, nameof(Control.OnControlToggle), toggle));
+		}
+
+		static bool handlesToggle(Control ctrl) {
+			return ctrl.GetType().GetMethod(nameof(Control.OnControlToggle), new[] { typeof(UIToggle) }).DeclaringType != typeof(Control);
 		}
 
 		struct Asked {
@@ -168,29 +387,33 @@ namespace Host {
 		/// <summary>
 		/// The GameObject and component fields of type whose object, or that object's parent, its code asks
 		/// for a component: an ldfld of the field, then calls of get_gameObject, get_transform and at most
-		/// one get_parent, then GetComponent&lt;T&gt;().
+		/// one get_parent, then GetComponent&lt;T&gt;(); and the components it asks of its own object (field
+		/// null): this, then calls of get_gameObject and get_transform, then GetComponent&lt;T&gt;().
 		/// </summary>
-		static List<Asked> componentsAsked(Type type) {
+		static List<Asked> componentsAsked(Type type, Type declaring = null) {
 			List<Asked> found = new List<Asked>();
+			List<KeyValuePair<FieldInfo, FieldInfo>> copies = new List<KeyValuePair<FieldInfo, FieldInfo>>();
 			List<MethodBase> methods = new List<MethodBase>(type.GetMethods(Members | BindingFlags.Static));
 			foreach (Type nested in type.GetNestedTypes(BindingFlags.NonPublic))
 				methods.AddRange(nested.GetMethods(Members | BindingFlags.Static));
 			foreach (MethodBase m in methods) {
 				byte[] il = m.GetMethodBody()?.GetILAsByteArray();
 				for (int i = 0; il != null && i + 10 <= il.Length; i++) {
-					if (il[i] != Ldfld)
+					if (il[i] != Ldfld && (il[i] != Ldarg0 || m.IsStatic))
 						continue;
 					try {
-						FieldInfo f = m.Module.ResolveField(BitConverter.ToInt32(il, i + 1));
-						if (f.DeclaringType != type || f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType))
+						FieldInfo f = il[i] == Ldarg0 ? null : m.Module.ResolveField(BitConverter.ToInt32(il, i + 1));
+						if (f != null && il[i + 5] == Stfld)
+							copies.Add(new KeyValuePair<FieldInfo, FieldInfo>(f, m.Module.ResolveField(BitConverter.ToInt32(il, i + 6))));
+						if (f != null && (f.DeclaringType != (declaring ?? type) || f.FieldType != typeof(GameObject) && !typeof(Component).IsAssignableFrom(f.FieldType)))
 							continue;
-						int parents = 0;
-						for (int j = i + 5; j + 5 <= il.Length && (il[j] == Callvirt || il[j] == Call) && parents < 2; j += 5) {
+						int parents = f == null ? 1 : 0;
+						for (int j = i + (f == null ? 1 : 5); j + 5 <= il.Length && (il[j] == Callvirt || il[j] == Call) && parents < 2; j += 5) {
 							MethodBase call = m.Module.ResolveMethod(BitConverter.ToInt32(il, j + 1));
 							if (call.Name == "get_parent")
 								parents++;
 							else if (call.Name == "GetComponent" && call.IsGenericMethod && (call.DeclaringType == typeof(GameObject) || call.DeclaringType == typeof(Component))) {
-								found.Add(new Asked { field = f, parent = parents == 1, component = call.GetGenericArguments()[0] });
+								found.Add(new Asked { field = f, parent = f != null && parents == 1, component = call.GetGenericArguments()[0] });
 								break;
 							} else if (call.Name != "get_gameObject" && call.Name != "get_transform")
 								break;
@@ -200,10 +423,53 @@ namespace Host {
 					}
 				}
 			}
+			// What it asks of a field it set from another field (_selectedContent = goContent1) the other's object carries.
+			foreach (KeyValuePair<FieldInfo, FieldInfo> copy in copies) {
+				foreach (Asked asked in found.ToArray()) {
+					if (asked.field == copy.Value && copy.Key.DeclaringType == asked.field.DeclaringType)
+						found.Add(new Asked { field = copy.Key, parent = asked.parent, component = asked.component });
+				}
+			}
 			return found;
 		}
 
-		const byte Ldfld = 0x7B, Call = 0x28, Callvirt = 0x6F;
+		/// <summary>
+		/// The controls type's code finds among its registered controls: in a method that reads
+		/// getRegisteredControls(), each GetComponent&lt;T&gt;() of a Control type T asked of what is not a
+		/// field (an item of the list, a local), one registered child each.
+		/// </summary>
+		static List<Type> registered(Type type) {
+			List<Type> found = new List<Type>();
+			List<MethodBase> methods = new List<MethodBase>(type.GetMethods(Members));
+			foreach (Type nested in type.GetNestedTypes(BindingFlags.NonPublic))
+				methods.AddRange(nested.GetMethods(Members | BindingFlags.Static));
+			foreach (MethodBase m in methods) {
+				byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+				List<KeyValuePair<int, Type>> asked = new List<KeyValuePair<int, Type>>();
+				bool reads = false;
+				for (int i = 0; il != null && i + 5 <= il.Length; i++) {
+					if (il[i] != Call && il[i] != Callvirt)
+						continue;
+					try {
+						MethodBase call = m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1));
+						if (call.Name == nameof(Control.getRegisteredControls) && call.DeclaringType == typeof(Control))
+							reads = true;
+						else if (call.Name == "GetComponent" && call.IsGenericMethod && typeof(Control).IsAssignableFrom(call.GetGenericArguments()[0]))
+							asked.Add(new KeyValuePair<int, Type>(i, call.GetGenericArguments()[0]));
+					} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+						// not an instruction start
+					}
+				}
+				foreach (KeyValuePair<int, Type> a in asked) {
+					if (reads && (a.Key < 5 || il[a.Key - 5] != Ldfld) && !a.Value.IsAbstract && !found.Contains(a.Value))
+						found.Add(a.Value);
+				}
+			}
+			return found;
+		}
+
+		const byte LdcI4_0 = 0x16, LdcI4_8 = 0x1E, LdcI4S = 0x1F, LdelemRef = 0x9A;
+		const byte Ldfld = 0x7B, Stfld = 0x7D, Ldarg0 = 0x02, Call = 0x28, Callvirt = 0x6F;
 
 		/// <summary>
 		/// The engine's rule for the object a field names: less leading '_' and its lower-case prefix
@@ -233,6 +499,9 @@ namespace Host {
 			GameObject b = child(go, name);
 			ButtonClick click = b.GetComponent<ButtonClick>() ?? b.AddComponent<ButtonClick>();
 			click.ctrl = ctrl;
+			// A button is drawn by its sprite, which the code greys (KHAWUIHelper.SetSpriteGrayForScroll).
+			if (b.GetComponent<UIWidget>() == null)
+				b.AddComponent<UISprite>();
 		}
 
 		static void label(GameObject go, Control ctrl, string name) {

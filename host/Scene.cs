@@ -4,6 +4,9 @@
 // code needs a picture, the scene has a blank one.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using dalbelix;
+using dalbelix.animation.bin;
 using Assets.dalbelix.controllers;
 using dalbelix.animation;
 using dalbelix.animation.info;
@@ -33,6 +36,15 @@ namespace Host {
 		/// </summary>
 		const string BlankMapBackground = "blank_map_l0";
 		const int MapTiles = 101;
+		const string BlankBuilding = "blank_building";
+		const int MapLays = 5;
+		/// <summary>The misc kind of the marker CityMapController puts on the tiles of a building being placed.</summary>
+		const int TileMarker = 7;
+		const int CityTiles = 128;
+		/// <summary>The kinds of objects of the world map (art lists by name, MapImage.init).</summary>
+		static readonly string[] MapObjectKinds = {
+			"capital_cities", "province_cities", "npc_cities", "zombie_cities", "monsters", "resource_points", "camps", "citadels", "throne"
+		};
 
 		public readonly GameObject uiRoot;
 		readonly List<GameObject> roots = new List<GameObject>();
@@ -57,6 +69,13 @@ namespace Host {
 			art.ListUIAtlas.Add(blankAtlas(prefabs));
 			art.BinAnimationInfo = new DalbelixBinAnimation();
 			art.BinAnimationInfo.MapL0Images.Add(BlankMapBackground);
+			// A blank building for every building type of the city and every kind of object of the world map.
+			art.ListMapObjects.Add(blankBuilding());
+			foreach (FieldInfo f in typeof(CommonConstants.BuildingType).GetFields())
+				art.BinAnimationInfo.City.Add(new TypedBinsList { Type = (int)f.GetValue(null), Bins = { BlankBuilding } });
+			foreach (string kind in MapObjectKinds)
+				art.BinAnimationInfo.Map.Add(new TypedBinsList { Name = kind, Bins = { BlankBuilding } });
+			art.BinAnimationInfo.misc.Add(new TypedBinsList { Type = TileMarker, Bins = { BlankBuilding } });
 			// PaymentHelper is internal to the game: the scene names it, as Unity's scene file names scripts.
 			root("PaymentHelper", typeof(Link), typeof(Control).Assembly.GetType("dalbelix.data.payment.PaymentHelper", true), typeof(PaymentListener));
 			root("DisconnectController", typeof(DisconnectController));
@@ -67,6 +86,15 @@ namespace Host {
 			UnityEngine.Object.DestroyImmediate(controller.cityMapController.gameObject);
 			controller.cityMapController = child(game, "CityMapController").AddComponent<CityMapController>();
 			controller.globalMapController = child(game, "GlobalMapController").AddComponent<GlobalMapController>();
+			controller.cityMapController.mapTileSize = new Point(CityTiles, CityTiles);
+			controller.cityMapController.newTiles = cityGround();
+			Prefabs.AddAsked(controller.cityMapController);
+			Prefabs.AddAsked(controller.globalMapController);
+			// Both maps draw in the five lays of their renderers' collections, from the scene's atlases.
+			foreach (AtlasRenderer renderer in game.GetComponentsInChildren<AtlasRenderer>(true)) {
+				renderer.MaxLaysCount = MapLays;
+				renderer.AtlasCount = art.ListUIAtlas.Count;
+			}
 
 			root("Loader", typeof(Loader));
 		}
@@ -87,6 +115,29 @@ namespace Host {
 				go.BroadcastMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
 		}
 
+		/// <summary>
+		/// The city's ground, column by column (CityMapObjectsExt): the first half of the columns takes
+		/// buildings (location 1), the other half resource fields (location 2).
+		/// </summary>
+		static Tile[] cityGround() {
+			Tile[] tiles = new Tile[CityTiles * CityTiles];
+			for (int x = 0; x < CityTiles; x++)
+				for (int y = 0; y < CityTiles; y++)
+					tiles[y + x * CityTiles] = new Tile(x, y, false, true, x < CityTiles / 2 ? 1 : 2);
+			return tiles;
+		}
+
+		/// <summary>
+		/// One city tile in size, clickable in the middle of its diamond (the tiles' boxes overlap).
+		/// </summary>
+		static MapObject blankBuilding() {
+			Vector2 size = ObjectsCollection.CityTileSize;
+			MapObject mo = new MapObject { Name = BlankBuilding, PixelSize = size, TileSize = new Point(1, 1) };
+			mo.Areas.Add(new Rectangle { left = -size.x / 4, right = size.x / 4, bottom = -size.y / 4, top = size.y / 4 });
+			mo.Layers.Add(new Layer { Type = LayerType.Idle, Frames = new[] { new Frame { ImageName = BlankBuilding, Size = size } } });
+			return mo;
+		}
+
 		static UIAtlas blankAtlas(GameObject assets) {
 			GameObject go = new GameObject("BlankAtlas");
 			go.transform.SetParent(assets.transform, false);
@@ -96,6 +147,11 @@ namespace Host {
 				width = (int)(MapTiles * ObjectsCollection.MapTileSize.x),
 				height = (int)(MapTiles * ObjectsCollection.MapTileSize.y)
 			});
+			atlas.spriteList.Add(new UISpriteData { name = BlankBuilding, width = (int)ObjectsCollection.CityTileSize.x, height = (int)ObjectsCollection.CityTileSize.y });
+			// One blank texture that holds the largest picture; the others take its corner.
+			atlas.spriteMaterial = new Material(Shader.Find("Unlit/Transparent Colored")) {
+				mainTexture = new Texture2D(atlas.spriteList[0].width, atlas.spriteList[0].height)
+			};
 			return atlas;
 		}
 

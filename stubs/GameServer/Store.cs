@@ -136,7 +136,8 @@ namespace GameServer {
 					return new JObject {
 						{ "UserId", user["Id"] ?? 0 }, { "UserName", user["Login"] ?? "" },
 						{ "ClanId", clan["Id"] ?? 0 }, { "ClanName", clan["Name"] ?? "" },
-						{ "RatingValue", r[field] ?? 0 }
+						// Negated: the client shows -RatingValue.
+						{ "RatingValue", -((long?)r[field] ?? 0) }
 					};
 				}).ToList();
 			int own = clans ? (int?)User["ClanId"] ?? 0 : (int)User["Id"];

@@ -62,8 +62,7 @@ namespace Assets.dalbelix.controllers
             if (mode == ConnectionMode.connected)
                 yield return true;
 
-            if (assistant == null)
-                assistant =
+            assistant =
                     Controls.get<AssistantSmallControl>().Set(-1, Localization.Get("CONNECTION_LOST"), null);
             assistant.ShowControl();
             disconnectStart = false;

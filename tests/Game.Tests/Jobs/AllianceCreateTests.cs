@@ -1,0 +1,27 @@
+using Xunit;
+
+namespace Game.Tests.Jobs
+{
+    /// <summary>J21: with no clan the HUD's alliance button opens AllianceCreateControl; Create sends CLAN_CREATE (140) with the typed name and the chosen emblem.</summary>
+    [Collection("Game")]
+    public class AllianceCreateTests
+    {
+        readonly GameFixture game;
+
+        public AllianceCreateTests(GameFixture game) { this.game = game; }
+
+        [Fact]
+        public void CreateSendsTheTypedNameAndEmblem()
+        {
+            game.Click("AllianceButton");
+            game.Type("AllianceCreateControl_instance1/AllianceNameInput", "Iron Pact");
+            game.Click("AllianceCreateControl_instance1/LogoArrowUp");
+            game.Click("AllianceCreateControl_instance1/CreateClanButton");
+            Assert.True(game.ServerSaid("wrapper 140 (session wrapper 1, rk "), game.Printed());
+            // background 1, colour 0, logo 2
+            Assert.Contains("): SXJvbiBQYWN0 (\"Iron Pact\") |  | 10002", game.Printed());
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("You have created an alliance Iron Pact")), game.Screen());
+            Assert.DoesNotContain("AllianceCreateControl", game.Screen());
+        }
+    }
+}

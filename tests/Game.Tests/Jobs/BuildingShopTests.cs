@@ -1,0 +1,33 @@
+using dalbelix.controllers;
+using Xunit;
+
+namespace Game.Tests.Jobs
+{
+    /// <summary>J15: a building bought in the shop is placed on the city and its construction asked of the server.</summary>
+    [Collection("Game")]
+    public class BuildingShopTests
+    {
+        readonly GameFixture game;
+
+        public BuildingShopTests(GameFixture game) { this.game = game; }
+
+        [Fact]
+        public void BuyingABuildingAndPlacingItSendsBuildingStart()
+        {
+            game.Click("BuildingButton");
+            game.Click("Tab_2");
+            game.Click("BuildingBuyCard_instance2/BackgroundSelected");
+            Assert.Contains("BuildingDetailsWindow/BuildingNameLabel: label \"Woodcutter\"", game.Screen());
+            game.Click("BuildingDetailsWindow/BuyButton");
+
+            CityMapController city = CityMapController.getInstance();
+            Assert.True(GameFixture.RunUntil(() => city.movingObject != null));
+            Assert.Equal(CityMode.BuildNew, GameController.CurrentCityMode);
+            game.Tap(city.touchController, city.transform.TransformPoint(city.movingObject.Pos));
+
+            Assert.True(game.ServerSaid("wrapper 50 "), game.Printed());
+            Assert.Matches(@"wrapper 50 \(.*\): 2001 \| 301 \| \d+ \| \{""for_money"":true", game.Printed());
+            Assert.True(GameFixture.RunUntil(() => GameController.CurrentCityMode == CityMode.Normal));
+        }
+    }
+}

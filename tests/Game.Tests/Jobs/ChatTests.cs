@@ -1,0 +1,25 @@
+using Xunit;
+
+namespace Game.Tests.Jobs
+{
+    /// <summary>J27: the HUD's chat panel opens ChatControlMobile; Send sends request 240 with the Base64 text and clan 0 (common chat).</summary>
+    [Collection("Game")]
+    public class ChatTests
+    {
+        readonly GameFixture game;
+
+        public ChatTests(GameFixture game) { this.game = game; }
+
+        [Fact]
+        public void SendPostsTheTypedTextToTheCommonChat()
+        {
+            game.Click("ChatPanel");
+            game.Type("ChatControlMobile_instance1/InputNameLabel", "Hi all");
+            game.Click("ChatControlMobile_instance1/SendMessageButton");
+            Assert.True(game.ServerSaid("wrapper 240 (session wrapper 1, rk "), game.Printed());
+            Assert.Contains(": SGkgYWxs (\"Hi all\") | 0", game.Printed());
+            Assert.Contains("ChatControlMobile_instance1/InputNameLabel: input \"\"", game.Screen());
+            game.Click("ChatControlMobile_instance1/ControlCloseButton");
+        }
+    }
+}

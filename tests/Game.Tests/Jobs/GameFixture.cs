@@ -1,0 +1,181 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using dalbelix.communication;
+using dalbelix.communication.scclient;
+using dalbelix.components;
+using dalbelix.controllers;
+using dalbelix.data;
+using dalbelix.data.map;
+using dalbelix.quest;
+using Host;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Jobs
+{
+    /// <summary>
+    /// The whole game in this process, as the host runs it: the stand-in server on a free loopback port,
+    /// the host's scene and platform, frames run until the city is shown with its HUD. Tests act through
+    /// the host's player lines.
+    /// </summary>
+    public class GameFixture : IDisposable
+    {
+        public GameServer.Server server;
+        readonly StringWriter printed = new StringWriter();
+        readonly StringWriter said = new StringWriter();
+        readonly int port;
+        public readonly Scene scene;
+        public readonly Player player;
+
+        public GameFixture()
+        {
+            ResetGame();
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            ScSocket.wsFactory = new WsClientFactory();
+            Platform.Register(string.Format("ws://127.0.0.1:{0}/", port), "en_US");
+            scene = new Scene();
+            player = new Player(scene, said);
+            scene.Load();
+            // GameController leaves both maps' enabled state one second after the start, which a login over
+            // a network comes after: the server here answers once that is done.
+            Run(1.2f);
+            StartServer();
+            Assert.True(RunUntil(() => GameController.CurrentMode == GameMode.City && GameState.selfCityId > 0
+                && Screen().Contains(GameState.selfCity.Name), 60), Printed() + Screen());
+        }
+
+        /// <summary>Starts a stand-in server (again) on the fixture's port.</summary>
+        public void StartServer()
+        {
+            server = new GameServer.Server(port, Path.Combine(AppContext.BaseDirectory, GameServer.Store.FileName), printed);
+            server.Start();
+        }
+
+        public void Click(string nameOrPath)
+        {
+            Do("click " + nameOrPath);
+        }
+
+        public void Type(string nameOrPath, string text)
+        {
+            Do("type " + nameOrPath + " " + text);
+        }
+
+        /// <summary>A player line and a frame after it; fails when its target is not on the screen.</summary>
+        void Do(string line)
+        {
+            said.GetStringBuilder().Clear();
+            player.Execute(line);
+            Assert.True(said.ToString().Length == 0, said.ToString() + Screen());
+            Run(0);
+        }
+
+        /// <summary>
+        /// The player's tap, through the engine's pointer, on the place of a map that shows the given point
+        /// of the world.
+        /// </summary>
+        public void Tap(TouchController touch, Vector3 world)
+        {
+            float pixel = 2f * touch.MapCamera.orthographicSize / UnityEngine.Screen.height;
+            Input.mousePosition = new Vector3(UnityEngine.Screen.width / 2f + (world.x - touch.CameraWorldPosition.x) / pixel,
+                UnityEngine.Screen.height / 2f + (world.y - touch.CameraWorldPosition.y) / pixel);
+            Input.SetMouseButton(0, true);
+            Run(0);
+            Input.SetMouseButton(0, false);
+            Run(0);
+        }
+
+        public string Screen()
+        {
+            return player.Describe();
+        }
+
+        /// <summary>The HUD is on the screen, with no fade over it.</summary>
+        public bool HudShown()
+        {
+            string screen = Screen();
+            return screen.Contains("ViewPortRight") && !screen.Contains("SwitchStateControl");
+        }
+
+        public void Run(float seconds)
+        {
+            Player.Run(seconds);
+        }
+
+        /// <summary>What the server printed so far.</summary>
+        public string Printed()
+        {
+            lock (server.output)
+                return printed.ToString();
+        }
+
+        public bool ServerSaid(string text, double seconds = 10)
+        {
+            return RunUntil(() => Printed().Contains(text), seconds);
+        }
+
+        public static bool RunUntil(Func<bool> done, double seconds = 10)
+        {
+            Stopwatch sw = Stopwatch.StartNew();
+            bool result;
+            while (!(result = done()) && sw.Elapsed.TotalSeconds < seconds)
+                Player.Run(0.05f);
+            return result;
+        }
+
+        public void Dispose()
+        {
+            ResetGame();
+            server.Stop();
+        }
+
+        /// <summary>
+        /// Drops the connection and the scene another test left, and the game's static state of them.
+        /// </summary>
+        static void ResetGame()
+        {
+            MyConn.Shutdown();
+            SetStatic(typeof(MyConn), "_instance", null);
+            PlayerLoop.Reset();
+            foreach (string field in new[] { "currentMode", "targetMode" })
+                SetStatic(typeof(GameController), field, GameMode.NoMode);
+            GameController.CurrentCityMode = CityMode.None;
+            SetStatic(typeof(GameController), "targetCityMode", CityMode.Normal);
+            GameController.CurrentCityId = -1;
+            SetStatic(typeof(GameController), "targetCityId", -1);
+            ControlManager.ClickTransparency = null;
+            // The quest engine loads its file once per session, into the tables reloadQuestsFromFile empties.
+            QuestHelper.isTutorialFileLoaded = false;
+            QuestEventHandler.eventsToQuestCondition.Clear();
+            QuestEventHandler.conditionToQuestCondition.Clear();
+            QuestEventHandler.questConditionBlocks.Clear();
+            QuestEventHandler.allFunctions.Clear();
+            QuestEventHandler.questById.Clear();
+            // The store opens once, with the SKUs of the market of that time.
+            SetStatic(typeof(synelix.MyIAPManager), "_instance", null);
+            // The map's art catalogue is made once.
+            foreach (FieldInfo f in typeof(MapImage).GetFields(BindingFlags.NonPublic | BindingFlags.Static))
+                if (f.GetValue(null) is System.Collections.IDictionary table)
+                    table.Clear();
+            SetStatic(typeof(MapImage), "initDone", false);
+            ((System.Collections.IList)typeof(ControlManager).GetField("VisibleStack", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).Clear();
+        }
+
+        static void SetStatic(Type type, string field, object value)
+        {
+            type.GetField(field, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Static).SetValue(null, value);
+        }
+    }
+
+    [CollectionDefinition("Game")]
+    public class GameCollection : ICollectionFixture<GameFixture>
+    {
+    }
+}

@@ -1,0 +1,29 @@
+using dalbelix.communication;
+using dalbelix.controllers;
+using dalbelix.data;
+using Xunit;
+
+namespace Game.Tests.Jobs
+{
+    /// <summary>J10: the HUD's map and city buttons switch the view and the connection's map mode.</summary>
+    [Collection("Game")]
+    public class MapSwitchTests
+    {
+        readonly GameFixture game;
+
+        public MapSwitchTests(GameFixture game) { this.game = game; }
+
+        [Fact]
+        public void MapButtonEntersTheWorldMapAndCityButtonLeavesIt()
+        {
+            game.Click("MapButton");
+            Assert.True(GameFixture.RunUntil(() => GameController.CurrentMode == GameMode.Map && GlobalMapController.getInstance().enabled
+                && GameState.checkShortMapReady() && !MyConn.instance().needChangeMapMode(GameState.serverId, true) && game.HudShown(), 20),
+                game.Printed() + game.Screen());
+
+            game.Click("CityButton");
+            Assert.True(GameFixture.RunUntil(() => GameController.CurrentMode == GameMode.City && !GlobalMapController.getInstance().enabled
+                && !MyConn.instance().needChangeMapMode(GameState.serverId, false) && game.HudShown(), 20), game.Printed() + game.Screen());
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using Xunit;
+
+namespace Game.Tests.Jobs
+{
+    /// <summary>J32: the HUD's shop opens TreasureControl with the server's items by tab; Buy sends USER_BUY_PREMIUM_ITEM (33).</summary>
+    [Collection("Game")]
+    public class PremiumShopTests
+    {
+        readonly GameFixture game;
+
+        public PremiumShopTests(GameFixture game) { this.game = game; }
+
+        [Fact]
+        public void ResourcesTabListsTheWoodPackAndBuyingItSends33()
+        {
+            game.Click("ViewPortRight_instance1/ShopButton");
+            game.Click("TreasureControl_instance1/Tab_3");
+            string screen = game.Screen();
+            Assert.Contains("PremiumCard_instance1/ItemNameLabel: label \"Wood pack\"", screen);
+            Assert.Contains("PremiumCard_instance1/CostLabel: label \"20\"", screen);
+            game.Click("PremiumCard_instance1/BuyPremiumItemButton");
+            Assert.True(game.ServerSaid("wrapper 33 (session wrapper 1, rk "), game.Printed());
+            Assert.Contains("): 3 | 2001", game.Printed());
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("The item is bought Wood pack")), game.Screen());
+            game.Click("TreasureControl_instance1/ControlCloseButton");
+        }
+    }
+}

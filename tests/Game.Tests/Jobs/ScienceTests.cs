@@ -1,0 +1,29 @@
+using Xunit;
+
+namespace Game.Tests.Jobs
+{
+    /// <summary>J18: the sciences screen shows the server's science tree; a chosen science is researched (SCIENCE_START 80).</summary>
+    [Collection("Game")]
+    public class ScienceTests
+    {
+        readonly GameFixture game;
+
+        public ScienceTests(GameFixture game) { this.game = game; }
+
+        [Fact]
+        public void ChosenScienceIsResearchedAtTheUniversity()
+        {
+            game.Click("MoreButton");
+            game.Click("SciencesButton");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("ScienceCard/ScienceNameLabel: label \"Agriculture\"")), game.Screen());
+
+            game.Click("ScienceCard");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("ScienceInfoWindow/EnergyCount: label \"200/1.5K\"")), game.Screen());
+            game.Click("ScienceInfoWindow/ResearchButton");
+            // the university 3004 researches science 1 for resources (0)
+            Assert.True(game.ServerSaid("wrapper 80 "), game.Printed());
+            Assert.Matches(@"wrapper 80 \(.*\): 3004 \| 1 \| 0 \| 2001\r?\n", game.Printed());
+            game.Click("ScienceControl_instance1/ControlCloseButton");
+        }
+    }
+}

@@ -1,0 +1,28 @@
+using Xunit;
+
+namespace Game.Tests.Jobs
+{
+    /// <summary>J17: the army menu's hire screen lists the server's troops and hires the chosen one (TROOP_START 100).</summary>
+    [Collection("Game")]
+    public class TroopHireTests
+    {
+        readonly GameFixture game;
+
+        public TroopHireTests(GameFixture game) { this.game = game; }
+
+        [Fact]
+        public void HireScreenSendsTroopStartForTheChosenUnit()
+        {
+            game.Click("ArmyButton");
+            game.Click("ArmyHireButton");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("UnitBuyCard_instance1/NameLabel: label \"Spearman\"")), game.Screen());
+
+            game.Click("UnitBuyCard_instance1/BackgroundSelected");
+            game.Click("HireButton");
+            // the barracks 3002 of city 2001 hires one unit of troop 1 for resources
+            Assert.True(game.ServerSaid("wrapper 100 "), game.Printed());
+            Assert.Matches(@"wrapper 100 \(.*\): 3002 \| 1 \| 1 \| 2001\r?\n", game.Printed());
+            game.Click("TroopShopControl_instance1/ControlCloseButton");
+        }
+    }
+}
