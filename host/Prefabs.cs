@@ -13,11 +13,17 @@
 // onSelectTab when it changes and showing its own page, the entry of the same place in its grid lists.
 // The controls a control finds among its registered controls (getRegisteredControls()[0].GetComponent<
 // ScienceInfoWindow>()) are registered children, a window among them hidden; a list the code reads at fixed
-// places (tabs[11]) holds items up to there; a [Serializable] holder of references gets its objects; a
-// control that is a toggle tells OnControlToggle of itself, or of its parent, of its change. A button is
+// places (tabs[11]) holds items up to there, one read at a level's place (VipNums[vip.Level - 1]) an item
+// per level, an item read right after the code shows an object (its tab
+// strip) inside it; a registered window whose public SetWindow() no code calls is set up (onChange) and
+// shown (UIToggledObjects) by the toggle the code switches on for the tab number it shows the window for;
+// a [Serializable] holder of references gets its objects; a control that is a toggle tells
+// OnControlToggle of itself, or of its parent, of its change. A button is
 // a sprite too; a public Control field the code never sets is a child like a serialized one; an input with
 // no label of its own shows its text on the control's label named with Output for Input
-// (ColliderInputNameLabel: OutputNameLabel); a slider has its foreground and thumb and calls the
+// (ColliderInputNameLabel: OutputNameLabel); an object the code hands to a method that asks it for a
+// component (KHAWUIHelper.SetSpriteGrayForScroll(b, goLevelGlowIcon): a UISprite) carries it; a grid whose
+// rows the code counts by maxPerLine has GridLine cards to a line; a slider has its foreground and thumb and calls the
 // control's On<slider>ValueChange() (SliderFuel: OnSliderFuelValueChange).
 using System;
 using System.Collections.Generic;
@@ -111,6 +117,9 @@ namespace Host {
 						carry(go, ctrl, value as GameObject ?? (value as Component)?.gameObject, asked, nesting);
 				}
 			}
+			if (nesting < MaxNesting)
+				pages(ctrl);
+			lines(ctrl);
 			foreach (UIInput input in go.GetComponentsInChildren<UIInput>(true)) {
 				if (input.label == null)
 					input.label = outputLabel(go, input.name);
@@ -230,28 +239,57 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// Each empty serialized list or array of components that the code reads at fixed places
-		/// (tabs[11].value = true) holds items up to the highest place read: children named after the field
-		/// and the place ("Tabs_11"), carrying the component.
+		/// Each empty serialized list or array of components or objects that the code reads at fixed places
+		/// (tabs[11].value = true), or at a level's place (VipNums[vip.Level - 1]: one item per level), holds
+		/// items up to the highest place read: children named after the field and the place ("Tabs_11"),
+		/// carrying the component. An item the code reads right after it shows an
+		/// object of the control (goTabsMarket.SetActive(true); tabs[2]...) is inside that object, its tab strip.
 		/// </summary>
 		static void indexed(GameObject go, Control ctrl) {
 			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
 				Dictionary<FieldInfo, int> highest = new Dictionary<FieldInfo, int>();
+				Dictionary<string, GameObject> strips = new Dictionary<string, GameObject>();
 				foreach (MethodBase m in t.GetMethods(Members)) {
 					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+					GameObject shown = null;
+					FieldInfo list = null;
 					for (int i = 0; il != null && i + 7 <= il.Length; i++) {
+						try {
+							// a list read at a level's place (VipNums[vip.Level - 1]) holds one item per level
+							if (list != null && (il[i] == Call || il[i] == Callvirt) && i + 12 <= il.Length && il[i + 5] == LdcI4_0 + 1 && il[i + 6] == Sub
+							    && m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)).Name == "get_Level" && read(m, il, i + 7)
+							    && (!highest.ContainsKey(list) || highest[list] < Levels - 1))
+								highest[list] = Levels - 1;
+							if (il[i] == Ldfld && m.Module.ResolveField(BitConverter.ToInt32(il, i + 1)) is FieldInfo l && l.DeclaringType == t
+							    && (l.IsPublic || l.IsDefined(typeof(SerializeField))) && (l.GetValue(ctrl) as System.Collections.ICollection)?.Count == 0)
+								list = l;
+						} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+							// not an instruction start
+						}
 						if (il[i] != Ldfld)
 							continue;
+						if (i + 11 <= il.Length && il[i + 5] == LdcI4_0 + 1 && il[i + 6] == Callvirt) {
+							try {
+								FieldInfo f = m.Module.ResolveField(BitConverter.ToInt32(il, i + 1));
+								if (f.DeclaringType == t && f.FieldType == typeof(GameObject) && m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 7)).Name == "SetActive")
+									shown = (GameObject)f.GetValue(ctrl);
+							} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+								// not an instruction start
+							}
+						}
 						int place = il[i + 5] >= LdcI4_0 && il[i + 5] <= LdcI4_8 ? il[i + 5] - LdcI4_0 : il[i + 5] == LdcI4S ? il[i + 6] : -1;
 						int next = il[i + 5] == LdcI4S ? i + 7 : i + 6;
 						if (place < 0 || next + 5 > il.Length)
 							continue;
 						try {
 							FieldInfo f = m.Module.ResolveField(BitConverter.ToInt32(il, i + 1));
-							bool read = il[next] == LdelemRef || il[next] == Callvirt && m.Module.ResolveMethod(BitConverter.ToInt32(il, next + 1)).Name == "get_Item";
-							if (read && f.DeclaringType == t && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
-							    && (f.GetValue(ctrl) as System.Collections.ICollection)?.Count == 0 && (!highest.ContainsKey(f) || highest[f] < place))
-								highest[f] = place;
+							if (read(m, il, next) && f.DeclaringType == t && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
+							    && (f.GetValue(ctrl) as System.Collections.ICollection)?.Count == 0) {
+								if (!highest.ContainsKey(f) || highest[f] < place)
+									highest[f] = place;
+								if (shown != null && !strips.ContainsKey(f.Name + "_" + place))
+									strips[f.Name + "_" + place] = shown;
+							}
 						} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
 							// not an instruction start
 						}
@@ -260,15 +298,31 @@ namespace Host {
 				foreach (KeyValuePair<FieldInfo, int> h in highest) {
 					FieldInfo f = h.Key;
 					Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
-					if (!typeof(Component).IsAssignableFrom(element) || element.IsAbstract || typeof(Control).IsAssignableFrom(element))
+					if (element != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(element) || element.IsAbstract || typeof(Control).IsAssignableFrom(element)))
 						continue;
 					Array items = Array.CreateInstance(element, h.Value + 1);
-					for (int i = 0; i <= h.Value; i++)
-						items.SetValue(child(go, objectName(childName(f.Name)) + "_" + i).AddComponent(element), i);
+					for (int i = 0; i <= h.Value; i++) {
+						GameObject strip;
+						GameObject item = child(strips.TryGetValue(f.Name + "_" + i, out strip) ? strip : go, objectName(childName(f.Name)) + "_" + i);
+						items.SetValue(element == typeof(GameObject) ? item : (object)item.AddComponent(element), i);
+					}
 					f.SetValue(ctrl, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
 				}
 			}
 		}
+
+		/// <summary>
+		/// Whether the instruction at i reads an item of a list or array (ldelem.ref, get_Item).
+		/// </summary>
+		static bool read(MethodBase m, byte[] il, int i) {
+			return i + 5 <= il.Length && (il[i] == LdelemRef || il[i] == Callvirt && m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)).Name == "get_Item");
+		}
+
+		/// <summary>
+		/// The levels a list read at a level's place holds: VIP levels, the only ones read so, go to 10
+		/// (VipExt.checkNeedBuyPrestige: prestige follows simple level 10).
+		/// </summary>
+		const int Levels = 10;
 
 		/// <summary>
 		/// Each serialized field of a [Serializable] class of the game (a holder of references, as
@@ -304,6 +358,98 @@ namespace Host {
 					f.SetValue(ctrl, holder);
 				}
 			}
+		}
+
+		/// <summary>
+		/// A window among the registered controls whose public SetWindow() no code calls is the page of a tab:
+		/// its tab's toggle sets it up when it changes (onChange) and shows it while on (UIToggledObjects). Its
+		/// tab is the place of the control's toggle list that the code switches on for the tab number it shows
+		/// the window for (if (_activeTabNum == 3) tabs[4].value = true; and if (_activeTabNum == 3)
+		/// marketSellWindow...ShowControl()); several windows of one number take its places in code order.
+		/// </summary>
+		static void pages(Control ctrl) {
+			// (field compared, its number) to the places switched on and to the windows shown for it
+			Dictionary<string, List<Component>> places = new Dictionary<string, List<Component>>();
+			Dictionary<string, List<Control>> windows = new Dictionary<string, List<Control>>();
+			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
+				foreach (MethodBase m in t.GetMethods(Members)) {
+					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+					Dictionary<FieldInfo, int> compared = new Dictionary<FieldInfo, int>();
+					FieldInfo last = null;
+					for (int i = 0; il != null && i + 12 <= il.Length; i++) {
+						if (il[i] != Ldfld)
+							continue;
+						try {
+							FieldInfo f = m.Module.ResolveField(BitConverter.ToInt32(il, i + 1));
+							int number = il[i + 5] >= LdcI4_0 && il[i + 5] <= LdcI4_8 ? il[i + 5] - LdcI4_0 : il[i + 5] == LdcI4S ? il[i + 6] : -1;
+							int next = il[i + 5] == LdcI4S ? i + 7 : i + 6;
+							if (f.DeclaringType != t || number < 0 && !typeof(Control).IsAssignableFrom(f.FieldType))
+								continue;
+							if (f.FieldType == typeof(int) && (il[next] == 0xFE && il[next + 1] == Ceq || il[next] == Beq || il[next] == BeqS || il[next] == BneUn || il[next] == BneUnS)) {
+								compared[f] = number;
+								last = f;
+							} else if (last != null && next + 11 <= il.Length && il[next] == Callvirt && m.Module.ResolveMethod(BitConverter.ToInt32(il, next + 1)).Name == "get_Item"
+							           && il[next + 5] == LdcI4_0 + 1 && il[next + 6] == Callvirt && m.Module.ResolveMethod(BitConverter.ToInt32(il, next + 7)).Name == "set_value"
+							           && f.GetValue(ctrl) is List<UIToggle> toggles && number < toggles.Count) {
+								listAt(places, last.Name + "=" + compared[last]).Add(toggles[number]);
+							} else if (typeof(Control).IsAssignableFrom(f.FieldType)) {
+								// window[.setParentControl(this)].ShowControl()
+								for (int j = i + 5; j + 5 <= il.Length && j < i + 12; j += il[j] == Ldarg0 ? 1 : 5) {
+									if (il[j] == Ldarg0)
+										continue;
+									if (il[j] != Callvirt)
+										break;
+									if (m.Module.ResolveMethod(BitConverter.ToInt32(il, j + 1)).Name == nameof(Control.ShowControl)) {
+										Control shown = ctrl.getRegisteredControls().Find(f.FieldType.IsInstanceOfType);
+										foreach (KeyValuePair<FieldInfo, int> c in compared)
+											if (shown != null && !listAt(windows, c.Key.Name + "=" + c.Value).Contains(shown))
+												listAt(windows, c.Key.Name + "=" + c.Value).Add(shown);
+										break;
+									}
+								}
+							}
+						} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+							// not an instruction start
+						}
+					}
+				}
+			}
+			foreach (KeyValuePair<string, List<Component>> tab in places) {
+				List<Control> shown;
+				for (int i = 0; windows.TryGetValue(tab.Key, out shown) && i < shown.Count && i < tab.Value.Count; i++) {
+					MethodInfo setWindow = shown[i].GetType().GetMethod("SetWindow", BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
+					if (setWindow == null || calledByCode(setWindow))
+						continue;
+					UIToggle toggle = (UIToggle)tab.Value[i];
+					EventDelegate.Add(toggle.onChange, new EventDelegate(shown[i], setWindow.Name));
+					(toggle.GetComponent<UIToggledObjects>() ?? toggle.gameObject.AddComponent<UIToggledObjects>()).activate.Add(shown[i].gameObject);
+				}
+			}
+		}
+
+		static List<T> listAt<T>(Dictionary<string, List<T>> lists, string key) {
+			if (!lists.ContainsKey(key))
+				lists[key] = new List<T>();
+			return lists[key];
+		}
+
+		static readonly Dictionary<MethodInfo, bool> called = new Dictionary<MethodInfo, bool>();
+
+		/// <summary>
+		/// Whether a method of the game calls method.
+		/// </summary>
+		static bool calledByCode(MethodInfo method) {
+			if (!called.ContainsKey(method)) {
+				called[method] = false;
+				foreach (Type t in method.Module.GetTypes()) {
+					foreach (MethodBase m in t.GetMethods(Members | BindingFlags.Static)) {
+						byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+						for (int i = 0; il != null && i + 5 <= il.Length && !called[method]; i++)
+							called[method] = (il[i] == Call || il[i] == Callvirt) && BitConverter.ToInt32(il, i + 1) == method.MetadataToken;
+					}
+				}
+			}
+			return called[method];
 		}
 
 		const int TabCount = 4;
@@ -415,6 +561,11 @@ namespace Host {
 							else if (call.Name == "GetComponent" && call.IsGenericMethod && (call.DeclaringType == typeof(GameObject) || call.DeclaringType == typeof(Component))) {
 								found.Add(new Asked { field = f, parent = f != null && parents == 1, component = call.GetGenericArguments()[0] });
 								break;
+							} else if (f != null && j == i + 5 && call.IsStatic && call.Module == m.Module) {
+								// handed to a method that asks it for a component (KHAWUIHelper.SetSpriteGrayForScroll(b, goIcon))
+								foreach (Type c in askedOfLast(call))
+									found.Add(new Asked { field = f, component = c });
+								break;
 							} else if (call.Name != "get_gameObject" && call.Name != "get_transform")
 								break;
 						}
@@ -431,6 +582,61 @@ namespace Host {
 				}
 			}
 			return found;
+		}
+
+		/// <summary>
+		/// The components a static method asks of its last parameter, a GameObject: ldarg of it, then
+		/// GetComponent&lt;T&gt;().
+		/// </summary>
+		static List<Type> askedOfLast(MethodBase method) {
+			List<Type> found = new List<Type>();
+			ParameterInfo[] p = method.GetParameters();
+			byte[] il = method.GetMethodBody()?.GetILAsByteArray();
+			if (p.Length == 0 || p[p.Length - 1].ParameterType != typeof(GameObject))
+				return found;
+			int arg = p.Length - 1;
+			for (int i = 0; il != null && i + 7 <= il.Length; i++) {
+				int next = arg <= 3 && il[i] == Ldarg0 + arg ? i + 1 : il[i] == LdargS && il[i + 1] == arg ? i + 2 : -1;
+				if (next < 0 || il[next] != Call && il[next] != Callvirt)
+					continue;
+				try {
+					MethodBase call = method.Module.ResolveMethod(BitConverter.ToInt32(il, next + 1));
+					if (call.Name == "GetComponent" && call.IsGenericMethod && call.DeclaringType == typeof(GameObject) && !found.Contains(call.GetGenericArguments()[0]))
+						found.Add(call.GetGenericArguments()[0]);
+				} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+					// not an instruction start
+				}
+			}
+			return found;
+		}
+
+		const int GridLine = 4;
+
+		/// <summary>
+		/// A control whose code counts its grid's rows by its maxPerLine (_rowCount = count / grid.maxPerLine)
+		/// lays its cards out in lines: each grid its fields name has GridLine cards to a line.
+		/// </summary>
+		static void lines(Control ctrl) {
+			FieldInfo maxPerLine = typeof(UIGrid).GetField(nameof(UIGrid.maxPerLine));
+			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
+				bool reads = false;
+				foreach (MethodBase m in t.GetMethods(Members)) {
+					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+					for (int i = 0; il != null && i + 5 <= il.Length && !reads; i++) {
+						try {
+							reads = il[i] == Ldfld && m.Module.ResolveField(BitConverter.ToInt32(il, i + 1)) == maxPerLine;
+						} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+							// not an instruction start
+						}
+					}
+				}
+				foreach (FieldInfo f in reads ? t.GetFields(Members) : new FieldInfo[0]) {
+					object value = f.GetValue(ctrl);
+					UIGrid grid = (value as GameObject ?? (value as Component)?.gameObject)?.GetComponent<UIGrid>();
+					if (grid != null && grid.maxPerLine == 0)
+						grid.maxPerLine = GridLine;
+				}
+			}
 		}
 
 		/// <summary>
@@ -468,8 +674,9 @@ namespace Host {
 			return found;
 		}
 
-		const byte LdcI4_0 = 0x16, LdcI4_8 = 0x1E, LdcI4S = 0x1F, LdelemRef = 0x9A;
-		const byte Ldfld = 0x7B, Stfld = 0x7D, Ldarg0 = 0x02, Call = 0x28, Callvirt = 0x6F;
+		const byte LdcI4_0 = 0x16, LdcI4_8 = 0x1E, LdcI4S = 0x1F, LdelemRef = 0x9A, Sub = 0x59;
+		const byte Ldfld = 0x7B, Stfld = 0x7D, Ldarg0 = 0x02, LdargS = 0x0E, Call = 0x28, Callvirt = 0x6F;
+		const byte Ceq = 0x01, Beq = 0x3B, BeqS = 0x2E, BneUn = 0x40, BneUnS = 0x33;
 
 		/// <summary>
 		/// The engine's rule for the object a field names: less leading '_' and its lower-case prefix

@@ -26,8 +26,6 @@ namespace local
     {
         public static Loader instance = null;
 
-        public LoaderState state;
-
         /// <summary>
         /// Null until SetLoggedInState is first called.
         /// </summary>
@@ -41,7 +39,6 @@ namespace local
 
         void Start()
         {
-            state = LoaderState.TryLogin;
             MyConn.instance();
         }
 
@@ -55,7 +52,6 @@ namespace local
 
         void OnApplicationQuit()
         {
-            state = LoaderState.Logout;
             MyConn.Shutdown();
         }
 
@@ -71,7 +67,6 @@ namespace local
             settings.ServerId = serverId;
             settings.GlobalId = globalId;
             settings.Token = token;
-            state = LoaderState.Login;
             Debug.Log(string.Format("Loader: logged in to server {0} as {1}", serverId, globalId));
         }
     }

@@ -1,5 +1,5 @@
 // Replacement for the NGUI kit (outside code that is not served): EventDelegate, a call kept in the lists a
-// widget fires (a toggle's onChange, a tween's onFinished, an input's onSubmit). It is either a callback
+// widget fires (a toggle's onChange, a tween's onFinished, a bar's onChange). It is either a callback
 // given by code, or a method named on a target script with its arguments, which is saved with the object
 // (as a prefab holds it) so that a copy calls the same method on the copy.
 using System;

@@ -1,5 +1,5 @@
-// Replacement for the NGUI kit (outside code that is not served): NGUITools (making and switching UI
-// objects) and NGUIMath (the kit's geometry helpers).
+// Replacement for the NGUI kit (outside code that is not served): NGUITools (switching UI objects) and
+// NGUIMath (the kit's geometry helpers).
 using UnityEngine;
 
 public static class NGUITools {
@@ -7,33 +7,6 @@ public static class NGUITools {
 		if (go != null) {
 			go.SetActive(state);
 		}
-	}
-
-	/// <summary>A new empty object under parent, on its layer, at the parent's origin.</summary>
-	public static GameObject AddChild(GameObject parent) {
-		GameObject go = new GameObject();
-		attach(parent, go);
-		return go;
-	}
-
-	/// <summary>A copy of prefab under parent, on its layer, at the parent's origin.</summary>
-	public static GameObject AddChild(GameObject parent, GameObject prefab) {
-		GameObject go = Object.Instantiate(prefab);
-		go.name = prefab.name;
-		attach(parent, go);
-		return go;
-	}
-
-	static void attach(GameObject parent, GameObject go) {
-		if (parent == null) {
-			return;
-		}
-		Transform t = go.transform;
-		t.SetParent(parent.transform, false);
-		t.localPosition = Vector3.zero;
-		t.localRotation = Quaternion.identity;
-		t.localScale = Vector3.one;
-		go.layer = parent.layer;
 	}
 }
 

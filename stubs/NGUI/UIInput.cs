@@ -1,6 +1,6 @@
 // Replacement for the NGUI kit (outside code that is not served): UIProgressBar and UISlider (a value from 0
-// to 1, in numberOfSteps steps when set) and UIInput (a text field: its value, shown on its label, focus and
-// submit).
+// to 1, in numberOfSteps steps when set) and UIInput (a text field: its value, shown on its label, and its
+// focus).
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -57,14 +57,10 @@ public class UISlider : UIProgressBar {
 }
 
 public class UIInput : MonoBehaviour {
-	/// <summary>The input whose onSubmit delegates are running.</summary>
-	public static UIInput current;
-
 	/// <summary>The input that has the focus (at most one).</summary>
 	public static UIInput selection;
 
 	public bool selectAllTextOnFocus = true;
-	public List<EventDelegate> onSubmit = new List<EventDelegate>();
 
 	[SerializeField] string mValue = "";
 	// The label the typed text is shown on, set by the prefab; kept as Object so the engine's prefab
@@ -102,19 +98,6 @@ public class UIInput : MonoBehaviour {
 
 	public void RemoveFocus() {
 		isSelected = false;
-	}
-
-	/// <summary>Runs onSubmit, as the player's Enter does, with current set to this input.</summary>
-	public void Submit() {
-		if (current != null) {
-			return;
-		}
-		current = this;
-		try {
-			EventDelegate.Execute(onSubmit);
-		} finally {
-			current = null;
-		}
 	}
 
 	void OnDisable() {

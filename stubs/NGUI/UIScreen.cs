@@ -16,11 +16,6 @@ public static class UIScreen {
 		return sb.ToString();
 	}
 
-	/// <summary>Writes Describe(root) to the standard output.</summary>
-	public static void Print(GameObject root) {
-		System.Console.Write(Describe(root));
-	}
-
 	static void describe(Transform t, string path, StringBuilder sb) {
 		StringBuilder line = new StringBuilder();
 		UILabel label = t.GetComponent<UILabel>();

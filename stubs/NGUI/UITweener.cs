@@ -15,15 +15,6 @@ public abstract class UITweener : MonoBehaviour {
 	float mFactor;
 	bool mForward = true;
 
-	/// <summary>How far the tween has gone, 0 (from) to 1 (to).</summary>
-	public float tweenFactor {
-		get { return mFactor; }
-		set {
-			mFactor = Mathf.Clamp01(value);
-			OnUpdate(mFactor);
-		}
-	}
-
 	void Update() {
 		float step = duration > 0f ? Time.unscaledDeltaTime / duration : 1f;
 		mFactor += mForward ? step : -step;

@@ -128,37 +128,21 @@ namespace UnityEngine {
     }
 
     public enum RuntimePlatform {
-        OSXEditor = 0,
-        OSXPlayer = 1,
         WindowsPlayer = 2,
-        WindowsEditor = 7,
-        IPhonePlayer = 8,
-        Android = 11,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
-        WebGLPlayer = 17
+        LinuxPlayer = 13
     }
 
     public enum ColorSpace {
-        Uninitialized = -1,
-        Gamma = 0,
-        Linear = 1
+        Gamma = 0
     }
 
     public enum SystemLanguage {
-        Afrikaans, Arabic, Basque, Belarusian, Bulgarian, Catalan, Chinese, Czech, Danish, Dutch, English,
-        Estonian, Faroese, Finnish, French, German, Greek, Hebrew, Hungarian, Icelandic, Indonesian, Italian,
-        Japanese, Korean, Latvian, Lithuanian, Norwegian, Polish, Portuguese, Romanian, Russian,
-        SerboCroatian, Slovak, Slovenian, Spanish, Swedish, Thai, Turkish, Ukrainian, Vietnamese,
-        ChineseSimplified, ChineseTraditional, Unknown
+        English = 10
     }
 
     public enum KeyCode {
-        None = 0,
-        Backspace = 8,
         Tab = 9,
         Return = 13,
-        Escape = 27,
-        Space = 32
+        Escape = 27
     }
 }

@@ -2,7 +2,8 @@ namespace dalbelix.data.model
 {
     /// <summary>
     /// Army.MissionType values by what the map and notifications do with them; the numbers are the
-    /// server's mission numbers of ArmyHelper.MISSION_TYPE_*. Case labels of one switch, so distinct.
+    /// server's mission numbers of ArmyHelper.MISSION_TYPE_*. All but BACK_FROM_DUNGEON are case labels
+    /// of one switch, so distinct.
     /// </summary>
     public static class MissionType
     {

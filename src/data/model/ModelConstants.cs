@@ -15,20 +15,18 @@ namespace dalbelix.data.model
     }
 
     /// <summary>
-    /// Values of Army.MissionType and Army.SendMissionType, the same numbers as ArmyHelper's
-    /// MISSION_TYPE_* constants (ATTACK, DEFENCE, COMEBACK, SCOUTING, ATTACK_FIELD, FOUND_CAMP,
-    /// ATTACK_MONSTER, ATTACK_HYBRIDE).
+    /// Values of Army.MissionType and Army.SendMissionType: ArmyHelper's MISSION_TYPE_* constants.
     /// </summary>
     public partial struct Army
     {
-        public const int MissionAttack = 1;
-        public const int MissionDefence = 3;
-        public const int MissionComeback = 4;
-        public const int MissionReconnaissance = 5;
-        public const int MissionCapture = 6;
-        public const int MissionCamp = 9;
-        public const int MissionBarbarian = 10;
-        public const int MissionVisitRC = 11;
+        public const int MissionAttack = ArmyHelper.MISSION_TYPE_ATTACK;
+        public const int MissionDefence = ArmyHelper.MISSION_TYPE_DEFENCE;
+        public const int MissionComeback = ArmyHelper.MISSION_TYPE_COMEBACK;
+        public const int MissionReconnaissance = ArmyHelper.MISSION_TYPE_SCOUTING;
+        public const int MissionCapture = ArmyHelper.MISSION_TYPE_ATTACK_FIELD;
+        public const int MissionCamp = ArmyHelper.MISSION_TYPE_FOUND_CAMP;
+        public const int MissionBarbarian = ArmyHelper.MISSION_TYPE_ATTACK_MONSTER;
+        public const int MissionVisitRC = ArmyHelper.MISSION_TYPE_ATTACK_HYBRIDE;
 
         public static class Mission
         {
@@ -40,12 +38,12 @@ namespace dalbelix.data.model
     }
 
     /// <summary>
-    /// Vip.FType values, the same as VipExt's VIP_TYPE_* constants.
+    /// Vip.FType values: VipExt's VIP_TYPE_* constants.
     /// </summary>
     public partial struct Vip
     {
-        public const int FTypeFor = 1;
-        public const int FTypePrestige = 2;
+        public const int FTypeFor = VipExt.VIP_TYPE_SIMPLE;
+        public const int FTypePrestige = VipExt.VIP_TYPE_PRESTIGE;
     }
 
     /// <summary>

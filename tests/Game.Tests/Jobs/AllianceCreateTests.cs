@@ -14,6 +14,7 @@ namespace Game.Tests.Jobs
         public void CreateSendsTheTypedNameAndEmblem()
         {
             game.Click("AllianceButton");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("AllianceCreateControl_instance1/AllianceNameInput")), game.Screen());
             game.Type("AllianceCreateControl_instance1/AllianceNameInput", "Iron Pact");
             game.Click("AllianceCreateControl_instance1/LogoArrowUp");
             game.Click("AllianceCreateControl_instance1/CreateClanButton");

@@ -1,0 +1,34 @@
+using dalbelix.controllers;
+using Game.Tests.Jobs;
+using UnityEngine;
+using Xunit;
+
+namespace Game.Tests.Market
+{
+    /// <summary>J28: the market's sell tab offers the chosen amount of a resource for silver (TRADE_MAKE_LOT 130).</summary>
+    [Collection("Game")]
+    public class MarketTests
+    {
+        readonly GameFixture game;
+
+        public MarketTests(GameFixture game) { this.game = game; }
+
+        [Fact]
+        public void SellTabMakesALot()
+        {
+            // a tap on the market 3009 (type 11); its sell tab is the third of its strip
+            CityMapController city = CityMapController.getInstance();
+            game.Tap(city.touchController, city.transform.TransformPoint(city.getObjectPositionByCityBuildingId(3009).Pos));
+            game.Run(0); // the frame its tabs start in
+            game.Click("TabsMarket/Tabs_4");
+            Assert.Contains("MarketSellWindow/TaxCountLabel: label \"10%\"", game.Screen());
+
+            // the fuel slider dragged half way: 400 of the 800 fuel (stone), at the lowest price of 0.1 silver each
+            GameObject.Find("SliderFuel").GetComponent<UISlider>().value = 0.5f;
+            game.Click("MarketSellWindow/MakeLotButton");
+            Assert.True(game.ServerSaid("wrapper 130 "), game.Printed());
+            Assert.Matches(@"wrapper 130 \(.*\): 2001 \| null \| \{""require"":\{""silver"":40\},""offer"":\{""stone"":400\}\}\r?\n", game.Printed());
+            game.Click("BuildingInfoControl_instance1/ControlCloseButton");
+        }
+    }
+}
