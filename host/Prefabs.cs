@@ -14,11 +14,13 @@
 // The controls a control finds among its registered controls (getRegisteredControls()[0].GetComponent<
 // ScienceInfoWindow>()) are registered children, a window among them hidden; a list the code reads at fixed
 // places (tabs[11]) holds items up to there, one read at a level's place (VipNums[vip.Level - 1]) an item
-// per level, an item read right after the code shows an object (its tab
-// strip) inside it; a registered window whose public SetWindow() no code calls is set up (onChange) and
-// shown (UIToggledObjects) by the toggle the code switches on for the tab number it shows the window for;
-// a [Serializable] holder of references gets its objects; a control that is a toggle tells
-// OnControlToggle of itself, or of its parent, of its change. A button is
+// per level, one read at a loop's index (Slots[i] with i < 6) items up to the loop's bound, an item read
+// right after the code shows an object (its tab strip) inside it; a registered window whose public
+// SetWindow() no code calls is set up (onChange) and shown (UIToggledObjects) by the toggle the code
+// switches on for the tab number it shows the window for; a [Serializable] holder of references (a field,
+// or an item of such a list) gets its objects, a holder inside it (a Record of Common) its own under an
+// object named after its field; a control that is a toggle tells OnControlToggle of itself, or of its
+// parent, of its change. A button is
 // a sprite too; a public Control field the code never sets is a child like a serialized one; an input with
 // no label of its own shows its text on the control's label named with Output for Input
 // (ColliderInputNameLabel: OutputNameLabel); an object the code hands to a method that asks it for a
@@ -240,9 +242,10 @@ namespace Host {
 
 		/// <summary>
 		/// Each empty serialized list or array of components or objects that the code reads at fixed places
-		/// (tabs[11].value = true), or at a level's place (VipNums[vip.Level - 1]: one item per level), holds
-		/// items up to the highest place read: children named after the field and the place ("Tabs_11"),
-		/// carrying the component. An item the code reads right after it shows an
+		/// (tabs[11].value = true), at a level's place (VipNums[vip.Level - 1]: one item per level), or at a
+		/// loop's index (for (i = 0; i < 6; i++) Slots[i]: up to the bound), holds items up to the highest place
+		/// read: children named after the field and the place ("Tabs_11"), carrying the component, or for a
+		/// [Serializable] holder class, a holder whose objects are under that child. An item the code reads right after it shows an
 		/// object of the control (goTabsMarket.SetActive(true); tabs[2]...) is inside that object, its tab strip.
 		/// </summary>
 		static void indexed(GameObject go, Control ctrl) {
@@ -253,6 +256,8 @@ namespace Host {
 					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
 					GameObject shown = null;
 					FieldInfo list = null;
+					Dictionary<int, int> bounds = new Dictionary<int, int>();
+					List<KeyValuePair<FieldInfo, int>> looped = new List<KeyValuePair<FieldInfo, int>>();
 					for (int i = 0; il != null && i + 7 <= il.Length; i++) {
 						try {
 							// a list read at a level's place (VipNums[vip.Level - 1]) holds one item per level
@@ -266,8 +271,26 @@ namespace Host {
 						} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
 							// not an instruction start
 						}
+						// a loop's bound on its index (i < 6: ldloc i, ldc.i4.6, clt or blt)
+						int local = il[i] >= Ldloc0 && il[i] <= Ldloc0 + 3 ? il[i] - Ldloc0 : il[i] == LdlocS ? il[i + 1] : -1;
+						int bound = local < 0 ? -1 : i + 3 <= il.Length ? constantAt(il, il[i] == LdlocS ? i + 2 : i + 1) : -1;
+						int after = bound < 0 ? -1 : (il[i] == LdlocS ? i + 2 : i + 1) + (il[i + (il[i] == LdlocS ? 2 : 1)] == LdcI4S ? 2 : 1);
+						if (bound > 0 && after + 2 <= il.Length && (il[after] == 0xFE && il[after + 1] == Clt || il[after] == Blt || il[after] == BltS))
+							bounds[local] = bound;
 						if (il[i] != Ldfld)
 							continue;
+						// a list read at a loop's index (Slots[i]) holds items up to the loop's bound
+						int index = il[i + 5] >= Ldloc0 && il[i + 5] <= Ldloc0 + 3 ? il[i + 5] - Ldloc0 : il[i + 5] == LdlocS ? il[i + 6] : -1;
+						if (index >= 0) {
+							try {
+								FieldInfo f = m.Module.ResolveField(BitConverter.ToInt32(il, i + 1));
+								if (read(m, il, il[i + 5] == LdlocS ? i + 7 : i + 6) && f.DeclaringType == t && (f.IsPublic || f.IsDefined(typeof(SerializeField)))
+								    && (f.GetValue(ctrl) as System.Collections.ICollection)?.Count == 0)
+									looped.Add(new KeyValuePair<FieldInfo, int>(f, index));
+							} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+								// not an instruction start
+							}
+						}
 						if (i + 11 <= il.Length && il[i + 5] == LdcI4_0 + 1 && il[i + 6] == Callvirt) {
 							try {
 								FieldInfo f = m.Module.ResolveField(BitConverter.ToInt32(il, i + 1));
@@ -294,17 +317,22 @@ namespace Host {
 							// not an instruction start
 						}
 					}
+					foreach (KeyValuePair<FieldInfo, int> l in looped) {
+						if (bounds.ContainsKey(l.Value) && (!highest.ContainsKey(l.Key) || highest[l.Key] < bounds[l.Value] - 1))
+							highest[l.Key] = bounds[l.Value] - 1;
+					}
 				}
 				foreach (KeyValuePair<FieldInfo, int> h in highest) {
 					FieldInfo f = h.Key;
 					Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
-					if (element != typeof(GameObject) && (!typeof(Component).IsAssignableFrom(element) || element.IsAbstract || typeof(Control).IsAssignableFrom(element)))
+					if (element != typeof(GameObject) && !isHolder(element) && (!typeof(Component).IsAssignableFrom(element) || element.IsAbstract || typeof(Control).IsAssignableFrom(element)))
 						continue;
 					Array items = Array.CreateInstance(element, h.Value + 1);
 					for (int i = 0; i <= h.Value; i++) {
 						GameObject strip;
 						GameObject item = child(strips.TryGetValue(f.Name + "_" + i, out strip) ? strip : go, objectName(childName(f.Name)) + "_" + i);
-						items.SetValue(element == typeof(GameObject) ? item : (object)item.AddComponent(element), i);
+						// an item of a [Serializable] holder class (EquipItemCard) has its objects under the item's object
+						items.SetValue(element == typeof(GameObject) ? item : isHolder(element) ? holder(t, element, item, item, null, 0) : (object)item.AddComponent(element), i);
 					}
 					f.SetValue(ctrl, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
 				}
@@ -326,38 +354,57 @@ namespace Host {
 
 		/// <summary>
 		/// Each serialized field of a [Serializable] class of the game (a holder of references, as
-		/// LinkedGameObjects) gets an instance, as Unity's serializer gives it, whose GameObject and component
-		/// fields name children of the control made by the engine's rule for a field, carrying what the
-		/// control's code asks of them.
+		/// LinkedGameObjects) gets an instance, as Unity's serializer gives it (see holder).
 		/// </summary>
 		static void holders(GameObject go, Control ctrl) {
 			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(Members)) {
-					Type h = f.FieldType;
-					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) || !h.IsClass || h.Assembly != typeof(Control).Assembly
-					    || !h.IsDefined(typeof(SerializableAttribute), false) || f.GetValue(ctrl) != null)
+					if (!f.IsPublic && !f.IsDefined(typeof(SerializeField)) || !isHolder(f.FieldType) || f.GetValue(ctrl) != null)
 						continue;
-					object holder = Activator.CreateInstance(h);
-					foreach (FieldInfo r in h.GetFields(BindingFlags.Instance | BindingFlags.Public)) {
-						Type rt = r.FieldType;
-						if (rt == typeof(GameObject))
-							r.SetValue(holder, child(go, childName(r.Name)));
-						else if (typeof(Component).IsAssignableFrom(rt) && !rt.IsAbstract && !typeof(Control).IsAssignableFrom(rt)) {
-							GameObject c = child(go, childName(r.Name));
-							r.SetValue(holder, c.GetComponent(rt) ?? c.AddComponent(rt));
-						}
-					}
-					// what the control's code asks of the holder's objects (linked.LinkVertical.GetComponent<UISprite>())
-					foreach (Asked asked in componentsAsked(t, h)) {
-						object value = asked.field?.GetValue(holder);
-						GameObject target = value as GameObject ?? (value as Component)?.gameObject;
-						if (target != null && !asked.parent && !asked.component.IsAbstract && !typeof(Control).IsAssignableFrom(asked.component)
-						    && typeof(Component).IsAssignableFrom(asked.component) && target.GetComponent(asked.component) == null)
-							target.AddComponent(asked.component);
-					}
-					f.SetValue(ctrl, holder);
+					f.SetValue(ctrl, holder(t, f.FieldType, go, null, childName(f.Name), 0));
 				}
 			}
+		}
+
+		static bool isHolder(Type h) {
+			return h.IsClass && h.Assembly == typeof(Control).Assembly && !typeof(Component).IsAssignableFrom(h) && h.IsDefined(typeof(SerializableAttribute), false);
+		}
+
+		const int MaxHolderNesting = 3;
+
+		/// <summary>
+		/// An instance of the holder class h whose GameObject and component fields name children of at made
+		/// by the engine's rule for a field, carrying what the control's code (of type t) and the holder's
+		/// own code ask of them (go.GetComponent&lt;UIButton&gt;()); a field of a nested holder class (a
+		/// Record of Common) gets its own instance, its objects under a child of own, the holder's object
+		/// (made when first needed as the child name of at), named after the field.
+		/// </summary>
+		static object holder(Type t, Type h, GameObject at, GameObject own, string name, int nesting) {
+			object made = Activator.CreateInstance(h);
+			foreach (FieldInfo r in h.GetFields(BindingFlags.Instance | BindingFlags.Public)) {
+				Type rt = r.FieldType;
+				if (rt == typeof(GameObject))
+					r.SetValue(made, child(at, childName(r.Name)));
+				else if (typeof(Component).IsAssignableFrom(rt) && !rt.IsAbstract && !typeof(Control).IsAssignableFrom(rt)) {
+					GameObject c = child(at, childName(r.Name));
+					r.SetValue(made, c.GetComponent(rt) ?? c.AddComponent(rt));
+				} else if (nesting < MaxHolderNesting && isHolder(rt) && r.GetValue(made) == null) {
+					own = own ?? child(at, name);
+					GameObject nested = child(own, childName(r.Name));
+					r.SetValue(made, holder(t, rt, nested, nested, null, nesting + 1));
+				}
+			}
+			// what the control's code asks of the holder's objects (linked.LinkVertical.GetComponent<UISprite>()), and its own code
+			List<Asked> asks = componentsAsked(t, h);
+			asks.AddRange(componentsAsked(h));
+			foreach (Asked asked in asks) {
+				object value = asked.field?.GetValue(made);
+				GameObject target = value as GameObject ?? (value as Component)?.gameObject;
+				if (target != null && !asked.parent && !asked.component.IsAbstract && !typeof(Control).IsAssignableFrom(asked.component)
+				    && typeof(Component).IsAssignableFrom(asked.component) && target.GetComponent(asked.component) == null)
+					target.AddComponent(asked.component);
+			}
+			return made;
 		}
 
 		/// <summary>
@@ -677,6 +724,14 @@ namespace Host {
 		const byte LdcI4_0 = 0x16, LdcI4_8 = 0x1E, LdcI4S = 0x1F, LdelemRef = 0x9A, Sub = 0x59;
 		const byte Ldfld = 0x7B, Stfld = 0x7D, Ldarg0 = 0x02, LdargS = 0x0E, Call = 0x28, Callvirt = 0x6F;
 		const byte Ceq = 0x01, Beq = 0x3B, BeqS = 0x2E, BneUn = 0x40, BneUnS = 0x33;
+		const byte Ldloc0 = 0x06, LdlocS = 0x11, Clt = 0x04, Blt = 0x3F, BltS = 0x32;
+
+		/// <summary>
+		/// The constant an ldc.i4.0 to ldc.i4.8 or ldc.i4.s at i pushes, or -1.
+		/// </summary>
+		static int constantAt(byte[] il, int i) {
+			return il[i] >= LdcI4_0 && il[i] <= LdcI4_8 ? il[i] - LdcI4_0 : il[i] == LdcI4S && i + 1 < il.Length ? il[i + 1] : -1;
+		}
 
 		/// <summary>
 		/// The engine's rule for the object a field names: less leading '_' and its lower-case prefix
