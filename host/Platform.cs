@@ -1,6 +1,6 @@
 // The start (host): the platform side of the game (the web page or the phone app that hosts it), as the
 // game reaches it through synelix.ExternalInterface. "Login" answers with a session token of the player's
-// account that names the server to connect to and the language; the other services (push, account
+// account (the platform's user, or the one named) that names the server to connect to and the language; the other services (push, account
 // binding) are not here and answer with an error.
 using System;
 using dalbelix.communication;
@@ -14,10 +14,10 @@ namespace Host {
 
 		/// <summary>
 		/// Registers the handler. serverUrl is the WebSocket address of the game server, language a
-		/// locale such as "en_US".
+		/// locale such as "en_US", user the account's user (null: the one running the program).
 		/// </summary>
-		public static void Register(string serverUrl, string language) {
-			string token = LoginToken(serverUrl, language);
+		public static void Register(string serverUrl, string language, string user = null) {
+			string token = LoginToken(serverUrl, language, user);
 			synelix.ExternalInterface.SetHandler(delegate(string method, object args, Action<int, string> callback, bool async) {
 				int code = method == "Login" ? 0 : ErrorNotAvailable;
 				string answer = code == 0 ? token : null;
@@ -32,12 +32,12 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// A Login token of the account of the user running the program; the server answers it with the
-		/// token of the game session.
+		/// A Login token of the account of the given user (null: the user running the program); the
+		/// server answers it with the token of the game session.
 		/// </summary>
-		public static string LoginToken(string serverUrl, string language) {
+		public static string LoginToken(string serverUrl, string language, string user = null) {
 			JObject token = new JObject {
-				{ "sub", Environment.UserName },
+				{ "sub", user ?? Environment.UserName },
 				{ "token_type", (int)SessionTokenType.Login },
 				{ "server_urls", new JArray(serverUrl) },
 				{ "lang", language }

@@ -1,21 +1,26 @@
 // The start (host): the player at the screen. Runs the engine's frames and carries out the player's lines:
 // "click NAME-OR-PATH" (the button or toggle gets OnClick), "type NAME-OR-PATH TEXT" (the text goes into
-// the UIInput), "screen" (the visible UI and its buttons), "wait SECONDS" (frames go on), "quit".
+// the UIInput), "slide NAME-OR-PATH VALUE" (the slider is dragged to VALUE, 0..1), "tap X Y" (the pointer
+// is pressed and released on tile X Y of the map shown), "key KEY" (the key is pressed for one frame:
+// escape, return, tab), "screen" (the visible UI and its buttons), "wait SECONDS" (frames go on), "quit".
 // NAME-OR-PATH is an object's name or the end of its path under "UI Root"; of several visible matches the
-// last one, the one drawn on top, is taken.
+// one drawn on top is taken, as NGUI's camera does: the highest sorting order, then depth, of its panel.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Text;
 using System.Threading;
+using dalbelix.animation;
 using dalbelix.components;
+using dalbelix.controllers;
 using UnityEngine;
 
 namespace Host {
 	public class Player {
 		public const int FrameMilliseconds = 16;
-		public const string Usage = "click NAME-OR-PATH | type NAME-OR-PATH TEXT | screen | wait SECONDS | quit";
+		public const string Usage = "click NAME-OR-PATH | type NAME-OR-PATH TEXT | slide NAME-OR-PATH VALUE | tap X Y | key KEY | screen | wait SECONDS | quit";
 
 		readonly Scene scene;
 		readonly TextWriter output;
@@ -32,7 +37,9 @@ namespace Host {
 			string[] words = line.Trim().Split(new[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
 			if (words.Length == 0)
 				return true;
-			float seconds;
+			float seconds, value;
+			int x, y;
+			KeyCode key;
 			switch (words[0]) {
 				case "click" when words.Length >= 2:
 					// As NGUI's camera does: OnClick to every script of the object clicked.
@@ -44,6 +51,18 @@ namespace Host {
 					UIInput input = find<UIInput>(words[1], c => true);
 					if (input != null)
 						input.value = words[2];
+					break;
+				case "slide" when words.Length == 3 && float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out value):
+					// As NGUI's drag does: the slider's value is set and its onChange is run.
+					UISlider slider = find<UISlider>(words[1], c => true);
+					if (slider != null)
+						slider.value = value;
+					break;
+				case "tap" when words.Length == 3 && int.TryParse(words[1], out x) && int.TryParse(words[2], out y):
+					tap(x, y);
+					break;
+				case "key" when words.Length == 2 && Enum.TryParse(words[1], true, out key):
+					Input.PressKey(key);
 					break;
 				case "screen" when words.Length == 1:
 					// A blank line ends each screen.
@@ -93,16 +112,52 @@ namespace Host {
 			return sb.ToString();
 		}
 
+		/// <summary>
+		/// The press and release of the pointer on the centre of tile x y of the map shown (the world map's
+		/// tiles as its coordinate labels name them, or the city's), one frame apart, as the engine's input
+		/// gives them to the map's TouchController.
+		/// </summary>
+		void tap(int x, int y) {
+			TouchController touch;
+			Vector3 world;
+			if (GameController.CurrentMode == GameMode.Map) {
+				GlobalMapController map = GlobalMapController.getInstance();
+				touch = map.GetComponent<TouchController>();
+				world = map.transform.TransformPoint(MapObjectsCollection.MapTileCenter(x, y));
+			} else {
+				CityMapController city = CityMapController.getInstance();
+				touch = city.touchController;
+				world = city.transform.TransformPoint(CityMapController.TileToPixel(new Vector2(x, y)));
+			}
+			// The inverse of the map camera's view: it sees twice its size from the bottom of the screen to the top.
+			float pixel = 2f * touch.MapCamera.orthographicSize / Screen.height;
+			Vector3 at = new Vector3(Screen.width / 2f + (world.x - touch.CameraWorldPosition.x) / pixel,
+				Screen.height / 2f + (world.y - touch.CameraWorldPosition.y) / pixel);
+			Input.mousePosition = at;
+			Input.SetMouseButton(0, true);
+			Run(0f);
+			Input.SetMouseButton(0, false);
+		}
+
 		T find<T>(string nameOrPath, Predicate<T> kind) where T : Behaviour {
 			T found = null;
 			foreach (T c in visible<T>().FindAll(kind)) {
 				string p = path(c.transform);
-				if (c.name == nameOrPath || p == nameOrPath || p.EndsWith("/" + nameOrPath))
+				if ((c.name == nameOrPath || p == nameOrPath || p.EndsWith("/" + nameOrPath)) && (found == null || drawnOrder(c).CompareTo(drawnOrder(found)) >= 0))
 					found = c;
 			}
 			if (found == null)
-				output.WriteLine("nothing visible to {0} named \"{1}\"", typeof(T) == typeof(UIInput) ? "type in" : "click", nameOrPath);
+				output.WriteLine("nothing visible to {0} named \"{1}\"", typeof(T) == typeof(UIInput) ? "type in" : typeof(T) == typeof(UISlider) ? "slide" : "click", nameOrPath);
 			return found;
+		}
+
+		/// <summary>
+		/// Where NGUI draws an object: by its panel's sorting order, then the panel's depth (of equals,
+		/// the later in the tree is drawn over the earlier).
+		/// </summary>
+		static (int, int) drawnOrder(Component c) {
+			UIPanel panel = c.GetComponentInParent<UIPanel>();
+			return panel != null ? (panel.sortingOrder, panel.depth) : (int.MinValue, int.MinValue);
 		}
 
 		List<T> visible<T>() where T : Behaviour {

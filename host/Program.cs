@@ -1,6 +1,7 @@
-// The start (host): the program that does Unity's part for the game. `host --server URL [--lang LOCALE]`
-// builds the scene, answers the game's platform calls (the login token names URL, the WebSocket address of
-// the game server, and the language, en_US unless given), wakes the scene and runs its frames, and carries
+// The start (host): the program that does Unity's part for the game. `host --server URL [--lang LOCALE]
+// [--user NAME]` builds the scene, answers the game's platform calls (the login token names URL, the
+// WebSocket address of the game server, the language, en_US unless given, and the account's user, the one
+// running the program unless given), wakes the scene and runs its frames, and carries
 // out the player's lines from standard input (Player.Usage) until "quit" or the end of the input. The
 // screen goes to standard output, the player log (the engine's Debug) to standard error.
 using System;
@@ -12,15 +13,17 @@ using UnityEngine;
 namespace Host {
 	public static class Program {
 		public static int Main(string[] args) {
-			string server = null, language = "en_US";
+			string server = null, language = "en_US", user = null;
 			for (int i = 0; i + 1 < args.Length; i += 2) {
 				if (args[i] == "--server")
 					server = args[i + 1];
 				else if (args[i] == "--lang")
 					language = args[i + 1];
+				else if (args[i] == "--user")
+					user = args[i + 1];
 			}
 			if (string.IsNullOrEmpty(server)) {
-				Console.Error.WriteLine("usage: host --server ws://HOST:PORT/ [--lang LOCALE]");
+				Console.Error.WriteLine("usage: host --server ws://HOST:PORT/ [--lang LOCALE] [--user NAME]");
 				return 2;
 			}
 			TextWriter screen = Console.Out;
@@ -36,7 +39,7 @@ namespace Host {
 			reader.IsBackground = true;
 			reader.Start();
 
-			Platform.Register(server, language);
+			Platform.Register(server, language, user);
 			Scene scene = new Scene();
 			Player player = new Player(scene, screen);
 			scene.Load();

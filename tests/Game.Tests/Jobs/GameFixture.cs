@@ -69,7 +69,7 @@ namespace Game.Tests.Jobs
         }
 
         /// <summary>A player line and a frame after it; fails when its target is not on the screen.</summary>
-        void Do(string line)
+        public void Do(string line)
         {
             said.GetStringBuilder().Clear();
             player.Execute(line);
