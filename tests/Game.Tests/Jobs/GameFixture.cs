@@ -31,7 +31,15 @@ namespace Game.Tests.Jobs
         public readonly Scene scene;
         public readonly Player player;
 
-        public GameFixture()
+        public GameFixture() : this("en_US", null)
+        {
+        }
+
+        /// <summary>
+        /// The game logged in with the language (a locale such as "de_DE") as the user, the login name of one
+        /// of the stand-in's players (null: its first player).
+        /// </summary>
+        internal GameFixture(string language, string user)
         {
             ResetGame();
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -39,7 +47,7 @@ namespace Game.Tests.Jobs
             port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             ScSocket.wsFactory = new WsClientFactory();
-            Platform.Register(string.Format("ws://127.0.0.1:{0}/", port), "en_US");
+            Platform.Register(string.Format("ws://127.0.0.1:{0}/", port), language);
             scene = new Scene();
             player = new Player(scene, said);
             scene.Load();
@@ -49,6 +57,12 @@ namespace Game.Tests.Jobs
             StartServer();
             Assert.True(RunUntil(() => GameController.CurrentMode == GameMode.City && GameState.selfCityId > 0
                 && Screen().Contains(GameState.selfCity.Name), 60), Printed() + Screen());
+            if (user != null && GameState.selfUser.Login != user)
+            {
+                string login = GameState.selfUser.Login;
+                Dispose();
+                Assert.Fail("logged in as " + login + ", not " + user);
+            }
         }
 
         /// <summary>Starts a stand-in server (again) on the fixture's port.</summary>
@@ -158,6 +172,8 @@ namespace Game.Tests.Jobs
             QuestEventHandler.questConditionBlocks.Clear();
             QuestEventHandler.allFunctions.Clear();
             QuestEventHandler.questById.Clear();
+            // A login adds its player's quests to those of the login before (the tutorial's are among them).
+            GameState.userQuestsList.Clear();
             // The store opens once, with the SKUs of the market of that time.
             SetStatic(typeof(synelix.MyIAPManager), "_instance", null);
             // The map's art catalogue is made once.
