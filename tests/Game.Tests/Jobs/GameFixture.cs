@@ -47,7 +47,7 @@ namespace Game.Tests.Jobs
             port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             ScSocket.wsFactory = new WsClientFactory();
-            Platform.Register(string.Format("ws://127.0.0.1:{0}/", port), language);
+            Platform.Register(string.Format("ws://127.0.0.1:{0}/", port), language, user);
             scene = new Scene();
             player = new Player(scene, said);
             scene.Load();
