@@ -54,13 +54,14 @@ namespace Host {
 		const int MaxNesting = 2;
 
 		static Control build(Type type, GameObject holder) {
-			GameObject go = new GameObject(type.Name);
+			// Named as the code compares a control's name, where it does ("AssistantBig"), else by its type.
+			GameObject go = new GameObject(comparedNames().Find(n => n + "Control" == type.Name) ?? type.Name);
 			go.transform.SetParent(holder.transform, false);
 			// Saved inactive: an instance wakes when ShowControl activates it, once Controls has linked it.
 			go.SetActive(false);
 			go.AddComponent<UIPanel>();
 			Control ctrl = (Control)go.AddComponent(type);
-			ctrl.initialize(type.Name);
+			ctrl.initialize(go.name);
 			fill(go, ctrl, 0);
 			toggled(ctrl, null);
 			return ctrl;
@@ -102,8 +103,10 @@ namespace Host {
 						f.SetValue(ctrl, part(child(go, childName(f.Name)), f.FieldType, ctrl, nesting));
 				}
 				foreach (Type r in nesting < MaxNesting ? registered(t) : new List<Type>()) {
-					if (!ctrl.getRegisteredControls().Exists(r.IsInstanceOfType)) {
-						Control registered = part(child(go, r.Name), r, ctrl, nesting);
+					// one per column where the code reads them at a column's place, named as Unity names copies
+					for (int i = ctrl.getRegisteredControls().FindAll(r.IsInstanceOfType).Count; i < (readAtColumn(t) ? Columns : 1); i++) {
+						string name = i > 0 ? r.Name + " (" + i + ")" : comparedNames().Find(n => n.StartsWith(r.Name + " (", StringComparison.Ordinal)) ?? r.Name;
+						Control registered = part(child(go, name), r, ctrl, nesting);
 						// a window waits hidden for the code to show it
 						registered.gameObject.SetActive(registered.getType() != ControlType.Window);
 						ctrl.getRegisteredControls().Add(registered);
@@ -121,22 +124,123 @@ namespace Host {
 			}
 			if (nesting < MaxNesting)
 				pages(ctrl);
+			childrenRead(ctrl, nesting);
 			lines(ctrl);
 			foreach (UIInput input in go.GetComponentsInChildren<UIInput>(true)) {
 				if (input.label == null)
 					input.label = outputLabel(go, input.name);
 			}
-			// A slider tells its change to the control's On<slider>ValueChange() (SliderFuel: OnSliderFuelValueChange).
+			// A slider tells its change to the control's On<slider>ValueChange(): the slider whose value it reads
+			// (OnSliderMoneyValueChange: goSliderCost.GetComponent<UISlider>().value), else the slider of its name
+			// (SliderFuel: OnSliderFuelValueChange).
 			for (Type t = type; t != typeof(Control); t = t.BaseType) {
 				foreach (MethodInfo m in t.GetMethods(Members)) {
 					if (!m.IsPublic || m.GetParameters().Length != 0 || !m.Name.StartsWith("On") || !m.Name.EndsWith(ValueChange))
 						continue;
 					string slider = m.Name.Substring(2, m.Name.Length - 2 - ValueChange.Length);
+					UIProgressBar joined = barRead(ctrl, m);
 					foreach (UIProgressBar bar in go.GetComponentsInChildren<UIProgressBar>(true)) {
-						if (bar.name == slider) {
-							EventDelegate.Add(bar.onChange, new EventDelegate(ctrl, m.Name));
-							break;
-						}
+						if (joined == null && bar.name == slider)
+							joined = bar;
+					}
+					if (joined != null)
+						EventDelegate.Add(joined.onChange, new EventDelegate(ctrl, m.Name));
+				}
+			}
+			inside(go, ctrl);
+			hiddenAtFirst(go, ctrl);
+		}
+
+		/// <summary>
+		/// The bar whose value method reads: ldfld of a field, GetComponent&lt;UISlider&gt;(), get_value.
+		/// </summary>
+		static UIProgressBar barRead(Control ctrl, MethodInfo method) {
+			byte[] il = method.GetMethodBody()?.GetILAsByteArray();
+			for (int i = 0; il != null && i + 15 <= il.Length; i++) {
+				try {
+					if (il[i] != Ldfld || il[i + 5] != Callvirt && il[i + 5] != Call || il[i + 10] != Callvirt
+					    || method.Module.ResolveMethod(BitConverter.ToInt32(il, i + 11)).Name != "get_value")
+						continue;
+					object value = method.Module.ResolveField(BitConverter.ToInt32(il, i + 1)).GetValue(ctrl);
+					UIProgressBar bar = (value as GameObject ?? (value as Component)?.gameObject)?.GetComponent<UIProgressBar>();
+					if (bar != null)
+						return bar;
+				} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+					// not an instruction start
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Objects inside others where the names do not join them, as the code shows them: ViewPortTopMobile's
+		/// UpdateControl shows goBuildNewPanel (a new building placed: acceptButtonClick builds it) or
+		/// goReplaceRemovePanel (goRePlaceBtn*, goDestroyBtn*) only with goConstructorPanel, whose modes
+		/// cancelBtnClick leaves; BuildingInfoWindow hides goDestructionButton where buildingDestroyButtonClick
+		/// must not destroy (SetBuilding: FType 7, 19, 25); DailyQuestCard shows goFinishCard for the finished
+		/// quest whose award takeRewardButtonClick takes; UIArrowIndicator moves goArrow beside its focus and
+		/// shows one of its arrows by arrow type (SetArrowType). Each line: the control, the holder, what is in it.
+		/// </summary>
+		static readonly string[][] Inside = {
+			new[] { "ViewPortTopMobile", "ConstructorPanel", "BuildNewPanel", "ReplaceRemovePanel", "CancelBtn" },
+			new[] { "ViewPortTopMobile", "BuildNewPanel", "AcceptButton" },
+			new[] { "ViewPortTopMobile", "ReplaceRemovePanel", "RePlaceBtnNormal", "RePlaceBtnPressed", "DestroyBtnNormal", "DestroyBtnPressed" },
+			new[] { "BuildingInfoWindow", "DestructionButton", "BuildingDestroyButton" },
+			new[] { "DailyQuestCard", "FinishCard", "TakeRewardButton" },
+			new[] { "UIArrowIndicator", "Arrow", "ArrowLeft", "ArrowRight", "ArrowTop", "ArrowBottom" },
+		};
+
+		/// <summary>
+		/// What sits inside what: a button whose handler names an object of the control's fields, as is or
+		/// with "Panel" (mapButtonClick: goMap; accelerateButtonClick: goAcceleratePanel), is inside it; a
+		/// grid of the fields is inside the scroll view of the same name (goScrollView, goGrid); the lines
+		/// of Inside; an arrow there is drawn by a sprite of its name ("arrow_left").
+		/// </summary>
+		static void inside(GameObject go, Control ctrl) {
+			Dictionary<string, GameObject> fields = new Dictionary<string, GameObject>();
+			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
+				foreach (FieldInfo f in t.GetFields(Members)) {
+					if (f.GetValue(ctrl) is GameObject o && o != go && !fields.ContainsKey(childName(f.Name)))
+						fields[childName(f.Name)] = o;
+				}
+			}
+			GameObject holder;
+			foreach (ButtonClick button in go.GetComponentsInChildren<ButtonClick>(true)) {
+				string word = button.name.EndsWith("Button", StringComparison.Ordinal) ? button.name.Substring(0, button.name.Length - "Button".Length) : null;
+				if (button.ctrl == ctrl && word != null && (fields.TryGetValue(word, out holder) || fields.TryGetValue(word + "Panel", out holder)) && holder != button.gameObject)
+					button.transform.SetParent(holder.transform, false);
+			}
+			foreach (KeyValuePair<string, GameObject> f in fields) {
+				if (f.Key.EndsWith("ScrollView", StringComparison.Ordinal) && fields.TryGetValue(f.Key.Substring(0, f.Key.Length - "ScrollView".Length) + "Grid", out holder))
+					holder.transform.SetParent(f.Value.transform, false);
+			}
+			foreach (string[] line in Inside) {
+				if (line[0] != ctrl.GetType().Name)
+					continue;
+				for (int i = 2; i < line.Length; i++) {
+					GameObject item = child(go, line[i]);
+					item.transform.SetParent(child(go, line[1]).transform, false);
+					if (line[1] == "Arrow" && item.GetComponent<UIWidget>() == null)
+						item.AddComponent<UISprite>().spriteName = "arrow_" + line[i].Substring(line[1].Length).ToLowerInvariant();
+				}
+			}
+		}
+
+		/// <summary>
+		/// The objects a control's HideControl hides (goInputArea.SetActive(false)) start hidden, as hiding it
+		/// leaves them.
+		/// </summary>
+		static void hiddenAtFirst(GameObject go, Control ctrl) {
+			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
+				MethodInfo hide = t.GetMethod(nameof(Control.HideControl), Members, null, Type.EmptyTypes, null);
+				byte[] il = hide?.GetMethodBody()?.GetILAsByteArray();
+				for (int i = 0; il != null && i + 11 <= il.Length; i++) {
+					try {
+						if (il[i] == Ldfld && il[i + 5] == LdcI4_0 && il[i + 6] == Callvirt && hide.Module.ResolveMethod(BitConverter.ToInt32(il, i + 7)).Name == "SetActive"
+						    && hide.Module.ResolveField(BitConverter.ToInt32(il, i + 1)).GetValue(ctrl) is GameObject hidden && hidden != go)
+							hidden.SetActive(false);
+					} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+						// not an instruction start
 					}
 				}
 			}
@@ -256,7 +360,7 @@ namespace Host {
 					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
 					GameObject shown = null;
 					FieldInfo list = null;
-					Dictionary<int, int> bounds = new Dictionary<int, int>();
+					Dictionary<int, int> bounds = loopBounds(il);
 					List<KeyValuePair<FieldInfo, int>> looped = new List<KeyValuePair<FieldInfo, int>>();
 					for (int i = 0; il != null && i + 7 <= il.Length; i++) {
 						try {
@@ -271,12 +375,6 @@ namespace Host {
 						} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
 							// not an instruction start
 						}
-						// a loop's bound on its index (i < 6: ldloc i, ldc.i4.6, clt or blt)
-						int local = il[i] >= Ldloc0 && il[i] <= Ldloc0 + 3 ? il[i] - Ldloc0 : il[i] == LdlocS ? il[i + 1] : -1;
-						int bound = local < 0 ? -1 : i + 3 <= il.Length ? constantAt(il, il[i] == LdlocS ? i + 2 : i + 1) : -1;
-						int after = bound < 0 ? -1 : (il[i] == LdlocS ? i + 2 : i + 1) + (il[i + (il[i] == LdlocS ? 2 : 1)] == LdcI4S ? 2 : 1);
-						if (bound > 0 && after + 2 <= il.Length && (il[after] == 0xFE && il[after + 1] == Clt || il[after] == Blt || il[after] == BltS))
-							bounds[local] = bound;
 						if (il[i] != Ldfld)
 							continue;
 						// a list read at a loop's index (Slots[i]) holds items up to the loop's bound
@@ -335,6 +433,70 @@ namespace Host {
 						items.SetValue(element == typeof(GameObject) ? item : isHolder(element) ? holder(t, element, item, item, null, 0) : (object)item.AddComponent(element), i);
 					}
 					f.SetValue(ctrl, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
+				}
+			}
+		}
+
+		/// <summary>
+		/// The loops' bounds on their indexes (i &lt; 6: ldloc i, ldc.i4.6, clt or blt), by local.
+		/// </summary>
+		static Dictionary<int, int> loopBounds(byte[] il) {
+			Dictionary<int, int> bounds = new Dictionary<int, int>();
+			for (int i = 0; il != null && i + 7 <= il.Length; i++) {
+				int local = il[i] >= Ldloc0 && il[i] <= Ldloc0 + 3 ? il[i] - Ldloc0 : il[i] == LdlocS ? il[i + 1] : -1;
+				int bound = local < 0 ? -1 : constantAt(il, il[i] == LdlocS ? i + 2 : i + 1);
+				int after = bound < 0 ? -1 : (il[i] == LdlocS ? i + 2 : i + 1) + (il[i + (il[i] == LdlocS ? 2 : 1)] == LdcI4S ? 2 : 1);
+				if (bound > 0 && after + 2 <= il.Length && (il[after] == 0xFE && il[after + 1] == Clt || il[after] == Blt || il[after] == BltS))
+					bounds[local] = bound;
+			}
+			return bounds;
+		}
+
+		/// <summary>
+		/// The children the code reads of an object of its fields at a loop's index, up to the loop's bound
+		/// (goMaterialsGrid.GetComponent&lt;UIGrid&gt;().GetChild(i) with i &lt; 5), carrying what it asks of them
+		/// (GetChild(i).GetComponent&lt;MaterialCard&gt;()).
+		/// </summary>
+		static void childrenRead(Control ctrl, int nesting) {
+			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
+				foreach (MethodBase m in t.GetMethods(Members)) {
+					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+					Dictionary<int, int> bounds = loopBounds(il);
+					Dictionary<GameObject, int> read = new Dictionary<GameObject, int>();
+					Dictionary<GameObject, Type> asked = new Dictionary<GameObject, Type>();
+					for (int i = 0; il != null && i + 12 <= il.Length; i++) {
+						try {
+							if (il[i] != Ldfld || !(m.Module.ResolveField(BitConverter.ToInt32(il, i + 1)) is FieldInfo f) || f.DeclaringType != t)
+								continue;
+							int j = i + 5;
+							while (j + 6 <= il.Length && (il[j] == Call || il[j] == Callvirt) && m.Module.ResolveMethod(BitConverter.ToInt32(il, j + 1)).Name != "GetChild")
+								j += 5;
+							int local = il[j] >= Ldloc0 && il[j] <= Ldloc0 + 3 ? il[j] - Ldloc0 : il[j] == LdlocS ? il[j + 1] : -1;
+							j += il[j] == LdlocS ? 2 : 1;
+							object value = f.GetValue(ctrl);
+							GameObject holder = value as GameObject ?? (value as Component)?.gameObject;
+							if (local < 0 || !bounds.ContainsKey(local) || holder == null || j + 5 > il.Length || il[j] != Callvirt
+							    || m.Module.ResolveMethod(BitConverter.ToInt32(il, j + 1)).Name != "GetChild")
+								continue;
+							read[holder] = Math.Max(bounds[local], read.ContainsKey(holder) ? read[holder] : 0);
+							MethodBase next = j + 10 <= il.Length && il[j + 5] == Callvirt ? m.Module.ResolveMethod(BitConverter.ToInt32(il, j + 6)) : null;
+							if (next != null && next.Name == "GetComponent" && next.IsGenericMethod)
+								asked[holder] = next.GetGenericArguments()[0];
+						} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+							// not an instruction start
+						}
+					}
+					foreach (KeyValuePair<GameObject, int> r in read) {
+						Type component;
+						asked.TryGetValue(r.Key, out component);
+						for (int c = r.Key.transform.childCount; c < r.Value; c++) {
+							GameObject item = child(r.Key, (component?.Name ?? r.Key.name) + "_" + c);
+							if (component != null && typeof(Control).IsAssignableFrom(component) && nesting < MaxNesting)
+								part(item, component, ctrl, nesting);
+							else if (component != null && typeof(Component).IsAssignableFrom(component) && !typeof(Control).IsAssignableFrom(component))
+								item.AddComponent(component);
+						}
+					}
 				}
 			}
 		}
@@ -467,11 +629,30 @@ namespace Host {
 					MethodInfo setWindow = shown[i].GetType().GetMethod("SetWindow", BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
 					if (setWindow == null || calledByCode(setWindow))
 						continue;
-					UIToggle toggle = (UIToggle)tab.Value[i];
-					EventDelegate.Add(toggle.onChange, new EventDelegate(shown[i], setWindow.Name));
-					(toggle.GetComponent<UIToggledObjects>() ?? toggle.gameObject.AddComponent<UIToggledObjects>()).activate.Add(shown[i].gameObject);
+					page((UIToggle)tab.Value[i], shown[i], setWindow);
 				}
 			}
+			// A window no tab number shows is the page of the last tab of the strip named after it (goTabsHospital:
+			// HospitalWoundedWindow; the strip's first tab is the building's info, tab number 1).
+			foreach (Control window in ctrl.getRegisteredControls()) {
+				MethodInfo setWindow = window.GetType().GetMethod("SetWindow", BindingFlags.Instance | BindingFlags.Public, null, Type.EmptyTypes, null);
+				if (setWindow == null || calledByCode(setWindow) || Array.Exists(ctrl.GetComponentsInChildren<UIToggledObjects>(true), p => p.activate.Contains(window.gameObject)))
+					continue;
+				foreach (Transform strip in ctrl.GetComponentsInChildren<Transform>(true)) {
+					UIToggle[] strips = strip.name.StartsWith(Strip, StringComparison.Ordinal) && strip.name.Length > Strip.Length
+						&& window.GetType().Name.StartsWith(strip.name.Substring(Strip.Length), StringComparison.Ordinal) ? strip.GetComponentsInChildren<UIToggle>(true) : new UIToggle[0];
+					if (strips.Length > 1)
+						page(strips[strips.Length - 1], window, setWindow);
+				}
+			}
+		}
+
+		const string Strip = "Tabs";
+
+		/// <summary>The toggle sets the window up when it changes and shows it while on.</summary>
+		static void page(UIToggle toggle, Control window, MethodInfo setWindow) {
+			EventDelegate.Add(toggle.onChange, new EventDelegate(window, setWindow.Name));
+			(toggle.GetComponent<UIToggledObjects>() ?? toggle.gameObject.AddComponent<UIToggledObjects>()).activate.Add(window.gameObject);
 		}
 
 		static List<T> listAt<T>(Dictionary<string, List<T>> lists, string key) {
@@ -500,14 +681,19 @@ namespace Host {
 		}
 
 		const int TabCount = 4;
+		const byte Switch = 0x45;
 
 		/// <summary>
-		/// The tabs of a control that has onSelectTab(UIToggle): TabCount toggles in each empty serialized
-		/// list or array of toggles, TabCount grids in each of grids; tab i shows grid i.
+		/// The tabs of a control that has onSelectTab(UIToggle): in each empty serialized list or array of
+		/// toggles one toggle a tab, in a toggle group of its own numbered as the code numbers groups
+		/// (Control.tabGroups), the first on; as many grids in each of grids; tab i shows grid i. The tabs are
+		/// the cases of the code's switch on the tab number (TreasureControl.FillGrid: 1 to 5), or TabCount.
 		/// </summary>
 		static void tabs(GameObject go, Control ctrl) {
-			if (ctrl.GetType().GetMethod("onSelectTab", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(UIToggle) }, null) == null)
+			MethodInfo select = ctrl.GetType().GetMethod("onSelectTab", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(UIToggle) }, null);
+			if (select == null)
 				return;
+			int count = tabCount(ctrl.GetType(), select);
 			List<FieldInfo> toggles = new List<FieldInfo>(), grids = new List<FieldInfo>();
 			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
 				foreach (FieldInfo f in t.GetFields(Members)) {
@@ -521,11 +707,16 @@ namespace Host {
 				}
 			}
 			foreach (FieldInfo f in grids)
-				fillList(ctrl, f, i => child(go, objectName(childName(f.Name)) + "_" + i).AddComponent<UIGrid>());
+				fillList(ctrl, f, count, i => child(go, objectName(childName(f.Name)) + "_" + i).AddComponent<UIGrid>());
+			FieldInfo groups = typeof(Control).GetField("tabGroups", BindingFlags.Static | BindingFlags.NonPublic);
 			foreach (FieldInfo f in toggles) {
-				fillList(ctrl, f, i => {
+				int group = (int)groups.GetValue(null) + 1;
+				groups.SetValue(null, group);
+				fillList(ctrl, f, count, i => {
 					GameObject tab = child(go, "Tab_" + i);
 					UIToggle toggle = tab.AddComponent<UIToggle>();
+					toggle.group = group;
+					toggle.startsActive = i == 1;
 					EventDelegate.Add(toggle.onChange, new EventDelegate(ctrl, "onSelectTab", toggle));
 					UIToggledObjects page = tab.AddComponent<UIToggledObjects>();
 					foreach (FieldInfo g in grids)
@@ -536,18 +727,52 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// Sets the list or array field to TabCount items made by make(1) to make(TabCount).
+		/// The cases of a switch on the tab number (ldc.i4.1, sub, switch n: cases 1 to n) in onSelectTab or in
+		/// a method that reads a field it stores, or TabCount.
 		/// </summary>
-		static void fillList(Control ctrl, FieldInfo f, Func<int, Component> make) {
+		static int tabCount(Type type, MethodInfo select) {
+			List<FieldInfo> stored = new List<FieldInfo>();
+			List<MethodBase> methods = new List<MethodBase> { select };
+			int count = TabCount;
+			for (int pass = 0; pass < 2; pass++) {
+				foreach (MethodBase m in pass == 0 ? new MethodBase[] { select } : type.GetMethods(Members)) {
+					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+					for (int i = 0; il != null && i + 7 <= il.Length; i++) {
+						try {
+							if (pass == 0 && il[i] == Stfld && m.Module.ResolveField(BitConverter.ToInt32(il, i + 1)).FieldType == typeof(int))
+								stored.Add(m.Module.ResolveField(BitConverter.ToInt32(il, i + 1)));
+							else if (pass == 1 && il[i] == Ldfld && stored.Contains(m.Module.ResolveField(BitConverter.ToInt32(il, i + 1))) && !methods.Contains(m))
+								methods.Add(m);
+						} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+							// not an instruction start
+						}
+					}
+				}
+			}
+			foreach (MethodBase m in methods) {
+				byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+				for (int i = 0; il != null && i + 7 <= il.Length; i++) {
+					if (il[i] == LdcI4_0 + 1 && il[i + 1] == Sub && il[i + 2] == Switch && BitConverter.ToInt32(il, i + 3) > count)
+						count = BitConverter.ToInt32(il, i + 3);
+				}
+			}
+			return count;
+		}
+
+		/// <summary>
+		/// Sets the list or array field to count items made by make(1) to make(count).
+		/// </summary>
+		static void fillList(Control ctrl, FieldInfo f, int count, Func<int, Component> make) {
 			Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
-			Array items = Array.CreateInstance(element, TabCount);
-			for (int i = 1; i <= TabCount; i++)
+			Array items = Array.CreateInstance(element, count);
+			for (int i = 1; i <= count; i++)
 				items.SetValue(make(i), i - 1);
 			f.SetValue(ctrl, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
 		}
 
 		static Control part(GameObject go, Type type, Control parent, int nesting) {
 			Control ctrl = (Control)go.AddComponent(type);
+			ctrl.initialize(null);
 			Control.Link(ctrl, parent, parent);
 			fill(go, ctrl, nesting + 1);
 			toggled(ctrl, parent);
@@ -721,8 +946,68 @@ namespace Host {
 			return found;
 		}
 
+		/// <summary>
+		/// The columns of a talent tree: TalentLevelCard draws the links of columns 1 to 3 (SetLinks: case 1 to
+		/// case 3 of talent.GetPosition().x).
+		/// </summary>
+		const int Columns = 3;
+
+		/// <summary>
+		/// Whether type's code reads its registered controls at a column's place
+		/// (getRegisteredControls()[(int)talent.GetPosition().x - 1]): one per column, Columns of them.
+		/// </summary>
+		static bool readAtColumn(Type type) {
+			foreach (MethodBase m in type.GetMethods(Members)) {
+				byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+				for (int i = 0; il != null && i + 5 <= il.Length; i++) {
+					try {
+						if (il[i] != Call || m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)).Name != "GetPosition")
+							continue;
+						for (int j = i + 5; j + 7 <= il.Length && j < i + 16; j++) {
+							if (il[j] == LdcI4_0 + 1 && il[j + 1] == Sub && il[j + 2] == Callvirt && m.Module.ResolveMethod(BitConverter.ToInt32(il, j + 3)).Name == "get_Item")
+								return true;
+						}
+					} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+						// not an instruction start
+					}
+				}
+			}
+			return false;
+		}
+
+		static List<string> compared;
+
+		/// <summary>
+		/// The names the game's code compares with a control's name (control.getName() == "AssistantBig",
+		/// QuestHelper.OnShowHideControl): a control is so named where its type is the name with "Control"
+		/// (AssistantBigControl, LensControl), or a registered one where the name is its type's with Unity's
+		/// copy number ("DepartmentsWindow (1)").
+		/// </summary>
+		static List<string> comparedNames() {
+			if (compared != null)
+				return compared;
+			compared = new List<string>();
+			MethodInfo getName = typeof(Control).GetMethod(nameof(Control.getName));
+			foreach (Type t in typeof(Control).Assembly.GetTypes()) {
+				foreach (MethodBase m in t.GetMethods(Members | BindingFlags.Static)) {
+					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+					for (int i = 0; il != null && i + 15 <= il.Length; i++) {
+						try {
+							if (il[i] == Callvirt && il[i + 5] == Ldstr && m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)) == getName
+							    && il[i + 10] == Call && m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 11)).Name == "op_Equality"
+							    && !compared.Contains(m.Module.ResolveString(BitConverter.ToInt32(il, i + 6))))
+								compared.Add(m.Module.ResolveString(BitConverter.ToInt32(il, i + 6)));
+						} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+							// not an instruction start
+						}
+					}
+				}
+			}
+			return compared;
+		}
+
 		const byte LdcI4_0 = 0x16, LdcI4_8 = 0x1E, LdcI4S = 0x1F, LdelemRef = 0x9A, Sub = 0x59;
-		const byte Ldfld = 0x7B, Stfld = 0x7D, Ldarg0 = 0x02, LdargS = 0x0E, Call = 0x28, Callvirt = 0x6F;
+		const byte Ldfld = 0x7B, Stfld = 0x7D, Ldstr = 0x72, Ldarg0 = 0x02, LdargS = 0x0E, Call = 0x28, Callvirt = 0x6F;
 		const byte Ceq = 0x01, Beq = 0x3B, BeqS = 0x2E, BneUn = 0x40, BneUnS = 0x33;
 		const byte Ldloc0 = 0x06, LdlocS = 0x11, Clt = 0x04, Blt = 0x3F, BltS = 0x32;
 

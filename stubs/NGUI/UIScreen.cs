@@ -1,6 +1,7 @@
 // Replacement for the NGUI kit (outside code that is not served): the text screen that stands in for the
 // kit's renderer. It lists what the player would see under a root, in hierarchy order, one line per object:
-// the object's path, then its label's text, its sprite's name, its toggle's value, its input's value.
+// the object's path, then its label's text, its sprite's name, its toggle's value, its input's value, the
+// vertices of its mesh (a map drawn by the game's own renderers).
 // Inactive objects (and all under them), disabled components, widgets that are fully transparent (their
 // own alpha times their panels') and empty labels and sprites are left out.
 using System.Text;
@@ -33,6 +34,11 @@ public static class UIScreen {
 		UIInput input = t.GetComponent<UIInput>();
 		if (input != null && input.enabled && panelAlpha(t) > 0f) {
 			add(line, "input \"" + escape(input.value) + "\"");
+		}
+		MeshFilter mesh = t.GetComponent<MeshFilter>();
+		MeshRenderer meshRenderer = t.GetComponent<MeshRenderer>();
+		if (mesh != null && mesh.sharedMesh != null && mesh.sharedMesh.vertexCount > 0 && (meshRenderer == null || meshRenderer.enabled)) {
+			add(line, "mesh " + mesh.sharedMesh.vertexCount + " vertices");
 		}
 		if (line.Length > 0) {
 			sb.Append(path).Append(": ").Append(line).Append('\n');

@@ -30,6 +30,11 @@ namespace UnityEngine {
     public sealed class AudioClip : Object {
         /// <summary>Length in seconds (the stand-in holds no samples).</summary>
         public float length { get; internal set; }
+
+        /// <summary>A clip of silence, lengthSamples long at frequency samples a second.</summary>
+        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream) {
+            return new AudioClip { name = name, length = (float)lengthSamples / frequency };
+        }
     }
 
     public class Texture : Object {
@@ -109,6 +114,10 @@ namespace UnityEngine {
         }
 
         bool isDynamic;
+
+        public int vertexCount {
+            get { return vertices.Count; }
+        }
 
         public void MarkDynamic() {
             isDynamic = true;

@@ -18,7 +18,7 @@ namespace Game.Tests.Jobs
             game.Click("Tab_2");
             game.Click("BuildingBuyCard_instance2/BackgroundSelected");
             Assert.Contains("BuildingDetailsWindow/BuildingNameLabel: label \"Woodcutter\"", game.Screen());
-            game.Click("BuildingDetailsWindow/BuyButton");
+            game.Click("BuildingDetailsWindow/BuyPanel/BuyButton");
 
             CityMapController city = CityMapController.getInstance();
             Assert.True(GameFixture.RunUntil(() => city.movingObject != null));

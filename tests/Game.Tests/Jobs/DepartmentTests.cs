@@ -25,7 +25,7 @@ namespace Game.Tests.Jobs
 
             game.Click("DepartmentBuyCard_instance1/BackgroundSelected");
             Assert.Contains("DepartmentDetailsWindow/PlasticCount: label \"100/1.2K\"", game.Screen());
-            game.Click("DepartmentsWindow/BuildDepartmentButton");
+            game.Click("DepartmentsWindow (1)/BuildDepartmentButton");
             // room 1 of type 1 in city 2001, for resources (0)
             Assert.True(game.ServerSaid("wrapper 60 "), game.Printed());
             Assert.Matches(@"wrapper 60 \(.*\): 2001 \| 1 \| 1 \| 0\r?\n", game.Printed());

@@ -25,7 +25,7 @@ namespace Game.Tests.Market
 
             // the fuel slider dragged half way: 400 of the 800 fuel (stone), at the lowest price of 0.1 silver each
             GameObject.Find("SliderFuel").GetComponent<UISlider>().value = 0.5f;
-            game.Click("MarketSellWindow/MakeLotButton");
+            game.Click("MarketSellWindow/MakeLotPanel/MakeLotButton");
             Assert.True(game.ServerSaid("wrapper 130 "), game.Printed());
             Assert.Matches(@"wrapper 130 \(.*\): 2001 \| null \| \{""require"":\{""silver"":40\},""offer"":\{""stone"":400\}\}\r?\n", game.Printed());
             game.Click("BuildingInfoControl_instance1/ControlCloseButton");
