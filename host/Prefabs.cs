@@ -178,8 +178,10 @@ namespace Host {
 		/// goReplaceRemovePanel (goRePlaceBtn*, goDestroyBtn*) only with goConstructorPanel, whose modes
 		/// cancelBtnClick leaves; BuildingInfoWindow hides goDestructionButton where buildingDestroyButtonClick
 		/// must not destroy (SetBuilding: FType 7, 19, 25); DailyQuestCard shows goFinishCard for the finished
-		/// quest whose award takeRewardButtonClick takes; UIArrowIndicator moves goArrow beside its focus and
-		/// shows one of its arrows by arrow type (SetArrowType). Each line: the control, the holder, what is in it.
+		/// quest whose award takeRewardButtonClick takes; the profile's and the alliance's about-text buttons
+		/// show goInputArea to edit the text in goColliderInput*Label (UserProfileControl.aboutInputButtonClick,
+		/// AllianceInfoControl); UIArrowIndicator moves goArrow beside its focus and shows one of its arrows by
+		/// arrow type (SetArrowType). Each line: the control, the holder, what is in it.
 		/// </summary>
 		static readonly string[][] Inside = {
 			new[] { "ViewPortTopMobile", "ConstructorPanel", "BuildNewPanel", "ReplaceRemovePanel", "CancelBtn" },
@@ -187,6 +189,8 @@ namespace Host {
 			new[] { "ViewPortTopMobile", "ReplaceRemovePanel", "RePlaceBtnNormal", "RePlaceBtnPressed", "DestroyBtnNormal", "DestroyBtnPressed" },
 			new[] { "BuildingInfoWindow", "DestructionButton", "BuildingDestroyButton" },
 			new[] { "DailyQuestCard", "FinishCard", "TakeRewardButton" },
+			new[] { "UserProfileControl", "InputArea", "ColliderInputNameLabel", "OutputNameLabel" },
+			new[] { "AllianceInfoControl", "InputArea", "ColliderInputInfoLabel", "OutputInfoLabel" },
 			new[] { "UIArrowIndicator", "Arrow", "ArrowLeft", "ArrowRight", "ArrowTop", "ArrowBottom" },
 		};
 

@@ -23,6 +23,7 @@ namespace Game.Tests.Jobs
             CityMapController city = CityMapController.getInstance();
             Assert.True(GameFixture.RunUntil(() => city.movingObject != null));
             Assert.Equal(CityMode.BuildNew, GameController.CurrentCityMode);
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("ConstructorPanel/BuildNewPanel/AcceptButton: button")), game.Screen());
             game.Tap(city.touchController, city.transform.TransformPoint(city.movingObject.Pos));
 
             Assert.True(game.ServerSaid("wrapper 50 "), game.Printed());

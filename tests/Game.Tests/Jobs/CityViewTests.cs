@@ -1,5 +1,7 @@
 using dalbelix.animation;
+using dalbelix.components;
 using dalbelix.controllers;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Jobs
@@ -20,6 +22,8 @@ namespace Game.Tests.Jobs
             game.Tap(city.touchController, city.transform.TransformPoint(warehouse.Pos));
 
             Assert.Contains("BuildingInfoControl_instance1/Title: label \"Warehouse\"", game.Screen());
+            AudioSource sound = GameObject.Find("SoundHelper").GetComponent<SoundHelper>().sceneSoundObject.GetComponent<AudioSource>();
+            Assert.True(GameFixture.RunUntil(() => sound != null && sound.isPlaying && sound.clip.name == "click_storage"));
             game.Click("ControlCloseButton");
         }
     }

@@ -22,6 +22,7 @@ namespace Game.Tests.Jobs
                 "UserProfileControl_instance1/TotalSkillPointsValue: label \"3\"",
             };
             Assert.True(GameFixture.RunUntil(() => System.Array.TrueForAll(shown, game.Screen().Contains)), game.Screen());
+            Assert.DoesNotContain("ColliderInputNameLabel", game.Screen());
             game.Click("UserProfileControl_instance1/ControlCloseButton");
         }
     }

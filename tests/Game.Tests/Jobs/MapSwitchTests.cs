@@ -20,6 +20,10 @@ namespace Game.Tests.Jobs
             Assert.True(GameFixture.RunUntil(() => GameController.CurrentMode == GameMode.Map && GlobalMapController.getInstance().enabled
                 && GameState.checkShortMapReady() && !MyConn.instance().needChangeMapMode(GameState.serverId, true) && game.HudShown(), 20),
                 game.Printed() + game.Screen());
+            // the map drawn through its own render root, the city's hidden with its indicators; the player's mark on it
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("UI Root/RenderMap/") && !game.Screen().Contains("RenderCity")), game.Screen());
+            Assert.DoesNotContain("BuildingIndicators/", game.Screen());
+            Assert.True(GameFixture.RunUntil(() => GlobalMapController.getInstance().userMarks.ContainsKey(490045)), game.Screen());
 
             game.Click("CityButton");
             Assert.True(GameFixture.RunUntil(() => GameController.CurrentMode == GameMode.City && !GlobalMapController.getInstance().enabled

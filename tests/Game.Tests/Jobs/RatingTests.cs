@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J35: the HUD's power button opens the rating; a tab asks the server (get_rating) and shows its rows.</summary>
+    /// <summary>J35: the HUD's power button opens the rating on its first tab, which asks the server (get_rating) and shows its rows.</summary>
     [Collection("Game")]
     public class RatingTests
     {
@@ -15,7 +15,6 @@ namespace Game.Tests.Jobs
         public void PowerTabShowsThePlayersByPowerFromTheServer()
         {
             game.Click("PowerButton");
-            game.Click("RatingControl_instance1/Tab_1");
             string[] rows = {
                 "RatingUserRecordCard_instance1/Name1Label: label \"[ACACAC]Neighbour[-]\"",
                 "RatingUserRecordCard_instance1/PointsLabel: label \"[ACACAC]1.8K[-]\"",

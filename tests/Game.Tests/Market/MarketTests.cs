@@ -23,11 +23,13 @@ namespace Game.Tests.Market
             game.Click("TabsMarket/Tabs_4");
             Assert.Contains("MarketSellWindow/TaxCountLabel: label \"10%\"", game.Screen());
 
-            // the fuel slider dragged half way: 400 of the 800 fuel (stone), at the lowest price of 0.1 silver each
+            // the fuel slider dragged half way: 400 of the 800 fuel (stone)
             GameObject.Find("SliderFuel").GetComponent<UISlider>().value = 0.5f;
+            // the price slider at its top: 1.3 silver each
+            GameObject.Find("SliderCost").GetComponent<UISlider>().value = 1f;
             game.Click("MarketSellWindow/MakeLotPanel/MakeLotButton");
             Assert.True(game.ServerSaid("wrapper 130 "), game.Printed());
-            Assert.Matches(@"wrapper 130 \(.*\): 2001 \| null \| \{""require"":\{""silver"":40\},""offer"":\{""stone"":400\}\}\r?\n", game.Printed());
+            Assert.Matches(@"wrapper 130 \(.*\): 2001 \| null \| \{""require"":\{""silver"":520\},""offer"":\{""stone"":400\}\}\r?\n", game.Printed());
             game.Click("BuildingInfoControl_instance1/ControlCloseButton");
         }
     }
