@@ -1,32 +1,40 @@
 // The start (host): the Control prefabs, which Unity would load from the game's prefab files. Each concrete
 // Control type of the Game assembly gets one, holding what its code implies the file held and no more: a
-// panel; for each click handler xxxClick(GameObject) a button object named so that ButtonClick finds the
-// handler again ("Xxx", with its collider and ctrl); for each getXxxText(ManagedLabel) a code-managed label
-// "Xxx"; windows also get the close and back buttons Control handles; each control a [SerializeField] field
-// names (a card inside a window) is a child built the same way, linked to its parent. The engine stand-in
-// fills the other serialized fields as Unity's serializer does; where the control's code asks an object of
-// its fields, or that object's parent, for a component (goGrid.GetComponent<UIGrid>(),
-// lblName.transform.parent.GetComponent<UIInput>(), read from the compiled code), that object carries it:
-// a parent asked for is put between the field's object and the control (an input over its label); so does
-// the control's own object for what its code asks of it (gameObject.GetComponent<TweenAlpha>()). A
-// control with onSelectTab(UIToggle) has tabs: its toggle lists hold "Tab_1" to "Tab_4", each calling
-// onSelectTab when it changes and showing its own page, the entry of the same place in its grid lists.
-// The controls a control finds among its registered controls (getRegisteredControls()[0].GetComponent<
-// ScienceInfoWindow>()) are registered children, a window among them hidden; a list the code reads at fixed
+// panel, named by its type, or as the code compares a control's name (control.getName() == "AssistantBig":
+// AssistantBigControl); for each click handler xxxClick(GameObject) a button object named so that
+// ButtonClick finds the handler again ("Xxx", with its collider and ctrl); for each getXxxText(ManagedLabel)
+// a code-managed label "Xxx"; windows also get the close and back buttons Control handles; each control a
+// [SerializeField] field names (a card inside a window) is a child built the same way, linked to its parent
+// and named by its object. The engine stand-in fills the other serialized fields as Unity's serializer does;
+// where the control's code asks an object of its fields, or that object's parent, for a component
+// (goGrid.GetComponent<UIGrid>(), lblName.transform.parent.GetComponent<UIInput>(), read from the compiled
+// code), that object carries it: a parent asked for is put between the field's object and the control (an
+// input over its label); so does the control's own object for what its code asks of it
+// (gameObject.GetComponent<TweenAlpha>()). A control with onSelectTab(UIToggle) has tabs: its toggle lists
+// hold "Tab_1" to "Tab_4", or to the last case of the code's switch on the tab number (Tab_5), in a toggle
+// group of their own with the first on, each calling onSelectTab when it changes and showing its own page,
+// the entry of the same place in its grid lists. The controls a control finds among its registered controls
+// (getRegisteredControls()[0].GetComponent<ScienceInfoWindow>()) are registered children, a window among
+// them hidden, one per column where the code reads them at a column's place; a list the code reads at fixed
 // places (tabs[11]) holds items up to there, one read at a level's place (VipNums[vip.Level - 1]) an item
 // per level, one read at a loop's index (Slots[i] with i < 6) items up to the loop's bound, an item read
-// right after the code shows an object (its tab strip) inside it; a registered window whose public
-// SetWindow() no code calls is set up (onChange) and shown (UIToggledObjects) by the toggle the code
-// switches on for the tab number it shows the window for; a [Serializable] holder of references (a field,
-// or an item of such a list) gets its objects, a holder inside it (a Record of Common) its own under an
-// object named after its field; a control that is a toggle tells OnControlToggle of itself, or of its
-// parent, of its change. A button is
-// a sprite too; a public Control field the code never sets is a child like a serialized one; an input with
-// no label of its own shows its text on the control's label named with Output for Input
-// (ColliderInputNameLabel: OutputNameLabel); an object the code hands to a method that asks it for a
-// component (KHAWUIHelper.SetSpriteGrayForScroll(b, goLevelGlowIcon): a UISprite) carries it; a grid whose
-// rows the code counts by maxPerLine has GridLine cards to a line; a slider has its foreground and thumb and calls the
-// control's On<slider>ValueChange() (SliderFuel: OnSliderFuelValueChange).
+// right after the code shows an object (its tab strip) inside it; so do the children of an object read at
+// a loop's index (GetChild(i) with i < 5), carrying what the code asks of them; a registered window whose
+// public SetWindow() no code calls is set up (onChange) and shown (UIToggledObjects) by the toggle the code
+// switches on for the tab number it shows the window for, or else by the last tab of the strip named after
+// it; a [Serializable] holder of references (a field, or an item of such a list) gets its objects, a holder
+// inside it (a Record of Common) its own under an object named after its field; a control that is a toggle
+// tells OnControlToggle of itself, or of its parent, of its change. A button is a sprite too; a public
+// Control field the code never sets is a child like a serialized one; an input with no label of its own
+// shows its text on the control's label named with Output for Input (ColliderInputNameLabel:
+// OutputNameLabel); an object the code hands to a method that asks it for a component
+// (KHAWUIHelper.SetSpriteGrayForScroll(b, goLevelGlowIcon): a UISprite) carries it; a grid whose rows the
+// code counts by maxPerLine has GridLine cards to a line; a slider has its foreground and thumb and calls
+// the control's On<slider>ValueChange() that reads its value, or else is named after it (SliderFuel:
+// OnSliderFuelValueChange). A button whose handler names an object of the fields (mapButtonClick: goMap,
+// accelerateButtonClick: goAcceleratePanel) is inside it, a grid inside the scroll view of its name, and the
+// few objects the names do not join are inside what the code shows them with (Inside); the objects
+// HideControl hides start hidden.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
