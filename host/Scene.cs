@@ -254,19 +254,22 @@ namespace Host {
 				foreach (MethodBase m in methods) {
 					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
 					for (int i = 5; il != null && i + 5 <= il.Length; i++) {
+						string literal = null;
 						try {
 							if (pass == 0 && (il[i] == Call || il[i] == Callvirt || il[i] == Stfld || il[i] == Stsfld)
 							    && lookup(il[i] == Stfld || il[i] == Stsfld ? m.Module.ResolveField(BitConverter.ToInt32(il, i + 1)) : (MemberInfo)m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)))) {
 								if (il[i - 5] == Ldstr && il[i - 1] == StringToken)
-									names.Add(m.Module.ResolveString(BitConverter.ToInt32(il, i - 4)));
+									literal = m.Module.ResolveString(BitConverter.ToInt32(il, i - 4));
 								else if (il[i - 5] == Ldfld || il[i - 5] == Ldsfld)
 									held.Add(m.Module.ResolveField(BitConverter.ToInt32(il, i - 4)));
 							} else if (pass == 1 && il[i - 5] == Ldstr && il[i - 1] == StringToken && (il[i] == Stfld || il[i] == Stsfld)
 							           && held.Contains(m.Module.ResolveField(BitConverter.ToInt32(il, i + 1))))
-								names.Add(m.Module.ResolveString(BitConverter.ToInt32(il, i - 4)));
+								literal = m.Module.ResolveString(BitConverter.ToInt32(il, i - 4));
 						} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
 							// not an instruction start: the bytes only looked like one
 						}
+						if (literal != null && !names.Contains(literal))
+							names.Add(literal);
 					}
 				}
 			}
