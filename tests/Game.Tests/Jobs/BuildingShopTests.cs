@@ -18,11 +18,12 @@ namespace Game.Tests.Jobs
             game.Click("Tab_2");
             game.Click("BuildingBuyCard_instance2/BackgroundSelected");
             Assert.Contains("BuildingDetailsWindow/BuildingNameLabel: label \"Woodcutter\"", game.Screen());
-            game.Click("BuildingDetailsWindow/BuyButton");
+            game.Click("BuildingDetailsWindow/BuyPanel/BuyButton");
 
             CityMapController city = CityMapController.getInstance();
             Assert.True(GameFixture.RunUntil(() => city.movingObject != null));
             Assert.Equal(CityMode.BuildNew, GameController.CurrentCityMode);
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("ConstructorPanel/BuildNewPanel/AcceptButton: button")), game.Screen());
             game.Tap(city.touchController, city.transform.TransformPoint(city.movingObject.Pos));
 
             Assert.True(game.ServerSaid("wrapper 50 "), game.Printed());

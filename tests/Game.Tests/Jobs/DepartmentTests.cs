@@ -20,12 +20,13 @@ namespace Game.Tests.Jobs
             ObjectPosition castle = city.getObjectPositionByCityBuildingId(3001);
             game.Tap(city.touchController, city.transform.TransformPoint(castle.Pos));
             Assert.Contains("BuildingInfoControl_instance1/Title: label \"Castle\"", game.Screen());
+            Assert.DoesNotContain("BuildingDestroyButton", game.Screen());
             game.Click("TabHeadquarters");
             Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("DepartmentBuyCard_instance1/NameLabel: label \"Library\"")), game.Screen());
 
             game.Click("DepartmentBuyCard_instance1/BackgroundSelected");
             Assert.Contains("DepartmentDetailsWindow/PlasticCount: label \"100/1.2K\"", game.Screen());
-            game.Click("DepartmentsWindow/BuildDepartmentButton");
+            game.Click("DepartmentsWindow (1)/BuildDepartmentButton");
             // room 1 of type 1 in city 2001, for resources (0)
             Assert.True(game.ServerSaid("wrapper 60 "), game.Printed());
             Assert.Matches(@"wrapper 60 \(.*\): 2001 \| 1 \| 1 \| 0\r?\n", game.Printed());
