@@ -22,7 +22,7 @@ namespace Game.Tests.Host
                 && !MyConn.instance().needChangeMapMode(GameState.serverId, true) && GlobalMapController.getInstance().enabled, 20), game.Printed());
             // Redrock, cell 470048: x 48, y 47
             game.Do("tap 48 47");
-            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("LensControl_instance1/ObjectNameLabel: label \"Redrock\"")), game.Screen());
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("Lens_instance1/ObjectNameLabel: label \"Redrock\"")), game.Screen());
 
             game.Do("key escape");
             game.Click("CityButton");
@@ -39,7 +39,7 @@ namespace Game.Tests.Host
             game.Click("TabsMarket/Tabs_4");
             // a quarter of the 800 stone, at the lowest price of 0.1 silver each
             game.Do("slide SliderFuel 0.25");
-            game.Click("MarketSellWindow/MakeLotButton");
+            game.Click("MakeLotPanel/MakeLotButton");
             Assert.True(game.ServerSaid("{\"require\":{\"silver\":20},\"offer\":{\"stone\":200}}"), game.Printed());
             game.Click("BuildingInfoControl_instance1/ControlCloseButton");
         }
