@@ -14,10 +14,10 @@ namespace Host {
 
 		/// <summary>
 		/// Registers the handler. serverUrl is the WebSocket address of the game server, language a
-		/// locale such as "en_US".
+		/// locale such as "en_US", user the account's name (the user running the program by default).
 		/// </summary>
-		public static void Register(string serverUrl, string language) {
-			string token = LoginToken(serverUrl, language);
+		public static void Register(string serverUrl, string language, string user = null) {
+			string token = LoginToken(serverUrl, language, user);
 			synelix.ExternalInterface.SetHandler(delegate(string method, object args, Action<int, string> callback, bool async) {
 				int code = method == "Login" ? 0 : ErrorNotAvailable;
 				string answer = code == 0 ? token : null;
@@ -35,9 +35,9 @@ namespace Host {
 		/// A Login token of the account of the user running the program; the server answers it with the
 		/// token of the game session.
 		/// </summary>
-		public static string LoginToken(string serverUrl, string language) {
+		public static string LoginToken(string serverUrl, string language, string user = null) {
 			JObject token = new JObject {
-				{ "sub", Environment.UserName },
+				{ "sub", user ?? Environment.UserName },
 				{ "token_type", (int)SessionTokenType.Login },
 				{ "server_urls", new JArray(serverUrl) },
 				{ "lang", language }

@@ -134,6 +134,8 @@ namespace dalbelix.data
             fill(premiumItemRestrictionsList, s.PremiumItemRestrictionLength, s.PremiumItemRestriction);
             fill(premiumItemsDict, s.PremiumItemsLength, s.PremiumItems, x => x.Id);
             fill(purchasePositionsDict, s.PurchasePositionsLength, s.PurchasePositions, x => x.Id);
+            // The bank's positions are known once their table is here (PaymentListener.doInit runs before).
+            dalbelix.data.payment.PriceListNew.loadPositionsFromStatic();
             fill(questsDict, s.QuestLength, s.Quest, x => x.Id);
             fill(questConditionsDict, s.QuestConditionLength, s.QuestCondition, x => x.Id);
             fill(researchsDict, s.ResearchLength, s.Research, x => x.Id);

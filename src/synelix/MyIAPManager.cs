@@ -7,8 +7,8 @@ using dalbelix.payment;
 namespace synelix
 {
 	/// <summary>
-	/// Unity IAP side of the GOOGLE, UNITY and ONESTORE purchase flow. The first instance() call
-	/// opens the store with the Google SKUs of the current price list; each product the store knows
+	/// Unity IAP side of the GOOGLE, UNITY and ONESTORE purchase flow. instance() opens the store with the
+	/// Google SKUs of the current price list until it has opened; each product the store knows
 	/// goes into PaymentHelper.PurchaseDictionary with the store's price text. A purchase runs with the
 	/// server's transaction id as payload; the store's answer is handed to the current payment of
 	/// PaymentListener: Failed when the store refuses, Finished once a paid receipt went to the server.
@@ -22,10 +22,10 @@ namespace synelix
 		public static MyIAPManager instance()
 		{
 			if (_instance == null)
-			{
 				_instance = new MyIAPManager();
+			// A store that opened before a market was chosen had no products: it opens again with the market's.
+			if (_instance.controller == null)
 				_instance.initStore();
-			}
 			return _instance;
 		}
 

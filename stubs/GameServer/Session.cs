@@ -1,7 +1,9 @@
-// Stand-in game server (the real one is not rebuilt here): one client connection. It answers the handshake,
-// pings, acks every emit that carries a call id, and answers each request on its own event, emitting only
-// events the client listens to (its "state" list, or the token's client_listeners). Wrapper requests are
-// printed and answered as done; nothing in the store changes.
+// Stand-in game server (the real one is not rebuilt here): one client connection, of the player the login
+// token names. It answers the handshake, pings, acks every emit that carries a call id, and answers each
+// request on its own event, emitting only events the client listens to (its "state" list, or the token's
+// client_listeners). Wrapper requests are printed and answered as done, or with the data file's answer for
+// their id; a chat line is relayed to its channel. Once logged in, the player gets the data file's pushes.
+// Nothing in the store changes.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -10,6 +12,7 @@ using System.Net.WebSockets;
 using System.Text;
 using System.Threading;
 using System.Threading.Tasks;
+using com.synelix.feudals2;
 using dalbelix.communication;
 using dalbelix.communication.scclient;
 using dalbelix.data;
@@ -18,6 +21,11 @@ using Newtonsoft.Json.Linq;
 
 namespace GameServer {
 	public class Session {
+		/// <summary>
+		/// The request that sends a chat line: [text in URL-safe Base64, clan id (0 for the common chat)].
+		/// </summary>
+		const int ChatSend = 240;
+
 		readonly Server server;
 		readonly Store store;
 		readonly WebSocket socket;
@@ -26,6 +34,15 @@ namespace GameServer {
 		HashSet<string> listening = new HashSet<string>();
 		string requested;
 		bool authenticated;
+		CancellationToken stopped;
+		/// <summary>
+		/// The login rows of the session's player; null before the handshake.
+		/// </summary>
+		public JObject player;
+		/// <summary>
+		/// The version of each map name collection the client holds, as this session sent it.
+		/// </summary>
+		readonly Dictionary<int, int> mapVersions = new Dictionary<int, int>();
 
 		public Session(Server server, WebSocket socket, string id) {
 			this.server = server;
@@ -35,6 +52,7 @@ namespace GameServer {
 		}
 
 		public async Task Run(CancellationToken stop) {
+			stopped = stop;
 			_ = ping(stop);
 			byte[] buffer = new byte[64 * 1024];
 			try {
@@ -71,6 +89,7 @@ namespace GameServer {
 			}
 			catch (Exception e) when (e is WebSocketException || e is OperationCanceledException) {
 			}
+			server.Forget(this);
 			server.Log("{0} disconnected", id);
 		}
 
@@ -148,6 +167,8 @@ namespace GameServer {
 			SessionTokenType type = token != null ? (SessionTokenType)((int?)token["token_type"] ?? 0) : SessionTokenType.Empty;
 			authenticated = type == SessionTokenType.Login
 				|| type == SessionTokenType.PlayMode && (int?)token["server_id"] == store.serverId && (int?)token["wrapper_id"] >= 1;
+			if (authenticated)
+				player = store.Player((string)token["sub"]);
 			server.Log("{0}: handshake with {1} token, authenticated: {2}", id, type, authenticated);
 			// The token names the events the client listened to when it was given.
 			if (token != null && token["client_listeners"] is JArray)
@@ -158,8 +179,8 @@ namespace GameServer {
 				token["token_type"] = (int)SessionTokenType.PlayMode;
 				token["server_id"] = store.serverId;
 				token["wrapper_id"] = store.wrapperId;
-				token["global_id"] = store.User["GlobalId"];
-				token["local_id"] = store.User["Id"];
+				token["global_id"] = Store.UserOf(player)["GlobalId"];
+				token["local_id"] = Store.UserOf(player)["Id"];
 				token.Remove("exp");
 				await send(Wire.SystemFrame("#setAuthToken", Wire.TString, Wire.Str(token.ToString(Newtonsoft.Json.Formatting.None))));
 			}
@@ -201,22 +222,28 @@ namespace GameServer {
 					await emit(name, Wire.TStatic, Tables.Static(store.staticTables, store.staticVersion));
 					return true;
 				case "get_login":
-					await emit(name, Wire.TIntArray, Wire.IntArray(ints.id, (int)store.User["GlobalId"], store.serverId, (int)store.User["Id"]));
+					await emit(name, Wire.TIntArray, Wire.IntArray(ints.id, (int)Store.UserOf(player)["GlobalId"], store.serverId, (int)Store.UserOf(player)["Id"]));
 					return true;
 				case "get_login_data":
 					// The count, one DynamicData per source of the player's rows, then the end marker.
-					await emit(name, Wire.TIntArray, Wire.IntArray(1, store.login.Count));
-					foreach (JProperty p in store.login.Properties())
+					await emit(name, Wire.TIntArray, Wire.IntArray(1, player.Count));
+					foreach (JProperty p in player.Properties())
 						await emit(name, Wire.TDynamic, Tables.Dynamic(Tables.SourceOf(p.Name), p.Value));
 					await emit(name, Wire.TIntArray, Wire.IntArray(0, 0));
 					return true;
 				case "logged_in":
+					_ = push(stopped);
 					return true;
 				case "get_data_source":
 					DALBELIXDataSources source = (DALBELIXDataSources)ints.id;
-					// Map names come with the map's collections.
-					if (source == DALBELIXDataSources.CityNames || source == DALBELIXDataSources.UserLogins)
-						await emit("get_layer2", Wire.TMapCollections, Wire.MapCollections(WorldMap.Collections(store, null)));
+					// A map name comes as the change that sets it, one per id asked, in the collection's next version.
+					int key;
+					if (WorldMap.NameKeys.TryGetValue(source, out key)) {
+						foreach (int nameId in ints.param) {
+							mapVersions[key] = (mapVersions.ContainsKey(key) ? mapVersions[key] : 0) + 1;
+							await emit(name, Wire.TMapChange, Wire.MapChange(WorldMap.NameChange(store, source, nameId, mapVersions[key])));
+						}
+					}
 					else
 						await emit(name, Wire.TDynamic, Tables.Dynamic(source, store.ByKeys(source, ints.param)));
 					return true;
@@ -242,11 +269,15 @@ namespace GameServer {
 					return true;
 				case "sync_map":
 				case "get_layer2":
-					await emit(name, Wire.TMapCollections, Wire.MapCollections(WorldMap.Collections(store, payload as MapVersionsMP)));
+					MapCollections collections = WorldMap.Collections(store, payload as MapVersionsMP);
+					// The client takes each name collection whole, in the map's version.
+					foreach (int nameKey in WorldMap.NameKeys.Values)
+						mapVersions[nameKey] = collections.Versions.UserLogins.GetValueOrDefault();
+					await emit(name, Wire.TMapCollections, Wire.MapCollections(collections));
 					return true;
 				case "get_rating":
 					RatingRequest rating = (RatingRequest)payload;
-					await emit(name, Wire.TRating, Tables.Rating(store.Rating(rating.TypeId, rating.ClientPageSize, rating.PageIds)));
+					await emit(name, Wire.TRating, Tables.Rating(store.Rating(rating.TypeId, rating.ClientPageSize, rating.PageIds, Store.UserOf(player))));
 					return true;
 				case "wrapper":
 					await wrapper((ScDataStringArray)payload);
@@ -257,16 +288,73 @@ namespace GameServer {
 
 		/// <summary>
 		/// A wrapper request is [wrapper id; session wrapper id, request key, params...]. It is printed and
-		/// answered as an accepted action with a new event id, then that event as finished (status 4).
+		/// answered as an accepted action with a new event id, then that event as finished (status 4); a
+		/// request the data file has an answer for (one made without an action) gets that answer, without
+		/// request key and event. A chat line goes to its channel first.
 		/// </summary>
 		async Task wrapper(ScDataStringArray request) {
 			List<string> p = request.param;
 			string rk = p.Count > 1 ? p[1] : "0";
 			server.Log("{0}: wrapper {1} (session wrapper {2}, rk {3}): {4}", id, request.id, p.Count > 0 ? p[0] : "?", rk,
 				string.Join(" | ", p.Skip(2).Select(Wire.DescribeParam)));
+			if (request.id == ChatSend && p.Count > 3)
+				await chat(Wire.Text(p[2]) ?? p[2], int.Parse(p[3]));
+			JObject answer = store.data["answers"]?[request.id.ToString()] as JObject;
+			if (answer != null) {
+				JObject entry = new JObject { { "ans", (int)WrapperErrorCodes.OK }, { "getter_id", request.id } };
+				entry.Merge(answer.DeepClone());
+				// A payment registration is of the item the request names.
+				if (request.id == WrapperHelper.RegisterPayment && p.Count > 5 && entry["data"] is JObject)
+					entry["data"]["skuName"] = JObject.Parse(p[5])["skuName"];
+				await emit("wrapper", Wire.TString, Wire.Str(new JObject { { "m", new JArray(entry) } }.ToString(Newtonsoft.Json.Formatting.None)));
+				return;
+			}
 			int eventId = server.NextEventId();
 			await emit("wrapper", Wire.TString, Wire.Str(string.Format("{{\"m\":[{{\"ans\":1,\"getter_id\":{0},\"rk\":{1},\"event_id\":{2}}}]}}", request.id, rk, eventId)));
 			await emit("wrapper", Wire.TString, Wire.Str(string.Format("e#{0}#{1}", eventId, (int)ServerEventStatus.STATUS_FINISHED)));
+		}
+
+		/// <summary>
+		/// A chat line as its channel's players get it: a chat row from the sender with the chat message
+		/// of its id, to every logged-in player for the common chat, to the clan's members for a clan's.
+		/// </summary>
+		async Task chat(string text, int clanId) {
+			JObject user = Store.UserOf(player);
+			JObject row = new JObject {
+				{ "Id", server.NextChatId() }, { "ClanId", clanId }, { "Message", text }, { "SenderId", user["Id"] },
+				{ "SenderName", user["Login"] }, { "Time", (long)Server.Now() }, { "UserAvatar", user["Avatar"] ?? 0 }
+			};
+			byte[] rows = Tables.Dynamic(new JObject {
+				{ Tables.FieldOf(DALBELIXDataSources.ChatMessageRedis), new JArray(row) },
+				{ Tables.FieldOf(DALBELIXDataSources.ChatMessage), new JArray(new JObject { { "Id", row["Id"] } }) }
+			});
+			foreach (Session s in server.Sessions().Where(s => s.player != null && (clanId < 1 || (int?)Store.UserOf(s.player)["ClanId"] == clanId)))
+				await s.emit("push_data", Wire.TDynamic, rows);
+		}
+
+		/// <summary>
+		/// The data file's pushes, each the given seconds after the login: rows (as changes of the stored
+		/// rows) and notification strings.
+		/// </summary>
+		async Task push(CancellationToken stop) {
+			DateTime login = DateTime.UtcNow;
+			try {
+				foreach (JObject p in (store.data["pushes"] as JArray ?? new JArray()).Cast<JObject>().OrderBy(p => (double)p["after"])) {
+					TimeSpan wait = login.AddSeconds((double)p["after"]) - DateTime.UtcNow;
+					if (wait > TimeSpan.Zero)
+						await Task.Delay(wait, stop);
+					if (socket.State != WebSocketState.Open)
+						return;
+					if (p["string"] != null)
+						await emit("push_data", Wire.TString, Wire.Str((string)p["string"]));
+					if (p["rows"] is JObject rows)
+						await emit("push_data", Wire.TDynamic, Tables.Dynamic(new JObject(rows.Properties().Select(r =>
+							new JProperty(r.Name, store.Changed(Tables.SourceOf(r.Name), (JArray)r.Value))))));
+					server.Log("{0}: pushed {1}", id, p["string"] ?? string.Join(", ", ((JObject)p["rows"]).Properties().Select(r => r.Name)));
+				}
+			}
+			catch (Exception e) when (e is WebSocketException || e is OperationCanceledException) {
+			}
 		}
 	}
 }

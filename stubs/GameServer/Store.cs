@@ -1,6 +1,7 @@
 // Stand-in game server (the real one is not rebuilt here): its store, read once at start from the data file
-// beside it (server-data.json). It holds the static tables, the player's rows sent at login, other players'
-// rows, and how getters, data sources and ratings select rows. It changes nothing while it runs.
+// beside it (server-data.json). It holds the static tables, each playable player's rows sent at login, other
+// players' rows, the pushes and request answers it sends, and how getters, data sources and ratings select
+// rows. It changes nothing while it runs.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -8,6 +9,7 @@ using System.Linq;
 using System.Text.RegularExpressions;
 using com.synelix.proto;
 using dalbelix.data;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace GameServer {
@@ -22,7 +24,10 @@ namespace GameServer {
 		public readonly int staticVersion;
 		public readonly int pingSeconds;
 		public readonly JObject staticTables;
-		public readonly JObject login;
+		/// <summary>
+		/// The playable players' login rows: "login" (the first), then each of "players".
+		/// </summary>
+		public readonly List<JObject> players;
 		readonly JObject others;
 
 		/// <summary>
@@ -42,27 +47,49 @@ namespace GameServer {
 			staticVersion = (int)server["static_version"];
 			pingSeconds = (int)server["ping_seconds"];
 			staticTables = (JObject)data["static"];
-			login = (JObject)data["login"];
+			players = new[] { (JObject)data["login"] }.Concat((data["players"] as JArray ?? new JArray()).Cast<JObject>()).ToList();
 			others = (JObject)data["others"];
-			// A report's body is a UserReportRecord, written here as JSON and sent as its protobuf bytes.
-			foreach (JObject report in Rows(DALBELIXDataSources.BinaryUserReport)) {
-				if (report["Body"] is JObject)
-					report["Body"] = new JArray(report["Body"].ToObject<UserReportRecord>().toByteArray().Cast<object>().ToArray());
+			// A report's body is a UserReportRecord, written here as JSON and sent as its protobuf bytes. Its
+			// lists are replaced, not filled through their getters, so that their _has flags are set.
+			JsonSerializer reports = JsonSerializer.Create(new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace });
+			foreach (JProperty rows in data.Descendants().OfType<JProperty>().Where(p => p.Name == "BinaryUserReport").ToList()) {
+				foreach (JObject report in rows.Value.OfType<JObject>().Where(r => r["Body"] is JObject))
+					report["Body"] = new JArray(report["Body"].ToObject<UserReportRecord>(reports).toByteArray().Cast<object>().ToArray());
 			}
 		}
 
-		public JObject User {
-			get { return (JObject)login["User"][0]; }
+		/// <summary>
+		/// The player whose login is the token's subject; the first player for any other.
+		/// </summary>
+		public JObject Player(string sub) {
+			return players.FirstOrDefault(p => (string)UserOf(p)["Login"] == sub) ?? players[0];
+		}
+
+		public static JObject UserOf(JObject player) {
+			return (JObject)player["User"][0];
 		}
 
 		/// <summary>
-		/// The rows of one source, the player's and the others'.
+		/// The rows of one source, all players' and the others'.
 		/// </summary>
 		public IEnumerable<JObject> Rows(DALBELIXDataSources source) {
 			string field = Tables.FieldOf(source);
-			IEnumerable<JToken> mine = login[field] as JArray ?? new JArray();
-			IEnumerable<JToken> theirs = others[field] as JArray ?? new JArray();
-			return mine.Concat(theirs).Cast<JObject>();
+			return players.Concat(new[] { others }).SelectMany(p => p[field] as JArray ?? new JArray()).Cast<JObject>();
+		}
+
+		/// <summary>
+		/// Rows sent as changes: each is the stored row with the same Id with the given fields set, or the
+		/// given row where none is stored.
+		/// </summary>
+		public JArray Changed(DALBELIXDataSources source, JArray rows) {
+			return new JArray(rows.Cast<JObject>().Select(r => {
+				JObject stored = Rows(source).FirstOrDefault(s => r["Id"] != null && (int?)s["Id"] == (int)r["Id"]);
+				if (stored == null)
+					return r;
+				JObject row = (JObject)stored.DeepClone();
+				row.Merge(r, new JsonMergeSettings { MergeArrayHandling = MergeArrayHandling.Replace });
+				return row;
+			}));
 		}
 
 		public IEnumerable<JObject> StaticRows(string table) {
@@ -122,7 +149,7 @@ namespace GameServer {
 		/// type; the pages asked for, of pageSize records each, then a page with the player's own record.
 		/// CurrentPosition is the player's place from 0.
 		/// </summary>
-		public JObject Rating(int type, int pageSize, int[] pages) {
+		public JObject Rating(int type, int pageSize, int[] pages, JObject user) {
 			JObject spec = (JObject)(data["ratings"][type.ToString()] ?? data["ratings"]["0"]);
 			bool clans = (string)spec["source"] == "Clan";
 			string field = (string)spec["field"];
@@ -140,7 +167,7 @@ namespace GameServer {
 						{ "RatingValue", -((long?)r[field] ?? 0) }
 					};
 				}).ToList();
-			int own = clans ? (int?)User["ClanId"] ?? 0 : (int)User["Id"];
+			int own = clans ? (int?)user["ClanId"] ?? 0 : (int)user["Id"];
 			int position = records.FindIndex(r => (int)r[clans ? "ClanId" : "UserId"] == own);
 			JArray pageList = new JArray();
 			foreach (int page in pages ?? new[] { Math.Max(position, 0) / Math.Max(pageSize, 1) })

@@ -22,10 +22,17 @@ namespace GameServer {
 		/// name (MessageCounters for MessagesCounters) holds them.
 		/// </summary>
 		public static byte[] Dynamic(DALBELIXDataSources source, JToken rows) {
+			return Dynamic(new JObject { { FieldOf(source), rows } });
+		}
+
+		/// <summary>
+		/// A DynamicData with the rows of several sources: the tables' field names and their rows.
+		/// </summary>
+		public static byte[] Dynamic(JObject tables) {
 			JObject root = new JObject();
-			root["Index"] = new JArray((int)source);
-			if (rows != null)
-				root[FieldOf(source)] = rows;
+			root["Index"] = new JArray(tables.Properties().Select(p => (int)SourceOf(p.Name)));
+			foreach (JProperty p in tables.Properties())
+				root[p.Name] = p.Value;
 			FlatBufferBuilder b = new FlatBufferBuilder(1024);
 			b.Finish(Build(b, typeof(DynamicData), root));
 			return b.SizedByteArray();

@@ -46,7 +46,7 @@ namespace GameServer {
 		static readonly ScEmitter types;
 
 		public static readonly int TError, TData, TIntArray, TDoubleArray, TStringArray, TByteArray, TString;
-		public static readonly int THandshake, TMapVersions, TRatingRequest, TGetter, TStatic, TDynamic, TRating, TMapCollections;
+		public static readonly int THandshake, TMapVersions, TRatingRequest, TGetter, TStatic, TDynamic, TRating, TMapCollections, TMapChange;
 
 		static Wire() {
 			MessagePackSetup.Register();
@@ -67,6 +67,7 @@ namespace GameServer {
 			TDynamic = types.iType<DynamicData>();
 			TRating = types.iType<RatingResponse>();
 			TMapCollections = types.iType<MapCollections>();
+			TMapChange = types.iType<MapChange>();
 		}
 
 		/// <summary>
@@ -259,6 +260,10 @@ namespace GameServer {
 			return MessagePackSerializer.Serialize(collections, resolver);
 		}
 
+		public static byte[] MapChange(MapChange change) {
+			return MessagePackSerializer.Serialize(change, resolver);
+		}
+
 		delegate int Writer(ref byte[] bytes, int offset);
 
 		static byte[] write(Writer writer) {
@@ -275,23 +280,31 @@ namespace GameServer {
 		public static string DescribeParam(string p) {
 			if (p == null)
 				return "null";
+			string text = Text(p);
+			return text == null ? p : string.Format("{0} (\"{1}\")", p, text);
+		}
+
+		/// <summary>
+		/// The user text a parameter holds in URL-safe Base64; null for any other parameter.
+		/// </summary>
+		public static string Text(string p) {
 			bool digits = true;
 			foreach (char c in p)
 				digits &= char.IsDigit(c) || c == '-';
 			if (p.Length == 0 || p.Length % 4 != 0 || digits)
-				return p;
+				return null;
 			try {
 				string text = new UTF8Encoding(false, true).GetString(Convert.FromBase64String(p.Replace('-', '+').Replace('_', '/')));
 				foreach (char c in text)
 					if (char.IsControl(c))
-						return p;
-				return string.Format("{0} (\"{1}\")", p, text);
+						return null;
+				return text;
 			}
 			catch (FormatException) {
-				return p;
+				return null;
 			}
 			catch (ArgumentException) {
-				return p;
+				return null;
 			}
 		}
 	}

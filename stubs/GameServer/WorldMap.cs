@@ -1,7 +1,7 @@
 // Stand-in game server (the real one is not rebuilt here): the small world map of its data file as the
 // client's map layer 2 (MapCollections): the names, owners and images of the cities in the store (the
 // player's, its neighbours', fields and monsters are all City rows) and, per sector of 101 x 101 tiles,
-// what stands on each tile.
+// what stands on each tile; and one name of it as the change that sets it.
 using System.Collections.Generic;
 using System.Linq;
 using dalbelix.data;
@@ -16,6 +16,34 @@ namespace GameServer {
 		/// City image: kind * 256 + extra; kind 1 is a plain city.
 		/// </summary>
 		const int PlainCityImage = 256;
+
+		/// <summary>
+		/// The map name collections a data source request asks for, with the client's change key of each.
+		/// </summary>
+		public static readonly Dictionary<DALBELIXDataSources, int> NameKeys = new Dictionary<DALBELIXDataSources, int> {
+			{ DALBELIXDataSources.UserLogins, GameState.change_type_user_logins },
+			{ DALBELIXDataSources.UserTitles, GameState.change_type_user_titles },
+			{ DALBELIXDataSources.CityNames, GameState.change_type_city_names }
+		};
+
+		/// <summary>
+		/// The change that sets one name as the collections give it: a user's login or title, a map city's
+		/// name; no value (the name removed) for an id the map does not have.
+		/// </summary>
+		public static MapChange NameChange(Store store, DALBELIXDataSources source, int id, int version) {
+			object value = null;
+			if (source == DALBELIXDataSources.CityNames) {
+				JObject city = store.Rows(DALBELIXDataSources.City).FirstOrDefault(k => (int)k["Id"] == id && (int?)k["CellCoordinates"] > 0);
+				if (city != null)
+					value = (string)city["Name"] ?? "";
+			}
+			else {
+				JObject user = store.Rows(DALBELIXDataSources.User).FirstOrDefault(u => (int)u["Id"] == id);
+				if (user != null)
+					value = source == DALBELIXDataSources.UserLogins ? (object)((string)user["Login"] ?? "") : (int?)user["Title"] ?? 0;
+			}
+			return new MapChange { Key = NameKeys[source], Version = version, Id = id, Value = value };
+		}
 
 		/// <summary>
 		/// The collections with their versions; of the sectors, those the request names (all when it

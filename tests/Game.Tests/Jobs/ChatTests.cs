@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J27: the HUD's chat panel opens ChatControlMobile; Send sends request 240 with the Base64 text and clan 0 (common chat).</summary>
+    /// <summary>J27: the HUD's chat panel opens ChatControlMobile; Send sends request 240 with the Base64 text and clan 0 (common chat), and the line comes back into the chat.</summary>
     [Collection("Game")]
     public class ChatTests
     {
@@ -19,6 +19,8 @@ namespace Game.Tests.Jobs
             Assert.True(game.ServerSaid("wrapper 240 (session wrapper 1, rk "), game.Printed());
             Assert.Contains(": SGkgYWxs (\"Hi all\") | 0", game.Printed());
             Assert.Contains("ChatControlMobile_instance1/InputNameLabel: input \"\"", game.Screen());
+            // The server relays the line to the common chat, where it appears as the player's own.
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("ChatMyMessageCard_instance1/Message: label \"Hi all\"")), game.Screen());
             game.Click("ChatControlMobile_instance1/ControlCloseButton");
         }
     }

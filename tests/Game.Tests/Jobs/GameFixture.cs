@@ -31,7 +31,12 @@ namespace Game.Tests.Jobs
         public readonly Scene scene;
         public readonly Player player;
 
-        public GameFixture()
+        public GameFixture() : this(null)
+        {
+        }
+
+        /// <summary>The game of the account named user (null: the user running the tests).</summary>
+        protected GameFixture(string user)
         {
             ResetGame();
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
@@ -39,7 +44,7 @@ namespace Game.Tests.Jobs
             port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
             ScSocket.wsFactory = new WsClientFactory();
-            Platform.Register(string.Format("ws://127.0.0.1:{0}/", port), "en_US");
+            Platform.Register(string.Format("ws://127.0.0.1:{0}/", port), "en_US", user);
             scene = new Scene();
             player = new Player(scene, said);
             scene.Load();
@@ -158,6 +163,9 @@ namespace Game.Tests.Jobs
             QuestEventHandler.questConditionBlocks.Clear();
             QuestEventHandler.allFunctions.Clear();
             QuestEventHandler.questById.Clear();
+            // The bank's positions are those of the session's static data.
+            GameStateStatic.purchasePositionsDict.Clear();
+            dalbelix.data.payment.PriceListNew.allKnownSKUs.Clear();
             // The store opens once, with the SKUs of the market of that time.
             SetStatic(typeof(synelix.MyIAPManager), "_instance", null);
             // The map's art catalogue is made once.

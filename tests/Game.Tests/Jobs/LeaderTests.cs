@@ -1,0 +1,64 @@
+using dalbelix.communication;
+using dalbelix.data;
+using Xunit;
+
+namespace Game.Tests.Jobs
+{
+    /// <summary>The game of the data file's clan leader ("Leader"), chosen by the login token's user.</summary>
+    public class LeaderFixture : GameFixture
+    {
+        public LeaderFixture() : base("Leader") { }
+    }
+
+    [CollectionDefinition("Leader")]
+    public class LeaderCollection : ICollectionFixture<LeaderFixture>
+    {
+    }
+
+    /// <summary>J21, J26, J12 as the clan leader: AllianceControl lists the clan's members and news; a scout report opens with the
+    /// troops it saw; a map name asked for comes alone.</summary>
+    [Collection("Leader")]
+    public class LeaderTests
+    {
+        readonly LeaderFixture game;
+
+        public LeaderTests(LeaderFixture game) { this.game = game; }
+
+        [Fact]
+        public void AllianceListsTheClansMembersAndNews()
+        {
+            game.Click("AllianceButton");
+            game.Click("AllianceControl_instance1/AllianceMembersButton");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("AllianceSquadCard_instance1/InvitedNameLabel: label \"Leader\"")
+                && game.Screen().Contains("AllianceSquadCard_instance2/InvitedNameLabel: label \"Squire\"")), game.Screen());
+            game.Click("AllianceSquadControl_instance1/ControlBackButton");
+            game.Click("AllianceControl_instance1/AllianceNewsButton");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("AllianceNewsCard_instance1/NewsLabel: label \"Gather at the north ford tonight.\"")), game.Screen());
+            game.Click("AllianceNewsControl_instance1/ControlCloseButton");
+        }
+
+        [Fact]
+        public void NameDataSourceAnswersOnlyTheAskedId()
+        {
+            Assert.True(GameFixture.RunUntil(() => GameState.user_titles.ContainsKey(1003)), game.Printed());
+            GameState.user_titles.Remove(1002);
+            // A title only the client holds: an answer with the whole collection would replace it.
+            GameState.user_titles[1003] = 7;
+            MyConn.GetData(DALBELIXDataSources.UserTitles, 1002);
+            Assert.True(GameFixture.RunUntil(() => GameState.user_titles.ContainsKey(1002)), game.Printed());
+            Assert.Equal((2, 7), (GameState.user_titles[1002], GameState.user_titles[1003]));
+        }
+
+        [Fact]
+        public void ScoutReportOpensWithTheScoutedTroops()
+        {
+            game.Click("MailButton");
+            game.Click("MailDialogControl_instance1/Tab_2");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("MailReportCard_instance1/OpenButton")), game.Screen());
+            game.Click("MailReportCard_instance1/OpenButton");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("ReportScoutingUnitCard_instance1/ItemName: label \"Spearman\"")
+                && game.Screen().Contains("ReportScoutingUnitCard_instance1/Count: label \"40\"")), game.Screen());
+            game.Click("ReportsControl_instance1/ControlCloseButton");
+        }
+    }
+}
