@@ -174,6 +174,9 @@ namespace Game.Tests.Jobs
             QuestEventHandler.questById.Clear();
             // A login adds its player's quests to those of the login before (the tutorial's are among them).
             GameState.userQuestsList.Clear();
+            // The bank's positions are those of the session's static data.
+            GameStateStatic.purchasePositionsDict.Clear();
+            dalbelix.data.payment.PriceListNew.allKnownSKUs.Clear();
             // The store opens once, with the SKUs of the market of that time.
             SetStatic(typeof(synelix.MyIAPManager), "_instance", null);
             // The map's art catalogue is made once.

@@ -13,7 +13,7 @@ namespace Game.Tests.Jobs
     public class LoginTests
     {
         /// <summary>The login name of the stand-in server's new player, whose tutorial is not finished.</summary>
-        const string NewPlayer = "Newbie";
+        const string NewPlayer = "Newcomer";
 
         /// <summary>J30: the tutorial's first step shows its assistant, points at the More button and ends at the server.</summary>
         [Fact]
