@@ -108,11 +108,13 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// What Unity does when the player quits: OnApplicationQuit to every behaviour.
+		/// What Unity does when the player quits: OnApplicationQuit to every behaviour, then the player's
+		/// prefs written to their file.
 		/// </summary>
 		public void Quit() {
 			foreach (GameObject go in roots)
 				go.BroadcastMessage("OnApplicationQuit", SendMessageOptions.DontRequireReceiver);
+			PlayerPrefs.Save();
 		}
 
 		/// <summary>

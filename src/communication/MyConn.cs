@@ -1171,6 +1171,7 @@ namespace dalbelix.communication {
 						// Sync replies before that still advance the state machine.
 						if(!this._mapLayersLoaded.Contains(2) && GameState.checkShortLayer2Ready()) {
 		 					this._mapLayersLoaded.Add(2);
+							GameState.GlobalMapReady = true;
 						}
 						this._fsm.on_sync_map();
 		 				return;
@@ -1449,6 +1450,7 @@ namespace dalbelix.communication {
 				_mapServerId = serverId;
 				this._mapLayersLoaded.Remove (2);
 				GameState.l2Ready = 0;
+				GameState.GlobalMapReady = false;
 			}
 		}
 	}

@@ -1,6 +1,8 @@
 using System;
+using System.Collections;
 using UnityEngine;
 using dalbelix.communication;
+using dalbelix.controllers;
 
 namespace local
 {
@@ -17,8 +19,8 @@ namespace local
     }
 
     /// <summary>
-    /// The start of the game: it sits in the scene, creates the connection when the scene starts
-    /// (the connection then gets its token, connects and logs in by itself) and keeps the
+    /// The start of the game: it sits in the scene, creates the connection once the scene has
+    /// started (the connection then gets its token, connects and logs in by itself) and keeps the
     /// logged-in state the game hands it once the city is shown. The connection is closed when
     /// the application quits.
     /// </summary>
@@ -37,8 +39,14 @@ namespace local
             instance = this;
         }
 
-        void Start()
+        IEnumerator Start()
         {
+            // The login enters the city, so the scene's maps take their initial state first:
+            // GameController switches both off a moment after the start.
+            while (CityMapController.getInstance().enabled || GlobalMapController.getInstance().enabled)
+            {
+                yield return null;
+            }
             MyConn.instance();
         }
 

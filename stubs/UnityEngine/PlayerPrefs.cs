@@ -7,7 +7,7 @@ using System.Text.Json;
 
 namespace UnityEngine {
     public static class PlayerPrefs {
-        static string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData),
+        static string filePath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create),
             "UnityEngine-standin", "PlayerPrefs.json");
         static Dictionary<string, string> values;
 

@@ -317,8 +317,14 @@ namespace dalbelix.communication.scclient {
 				_id = response.id;
 			else
 				Debug.LogWarning(string.Format("ScSocket '{0}': handshake refused: {1}", _name, describe(data)));
+			bool authenticated = response != null && response.isAuthenticated;
+			// A token the server does not accept is dropped, as #removeAuthToken does.
+			if (!authenticated) {
+				_authToken = null;
+				_jAuthToken = null;
+			}
 			if (_listener != null)
-				_listener.onAuthentication(this, response != null && response.isAuthenticated);
+				_listener.onAuthentication(this, authenticated);
 		}
 
 		private static string describe(object data) {

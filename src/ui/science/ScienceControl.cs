@@ -89,6 +89,7 @@ namespace dalbelix.ui.science
                     if (Card != null)
                     {
                         _selectedCard = Card.getScience();
+                        _scienceNextLevel = IsScienceResearched(_selectedCard.FType, _selectedCard.Level) ? _selectedCard.NextLevel() : _selectedCard;
                         
                         if (_isInterfaceOpened)
                         {
@@ -715,6 +716,7 @@ namespace dalbelix.ui.science
                 // of the selected card's.
                 if (GameState.cityQueueSciencesList[0].FinishTime - GameState.cityQueueSciencesList[0].StartTime > 1)
                 {
+                    _processScience = GameState.cityQueueSciencesList[0];
                     return (Localization.Get("STUDY") + " " +
                             GameStateStatic.sciencesDict[_processScience.ScienceId].Level + " " +
                             Localization.Get("LVL"));
@@ -765,6 +767,7 @@ namespace dalbelix.ui.science
             {
                 if (GameState.cityQueueSciencesList[0].FinishTime - GameState.cityQueueSciencesList[0].StartTime > 1)
                 {
+                    _processScience = GameState.cityQueueSciencesList[0];
                     string description = GameStateStatic.sciencesDict[_processScience.ScienceId].GetDescription();
                     // The current-level part is appended only when the description has
                     // substitutions and the queued science has a previous level. It takes that

@@ -43,9 +43,6 @@ namespace Game.Tests.Jobs
             scene = new Scene();
             player = new Player(scene, said);
             scene.Load();
-            // GameController leaves both maps' enabled state one second after the start, which a login over
-            // a network comes after: the server here answers once that is done.
-            Run(1.2f);
             StartServer();
             Assert.True(RunUntil(() => GameController.CurrentMode == GameMode.City && GameState.selfCityId > 0
                 && Screen().Contains(GameState.selfCity.Name), 60), Printed() + Screen());

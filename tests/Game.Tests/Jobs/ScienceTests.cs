@@ -1,8 +1,9 @@
+using dalbelix.communication.action;
 using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J18: the sciences screen shows the server's science tree; a chosen science is researched (SCIENCE_START 80).</summary>
+    /// <summary>J18: the sciences screen shows the server's science tree; a chosen science is researched (SCIENCE_START 80), from its info window or the screen.</summary>
     [Collection("Game")]
     public class ScienceTests
     {
@@ -23,6 +24,14 @@ namespace Game.Tests.Jobs
             // the university 3004 researches science 1 for resources (0)
             Assert.True(game.ServerSaid("wrapper 80 "), game.Printed());
             Assert.Matches(@"wrapper 80 \(.*\): 3004 \| 1 \| 0 \| 2001\r?\n", game.Printed());
+
+            // the screen's own Research button starts the selected card's next level, science 1 too
+            // once the first research's action is finished: one at a time
+            Assert.True(GameFixture.RunUntil(() => ActionCollection.getActiveRequestsCountForWrapperId(80) == 0));
+            int before = game.Printed().Length;
+            game.Click("ScienceControl_instance1/ResearchButton");
+            Assert.True(GameFixture.RunUntil(() => game.Printed().Substring(before).Contains("wrapper 80 ")), game.Printed());
+            Assert.Matches(@"wrapper 80 \(.*\): 3004 \| 1 \| 0 \| 2001\r?\n", game.Printed().Substring(before));
             game.Click("ScienceControl_instance1/ControlCloseButton");
         }
     }

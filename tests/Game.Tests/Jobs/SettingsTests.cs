@@ -2,12 +2,13 @@ using System.Collections.Generic;
 using System.IO;
 using dalbelix.data;
 using dalbelix.integration;
+using Host;
 using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J38: settings kept in the player's prefs; account binding with no network signed in.</summary>
+    /// <summary>J38: settings kept in the player's prefs across a quit and a new start; account binding with no network signed in.</summary>
     [Collection("Engine")]
     public class SettingsTests
     {
@@ -18,14 +19,23 @@ namespace Game.Tests.Jobs
             PlayerPrefs.path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
             try
             {
-                var settings = new Settings();
-                Assert.True(settings.Music && settings.Sound);
-                settings.Music = false;
-                var next = new Settings();
-                Assert.Equal((false, true), (next.Music, next.Sound));
+                using (GameFixture game = new GameFixture())
+                {
+                    Assert.True(GameState.settings.Music);
+                    game.Click("MoreButton");
+                    game.Click("SettingsButton");
+                    game.Click("MusicOffButton");
+                    game.Click("SettingsControl_instance1/ControlCloseButton");
+                    Player.Quit(game.scene);
+                }
+                // A new start: what was not written to the file is gone.
+                PlayerPrefs.path = PlayerPrefs.path;
+                using (GameFixture game = new GameFixture())
+                    Assert.Equal((false, true), (GameState.settings.Music, GameState.settings.Sound));
             }
             finally
             {
+                File.Delete(PlayerPrefs.path);
                 PlayerPrefs.path = prefs;
             }
         }
