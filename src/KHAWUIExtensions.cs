@@ -80,10 +80,11 @@ namespace dalbelix {
         }
 
         /// <summary>
-        /// Back to the value the toggle starts with, without notifying.
+        /// Off, without notifying: the tab the next show turns on tells its change again (a window's
+        /// HideControl clears its filled tabs so that they refill on that show).
         /// </summary>
         public static void ResetControl(this UIToggle toggle) {
-            toggle.Set(toggle.startsActive, false);
+            toggle.Set(false, false);
         }
 
         /// <summary>
