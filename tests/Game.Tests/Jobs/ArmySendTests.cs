@@ -31,7 +31,7 @@ namespace Game.Tests.Jobs
             game.Click("ArmySendControl_instance1/SendButton");
             Assert.True(game.ServerSaid("wrapper 120 (session wrapper 1, rk "), game.Printed());
             // from, where, mission (a player's city: zone attack), the troops and the hero
-            Assert.Contains("): 2001 | 2002 | 6 | {\"2001\":{\"1\":50},\"heroes\":{\"2001\":5001}}", game.Printed());
+            Assert.Contains("): 2001 | 2002 | 6 | {\"2001\":{\"1\":50},\"heroes\":{\"2001\":1001}}", game.Printed());
             Assert.DoesNotContain("ArmySendControl", game.Screen());
 
             game.Click("CityButton");

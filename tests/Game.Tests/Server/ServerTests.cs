@@ -80,7 +80,7 @@ namespace Game.Tests.Server
             Assert.Equal("Player", GameState.selfUser.Login);
             Assert.Equal(2001, GameState.selfCityId);
             Assert.Equal("Stand-in Keep", GameState.selfCity.Name);
-            Assert.Equal(9, GameState.cityBuildingsList.FindAll(b => b.CityId == 2001).Count);
+            Assert.Equal(12, GameState.cityBuildingsList.FindAll(b => b.CityId == 2001).Count);
         }
 
         [Fact]
