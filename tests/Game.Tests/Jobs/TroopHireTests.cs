@@ -19,9 +19,9 @@ namespace Game.Tests.Jobs
 
             game.Click("UnitBuyCard_instance1/BackgroundSelected");
             game.Click("HireButton");
-            // the barracks 3002 of city 2001 hires one unit of troop 1 for resources
+            // the barracks 3002 of city 2001 hires troop 1 for resources, as many as it allows (its Specific, 20)
             Assert.True(game.ServerSaid("wrapper 100 "), game.Printed());
-            Assert.Matches(@"wrapper 100 \(.*\): 3002 \| 1 \| 1 \| 2001\r?\n", game.Printed());
+            Assert.Matches(@"wrapper 100 \(.*\): 3002 \| 1 \| 20 \| 2001\r?\n", game.Printed());
             game.Click("TroopShopControl_instance1/ControlCloseButton");
         }
     }
