@@ -19,8 +19,8 @@ namespace Game.Tests.Jobs
             Assert.True(game.ServerSaid("wrapper 240 (session wrapper 1, rk "), game.Printed());
             Assert.Contains(": SGkgYWxs (\"Hi all\") | 0", game.Printed());
             Assert.Contains("ChatControlMobile_instance1/InputNameLabel: input \"\"", game.Screen());
-            // The server relays the line to the common chat, where it appears as the player's own.
-            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("ChatMyMessageCard_instance1/Message: label \"Hi all\"")), game.Screen());
+            // The server relays the line to the common chat, where it appears as the player's own, after the one in its data.
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("ChatMyMessageCard_instance2/Message: label \"Hi all\"")), game.Screen());
             game.Click("ChatControlMobile_instance1/ControlCloseButton");
         }
     }

@@ -169,8 +169,11 @@ namespace Game.Tests.Jobs
             QuestEventHandler.questConditionBlocks.Clear();
             QuestEventHandler.allFunctions.Clear();
             QuestEventHandler.questById.Clear();
-            // A login adds its player's quests to those of the login before (the tutorial's are among them).
-            GameState.userQuestsList.Clear();
+            // A login adds its player's rows to those of the login before (in the game, a process has one login).
+            foreach (FieldInfo f in typeof(GameState).GetFields(BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static))
+                if (f.GetValue(null) is System.Collections.IList rows && f.FieldType.IsGenericType
+                    && f.FieldType.GetGenericArguments()[0].Namespace == typeof(dalbelix.data.model.User).Namespace)
+                    rows.Clear();
             // The bank's positions are those of the session's static data.
             GameStateStatic.purchasePositionsDict.Clear();
             dalbelix.data.payment.PriceListNew.allKnownSKUs.Clear();

@@ -6,7 +6,7 @@ namespace Game.Tests.Jobs
     [Collection("Game")]
     public class PushTests
     {
-        const string Popup = "NotificationControl_instance1/NotificationCenter: label \"Research finished\"";
+        const string Popup = "NotificationControl_instance1/NotificationCenter: label \"Research of Agriculture finished in Stand-in Keep\"";
         readonly GameFixture game;
 
         public PushTests(GameFixture game) { this.game = game; }

@@ -29,7 +29,7 @@ namespace Game.Tests.Jobs
             // once the first research's action is finished: one at a time
             Assert.True(GameFixture.RunUntil(() => ActionCollection.getActiveRequestsCountForWrapperId(80) == 0));
             int before = game.Printed().Length;
-            game.Click("ScienceControl_instance1/ResearchButton");
+            game.Click("ScienceControl_instance1/ResearchPanel/ResearchButton");
             Assert.True(GameFixture.RunUntil(() => game.Printed().Substring(before).Contains("wrapper 80 ")), game.Printed());
             Assert.Matches(@"wrapper 80 \(.*\): 3004 \| 1 \| 0 \| 2001\r?\n", game.Printed().Substring(before));
             game.Click("ScienceControl_instance1/ControlCloseButton");
