@@ -15,7 +15,8 @@ namespace Game.Tests.Jobs
         public void BuyingABuildingAndPlacingItSendsBuildingStart()
         {
             game.Click("BuildingButton");
-            game.Click("Tab_2");
+            // the resource buildings' tab: the field, then the woodcutter
+            game.Click("Tab_1");
             game.Click("BuildingBuyCard_instance2/BackgroundSelected");
             Assert.Contains("BuildingDetailsWindow/BuildingNameLabel: label \"Woodcutter\"", game.Screen());
             game.Click("BuildingDetailsWindow/BuyPanel/BuyButton");
