@@ -1,7 +1,10 @@
 using dalbelix.communication;
+using dalbelix.components;
 using dalbelix.controllers;
 using dalbelix.data;
+using dalbelix.ui.city_army;
 using Game.Tests.Jobs;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Host
@@ -27,7 +30,7 @@ namespace Game.Tests.Host
             game.Do("key escape");
             game.Click("CityButton");
             Assert.True(GameFixture.RunUntil(() => GameController.CurrentMode == GameMode.City && !GlobalMapController.getInstance().enabled
-                && !MyConn.instance().needChangeMapMode(GameState.serverId, false), 20), game.Printed());
+                && !MyConn.instance().needChangeMapMode(GameState.serverId, false) && game.HudShown(), 20), game.Printed());
         }
 
         [Fact]
@@ -58,13 +61,19 @@ namespace Game.Tests.Host
         [Fact]
         public void AClickLandsOnThePopupOnTop()
         {
-            // the city has no workshop: Craft tells so in a popup over the More window
-            game.Click("MoreButton");
-            game.Click("MoreControl_instance1/CraftButton");
+            // Disband asks in a popup over the garrison's window, whose object then comes last in the tree
+            game.Click("ArmyButton");
+            game.Click("ArmyInCityButton");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("GarrisonGrid/CityTroopCard_instance1/CountLabel")), game.Screen());
+            game.Click("DisbandAllButton");
+            Assert.Contains("AssistantSmallControl_instance1/DescriptionLabel: label \"Disband the troops?\"", game.Screen());
+            Transform window = Controls.get<CityArmyControl>().transform, root = window.parent;
+            window.SetParent(null, false);
+            window.SetParent(root, false);
             game.Click("ControlBackButton");
             Assert.DoesNotContain("AssistantSmallControl_instance1/", game.Screen());
-            Assert.Contains("MoreControl_instance1/ControlCloseButton: button", game.Screen());
-            game.Click("ControlCloseButton");
+            Assert.Contains("CityArmyControl_instance1/ControlCloseButton: button", game.Screen());
+            game.Click("CityArmyControl_instance1/ControlCloseButton");
         }
     }
 }

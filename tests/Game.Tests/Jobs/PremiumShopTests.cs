@@ -19,7 +19,8 @@ namespace Game.Tests.Jobs
             Assert.Contains("PremiumCard_instance1/ItemNameLabel: label \"Wood pack\"", screen);
             Assert.Contains("PremiumCard_instance1/CostLabel: label \"20\"", screen);
             game.Click("PremiumCard_instance1/BuyPremiumItemButton");
-            Assert.True(game.ServerSaid("wrapper 33 (session wrapper 1, rk "), game.Printed());
+            // the text only its own request prints: another test's 33 may be printed already
+            Assert.True(game.ServerSaid("): 3 | 2001"), game.Printed());
             Assert.Contains("): 3 | 2001", game.Printed());
             Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("The item is bought Wood pack")), game.Screen());
             game.Click("TreasureControl_instance1/ControlCloseButton");

@@ -25,7 +25,7 @@ namespace Game.Tests.Jobs
             game.Click("VipControl_instance1/ButtonBuyVip");
             Assert.Contains("PremiumCard_instance1/ItemNameLabel: label \"VIP points\"", game.Screen());
             game.Click("PremiumCard_instance1/BuyPremiumItemButton");
-            Assert.True(game.ServerSaid("wrapper 33 "), game.Printed());
+            Assert.True(game.ServerSaid("): 5 | 2001"), game.Printed());
             Assert.Matches(@"wrapper 33 \(.*\): 5 \| 2001\r?\n", game.Printed());
             // closing the shop closes the windows under it
             game.Click("TreasureLightControl_instance1/ControlCloseButton");
