@@ -17,7 +17,8 @@
 // (getRegisteredControls()[0].GetComponent<ScienceInfoWindow>()) are registered children, a window among
 // them hidden, one per column where the code reads them at a column's place; a list the code reads at fixed
 // places (tabs[11]) holds items up to there, one read at a level's place (VipNums[vip.Level - 1]) an item
-// per level, one read at a loop's index (Slots[i] with i < 6) items up to the loop's bound, an item read
+// per level, one read at a loop's index (Slots[i] with i < 6) items up to the loop's bound (and a list of
+// the same holder class read at no bounded place as many), an item read
 // right after the code shows an object (its tab strip) inside it; so do the children of an object read at
 // a loop's index (GetChild(i) with i < 5), carrying what the code asks of them; a registered window whose
 // public SetWindow() no code calls is set up (onChange) and shown (UIToggledObjects) by the toggle the code
@@ -55,6 +56,7 @@ namespace Host {
 				if (typeof(Control).IsAssignableFrom(type) && !type.IsAbstract && !type.ContainsGenericParameters)
 					prefabs.Add(build(type, holder));
 			}
+			sameHolderCounts(prefabs);
 			prefabs.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 			return prefabs;
 		}
@@ -189,7 +191,9 @@ namespace Host {
 		/// quest whose award takeRewardButtonClick takes; the profile's and the alliance's about-text buttons
 		/// show goInputArea to edit the text in goColliderInput*Label (UserProfileControl.aboutInputButtonClick,
 		/// AllianceInfoControl); UIArrowIndicator moves goArrow beside its focus and shows one of its arrows by
-		/// arrow type (SetArrowType). Each line: the control, the holder, what is in it.
+		/// arrow type (SetArrowType); LensControl shows goAttack with goAttackCityButton or goMakeCampButton, and
+		/// the tutorial's arrow on its "Attack" focuses the "AttackCityButton" in it (QuestHelper.showMapLens).
+		/// Each line: the control, the holder, what is in it.
 		/// </summary>
 		static readonly string[][] Inside = {
 			new[] { "ViewPortTopMobile", "ConstructorPanel", "BuildNewPanel", "ReplaceRemovePanel", "CancelBtn" },
@@ -200,6 +204,7 @@ namespace Host {
 			new[] { "UserProfileControl", "InputArea", "ColliderInputNameLabel", "OutputNameLabel" },
 			new[] { "AllianceInfoControl", "InputArea", "ColliderInputInfoLabel", "OutputInfoLabel" },
 			new[] { "UIArrowIndicator", "Arrow", "ArrowLeft", "ArrowRight", "ArrowTop", "ArrowBottom" },
+			new[] { "LensControl", "Attack", "AttackCityButton", "MakeCampButton" },
 		};
 
 		/// <summary>
@@ -437,14 +442,48 @@ namespace Host {
 					Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.GetGenericArguments()[0];
 					if (element != typeof(GameObject) && !isHolder(element) && (!typeof(Component).IsAssignableFrom(element) || element.IsAbstract || typeof(Control).IsAssignableFrom(element)))
 						continue;
-					Array items = Array.CreateInstance(element, h.Value + 1);
-					for (int i = 0; i <= h.Value; i++) {
-						GameObject strip;
-						GameObject item = child(strips.TryGetValue(f.Name + "_" + i, out strip) ? strip : go, objectName(childName(f.Name)) + "_" + i);
-						// an item of a [Serializable] holder class (EquipItemCard) has its objects under the item's object
-						items.SetValue(element == typeof(GameObject) ? item : isHolder(element) ? holder(t, element, item, item, null, 0) : (object)item.AddComponent(element), i);
+					if (isHolder(element))
+						holderCounts[element] = h.Value + 1;
+					fillItems(go, t, ctrl, f, element, h.Value + 1, strips);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Sets the list or array field f to count items: children named after the field and the place
+		/// ("Tabs_11"), inside the strip of that place where there is one, carrying the component, or for a
+		/// [Serializable] holder class (EquipItemCard), a holder whose objects are under the item's object.
+		/// </summary>
+		static void fillItems(GameObject go, Type t, Control ctrl, FieldInfo f, Type element, int count, Dictionary<string, GameObject> strips) {
+			Array items = Array.CreateInstance(element, count);
+			for (int i = 0; i < count; i++) {
+				GameObject strip;
+				GameObject item = child(strips.TryGetValue(f.Name + "_" + i, out strip) ? strip : go, objectName(childName(f.Name)) + "_" + i);
+				items.SetValue(element == typeof(GameObject) ? item : isHolder(element) ? holder(t, element, item, item, null, 0) : (object)item.AddComponent(element), i);
+			}
+			f.SetValue(ctrl, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
+		}
+
+		/// <summary>The count of the items of a holder class where a control's code reads them up to a place.</summary>
+		static readonly Dictionary<Type, int> holderCounts = new Dictionary<Type, int>();
+
+		/// <summary>
+		/// A list of a holder class that its control's code reads at no place it bounds
+		/// (UserProfileEnemyControl.Slots[item.Key - 1], an equipped item's slot) holds as many items as
+		/// another control's list of that class that its code bounds (UserProfileControl.Slots: the six slots).
+		/// </summary>
+		static void sameHolderCounts(List<Control> prefabs) {
+			foreach (Control prefab in prefabs) {
+				foreach (Control ctrl in prefab.GetComponentsInChildren<Control>(true)) {
+					for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
+						foreach (FieldInfo f in t.GetFields(Members)) {
+							int count;
+							Type element = f.FieldType.IsArray ? f.FieldType.GetElementType() : f.FieldType.IsGenericType ? f.FieldType.GetGenericArguments()[0] : null;
+							if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && element != null && holderCounts.TryGetValue(element, out count)
+							    && (f.GetValue(ctrl) as System.Collections.ICollection)?.Count == 0)
+								fillItems(ctrl.gameObject, t, ctrl, f, element, count, new Dictionary<string, GameObject>());
+						}
 					}
-					f.SetValue(ctrl, f.FieldType.IsArray ? items : Activator.CreateInstance(f.FieldType, items));
 				}
 			}
 		}
@@ -740,14 +779,28 @@ namespace Host {
 
 		/// <summary>
 		/// The cases of a switch on the tab number (ldc.i4.1, sub, switch n: cases 1 to n) in onSelectTab or in
-		/// a method that reads a field it stores, or TabCount.
+		/// a method that reads a field it, or the control's override of a method it calls, stores
+		/// (CraftEquipmentControl.FillGrid: _currentTab 1 to 5), or TabCount.
 		/// </summary>
 		static int tabCount(Type type, MethodInfo select) {
 			List<FieldInfo> stored = new List<FieldInfo>();
 			List<MethodBase> methods = new List<MethodBase> { select };
 			int count = TabCount;
+			// onSelectTab and the control's own overrides of what it calls (FillGridWithData(tabId, ...))
+			List<MethodBase> selecting = new List<MethodBase> { select };
+			byte[] code = select.GetMethodBody()?.GetILAsByteArray();
+			for (int i = 0; code != null && i + 5 <= code.Length; i++) {
+				try {
+					MethodBase call = code[i] == Call || code[i] == Callvirt ? select.Module.ResolveMethod(BitConverter.ToInt32(code, i + 1)) : null;
+					MethodInfo own = call != null && call.IsVirtual ? type.GetMethod(call.Name, Members, null, Array.ConvertAll(call.GetParameters(), p => p.ParameterType), null) : null;
+					if (own != null && !selecting.Contains(own))
+						selecting.Add(own);
+				} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+					// not an instruction start
+				}
+			}
 			for (int pass = 0; pass < 2; pass++) {
-				foreach (MethodBase m in pass == 0 ? new MethodBase[] { select } : type.GetMethods(Members)) {
+				foreach (MethodBase m in pass == 0 ? selecting.ToArray() : type.GetMethods(Members)) {
 					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
 					for (int i = 0; il != null && i + 7 <= il.Length; i++) {
 						try {

@@ -117,6 +117,25 @@ public class UIRoot : MonoBehaviour {
 		}
 	}
 
+	void Start() {
+		UpdateScale();
+	}
+
+	void Update() {
+		UpdateScale();
+	}
+
+	/// <summary>
+	/// Scales the root, and all under it, to 2 / activeHeight: a camera of size 1 sees activeHeight of
+	/// its units from the bottom of the screen to the top.
+	/// </summary>
+	public void UpdateScale() {
+		float size = 2f / activeHeight;
+		if (transform.localScale.x != size) {
+			transform.localScale = new Vector3(size, size, size);
+		}
+	}
+
 	/// <summary>UI units per screen pixel.</summary>
 	public float pixelSizeAdjustment {
 		get {

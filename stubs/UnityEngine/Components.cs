@@ -46,7 +46,7 @@ namespace UnityEngine {
     public class AudioBehaviour : Behaviour {
     }
 
-    /// <summary>Plays nothing: a clip "plays" for its length, or until Stop when it loops.</summary>
+    /// <summary>Plays nothing: a clip "plays" for its length, or until Stop when it loops; the log tells which.</summary>
     public sealed class AudioSource : AudioBehaviour {
         bool playing;
         float startedAt;
@@ -59,9 +59,12 @@ namespace UnityEngine {
             get { return playing && clip != null && (loop || Time.realtimeSinceStartup - startedAt < clip.length); }
         }
 
+        /// <summary>Tells the log what would be heard.</summary>
         public void Play() {
             playing = true;
             startedAt = Time.realtimeSinceStartup;
+            if (clip != null)
+                Debug.Log("AudioSource " + gameObject.name + " plays " + clip.name);
         }
 
         public void Stop() {

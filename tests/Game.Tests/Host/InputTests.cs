@@ -22,6 +22,8 @@ namespace Game.Tests.Host
                 && !MyConn.instance().needChangeMapMode(GameState.serverId, true) && GlobalMapController.getInstance().enabled, 20), game.Printed());
             // Redrock, cell 470048: x 48, y 47
             game.Do("tap 48 47");
+            // a tile beside the player's city is on the screen: the map takes the UI root's scale
+            Assert.True(UnityEngine.Input.mousePosition.x < UnityEngine.Screen.width && UnityEngine.Input.mousePosition.y < UnityEngine.Screen.height);
             Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("Lens_instance1/ObjectNameLabel: label \"Redrock\"")), game.Screen());
 
             game.Do("key escape");

@@ -25,7 +25,7 @@ namespace Game.Tests.Jobs
             // Northwatch, cell 500053
             game.Tap(map.GetComponent<TouchController>(), map.transform.TransformPoint(MapObjectsCollection.MapTileCenter(53, 50)));
             Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("Lens_instance1/ObjectNameLabel: label \"Northwatch\"")), game.Screen());
-            game.Click("Lens_instance1/AttackCityButton");
+            game.Click("Lens_instance1/Attack/AttackCityButton");
             game.Click("ArmySendControl_instance1/CheckAllButton");
             Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("ArmySendControl_instance1/CheckedTroopsCount: label \"50/1000\"")), game.Screen());
             game.Click("ArmySendControl_instance1/SendButton");

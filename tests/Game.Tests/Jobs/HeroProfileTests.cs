@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J22: the HUD's avatar opens the hero's profile with the server's hero: level, experience toward the next level, skill points.</summary>
+    /// <summary>J22: the HUD's avatar opens the hero's profile with the server's hero: level, experience toward the next level, skill points, talents; the war factory crafts an item.</summary>
     [Collection("Game")]
     public class HeroProfileTests
     {
@@ -23,7 +23,25 @@ namespace Game.Tests.Jobs
             };
             Assert.True(GameFixture.RunUntil(() => System.Array.TrueForAll(shown, game.Screen().Contains)), game.Screen());
             Assert.DoesNotContain("ColliderInputNameLabel", game.Screen());
+            // a talent of the second column of its level opens in the talent window
+            game.Click("UserProfileControl_instance1/Tab_4");
+            game.Click("TalentLevelCard_instance2/TalentCard (1)");
+            Assert.Contains("TalentInfoWindow/BuyTalentNameLabel: label \"", game.Screen());
             game.Click("UserProfileControl_instance1/ControlCloseButton");
+        }
+
+        [Fact]
+        public void WarFactoryCraftsAnItemWhoseMaterialsAreHeld()
+        {
+            // the war factory 3010 stands on location 8; armour 3 (uncommon, tab 2) takes 2 of the 5 leathers held
+            game.Do("tap 0 8");
+            game.Click("TabCraftEquipment");
+            game.Click("BodyButton");
+            game.Click("CraftEquipmentControl_instance1/Tab_2");
+            game.Click("PlayerEquipmentCard_instance1/CreateButton");
+            Assert.True(game.ServerSaid("wrapper 700 "), game.Printed());
+            Assert.Matches(@"wrapper 700 \(.*\): 1001 \| 3\r?\n", game.Printed());
+            game.Click("CraftEquipmentControl_instance1/ControlCloseButton");
         }
     }
 }
