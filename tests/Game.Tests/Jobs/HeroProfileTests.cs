@@ -33,11 +33,11 @@ namespace Game.Tests.Jobs
         [Fact]
         public void WarFactoryCraftsAnItemWhoseMaterialsAreHeld()
         {
-            // the war factory 3010 stands on location 8; armour 3 (uncommon, tab 2) takes 2 of the 5 leathers held
+            // the war factory 3010 stands on location 8; armour 3 (poor, tab 1) takes 2 of the 5 leathers held
             game.Do("tap 0 8");
             game.Click("TabCraftEquipment");
             game.Click("BodyButton");
-            game.Click("CraftEquipmentControl_instance1/Tab_2");
+            game.Click("CraftEquipmentControl_instance1/Tab_1");
             game.Click("PlayerEquipmentCard_instance1/CreateButton");
             Assert.True(game.ServerSaid("wrapper 700 "), game.Printed());
             Assert.Matches(@"wrapper 700 \(.*\): 1001 \| 3\r?\n", game.Printed());

@@ -15,7 +15,7 @@ namespace Game.Tests.Jobs
         /// <summary>The login name of the stand-in server's new player, whose tutorial is not finished.</summary>
         const string NewPlayer = "Newcomer";
 
-        /// <summary>J30: the tutorial's first step shows its assistant, points at the More button and ends at the server.</summary>
+        /// <summary>J30: the tutorial's first step shows its assistant, points at the More button and ends at the server; the last points at the lens.</summary>
         [Fact]
         public void NewPlayerIsShownTheTutorialsFirstStep()
         {
@@ -32,6 +32,11 @@ namespace Game.Tests.Jobs
                 game.Click("MoreButton");
                 Assert.True(game.ServerSaid("wrapper 714 "), game.Printed());
                 Assert.Matches(@"wrapper 714 \([^)]*\): 100\s", game.Printed());
+
+                // the second step's end points at the attack on the tutorial's monster and ends the tutorial
+                game.Click("AssistantBig_instance1/AcceptButton");
+                Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("Lens_instance1/Attack/UIArrowIndicator_instance1/Arrow/")), game.Screen());
+                Assert.True(game.ServerSaid("wrapper 28 "), game.Printed());
             }
         }
 
