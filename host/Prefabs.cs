@@ -33,9 +33,11 @@
 // code counts by maxPerLine has GridLine cards to a line; a slider has its foreground and thumb and calls
 // the control's On<slider>ValueChange() that reads its value, or else is named after it (SliderFuel:
 // OnSliderFuelValueChange). A button whose handler names an object of the fields (mapButtonClick: goMap,
-// accelerateButtonClick: goAcceleratePanel) is inside it, a grid inside the scroll view of its name, and the
+// accelerateButtonClick: goAcceleratePanel) is inside it, a grid or table inside the scroll view of its
+// name, and the
 // few objects the names do not join are inside what the code shows them with (Inside); the objects
-// HideControl hides start hidden.
+// HideControl hides start hidden. The one window with no SetWindow() that the code shows for a tab number
+// (buildingInfoWindow for tab number 1) is shown by each toggle the code switches on for that number.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -192,7 +194,10 @@ namespace Host {
 		/// show goInputArea to edit the text in goColliderInput*Label (UserProfileControl.aboutInputButtonClick,
 		/// AllianceInfoControl); UIArrowIndicator moves goArrow beside its focus and shows one of its arrows by
 		/// arrow type (SetArrowType); LensControl shows goAttack with goAttackCityButton or goMakeCampButton, and
-		/// the tutorial's arrow on its "Attack" focuses the "AttackCityButton" in it (QuestHelper.showMapLens).
+		/// the tutorial's arrow on its "Attack" focuses the "AttackCityButton" in it (QuestHelper.showMapLens);
+		/// ChatControlMobile's alliance tab shows goHasNoAlliance, the join prompt (allianceJoinButtonClick),
+		/// only to a player with no clan (allianceChatSelect); ReportUserHeaderCard shows goHeroPrison, whose
+		/// label says the hero was captured, only where it was (SetAttacker: BattleRecords[0].HeroCaptured).
 		/// Each line: the control, the holder, what is in it.
 		/// </summary>
 		static readonly string[][] Inside = {
@@ -205,12 +210,15 @@ namespace Host {
 			new[] { "AllianceInfoControl", "InputArea", "ColliderInputInfoLabel", "OutputInfoLabel" },
 			new[] { "UIArrowIndicator", "Arrow", "ArrowLeft", "ArrowRight", "ArrowTop", "ArrowBottom" },
 			new[] { "LensControl", "Attack", "AttackCityButton", "MakeCampButton" },
+			new[] { "ChatControlMobile", "HasNoAlliance", "AllianceJoinButton" },
+			new[] { "ReportUserHeaderCard", "HeroPrison", "HeroPrisonLabel" },
 		};
 
 		/// <summary>
 		/// What sits inside what: a button whose handler names an object of the control's fields, as is or
 		/// with "Panel" (mapButtonClick: goMap; accelerateButtonClick: goAcceleratePanel), is inside it; a
-		/// grid of the fields is inside the scroll view of the same name (goScrollView, goGrid); the lines
+		/// grid or table of the fields is inside the scroll view of the same name (goScrollView, goGrid;
+		/// goScrollViewCommonChat, goTableCommonChat); the lines
 		/// of Inside; an arrow there is drawn by a sprite of its name ("arrow_left").
 		/// </summary>
 		static void inside(GameObject go, Control ctrl) {
@@ -228,8 +236,10 @@ namespace Host {
 					button.transform.SetParent(holder.transform, false);
 			}
 			foreach (KeyValuePair<string, GameObject> f in fields) {
-				if (f.Key.EndsWith("ScrollView", StringComparison.Ordinal) && fields.TryGetValue(f.Key.Substring(0, f.Key.Length - "ScrollView".Length) + "Grid", out holder))
-					holder.transform.SetParent(f.Value.transform, false);
+				foreach (string list in new[] { "Grid", "Table" }) {
+					if (f.Key.Contains("ScrollView") && fields.TryGetValue(f.Key.Replace("ScrollView", list), out holder))
+						holder.transform.SetParent(f.Value.transform, false);
+				}
 			}
 			foreach (string[] line in Inside) {
 				if (line[0] != ctrl.GetType().Name)
@@ -625,7 +635,9 @@ namespace Host {
 		/// its tab's toggle sets it up when it changes (onChange) and shows it while on (UIToggledObjects). Its
 		/// tab is the place of the control's toggle list that the code switches on for the tab number it shows
 		/// the window for (if (_activeTabNum == 3) tabs[4].value = true; and if (_activeTabNum == 3)
-		/// marketSellWindow...ShowControl()); several windows of one number take its places in code order.
+		/// marketSellWindow...ShowControl()); several windows of one number take its places in code order. The
+		/// one window the code shows for a number, where it has no SetWindow() (if (_activeTabNum == 1)
+		/// buildingInfoWindow.ShowControl()), is shown while any of that number's toggles is on.
 		/// </summary>
 		static void pages(Control ctrl) {
 			// (field compared, its number) to the places switched on and to the windows shown for it
@@ -682,6 +694,10 @@ namespace Host {
 						continue;
 					page((UIToggle)tab.Value[i], shown[i], setWindow);
 				}
+				// the one window shown for a number that has no SetWindow() (buildingInfoWindow for tab number 1)
+				if (windows.TryGetValue(tab.Key, out shown) && shown.Count == 1 && shown[0].GetType().GetMethod("SetWindow", Type.EmptyTypes) == null)
+					foreach (Component toggle in tab.Value)
+						(toggle.GetComponent<UIToggledObjects>() ?? toggle.gameObject.AddComponent<UIToggledObjects>()).activate.Add(shown[0].gameObject);
 			}
 			// A window no tab number shows is the page of the last tab of the strip named after it (goTabsHospital:
 			// HospitalWoundedWindow; the strip's first tab is the building's info, tab number 1).
