@@ -197,7 +197,14 @@ namespace Host {
 		/// the tutorial's arrow on its "Attack" focuses the "AttackCityButton" in it (QuestHelper.showMapLens);
 		/// ChatControlMobile's alliance tab shows goHasNoAlliance, the join prompt (allianceJoinButtonClick),
 		/// only to a player with no clan (allianceChatSelect); ReportUserHeaderCard shows goHeroPrison, whose
-		/// label says the hero was captured, only where it was (SetAttacker: BattleRecords[0].HeroCaptured).
+		/// label says the hero was captured, only where it was (SetAttacker: BattleRecords[0].HeroCaptured);
+		/// PremiumCard counts a running bonus down in goTimeLabel only while it shows goProgressBG (UpdateControl);
+		/// AssistantSmallControl shows the button of its type (ShowControl), which bears the text it was set with
+		/// (getRightButtonLabelText, getCenterButtonLabelText); TreasureLightControl shows the amount its items add
+		/// to (getItemLabelText) in goHeaderPanel, hidden for a category with none (SetCategory); the ratings open
+		/// goDialogWindow, the actions on the row clicked, beside it (RatingControl.SetDialogWindow);
+		/// AssistantBigControl's blue and green buttons are those of goTwoButtonsPanel, which a one-button
+		/// window hides (SetButtonsPanel).
 		/// Each line: the control, the holder, what is in it.
 		/// </summary>
 		static readonly string[][] Inside = {
@@ -212,6 +219,13 @@ namespace Host {
 			new[] { "LensControl", "Attack", "AttackCityButton", "MakeCampButton" },
 			new[] { "ChatControlMobile", "HasNoAlliance", "AllianceJoinButton" },
 			new[] { "ReportUserHeaderCard", "HeroPrison", "HeroPrisonLabel" },
+			new[] { "PremiumCard", "ProgressBG", "TimeLabel" },
+			new[] { "AssistantSmallControl", "RightShowButton", "RightButtonLabel" },
+			new[] { "AssistantSmallControl", "CenterCloseButton", "CenterButtonLabel" },
+			new[] { "TreasureLightControl", "HeaderPanel", "ItemLabel" },
+			new[] { "RatingControl", "DialogWindow", "WriteButton", "InviteButton", "ProfileButton" },
+			new[] { "AllianceRatingControl", "DialogWindow", "ProfileButton" },
+			new[] { "AssistantBigControl", "TwoButtonsPanel", "BlueLeftButton", "BlueRightButton", "GreenRightButton" },
 		};
 
 		/// <summary>

@@ -14,6 +14,8 @@ namespace Game.Tests.Jobs
         public void SendPostsTheTypedTextToTheCommonChat()
         {
             game.Click("ChatPanel");
+            // the prompt to join an alliance belongs to the alliance tab
+            Assert.DoesNotContain("AllianceJoinButton", game.Screen());
             game.Type("ChatControlMobile_instance1/InputNameLabel", "Hi all");
             game.Click("ChatControlMobile_instance1/SendMessageButton");
             Assert.True(game.ServerSaid("wrapper 240 (session wrapper 1, rk "), game.Printed());

@@ -18,6 +18,7 @@ namespace Game.Tests.Jobs
             Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("GarrisonGrid/CityTroopCard_instance1/CountLabel: label \"50\"")), game.Screen());
             game.Click("DisbandAllButton");
             Assert.Contains("AssistantSmallControl_instance1/DescriptionLabel: label \"Disband the troops?\"", game.Screen());
+            Assert.DoesNotContain("CenterButtonLabel", game.Screen());
 
             game.Click("RightShowButton");
             Assert.True(game.ServerSaid("wrapper 104 "), game.Printed());

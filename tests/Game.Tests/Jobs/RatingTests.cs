@@ -23,6 +23,8 @@ namespace Game.Tests.Jobs
                 "UserTopCard/PositionLabel: label \"[64CFCF]2[-]\"",
             };
             Assert.True(GameFixture.RunUntil(() => Array.TrueForAll(rows, game.Screen().Contains), 10), game.Screen());
+            // a row's actions show only once it is clicked
+            Assert.DoesNotContain("InviteButton: button", game.Screen());
             game.Click("RatingControl_instance1/ControlCloseButton");
         }
     }

@@ -24,6 +24,8 @@ namespace Game.Tests.Jobs
 
             game.Click("VipControl_instance1/ButtonBuyVip");
             Assert.Contains("PremiumCard_instance1/ItemNameLabel: label \"VIP points\"", game.Screen());
+            // no amount the VIP points add to
+            Assert.DoesNotContain("TreasureLightControl_instance1/ItemLabel", game.Screen());
             game.Click("PremiumCard_instance1/BuyPremiumItemButton");
             Assert.True(game.ServerSaid("): 5 | 2001"), game.Printed());
             Assert.Matches(@"wrapper 33 \(.*\): 5 \| 2001\r?\n", game.Printed());

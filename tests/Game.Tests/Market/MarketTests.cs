@@ -22,6 +22,8 @@ namespace Game.Tests.Market
             game.Run(0); // the frame its tabs start in
             game.Click("TabsMarket/Tabs_4");
             Assert.Contains("MarketSellWindow/TaxCountLabel: label \"10%\"", game.Screen());
+            // the info tab's window gone with its tab
+            Assert.DoesNotContain("BuildingInfoWindow/", game.Screen());
 
             // the fuel slider dragged half way: 400 of the 800 fuel (stone)
             GameObject.Find("SliderFuel").GetComponent<UISlider>().value = 0.5f;
