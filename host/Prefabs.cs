@@ -33,8 +33,7 @@
 // code counts by maxPerLine has GridLine cards to a line; a slider has its foreground and thumb and calls
 // the control's On<slider>ValueChange() that reads its value, or else is named after it (SliderFuel:
 // OnSliderFuelValueChange). A button whose handler names an object of the fields (mapButtonClick: goMap,
-// accelerateButtonClick: goAcceleratePanel) is inside it, a grid or table inside the scroll view of its
-// name, and the
+// accelerateButtonClick: goAcceleratePanel) is inside it, a grid (or table) inside the scroll view of its name, and the
 // few objects the names do not join are inside what the code shows them with (Inside); the objects
 // HideControl hides start hidden. The one window with no SetWindow() that the code shows for a tab number
 // (buildingInfoWindow for tab number 1) is shown by each toggle the code switches on for that number.
@@ -194,29 +193,25 @@ namespace Host {
 		/// show goInputArea to edit the text in goColliderInput*Label (UserProfileControl.aboutInputButtonClick,
 		/// AllianceInfoControl); UIArrowIndicator moves goArrow beside its focus and shows one of its arrows by
 		/// arrow type (SetArrowType); LensControl shows goAttack with goAttackCityButton or goMakeCampButton, and
-		/// the tutorial's arrow on its "Attack" focuses the "AttackCityButton" in it (QuestHelper.showMapLens);
-		/// ChatControlMobile's alliance tab shows goHasNoAlliance, the join prompt (allianceJoinButtonClick),
-		/// only to a player with no clan (allianceChatSelect); ReportUserHeaderCard shows goHeroPrison, whose
-		/// label says the hero was captured, only where it was (SetAttacker: BattleRecords[0].HeroCaptured);
-		/// PremiumCard counts a running bonus down in goTimeLabel only while it shows goProgressBG (UpdateControl);
-		/// AssistantSmallControl shows the button of its type (ShowControl), which bears the text it was set with
-		/// (getRightButtonLabelText, getCenterButtonLabelText); TreasureLightControl shows the amount its items add
-		/// to (getItemLabelText) in goHeaderPanel, hidden for a category with none (SetCategory); the ratings open
-		/// goDialogWindow, the actions on the row clicked, beside it (RatingControl.SetDialogWindow);
-		/// AssistantBigControl's blue and green buttons are those of goTwoButtonsPanel, which a one-button
-		/// window hides (SetButtonsPanel).
+		/// the tutorial's arrow on its "Attack" focuses the "AttackCityButton" in it (QuestHelper.showMapLens).
 		/// Each line: the control, the holder, what is in it.
 		/// </summary>
 		static readonly string[][] Inside = {
-			new[] { "ViewPortTopMobile", "ConstructorPanel", "BuildNewPanel", "ReplaceRemovePanel", "CancelBtn" },
-			new[] { "ViewPortTopMobile", "BuildNewPanel", "AcceptButton" },
-			new[] { "ViewPortTopMobile", "ReplaceRemovePanel", "RePlaceBtnNormal", "RePlaceBtnPressed", "DestroyBtnNormal", "DestroyBtnPressed" },
-			new[] { "BuildingInfoWindow", "DestructionButton", "BuildingDestroyButton" },
-			new[] { "DailyQuestCard", "FinishCard", "TakeRewardButton" },
-			new[] { "UserProfileControl", "InputArea", "ColliderInputNameLabel", "OutputNameLabel" },
-			new[] { "AllianceInfoControl", "InputArea", "ColliderInputInfoLabel", "OutputInfoLabel" },
-			new[] { "UIArrowIndicator", "Arrow", "ArrowLeft", "ArrowRight", "ArrowTop", "ArrowBottom" },
-			new[] { "LensControl", "Attack", "AttackCityButton", "MakeCampButton" },
+			// DailyQuestCard shows goFinishCard in place of goCard, the quest's name and duration (SetFinishCard);
+			// ChatControlMobile's alliance tab shows goHasNoAlliance, the join prompt (allianceJoinButtonClick),
+			// only to a player with no clan (allianceChatSelect); ReportUserHeaderCard shows goHeroPrison, whose
+			// label says the hero was captured, only where it was (SetAttacker: BattleRecords[0].HeroCaptured);
+			// PremiumCard counts a running bonus down in goTimeLabel only while it shows goProgressBG (UpdateControl);
+			// AssistantSmallControl shows the button of its type (ShowControl), which bears the text it was set with
+			// (getRightButtonLabelText, getCenterButtonLabelText); TreasureLightControl shows the amount its items add
+			// to (getItemLabelText) in goHeaderPanel, hidden for a category with none (SetCategory); the ratings open
+			// goDialogWindow, the actions on the row clicked, beside it (RatingControl.SetDialogWindow);
+			// AssistantBigControl's blue and green buttons are those of goTwoButtonsPanel, which a one-button window
+			// hides (SetButtonsPanel); MailUserDialogControl offers a pending invite, accepted or declined
+			// (acceptButtonClick, cancelButtonClick), in goInvitePanel (ShowInvitePanel); MarketBuyLotControl shows
+			// goMyLot (the lot's age, lotCancelButtonClick) for the player's own lot, goOtherLot (buyButtonClick) for
+			// another's (SetLot).
+			new[] { "DailyQuestCard", "Card", "QuestNameLabel", "TimeLabel" },
 			new[] { "ChatControlMobile", "HasNoAlliance", "AllianceJoinButton" },
 			new[] { "ReportUserHeaderCard", "HeroPrison", "HeroPrisonLabel" },
 			new[] { "PremiumCard", "ProgressBG", "TimeLabel" },
@@ -226,6 +221,18 @@ namespace Host {
 			new[] { "RatingControl", "DialogWindow", "WriteButton", "InviteButton", "ProfileButton" },
 			new[] { "AllianceRatingControl", "DialogWindow", "ProfileButton" },
 			new[] { "AssistantBigControl", "TwoButtonsPanel", "BlueLeftButton", "BlueRightButton", "GreenRightButton" },
+			new[] { "MailUserDialogControl", "InvitePanel", "InviteDescriptionLabel", "AcceptButton", "CancelButton" },
+			new[] { "MarketBuyLotControl", "MyLot", "LotExistTimeLabel", "LotCancelButton" },
+			new[] { "MarketBuyLotControl", "OtherLot", "BuyButton" },
+			new[] { "ViewPortTopMobile", "ConstructorPanel", "BuildNewPanel", "ReplaceRemovePanel", "CancelBtn" },
+			new[] { "ViewPortTopMobile", "BuildNewPanel", "AcceptButton" },
+			new[] { "ViewPortTopMobile", "ReplaceRemovePanel", "RePlaceBtnNormal", "RePlaceBtnPressed", "DestroyBtnNormal", "DestroyBtnPressed" },
+			new[] { "BuildingInfoWindow", "DestructionButton", "BuildingDestroyButton" },
+			new[] { "DailyQuestCard", "FinishCard", "TakeRewardButton" },
+			new[] { "UserProfileControl", "InputArea", "ColliderInputNameLabel", "OutputNameLabel" },
+			new[] { "AllianceInfoControl", "InputArea", "ColliderInputInfoLabel", "OutputInfoLabel" },
+			new[] { "UIArrowIndicator", "Arrow", "ArrowLeft", "ArrowRight", "ArrowTop", "ArrowBottom" },
+			new[] { "LensControl", "Attack", "AttackCityButton", "MakeCampButton" },
 		};
 
 		/// <summary>
