@@ -187,7 +187,15 @@ namespace Host {
 		/// UpdateControl shows goBuildNewPanel (a new building placed: acceptButtonClick builds it) or
 		/// goReplaceRemovePanel (goRePlaceBtn*, goDestroyBtn*) only with goConstructorPanel, whose modes
 		/// cancelBtnClick leaves; BuildingInfoWindow hides goDestructionButton where buildingDestroyButtonClick
-		/// must not destroy (SetBuilding: FType 7, 19, 25); DailyQuestCard shows goFinishCard for the finished
+		/// must not destroy (SetBuilding: FType 7, 19, 25), and shows goProcessPanel (the upgrade's progress,
+		/// goFinishButton, goAccelerationButton) only while the building is upgraded and goBuyPanel (what
+		/// buildButtonClick and buyButtonClick start, its time and price) only where it can be; AllianceHelpCard
+		/// and AllianceSquadCard show the holder of their card type (setCardType: goAccelerateHelp for an
+		/// accelerate record, whose labels read it; goInviteCard, goRequestCard, goSquadCard), AllianceGiftCard
+		/// goDurationInfoBlock for a gift to open, goExpiredGiftInfoBLock for an expired one; LensControl shows
+		/// goReinforce to reinforce (sendReinforceButtonClick); ResourceFieldControl shows goContainerWithMyUser
+		/// where its army is (returnButtonClick) and goContainerWithOtherUser for another's field (scouting);
+		/// DailyQuestCard shows goFinishCard for the finished
 		/// quest whose award takeRewardButtonClick takes; the profile's and the alliance's about-text buttons
 		/// show goInputArea to edit the text in goColliderInput*Label (UserProfileControl.aboutInputButtonClick,
 		/// AllianceInfoControl); UIArrowIndicator moves goArrow beside its focus and shows one of its arrows by
@@ -200,6 +208,19 @@ namespace Host {
 			new[] { "ViewPortTopMobile", "BuildNewPanel", "AcceptButton" },
 			new[] { "ViewPortTopMobile", "ReplaceRemovePanel", "RePlaceBtnNormal", "RePlaceBtnPressed", "DestroyBtnNormal", "DestroyBtnPressed" },
 			new[] { "BuildingInfoWindow", "DestructionButton", "BuildingDestroyButton" },
+			new[] { "BuildingInfoWindow", "ProcessPanel", "ProgressBuildingNameLabel", "ProgressBarPanel", "ProgressTimeLabel", "ConstructionLabel", "FinishButton", "AccelerationButton" },
+			new[] { "BuildingInfoWindow", "BuyPanel", "BuildButton", "TimeLabel", "CrystalsCountLabel" },
+			new[] { "AllianceHelpCard", "AccelerateHelp", "AccelerateLimit", "AcceleratePlayerName", "AccelerateObjectName", "HelpButton" },
+			new[] { "AllianceHelpCard", "SendReinforceHelp", "ReinforceNeedTroops", "ReinforcePlayerName", "ReinforceCityName", "ReinforceCityCoordinates", "ReinforceOnlineIcon", "SendReinforceButton", "SendReinforceButtonInactive" },
+			new[] { "AllianceHelpCard", "SendResourceHelp", "ResourcesRangLabel", "ResourcesPlayerName", "ResourcesCityName", "ResourcesCityCoordinates", "ResourcesOnlineIcon", "SendResourcesButton" },
+			new[] { "AllianceGiftCard", "DurationInfoBlock", "DurationTimeCountDown", "OpenButton" },
+			new[] { "AllianceGiftCard", "ExpiredGiftInfoBLock", "PrizeIcon", "MissedAwardName", "DeleteButton" },
+			new[] { "AllianceSquadCard", "SquadCard", "RankLabel", "MemberNameLabel", "PowerLabel" },
+			new[] { "AllianceSquadCard", "RequestCard", "RequestedNameLabel", "RequestedPowerLabel", "RequestedIndexLabel" },
+			new[] { "AllianceSquadCard", "InviteCard", "InvitedNameLabel", "InvitedIndexLabel" },
+			new[] { "LensControl", "Reinforce", "SendReinforceButton" },
+			new[] { "ResourceFieldControl", "ContainerWithMyUser", "ReinforcementButton", "ReturnButton" },
+			new[] { "ResourceFieldControl", "ContainerWithOtherUser", "ScoutingButton" },
 			new[] { "DailyQuestCard", "FinishCard", "TakeRewardButton" },
 			new[] { "UserProfileControl", "InputArea", "ColliderInputNameLabel", "OutputNameLabel" },
 			new[] { "AllianceInfoControl", "InputArea", "ColliderInputInfoLabel", "OutputInfoLabel" },

@@ -1,6 +1,9 @@
+using System.Collections.Generic;
 using com.synelix.feudals2;
 using com.synelix.json;
 using dalbelix.communication.action;
+using dalbelix.data;
+using dalbelix.data.model;
 using dalbelix.data.payment;
 using dalbelix.payment;
 
@@ -11,6 +14,7 @@ namespace dalbelix.communication {
 	public static class WrapperHelper {
 		public const int GetPromo = 3002;
 		public const int RegisterPayment = 36;
+		public const int ClanHelpQueues = 2195;
 
 		/// <summary>
 		/// Queues the request; the request key, or 0 or below when it could not be made.
@@ -21,8 +25,10 @@ namespace dalbelix.communication {
 
 		/// <summary>
 		/// An answer other than OK fails the action waiting on that wrapper id, with the answer as its
-		/// error code; an OK answer to the promo request carries the promo list. The answer to a payment
-		/// registration (PaymentHelper.webglPayment) goes to the payment waiting for it.
+		/// error code; an OK answer to the promo request carries the promo list, one to the clan help request
+		/// the clanmates' queues to help with ("queues"), told to the clan's screens as a change of the own
+		/// clan member. The answer to a payment registration (PaymentHelper.webglPayment) goes to the payment
+		/// waiting for it.
 		/// </summary>
 		public static void processWrapperJsoResponse(int wrapperId, int code, JSONObject jso) {
 			if (wrapperId == RegisterPayment && null != PaymentListener.instance) {
@@ -42,6 +48,13 @@ namespace dalbelix.communication {
 			}
 			else if (wrapperId == GetPromo) {
 				PriceListNew.loadPromoWithJso(jso);
+			}
+			else if (wrapperId == ClanHelpQueues && jso.has("queues")) {
+				JSONArray queues = jso.getJSONArray("queues");
+				GameState.clanmateHelpRecords = new List<ClanMateHelpRecord>();
+				for (int i = 0; i < queues.length(); i++)
+					GameState.clanmateHelpRecords.Add(ClanMateHelpRecord.afterGetClanmateHelpQueue(queues.getObject(i)));
+				DALBELIXPublisher.instance.Publish(DALBELIXDataSources.ClanMember, GameState.selfClanMember.Id);
 			}
 			else {
 				synelix.Log.d("WrapperHelper", string.Format("wrapper {0} answered: {1}", wrapperId, jso));

@@ -15,7 +15,7 @@ namespace Game.Tests.Jobs
     {
     }
 
-    /// <summary>J21, J26, J12 as the clan leader: AllianceControl lists the clan's members and news; a scout report opens with the
+    /// <summary>J21, J26, J12 as the clan leader: AllianceControl lists the clan's members, news and help queues; a scout report opens with the
     /// troops it saw; a map name asked for comes alone.</summary>
     [Collection("Leader")]
     public class LeaderTests
@@ -29,12 +29,19 @@ namespace Game.Tests.Jobs
         {
             game.Click("AllianceButton");
             game.Click("AllianceControl_instance1/AllianceMembersButton");
-            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("AllianceSquadCard_instance1/InvitedNameLabel: label \"Leader\"")
-                && game.Screen().Contains("AllianceSquadCard_instance2/InvitedNameLabel: label \"Squire\"")), game.Screen());
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("AllianceSquadCard_instance1/SquadCard/MemberNameLabel: label \"[64CFCF]Leader[-]\"")
+                && game.Screen().Contains("AllianceSquadCard_instance2/SquadCard/MemberNameLabel: label \"[ACACAC]Squire[-]\"")), game.Screen());
             game.Click("AllianceSquadControl_instance1/ControlBackButton");
             game.Click("AllianceControl_instance1/AllianceNewsButton");
             Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("AllianceNewsCard_instance1/NewsLabel: label \"Gather at the north ford tonight.\"")), game.Screen());
             game.Click("AllianceNewsControl_instance1/ControlCloseButton");
+            // the help screen's first tab lists the clanmate's queues the answer to 2195 names: help with the first
+            game.Click("AllianceButton");
+            game.Click("AllianceControl_instance1/AllianceHelpButton");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("AllianceHelpCard_instance1/AccelerateHelp/HelpButton")), game.Screen());
+            game.Click("AllianceHelpCard_instance1/AccelerateHelp/HelpButton");
+            Assert.True(game.ServerSaid("wrapper 59 "), game.Printed());
+            game.Click("AllianceHelpControl_instance1/ControlCloseButton");
         }
 
         [Fact]
