@@ -4,7 +4,8 @@
 // is pressed and released on tile X Y of the map shown), "key KEY" (the key is pressed for one frame:
 // escape, return, tab), "screen" (the visible UI and its buttons), "wait SECONDS" (frames go on), "quit".
 // NAME-OR-PATH is an object's name or the end of its path under "UI Root"; of several visible matches the
-// one drawn on top is taken, as NGUI's camera does: the highest sorting order, then depth, of its panel.
+// one drawn on top is taken, as NGUI's camera does: the highest sorting order, then depth, of its panel;
+// like that camera, it hits no object whose collider the code has disabled (KHAWUIHelper.SetButtonState).
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -163,7 +164,7 @@ namespace Host {
 		List<T> visible<T>() where T : Behaviour {
 			List<T> list = new List<T>();
 			foreach (T c in scene.uiRoot.GetComponentsInChildren<T>())
-				if (c.enabled)
+				if (c.enabled && c.GetComponent<Collider>()?.enabled != false)
 					list.Add(c);
 			return list;
 		}

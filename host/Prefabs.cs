@@ -189,10 +189,14 @@ namespace Host {
 		/// cancelBtnClick leaves; BuildingInfoWindow hides goDestructionButton where buildingDestroyButtonClick
 		/// must not destroy (SetBuilding: FType 7, 19, 25), and shows goProcessPanel (the upgrade's progress,
 		/// goFinishButton, goAccelerationButton) only while the building is upgraded and goBuyPanel (what
-		/// buildButtonClick and buyButtonClick start, its time and price) only where it can be; AllianceHelpCard
+		/// buildButtonClick and buyButtonClick start, its time and price) only where it can be; BuildingInfoControl
+		/// shows the tab strip of the building's type (SetBuilding: goTabsUnivercity for FType 12 with
+		/// tabSciencesClick, goTabsWarAcademy 27 tabUpgradesClick, goTabsCraft 13 tabCraftEquipmentClick and
+		/// tabCraftMaterialsClick, goTabsHeadquarters 19 tabHeadquartersClick); AllianceHelpCard
 		/// and AllianceSquadCard show the holder of their card type (setCardType: goAccelerateHelp for an
 		/// accelerate record, whose labels read it; goInviteCard, goRequestCard, goSquadCard), AllianceGiftCard
-		/// goDurationInfoBlock for a gift to open, goExpiredGiftInfoBLock for an expired one; LensControl shows
+		/// goDurationInfoBlock for a gift to open, goExpiredGiftInfoBLock for an expired one; UserProfileEnemyControl
+		/// shows goToolTipThreeButtons (invite, cancel the invite, write) by profileSettingsButtonClick; LensControl shows
 		/// goReinforce to reinforce (sendReinforceButtonClick); ResourceFieldControl shows goContainerWithMyUser
 		/// where its army is (returnButtonClick) and goContainerWithOtherUser for another's field (scouting);
 		/// DailyQuestCard shows goFinishCard for the finished
@@ -210,6 +214,10 @@ namespace Host {
 			new[] { "BuildingInfoWindow", "DestructionButton", "BuildingDestroyButton" },
 			new[] { "BuildingInfoWindow", "ProcessPanel", "ProgressBuildingNameLabel", "ProgressBarPanel", "ProgressTimeLabel", "ConstructionLabel", "FinishButton", "AccelerationButton" },
 			new[] { "BuildingInfoWindow", "BuyPanel", "BuildButton", "TimeLabel", "CrystalsCountLabel" },
+			new[] { "BuildingInfoControl", "TabsUnivercity", "TabSciences" },
+			new[] { "BuildingInfoControl", "TabsWarAcademy", "TabUpgrades" },
+			new[] { "BuildingInfoControl", "TabsCraft", "TabCraftEquipment", "TabCraftMaterials" },
+			new[] { "BuildingInfoControl", "TabsHeadquarters", "TabHeadquarters" },
 			new[] { "AllianceHelpCard", "AccelerateHelp", "AccelerateLimit", "AcceleratePlayerName", "AccelerateObjectName", "HelpButton" },
 			new[] { "AllianceHelpCard", "SendReinforceHelp", "ReinforceNeedTroops", "ReinforcePlayerName", "ReinforceCityName", "ReinforceCityCoordinates", "ReinforceOnlineIcon", "SendReinforceButton", "SendReinforceButtonInactive" },
 			new[] { "AllianceHelpCard", "SendResourceHelp", "ResourcesRangLabel", "ResourcesPlayerName", "ResourcesCityName", "ResourcesCityCoordinates", "ResourcesOnlineIcon", "SendResourcesButton" },
@@ -218,6 +226,7 @@ namespace Host {
 			new[] { "AllianceSquadCard", "SquadCard", "RankLabel", "MemberNameLabel", "PowerLabel" },
 			new[] { "AllianceSquadCard", "RequestCard", "RequestedNameLabel", "RequestedPowerLabel", "RequestedIndexLabel" },
 			new[] { "AllianceSquadCard", "InviteCard", "InvitedNameLabel", "InvitedIndexLabel" },
+			new[] { "UserProfileEnemyControl", "ToolTipThreeButtons", "InviteLabel", "CancelInvite", "WriteButton" },
 			new[] { "LensControl", "Reinforce", "SendReinforceButton" },
 			new[] { "ResourceFieldControl", "ContainerWithMyUser", "ReinforcementButton", "ReturnButton" },
 			new[] { "ResourceFieldControl", "ContainerWithOtherUser", "ScoutingButton" },
