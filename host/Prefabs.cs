@@ -195,8 +195,9 @@ namespace Host {
 		/// tabCraftMaterialsClick, goTabsHeadquarters 19 tabHeadquartersClick); AllianceHelpCard
 		/// and AllianceSquadCard show the holder of their card type (setCardType: goAccelerateHelp for an
 		/// accelerate record, whose labels read it; goInviteCard, goRequestCard, goSquadCard), AllianceGiftCard
-		/// goDurationInfoBlock for a gift to open, goExpiredGiftInfoBLock for an expired one; UserProfileEnemyControl
-		/// shows goToolTipThreeButtons (invite, cancel the invite, write) by profileSettingsButtonClick; LensControl shows
+		/// goDurationInfoBlock for a gift to open, goExpiredGiftInfoBLock for an expired one; the profiles show
+		/// goToolTipThreeButtons (rename and avatar; invite, cancel the invite, write) by profileSettingsButtonClick
+		/// and goCaptureToolTip (the captor's profile, place and mail) by captureByPlayerClick; LensControl shows
 		/// goReinforce to reinforce (sendReinforceButtonClick); ResourceFieldControl shows goContainerWithMyUser
 		/// where its army is (returnButtonClick) and goContainerWithOtherUser for another's field (scouting);
 		/// DailyQuestCard shows goFinishCard for the finished
@@ -226,7 +227,10 @@ namespace Host {
 			new[] { "AllianceSquadCard", "SquadCard", "RankLabel", "MemberNameLabel", "PowerLabel" },
 			new[] { "AllianceSquadCard", "RequestCard", "RequestedNameLabel", "RequestedPowerLabel", "RequestedIndexLabel" },
 			new[] { "AllianceSquadCard", "InviteCard", "InvitedNameLabel", "InvitedIndexLabel" },
+			new[] { "UserProfileControl", "ToolTipThreeButtons", "ChangeNameLabel", "ChangeAvatarLabel" },
+			new[] { "UserProfileControl", "CaptureToolTip", "WriteMessageLabel", "ShowOnMapLabel", "PlayerProfileLabel", "ToolTipCloseButton" },
 			new[] { "UserProfileEnemyControl", "ToolTipThreeButtons", "InviteLabel", "CancelInvite", "WriteButton" },
+			new[] { "UserProfileEnemyControl", "CaptureToolTip", "WriteMessageLabel", "ShowOnMapLabel", "PlayerProfileLabel" },
 			new[] { "LensControl", "Reinforce", "SendReinforceButton" },
 			new[] { "ResourceFieldControl", "ContainerWithMyUser", "ReinforcementButton", "ReturnButton" },
 			new[] { "ResourceFieldControl", "ContainerWithOtherUser", "ScoutingButton" },
