@@ -197,7 +197,9 @@ namespace Host {
 		/// accelerate record, whose labels read it; goInviteCard, goRequestCard, goSquadCard), AllianceGiftCard
 		/// goDurationInfoBlock for a gift to open, goExpiredGiftInfoBLock for an expired one; the profiles show
 		/// goToolTipThreeButtons (rename and avatar; invite, cancel the invite, write) by profileSettingsButtonClick
-		/// and goCaptureToolTip (the captor's profile, place and mail) by captureByPlayerClick; LensControl shows
+		/// and goCaptureToolTip (the captor's profile, place and mail) by captureByPlayerClick; the progress
+		/// category card shows goNoProgressScience (research, troop upgrade, craft) for an idle science and
+		/// upgrade category; LensControl shows
 		/// goReinforce to reinforce (sendReinforceButtonClick); ResourceFieldControl shows goContainerWithMyUser
 		/// where its army is (returnButtonClick) and goContainerWithOtherUser for another's field (scouting);
 		/// DailyQuestCard shows goFinishCard for the finished
@@ -231,6 +233,7 @@ namespace Host {
 			new[] { "UserProfileControl", "CaptureToolTip", "WriteMessageLabel", "ShowOnMapLabel", "PlayerProfileLabel", "ToolTipCloseButton" },
 			new[] { "UserProfileEnemyControl", "ToolTipThreeButtons", "InviteLabel", "CancelInvite", "WriteButton" },
 			new[] { "UserProfileEnemyControl", "CaptureToolTip", "WriteMessageLabel", "ShowOnMapLabel", "PlayerProfileLabel" },
+			new[] { "ProgressAgregatorCategoryCard", "NoProgressScience", "NoProgressResearchButton", "NoProgressUpgradeTroopButton", "NoProgressCraftButton" },
 			new[] { "LensControl", "Reinforce", "SendReinforceButton" },
 			new[] { "ResourceFieldControl", "ContainerWithMyUser", "ReinforcementButton", "ReturnButton" },
 			new[] { "ResourceFieldControl", "ContainerWithOtherUser", "ScoutingButton" },
@@ -363,11 +366,14 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// Whether a method of type or of its base classes stores field (a public field the code sets itself,
-		/// as a selection, is not one the prefab held).
+		/// Whether a method of the field's class or of a class deriving from it stores field (a public field the
+		/// code sets itself, as a selection, or as ProgressAgregator its ProgressControl's category cards, which
+		/// ViewPortProgressMobile never uses, is not one the prefab held).
 		/// </summary>
 		static bool storedByCode(Type type, FieldInfo field) {
-			for (Type t = type; t != typeof(Control); t = t.BaseType) {
+			foreach (Type t in field.Module.GetTypes()) {
+				if (!field.DeclaringType.IsAssignableFrom(t))
+					continue;
 				foreach (MethodBase m in t.GetMethods(Members)) {
 					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
 					for (int i = 0; il != null && i + 5 <= il.Length; i++) {
