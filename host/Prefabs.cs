@@ -188,7 +188,22 @@ namespace Host {
 		/// UpdateControl shows goBuildNewPanel (a new building placed: acceptButtonClick builds it) or
 		/// goReplaceRemovePanel (goRePlaceBtn*, goDestroyBtn*) only with goConstructorPanel, whose modes
 		/// cancelBtnClick leaves; BuildingInfoWindow hides goDestructionButton where buildingDestroyButtonClick
-		/// must not destroy (SetBuilding: FType 7, 19, 25); DailyQuestCard shows goFinishCard for the finished
+		/// must not destroy (SetBuilding: FType 7, 19, 25), and shows goProcessPanel (the upgrade's progress,
+		/// goFinishButton, goAccelerationButton) only while the building is upgraded and goBuyPanel (what
+		/// buildButtonClick and buyButtonClick start, its time and price) only where it can be; BuildingInfoControl
+		/// shows the tab strip of the building's type (SetBuilding: goTabsUnivercity for FType 12 with
+		/// tabSciencesClick, goTabsWarAcademy 27 tabUpgradesClick, goTabsCraft 13 tabCraftEquipmentClick and
+		/// tabCraftMaterialsClick, goTabsHeadquarters 19 tabHeadquartersClick); AllianceHelpCard
+		/// and AllianceSquadCard show the holder of their card type (setCardType: goAccelerateHelp for an
+		/// accelerate record, whose labels read it; goInviteCard, goRequestCard, goSquadCard), AllianceGiftCard
+		/// goDurationInfoBlock for a gift to open, goExpiredGiftInfoBLock for an expired one; the profiles show
+		/// goToolTipThreeButtons (rename and avatar; invite, cancel the invite, write) by profileSettingsButtonClick
+		/// and goCaptureToolTip (the captor's profile, place and mail) by captureByPlayerClick; the progress
+		/// category card shows goNoProgressScience (research, troop upgrade, craft) for an idle science and
+		/// upgrade category; LensControl shows
+		/// goReinforce to reinforce (sendReinforceButtonClick); ResourceFieldControl shows goContainerWithMyUser
+		/// where its army is (returnButtonClick) and goContainerWithOtherUser for another's field (scouting);
+		/// DailyQuestCard shows goFinishCard for the finished
 		/// quest whose award takeRewardButtonClick takes; the profile's and the alliance's about-text buttons
 		/// show goInputArea to edit the text in goColliderInput*Label (UserProfileControl.aboutInputButtonClick,
 		/// AllianceInfoControl); UIArrowIndicator moves goArrow beside its focus and shows one of its arrows by
@@ -228,6 +243,28 @@ namespace Host {
 			new[] { "ViewPortTopMobile", "BuildNewPanel", "AcceptButton" },
 			new[] { "ViewPortTopMobile", "ReplaceRemovePanel", "RePlaceBtnNormal", "RePlaceBtnPressed", "DestroyBtnNormal", "DestroyBtnPressed" },
 			new[] { "BuildingInfoWindow", "DestructionButton", "BuildingDestroyButton" },
+			new[] { "BuildingInfoWindow", "ProcessPanel", "ProgressBuildingNameLabel", "ProgressBarPanel", "ProgressTimeLabel", "ConstructionLabel", "FinishButton", "AccelerationButton" },
+			new[] { "BuildingInfoWindow", "BuyPanel", "BuildButton", "TimeLabel", "CrystalsCountLabel" },
+			new[] { "BuildingInfoControl", "TabsUnivercity", "TabSciences" },
+			new[] { "BuildingInfoControl", "TabsWarAcademy", "TabUpgrades" },
+			new[] { "BuildingInfoControl", "TabsCraft", "TabCraftEquipment", "TabCraftMaterials" },
+			new[] { "BuildingInfoControl", "TabsHeadquarters", "TabHeadquarters" },
+			new[] { "AllianceHelpCard", "AccelerateHelp", "AccelerateLimit", "AcceleratePlayerName", "AccelerateObjectName", "HelpButton" },
+			new[] { "AllianceHelpCard", "SendReinforceHelp", "ReinforceNeedTroops", "ReinforcePlayerName", "ReinforceCityName", "ReinforceCityCoordinates", "ReinforceOnlineIcon", "SendReinforceButton", "SendReinforceButtonInactive" },
+			new[] { "AllianceHelpCard", "SendResourceHelp", "ResourcesRangLabel", "ResourcesPlayerName", "ResourcesCityName", "ResourcesCityCoordinates", "ResourcesOnlineIcon", "SendResourcesButton" },
+			new[] { "AllianceGiftCard", "DurationInfoBlock", "DurationTimeCountDown", "OpenButton" },
+			new[] { "AllianceGiftCard", "ExpiredGiftInfoBLock", "PrizeIcon", "MissedAwardName", "DeleteButton" },
+			new[] { "AllianceSquadCard", "SquadCard", "RankLabel", "MemberNameLabel", "PowerLabel" },
+			new[] { "AllianceSquadCard", "RequestCard", "RequestedNameLabel", "RequestedPowerLabel", "RequestedIndexLabel" },
+			new[] { "AllianceSquadCard", "InviteCard", "InvitedNameLabel", "InvitedIndexLabel" },
+			new[] { "UserProfileControl", "ToolTipThreeButtons", "ChangeNameLabel", "ChangeAvatarLabel" },
+			new[] { "UserProfileControl", "CaptureToolTip", "WriteMessageLabel", "ShowOnMapLabel", "PlayerProfileLabel", "ToolTipCloseButton" },
+			new[] { "UserProfileEnemyControl", "ToolTipThreeButtons", "InviteLabel", "CancelInvite", "WriteButton" },
+			new[] { "UserProfileEnemyControl", "CaptureToolTip", "WriteMessageLabel", "ShowOnMapLabel", "PlayerProfileLabel" },
+			new[] { "ProgressAgregatorCategoryCard", "NoProgressScience", "NoProgressResearchButton", "NoProgressUpgradeTroopButton", "NoProgressCraftButton" },
+			new[] { "LensControl", "Reinforce", "SendReinforceButton" },
+			new[] { "ResourceFieldControl", "ContainerWithMyUser", "ReinforcementButton", "ReturnButton" },
+			new[] { "ResourceFieldControl", "ContainerWithOtherUser", "ScoutingButton" },
 			new[] { "DailyQuestCard", "FinishCard", "TakeRewardButton" },
 			new[] { "UserProfileControl", "InputArea", "ColliderInputNameLabel", "OutputNameLabel" },
 			new[] { "AllianceInfoControl", "InputArea", "ColliderInputInfoLabel", "OutputInfoLabel" },
@@ -360,11 +397,14 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// Whether a method of type or of its base classes stores field (a public field the code sets itself,
-		/// as a selection, is not one the prefab held).
+		/// Whether a method of the field's class or of a class deriving from it stores field (a public field the
+		/// code sets itself, as a selection, or as ProgressAgregator its ProgressControl's category cards, which
+		/// ViewPortProgressMobile never uses, is not one the prefab held).
 		/// </summary>
 		static bool storedByCode(Type type, FieldInfo field) {
-			for (Type t = type; t != typeof(Control); t = t.BaseType) {
+			foreach (Type t in field.Module.GetTypes()) {
+				if (!field.DeclaringType.IsAssignableFrom(t))
+					continue;
 				foreach (MethodBase m in t.GetMethods(Members)) {
 					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
 					for (int i = 0; il != null && i + 5 <= il.Length; i++) {
