@@ -130,11 +130,18 @@ namespace Host {
 				touch = city.touchController;
 				world = city.transform.TransformPoint(CityMapController.TileToPixel(new Vector2(x, y)));
 			}
+			Tap(touch, world);
+		}
+
+		/// <summary>
+		/// The press of the pointer on the place of the screen that shows the given point of the world, a
+		/// frame, and its release (the frame after the release is the caller's).
+		/// </summary>
+		public static void Tap(TouchController touch, Vector3 world) {
 			// The inverse of the map camera's view: it sees twice its size from the bottom of the screen to the top.
 			float pixel = 2f * touch.MapCamera.orthographicSize / Screen.height;
-			Vector3 at = new Vector3(Screen.width / 2f + (world.x - touch.CameraWorldPosition.x) / pixel,
+			Input.mousePosition = new Vector3(Screen.width / 2f + (world.x - touch.CameraWorldPosition.x) / pixel,
 				Screen.height / 2f + (world.y - touch.CameraWorldPosition.y) / pixel);
-			Input.mousePosition = at;
 			Input.SetMouseButton(0, true);
 			Run(0f);
 			Input.SetMouseButton(0, false);

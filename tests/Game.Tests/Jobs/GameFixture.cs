@@ -94,12 +94,7 @@ namespace Game.Tests.Jobs
         /// </summary>
         public void Tap(TouchController touch, Vector3 world)
         {
-            float pixel = 2f * touch.MapCamera.orthographicSize / UnityEngine.Screen.height;
-            Input.mousePosition = new Vector3(UnityEngine.Screen.width / 2f + (world.x - touch.CameraWorldPosition.x) / pixel,
-                UnityEngine.Screen.height / 2f + (world.y - touch.CameraWorldPosition.y) / pixel);
-            Input.SetMouseButton(0, true);
-            Run(0);
-            Input.SetMouseButton(0, false);
+            Player.Tap(touch, world);
             Run(0);
         }
 
