@@ -225,9 +225,13 @@ namespace GameServer {
 					await emit(name, Wire.TIntArray, Wire.IntArray(ints.id, (int)Store.UserOf(player)["GlobalId"], store.serverId, (int)Store.UserOf(player)["Id"]));
 					return true;
 				case "get_login_data":
-					// The count, one DynamicData per source of the player's rows, then the end marker.
-					await emit(name, Wire.TIntArray, Wire.IntArray(1, player.Count));
-					foreach (JProperty p in player.Properties())
+					// The count, one DynamicData per source of the player's rows, then the end marker; the chat's
+					// rows are those of the player's channels: the common chat's and the clan's, whoever sent them.
+					JObject login = (JObject)player.DeepClone();
+					string chatField = Tables.FieldOf(DALBELIXDataSources.ChatMessageRedis);
+					login[chatField] = new JArray(store.Rows(DALBELIXDataSources.ChatMessageRedis).Where(r => (int)r["ClanId"] == 0 || (int)r["ClanId"] == ((int?)Store.UserOf(player)["ClanId"] ?? 0)));
+					await emit(name, Wire.TIntArray, Wire.IntArray(1, login.Count));
+					foreach (JProperty p in login.Properties())
 						await emit(name, Wire.TDynamic, Tables.Dynamic(Tables.SourceOf(p.Name), p.Value));
 					await emit(name, Wire.TIntArray, Wire.IntArray(0, 0));
 					return true;
