@@ -1,7 +1,7 @@
 // The start (host): the game's scene, which Unity would load from the scene file: the root objects the code
 // looks for, with their components and the references between them. Every root is made inactive and woken
 // once all are linked, as a scene load wakes its objects together. The game's art and sound are not here:
-// each picture, map object and misc kind the code names has a blank one, each track of the sounds list a
+// each picture, map object, map effect and misc kind the code names has a blank one, each track of the sounds list a
 // silent clip.
 using System;
 using System.Collections.Generic;
@@ -80,7 +80,13 @@ namespace Host {
 
 			root("DALBELIXSender", typeof(DALBELIXSender));
 			root("QuestHelper", typeof(QuestHelper));
-			root("SoundHelper", typeof(SoundHelper)).GetComponent<SoundHelper>().audioClips = silentClips();
+			SoundHelper sound = root("SoundHelper", typeof(SoundHelper)).GetComponent<SoundHelper>();
+			sound.audioClips = silentClips();
+			// The engine's prefab rule gave both sound fields one object ("SoundObject"); the scene has two, each
+			// with its own source: the effects' and the music's, by the names SoundHelper gives them.
+			UnityEngine.Object.DestroyImmediate(sound.sceneSoundObject);
+			sound.sceneSoundObject = child(sound.gameObject, "DefaultSceneSoundObject");
+			sound.backgroundSoundObject = child(sound.gameObject, "BackgroundSoundObject");
 			KHAWUIHelper art = root("KHAWUIHelper", typeof(KHAWUIHelper)).GetComponent<KHAWUIHelper>();
 			art.ListUIAtlas.Add(blankAtlas(prefabs));
 			art.BinAnimationInfo = new DalbelixBinAnimation();
@@ -121,6 +127,20 @@ namespace Host {
 			controller.cityMapController.objectsToEnable.Add(buildingIndicators);
 			controller.globalMapController.objectsToEnable.Add(mapIndicators);
 			controller.globalMapController.L0WindowWidth = controller.globalMapController.L0WindowHeight = MapWindowTiles;
+			// The world map's effects, shown while it is on: the prefab rule makes MapHelper's parents and its
+			// helicopters' and guards' templates; a fire is found by the name of the map object that burns, here
+			// the blank building, a resource point's effect by "effect_" and that name (addResourceEffect).
+			MapHelper effects = child(controller.globalMapController.gameObject, "MapHelper").AddComponent<MapHelper>();
+			controller.globalMapController.objectsToEnable.Add(effects.gameObject);
+			blankEffect(effects.ArmyHelicopterTemplate, MapHelper.MapEffectType.HELICOPTER, MapHelper.MapEffectId.HELICOPTER_ARMY);
+			blankEffect(effects.TradeHelicopterTemplate, MapHelper.MapEffectType.HELICOPTER, MapHelper.MapEffectId.HELICOPTER_TRADE);
+			blankEffect(effects.CityGuardAttack, MapHelper.MapEffectType.GUARD, MapHelper.MapEffectId.CITY_GUARD_ATTACK);
+			blankEffect(effects.CityGuardScouting, MapHelper.MapEffectType.GUARD, MapHelper.MapEffectId.CITY_GUARD_SCOUTING);
+			blankEffect(effects.CityGuardFull, MapHelper.MapEffectType.GUARD, MapHelper.MapEffectId.CITY_GUARD_FULL);
+			effects.FireEffectsTemplates.Add(blankEffect(child(effects.gameObject, BlankBuilding).AddComponent<MapFireEffect>(),
+				MapHelper.MapEffectType.FIRE, MapHelper.MapEffectId.FIRE_CITY_1));
+			effects.ResourcePointEffectsTemplates.Add(blankEffect(child(effects.gameObject, "effect_" + BlankBuilding).AddComponent<MapEffect>(),
+				MapHelper.MapEffectType.RESOURCE_POINT_EFFECT, MapHelper.MapEffectId.RESOURCE_POINT_OIL));
 			Prefabs.AddAsked(controller.cityMapController);
 			Prefabs.AddAsked(controller.globalMapController);
 			// Both maps draw in the five lays of their renderers' collections, from the scene's atlases, each
@@ -170,14 +190,32 @@ namespace Host {
 
 		/// <summary>
 		/// One city tile in size, clickable in the middle of its diamond (the tiles' boxes overlap), drawn by
-		/// the blank building.
+		/// the blank building in each layer type (LayerType), as the code draws an object in one of them.
 		/// </summary>
 		static MapObject blankObject(string name) {
 			Vector2 size = ObjectsCollection.CityTileSize;
 			MapObject mo = new MapObject { Name = name, PixelSize = size, TileSize = new Point(1, 1) };
 			mo.Areas.Add(new Rectangle { left = -size.x / 4, right = size.x / 4, bottom = -size.y / 4, top = size.y / 4 });
-			mo.Layers.Add(new Layer { Type = LayerType.Idle, Frames = new[] { new Frame { ImageName = BlankBuilding, Size = size } } });
+			foreach (LayerType type in Enum.GetValues(typeof(LayerType)))
+				mo.Layers.Add(new Layer { Type = type, Frames = new[] { new Frame { ImageName = BlankBuilding, Size = size } } });
 			return mo;
+		}
+
+		/// <summary>
+		/// A blank map effect's template, which is not shown itself (as a prefab is not): its copies are drawn as
+		/// one map tile's blank quad.
+		/// </summary>
+		static T blankEffect<T>(T effect, MapHelper.MapEffectType type, MapHelper.MapEffectId id) where T : MapEffect {
+			Vector2 half = ObjectsCollection.MapTileSize / 2;
+			Mesh quad = new Mesh();
+			quad.SetVertices(new List<Vector3> { new Vector3(-half.x, -half.y), new Vector3(-half.x, half.y), new Vector3(half.x, half.y), new Vector3(half.x, -half.y) });
+			quad.SetTriangles(new List<int> { 0, 1, 2, 0, 2, 3 }, 0);
+			effect.effectType = type;
+			effect.effectId = id;
+			effect.gameObject.AddComponent<MeshFilter>().sharedMesh = quad;
+			effect.gameObject.AddComponent<MeshRenderer>();
+			effect.gameObject.SetActive(false);
+			return effect;
 		}
 
 		/// <summary>

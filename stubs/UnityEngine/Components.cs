@@ -59,12 +59,12 @@ namespace UnityEngine {
             get { return playing && clip != null && (loop || Time.realtimeSinceStartup - startedAt < clip.length); }
         }
 
-        /// <summary>Tells the log what would be heard.</summary>
+        /// <summary>Tells the log what would be heard, and how loud (volume 0: nothing).</summary>
         public void Play() {
             playing = true;
             startedAt = Time.realtimeSinceStartup;
             if (clip != null)
-                Debug.Log("AudioSource " + gameObject.name + " plays " + clip.name);
+                Debug.Log("AudioSource " + gameObject.name + " plays " + clip.name + " at volume " + volume);
         }
 
         public void Stop() {

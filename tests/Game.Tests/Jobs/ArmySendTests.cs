@@ -22,6 +22,8 @@ namespace Game.Tests.Jobs
             GlobalMapController map = GlobalMapController.getInstance();
             Assert.True(GameFixture.RunUntil(() => GameController.CurrentMode == GameMode.Map && GameState.checkShortMapReady()
                 && !MyConn.instance().needChangeMapMode(GameState.serverId, true) && map.enabled, 20), game.Printed());
+            // the player's moving army has its marker on its line
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("MapHelper/HelicoptersParent/ArmyHelicopterTemplate(Clone): mesh")), game.Screen());
             // Northwatch, cell 500053
             game.Tap(map.GetComponent<TouchController>(), map.transform.TransformPoint(MapObjectsCollection.MapTileCenter(53, 50)));
             Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("Lens_instance1/ObjectNameLabel: label \"Northwatch\"")), game.Screen());
