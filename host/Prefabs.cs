@@ -3,7 +3,9 @@
 // panel, named by its type, or as the code compares a control's name (control.getName() == "AssistantBig":
 // AssistantBigControl); for each click handler xxxClick(GameObject) a button object named so that
 // ButtonClick finds the handler again ("Xxx", with its collider and ctrl); for each getXxxText(ManagedLabel)
-// a code-managed label "Xxx"; windows also get the close and back buttons Control handles; each control a
+// a code-managed label "Xxx" (one named for a time, Time or Date, whose getter shows a number, is shaped as
+// one: a record's own ...Time as it is, Mail.Time or a report's getTime(), as a date, a report's with seconds,
+// any other as a period); windows also get the close and back buttons Control handles; each control a
 // [SerializeField] field names (a card inside a window) is a child built the same way, linked to its parent
 // and named by its object. The engine stand-in fills the other serialized fields as Unity's serializer does;
 // where the control's code asks an object of its fields, or that object's parent, for a component
@@ -1152,6 +1154,7 @@ namespace Host {
 		const byte Ldfld = 0x7B, Stfld = 0x7D, Ldstr = 0x72, Ldarg0 = 0x02, LdargS = 0x0E, Call = 0x28, Callvirt = 0x6F;
 		const byte Ceq = 0x01, Beq = 0x3B, BeqS = 0x2E, BneUn = 0x40, BneUnS = 0x33;
 		const byte Ldloc0 = 0x06, LdlocS = 0x11, Clt = 0x04, Blt = 0x3F, BltS = 0x32;
+		const byte Stloc0 = 0x0A, LdlocaS = 0x12;
 
 		/// <summary>
 		/// The constant an ldc.i4.0 to ldc.i4.8 or ldc.i4.s at i pushes, or -1.
@@ -1198,6 +1201,37 @@ namespace Host {
 			ManagedLabel managed = l.GetComponent<ManagedLabel>() ?? l.AddComponent<ManagedLabel>();
 			managed.managedType = ManagedType.CodeManaged;
 			managed.ctrl = ctrl;
+			managed.managedFormat = timeFormat(ctrl.GetType(), name);
+		}
+
+		/// <summary>
+		/// The format of a label named for a time (Time or Date in its name) whose getter shows a number (a
+		/// number's ToString()): DateTime where the number is a record's own member named ...Time given as it is
+		/// (_mail.Time.ToString(): Unix seconds), DateTimeReport where that record is a report
+		/// (_report.getTime()); TimePeriod for any other (GetBuildingTime(), TimeAtMarch, Duration, a field, a
+		/// difference with the server's time); None for other labels.
+		/// </summary>
+		static ManagedFormat timeFormat(Type type, string name) {
+			MethodInfo getter = type.GetMethod(ManagedLabel.TextMethodName(name), BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic,
+				null, new Type[] { typeof(ManagedLabel) }, null);
+			byte[] il = name.Contains("Time") || name.Contains("Date") ? getter?.GetMethodBody()?.GetILAsByteArray() : null;
+			ManagedFormat format = ManagedFormat.None;
+			for (int i = 0; il != null && i + 5 <= il.Length; i++) {
+				try {
+					MethodBase text = il[i] == Call ? getter.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)) : null;
+					if (text == null || text.Name != "ToString" || !text.DeclaringType.IsPrimitive || text.GetParameters().Length > 0)
+						continue;
+					format = ManagedFormat.TimePeriod;
+					// the member read, then its value stored and its address loaded: call, stloc.N or stloc.s, ldloca.s
+					int j = i >= 9 && il[i - 3] >= Stloc0 && il[i - 3] <= Stloc0 + 3 ? i - 8 : i - 9;
+					MethodBase read = j >= 0 && il[i - 2] == LdlocaS && (il[j] == Call || il[j] == Callvirt) ? getter.Module.ResolveMethod(BitConverter.ToInt32(il, j + 1)) : null;
+					if (read != null && !read.IsStatic && read.Name.EndsWith("Time", StringComparison.Ordinal))
+						return read.DeclaringType.Name.Contains("Report") ? ManagedFormat.DateTimeReport : ManagedFormat.DateTime;
+				} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+					// not an instruction start
+				}
+			}
+			return format;
 		}
 
 		/// <summary>

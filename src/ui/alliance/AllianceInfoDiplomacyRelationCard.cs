@@ -153,7 +153,7 @@ namespace dalbelix.ui.alliance
 
 		protected string getUnionDateText(ManagedLabel mLabel)
 		{
-			// Shows the elapsed time as a raw number: a server time of 1000 and a relation time of
+			// Gives the elapsed time in seconds: a server time of 1000 and a relation time of
 			// 400 give "600".
 			return this._relation.Id > 0 ? ((GameState.currentServerTime) - this._relation.Time).ToString() : string.Empty;
 		}
