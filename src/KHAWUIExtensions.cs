@@ -80,11 +80,12 @@ namespace dalbelix {
         }
 
         /// <summary>
-        /// Off, without notifying: the tab the next show turns on tells its change again (a window's
-        /// HideControl clears its filled tabs so that they refill on that show).
+        /// Off, without notifying, and starting off: the tab the next show turns on, by its value or by
+        /// startsActive, tells its change again (a window's HideControl clears its filled tabs so that
+        /// they refill on that show).
         /// </summary>
         public static void ResetControl(this UIToggle toggle) {
-            toggle.Set(false, false);
+            toggle.ResetToStartsActive();
         }
 
         /// <summary>

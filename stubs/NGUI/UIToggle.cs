@@ -1,6 +1,7 @@
 // Replacement for the NGUI kit (outside code that is not served): UIToggle (an on/off control; in a group at
 // most one is on, and turning one on turns the others off) and UIToggledObjects (objects shown or hidden
-// with a toggle's value).
+// with a toggle's value). A toggle reset to its startsActive takes it again at its next enable, as it does at
+// its first Start.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -18,6 +19,7 @@ public class UIToggle : MonoBehaviour {
 
 	bool mIsActive;
 	bool mStarted;
+	bool mStartsAgain;
 
 	/// <summary>Setting it notifies the onChange delegates when it changes.</summary>
 	public bool value {
@@ -27,6 +29,12 @@ public class UIToggle : MonoBehaviour {
 
 	void OnEnable() {
 		enabledToggles.Add(this);
+		if (mStartsAgain) {
+			mStartsAgain = false;
+			if (startsActive && !mIsActive) {
+				Set(true, true);
+			}
+		}
 	}
 
 	void OnDisable() {
@@ -40,6 +48,16 @@ public class UIToggle : MonoBehaviour {
 		mStarted = true;
 		mIsActive = !startsActive;
 		Set(startsActive, true);
+	}
+
+	/// <summary>
+	/// Off, without notifying, and starting off. At its next enable it turns on (notifying) if startsActive
+	/// has been set by then, as at its first Start, unless its value has been set since.
+	/// </summary>
+	public void ResetToStartsActive() {
+		Set(false, false);
+		startsActive = false;
+		mStartsAgain = mStarted;
 	}
 
 	/// <summary>A click switches the toggle, except that in a group it only turns one on.</summary>
@@ -60,6 +78,7 @@ public class UIToggle : MonoBehaviour {
 			startsActive = state;
 			return;
 		}
+		mStartsAgain = false;
 		if (mIsActive == state) {
 			return;
 		}

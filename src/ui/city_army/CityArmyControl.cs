@@ -108,15 +108,13 @@ namespace dalbelix.ui.city_army {
         }
 
         /// <summary>
-        /// Marks only the tab at this index as starting active, and turns it on, so that a window shown
-        /// again fills it too. An out-of-range index leaves no tab active.
+        /// Marks only the tab at this index as starting active. An out-of-range index leaves no tab
+        /// active.
         /// </summary>
         public CityArmyControl SetTab(int tab) {
             for (int i = 0; i < tabs.Count; i++) {
                 tabs[i].GetComponent<UIToggle>().startsActive = i == tab;
             }
-            if (tab >= 0 && tab < tabs.Count)
-                tabs[tab].GetComponent<UIToggle>().value = true;
             return this;
         }
 

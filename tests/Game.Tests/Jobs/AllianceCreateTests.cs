@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J21: with no clan the HUD's alliance button opens AllianceCreateControl; Create sends CLAN_CREATE (140) with the typed name and the chosen emblem.</summary>
+    /// <summary>J21: with no clan the HUD's alliance button opens AllianceCreateControl, again on its clans to join; Create sends CLAN_CREATE (140) with the typed name and the chosen emblem.</summary>
     [Collection("Game")]
     public class AllianceCreateTests
     {
@@ -15,6 +15,10 @@ namespace Game.Tests.Jobs
         {
             game.Click("AllianceButton");
             Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("AllianceCreateControl_instance1/AllianceNameInput")), game.Screen());
+            // shown again, the window opens on the tab its code marks, with the clans to join
+            game.Click("AllianceCreateControl_instance1/ControlCloseButton");
+            game.Click("AllianceButton");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("AllianceRecordForJoin_instance1/ClanName: label \"Northern League\"")), game.Screen());
             game.Type("AllianceCreateControl_instance1/AllianceNameInput", "Iron Pact");
             game.Click("AllianceCreateControl_instance1/LogoArrowUp");
             game.Click("AllianceCreateControl_instance1/CreateClanButton");
