@@ -54,10 +54,34 @@ namespace dalbelix.integration
 				case "odnoklassniki":
 					OdnoklassnikiSDK.Login();
 					break;
+				case "vkontakte":
+					VK.VKSdk.Login(onVKLogged);
+					break;
 				default:
 					Log.w("SocialLogin", "no sign-in for network " + network);
 					break;
 			}
+		}
+
+		/// <summary>
+		/// The VK sign-in's answer: the profile of a user signed in goes to the platform as the other
+		/// networks' do; no user means not signed in, and the account stays as it is.
+		/// </summary>
+		private static void onVKLogged(VK.VKUser user)
+		{
+			if (user == null)
+			{
+				Log.w("SocialLogin", "not signed in with vkontakte");
+				return;
+			}
+			JSONObject userInfo = new JSONObject();
+			userInfo.putString("first_name", user.firstName);
+			userInfo.putString("last_name", user.lastName);
+			userInfo.putString("identity", "https://vk.com/id" + user.uid);
+			userInfo.putString("profile", "https://vk.com/id" + user.uid);
+			userInfo.putString("uid", user.uid);
+			userInfo.putString("network", "vkontakte");
+			onSocialLogged(userInfo);
 		}
 
 		public static void onSocialLogged(JSONObject userInfo)

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.IO;
 using dalbelix.data;
@@ -46,18 +47,24 @@ namespace Game.Tests.Jobs
             PlayerLoop.Reset();
             var calls = new List<string>();
             synelix.ExternalInterface.SetHandler((method, args, cb, async) => { calls.Add(method); if (cb != null) cb(1, null); });
+            var log = new StringWriter();
+            TextWriter console = Console.Error;
             try
             {
                 SocialLogin.Initialize();
                 PlayerLoop.RunFrame();
-                foreach (string network in new[] { "facebook", "googleplus", "odnoklassniki" })
+                Console.SetError(log);
+                foreach (string network in new[] { "facebook", "googleplus", "odnoklassniki", "vkontakte" })
                     SocialLogin.Login(network);
                 PlayerLoop.RunFrame();
                 Assert.False(SocialLogin.isMapped());
                 Assert.DoesNotContain("MapAccount", calls);
+                // the VK button's network has its sign-in, which answers not signed in
+                Assert.Contains("[SocialLogin] not signed in with vkontakte", log.ToString());
             }
             finally
             {
+                Console.SetError(console);
                 synelix.ExternalInterface.SetHandler(null);
             }
         }
