@@ -12,9 +12,11 @@
 // input over its label); so does the control's own object for what its code asks of it
 // (gameObject.GetComponent<TweenAlpha>()). A control with onSelectTab(UIToggle) has tabs: its toggle lists
 // hold "Tab_1" to "Tab_4", or to the last case of the code's switch on the tab number (Tab_5), in a toggle
-// group of their own with the first on, each calling onSelectTab when it changes and showing its own page,
-// the entry of the same place in its grid lists. The controls a control finds among its registered controls
-// (getRegisteredControls()[0].GetComponent<ScienceInfoWindow>()) are registered children, a window among
+// group of their own with the first on, each calling onSelectTab when it changes and showing its own page:
+// the entry of the same place in its grid lists, and Page_<n> holding what that case of onSelectTab fills (the
+// objects of the fields no other case uses that it uses, itself or in the control's methods it calls, and the
+// buttons whose handlers use such a field the code never sets). The controls a control finds among its
+// registered controls (getRegisteredControls()[0].GetComponent<ScienceInfoWindow>()) are registered children, a window among
 // them hidden, one per column where the code reads them at a column's place; a list the code reads at fixed
 // places (tabs[11]) holds items up to there, one read at a level's place (VipNums[vip.Level - 1]) an item
 // per level, one read at a loop's index (Slots[i] with i < 6) items up to the loop's bound (and a list of
@@ -36,7 +38,8 @@
 // accelerateButtonClick: goAcceleratePanel) is inside it, a grid (or table) inside the scroll view of its name, and the
 // few objects the names do not join are inside what the code shows them with (Inside); the objects
 // HideControl hides start hidden. The one window with no SetWindow() that the code shows for a tab number
-// (buildingInfoWindow for tab number 1) is shown by each toggle the code switches on for that number.
+// (buildingInfoWindow for tab number 1) is shown by each toggle the code switches on for that number, in the
+// branch that number's compare guards (not in its else).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -58,6 +61,7 @@ namespace Host {
 					prefabs.Add(build(type, holder));
 			}
 			sameHolderCounts(prefabs);
+			prefabs.ForEach(casePages);
 			prefabs.Sort((a, b) => string.CompareOrdinal(a.name, b.name));
 			return prefabs;
 		}
@@ -696,7 +700,8 @@ namespace Host {
 		/// its tab's toggle sets it up when it changes (onChange) and shows it while on (UIToggledObjects). Its
 		/// tab is the place of the control's toggle list that the code switches on for the tab number it shows
 		/// the window for (if (_activeTabNum == 3) tabs[4].value = true; and if (_activeTabNum == 3)
-		/// marketSellWindow...ShowControl()); several windows of one number take its places in code order. The
+		/// marketSellWindow...ShowControl(): a compare counts in the branch it guards, not in its else); several
+		/// windows of one number take its places in code order. The
 		/// one window the code shows for a number, where it has no SetWindow() (if (_activeTabNum == 1)
 		/// buildingInfoWindow.ShowControl()), is shown while any of that number's toggles is on.
 		/// </summary>
@@ -707,8 +712,8 @@ namespace Host {
 			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
 				foreach (MethodBase m in t.GetMethods(Members)) {
 					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
-					Dictionary<FieldInfo, int> compared = new Dictionary<FieldInfo, int>();
-					FieldInfo last = null;
+					// each compare of a field with its number ("_activeTabNum=1") and the branch it guards, where it holds
+					List<KeyValuePair<string, int[]>> compared = new List<KeyValuePair<string, int[]>>();
 					for (int i = 0; il != null && i + 12 <= il.Length; i++) {
 						if (il[i] != Ldfld)
 							continue;
@@ -718,13 +723,14 @@ namespace Host {
 							int next = il[i + 5] == LdcI4S ? i + 7 : i + 6;
 							if (f.DeclaringType != t || number < 0 && !typeof(Control).IsAssignableFrom(f.FieldType))
 								continue;
-							if (f.FieldType == typeof(int) && (il[next] == 0xFE && il[next + 1] == Ceq || il[next] == Beq || il[next] == BeqS || il[next] == BneUn || il[next] == BneUnS)) {
-								compared[f] = number;
-								last = f;
+							int[] guarded = f.FieldType == typeof(int) ? branch(il, next) : null;
+							string last = compared.FindLast(c => c.Value[0] <= i && i < c.Value[1]).Key;
+							if (guarded != null) {
+								compared.Add(new KeyValuePair<string, int[]>(f.Name + "=" + number, guarded));
 							} else if (last != null && next + 11 <= il.Length && il[next] == Callvirt && m.Module.ResolveMethod(BitConverter.ToInt32(il, next + 1)).Name == "get_Item"
 							           && il[next + 5] == LdcI4_0 + 1 && il[next + 6] == Callvirt && m.Module.ResolveMethod(BitConverter.ToInt32(il, next + 7)).Name == "set_value"
 							           && f.GetValue(ctrl) is List<UIToggle> toggles && number < toggles.Count) {
-								listAt(places, last.Name + "=" + compared[last]).Add(toggles[number]);
+								listAt(places, last).Add(toggles[number]);
 							} else if (typeof(Control).IsAssignableFrom(f.FieldType)) {
 								// window[.setParentControl(this)].ShowControl()
 								for (int j = i + 5; j + 5 <= il.Length && j < i + 12; j += il[j] == Ldarg0 ? 1 : 5) {
@@ -734,9 +740,9 @@ namespace Host {
 										break;
 									if (m.Module.ResolveMethod(BitConverter.ToInt32(il, j + 1)).Name == nameof(Control.ShowControl)) {
 										Control shown = ctrl.getRegisteredControls().Find(f.FieldType.IsInstanceOfType);
-										foreach (KeyValuePair<FieldInfo, int> c in compared)
-											if (shown != null && !listAt(windows, c.Key.Name + "=" + c.Value).Contains(shown))
-												listAt(windows, c.Key.Name + "=" + c.Value).Add(shown);
+										foreach (KeyValuePair<string, int[]> c in compared)
+											if (shown != null && c.Value[0] <= i && i < c.Value[1] && !listAt(windows, c.Key).Contains(shown))
+												listAt(windows, c.Key).Add(shown);
 										break;
 									}
 								}
@@ -777,6 +783,144 @@ namespace Host {
 
 		const string Strip = "Tabs";
 
+		/// <summary>
+		/// The code a compare at il[at] guards, from its branch to the branch's target (ceq, [stloc, ldloc,]
+		/// brfalse; or bne.un), where the compare holds; null where it guards no branch.
+		/// </summary>
+		static int[] branch(byte[] il, int at) {
+			if (at + 11 > il.Length)
+				return null;
+			int j = at;
+			bool ceq = il[j] == 0xFE && il[j + 1] == Ceq;
+			if (ceq) {
+				j += 2;
+				j += il[j] >= Stloc0 && il[j] <= Stloc0 + 3 ? 1 : il[j] == StlocS ? 2 : 0;
+				j += il[j] >= Ldloc0 && il[j] <= Ldloc0 + 3 ? 1 : il[j] == LdlocS ? 2 : 0;
+			}
+			bool near = il[j] == (ceq ? BrfalseS : BneUnS);
+			if (!near && il[j] != (ceq ? Brfalse : BneUn))
+				return null;
+			int start = j + (near ? 2 : 5);
+			return new[] { start, start + (near ? (sbyte)il[j + 1] : BitConverter.ToInt32(il, j + 1)) };
+		}
+
+		/// <summary>
+		/// Each case of onSelectTab's switch on the tab number has a page, "Page_" and its number, that the tab
+		/// of that number shows: the objects of the fields the case uses, itself or in the control's methods it
+		/// calls (UserProfileControl case 3, fillInventory: goInventoryScrollView, goInventoryTable), and the
+		/// buttons whose handler, itself or in a method it calls, uses such a field that the code never sets
+		/// (visorClick: showWearItem reads _dressedItems, which case 2's setWearEquip fills; not the user that
+		/// UpdateControl sets). A field more cases use is on no page (goBlueBG); an object the page takes goes
+		/// with the control's child that holds it. Built once the holder lists are filled (Slots).
+		/// </summary>
+		static void casePages(Control ctrl) {
+			Type type = ctrl.GetType();
+			MethodInfo select = type.GetMethod("onSelectTab", BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new[] { typeof(UIToggle) }, null);
+			byte[] il = select?.GetMethodBody()?.GetILAsByteArray();
+			// each field a case uses to its number, or 0 where more cases use it
+			Dictionary<FieldInfo, int> caseOf = new Dictionary<FieldInfo, int>();
+			foreach (KeyValuePair<int, int[]> c in il != null ? cases(il) : new Dictionary<int, int[]>()) {
+				foreach (FieldInfo f in used(type, select, c.Value[0], c.Value[1], true))
+					caseOf[f] = caseOf.TryGetValue(f, out int other) && other != c.Key ? 0 : c.Key;
+			}
+			Dictionary<GameObject, int> pageOf = new Dictionary<GameObject, int>();
+			foreach (KeyValuePair<FieldInfo, int> f in caseOf) {
+				object value = f.Key.GetValue(ctrl);
+				List<object> items = new List<object>();
+				foreach (object item in f.Value > 0 ? value as System.Collections.IList ?? new[] { value } : new object[0]) {
+					items.Add(item);
+					// a holder's objects (Slots[i]: EquipItemCard's Icon, Selected, ...)
+					foreach (FieldInfo r in item != null && isHolder(item.GetType()) ? item.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public) : new FieldInfo[0])
+						items.Add(r.GetValue(item));
+				}
+				foreach (object item in items) {
+					GameObject o = item as GameObject ?? (item as Component)?.gameObject;
+					if (o != null && o != ctrl.gameObject)
+						pageOf[o] = f.Value;
+				}
+			}
+			foreach (ButtonClick button in caseOf.Count > 0 ? ctrl.GetComponentsInChildren<ButtonClick>(true) : new ButtonClick[0]) {
+				MethodInfo handler = type.GetMethod(char.ToLowerInvariant(button.name[0]) + button.name.Substring(1) + ButtonClick.ClickMethodSuffix, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(GameObject) }, null);
+				List<FieldInfo> fields = handler == null || button.ctrl != ctrl ? new List<FieldInfo>() : used(type, handler, 0, int.MaxValue, true);
+				List<int> cases = fields.FindAll(f => caseOf.TryGetValue(f, out int c) && c > 0 && !storedByCode(type, f)).ConvertAll(f => caseOf[f]);
+				if (cases.Count > 0 && cases.TrueForAll(c => c == cases[0]) && !pageOf.ContainsKey(button.gameObject))
+					pageOf[button.gameObject] = cases[0];
+			}
+			foreach (KeyValuePair<GameObject, int> o in pageOf) {
+				Transform top = o.Key.transform;
+				while (top.parent != null && top.parent != ctrl.transform)
+					top = top.parent;
+				if (top.parent == null || top.name.StartsWith(Page, StringComparison.Ordinal))
+					continue;
+				GameObject page = child(ctrl.gameObject, Page + o.Value);
+				top.SetParent(page.transform, false);
+				foreach (Component tab in listed<UIToggle>(ctrl)) {
+					UIToggledObjects shown = tab.name == "Tab_" + o.Value ? tab.GetComponent<UIToggledObjects>() ?? tab.gameObject.AddComponent<UIToggledObjects>() : null;
+					if (shown != null && !shown.activate.Contains(page))
+						shown.activate.Add(page);
+				}
+			}
+		}
+
+		const string Page = "Page_";
+
+		/// <summary>
+		/// The cases of a switch on a number in il, each number to where its code begins and ends: a switch
+		/// instruction (ldc.i4.1, sub, switch: cases 1 to n) or, for a few cases, compares (ldloc, ldc.i4 n, beq);
+		/// a case ends where another begins or where the br after the switch or a compare goes.
+		/// </summary>
+		static Dictionary<int, int[]> cases(byte[] il) {
+			Dictionary<int, int> starts = new Dictionary<int, int>();
+			List<int> bounds = new List<int>();
+			for (int i = 0; i + 7 <= il.Length; i++) {
+				int at = il[i] >= Ldloc0 && il[i] <= Ldloc0 + 3 ? i + 1 : il[i] == LdlocS ? i + 2 : -1, after = -1;
+				int n = il[i] == LdcI4_0 + 1 && il[i + 1] == Sub && il[i + 2] == Switch ? BitConverter.ToInt32(il, i + 3) : 0;
+				if (n > 0 && n < il.Length) {
+					after = i + 7 + 4 * n;
+					for (int k = 0; k < n && after <= il.Length; k++)
+						starts[k + 1] = after + BitConverter.ToInt32(il, i + 7 + 4 * k);
+				} else if (at > 0 && at + 6 <= il.Length && il[at] > LdcI4_0 && il[at] <= LdcI4_8 && (il[at + 1] == BeqS || il[at + 1] == Beq)) {
+					after = il[at + 1] == BeqS ? at + 3 : at + 6;
+					starts[il[at] - LdcI4_0] = after + (il[at + 1] == BeqS ? (sbyte)il[at + 2] : BitConverter.ToInt32(il, at + 2));
+				}
+				if (after > 0 && after + 5 <= il.Length && (il[after] == BrS || il[after] == Br))
+					bounds.Add(il[after] == BrS ? after + 2 + (sbyte)il[after + 1] : after + 5 + BitConverter.ToInt32(il, after + 1));
+			}
+			bounds.AddRange(starts.Values);
+			Dictionary<int, int[]> ranges = new Dictionary<int, int[]>();
+			foreach (KeyValuePair<int, int> c in starts) {
+				int end = il.Length;
+				foreach (int b in bounds)
+					end = b > c.Value && b < end ? b : end;
+				ranges[c.Key] = new[] { c.Value, end };
+			}
+			return ranges;
+		}
+
+		/// <summary>
+		/// The fields of the control's own classes that il[start..end) of method reads or sets, and with calls
+		/// those the control's methods it calls there do.
+		/// </summary>
+		static List<FieldInfo> used(Type type, MethodBase method, int start, int end, bool calls) {
+			List<FieldInfo> fields = new List<FieldInfo>();
+			byte[] il = method.GetMethodBody()?.GetILAsByteArray();
+			for (int i = start; il != null && i < end && i + 5 <= il.Length; i++) {
+				try {
+					MemberInfo member = il[i] == Ldfld || il[i] == Ldflda || il[i] == Stfld ? method.Module.ResolveField(BitConverter.ToInt32(il, i + 1))
+						: calls && (il[i] == Call || il[i] == Callvirt) ? method.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)) : null;
+					if (member == null || member.DeclaringType == typeof(Control) || !typeof(Control).IsAssignableFrom(member.DeclaringType) || !member.DeclaringType.IsAssignableFrom(type))
+						continue;
+					if (member is FieldInfo f)
+						fields.Add(f);
+					else
+						fields.AddRange(used(type, (MethodBase)member, 0, int.MaxValue, false));
+				} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+					// not an instruction start
+				}
+			}
+			return fields;
+		}
+
 		/// <summary>The toggle sets the window up when it changes and shows it while on.</summary>
 		static void page(UIToggle toggle, Control window, MethodInfo setWindow) {
 			EventDelegate.Add(toggle.onChange, new EventDelegate(window, setWindow.Name));
@@ -814,7 +958,8 @@ namespace Host {
 		/// <summary>
 		/// The tabs of a control that has onSelectTab(UIToggle): in each empty serialized list or array of
 		/// toggles one toggle a tab, in a toggle group of its own numbered as the code numbers groups
-		/// (Control.tabGroups), the first on; as many grids in each of grids; tab i shows grid i. The tabs are
+		/// (Control.tabGroups), the first on; as many grids in each of grids; tab i shows grid i (and the page of
+		/// its case, casePages). The tabs are
 		/// the cases of the code's switch on the tab number (TreasureControl.FillGrid: 1 to 5), or TabCount.
 		/// </summary>
 		static void tabs(GameObject go, Control ctrl) {
@@ -1152,6 +1297,7 @@ namespace Host {
 		const byte Ldfld = 0x7B, Stfld = 0x7D, Ldstr = 0x72, Ldarg0 = 0x02, LdargS = 0x0E, Call = 0x28, Callvirt = 0x6F;
 		const byte Ceq = 0x01, Beq = 0x3B, BeqS = 0x2E, BneUn = 0x40, BneUnS = 0x33;
 		const byte Ldloc0 = 0x06, LdlocS = 0x11, Clt = 0x04, Blt = 0x3F, BltS = 0x32;
+		const byte Stloc0 = 0x0A, StlocS = 0x13, BrfalseS = 0x2C, Brfalse = 0x39, BrS = 0x2B, Br = 0x38, Ldflda = 0x7C;
 
 		/// <summary>
 		/// The constant an ldc.i4.0 to ldc.i4.8 or ldc.i4.s at i pushes, or -1.

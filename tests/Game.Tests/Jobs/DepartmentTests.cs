@@ -20,6 +20,7 @@ namespace Game.Tests.Jobs
             ObjectPosition castle = city.getObjectPositionByCityBuildingId(3001);
             game.Tap(city.touchController, city.transform.TransformPoint(castle.Pos));
             Assert.Contains("BuildingInfoControl_instance1/Title: label \"Castle\"", game.Screen());
+            Assert.Contains("BuildingInfoControl_instance1/BuildingInfoWindow/NameLabel: label \"Castle\"", game.Screen());
             Assert.DoesNotContain("BuildingDestroyButton", game.Screen());
             game.Click("TabHeadquarters");
             Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("DepartmentBuyCard_instance1/NameLabel: label \"Library\"")), game.Screen());
