@@ -34,9 +34,10 @@
 // the control's On<slider>ValueChange() that reads its value, or else is named after it (SliderFuel:
 // OnSliderFuelValueChange). A button whose handler names an object of the fields (mapButtonClick: goMap,
 // accelerateButtonClick: goAcceleratePanel) is inside it, a grid (or table) inside the scroll view of its name, and the
-// few objects the names do not join are inside what the code shows them with (Inside); the objects
-// HideControl hides start hidden. The one window with no SetWindow() that the code shows for a tab number
-// (buildingInfoWindow for tab number 1) is shown by each toggle the code switches on for that number.
+// few objects the names do not join are inside what the code shows them with (Inside: a button two holders
+// show is in each); the objects HideControl hides, or the control's own methods it calls, start hidden. The
+// one window with no SetWindow() that the code shows for a tab number (buildingInfoWindow for tab number 1)
+// is shown by each toggle the code switches on for that number.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -270,6 +271,75 @@ namespace Host {
 			new[] { "AllianceInfoControl", "InputArea", "ColliderInputInfoLabel", "OutputInfoLabel" },
 			new[] { "UIArrowIndicator", "Arrow", "ArrowLeft", "ArrowRight", "ArrowTop", "ArrowBottom" },
 			new[] { "LensControl", "Attack", "AttackCityButton", "MakeCampButton" },
+			// The HUD (UpdateControl): ViewPortTopLeft shows goCityPanel in the city, with what it sets there (the avatar,
+			// setVipStatus, the hover frame, the prison and bonus icons, the hero's frame), and goMapPanel on the map (the
+			// map's indicator and grid switches); ViewPortTopLeftMobile shows goMainPanel but on the full-screen map, which
+			// shows only goMarks (markButtonClick) and goFullScreenPanel (fullScreenOffButtonClick), goJail and goPowerPanel
+			// in the city, goCoordinatesPanel on the windowed map (the coordinates, returnButtonClick's move on the map,
+			// fullScreenOnButtonClick); an icon shows its count (getPrisonNotifyCountText, getBonusesCountText) and the
+			// hero's frame its countdown (setHeroCaptiveOrDead); ViewPortTopMobile shows goResourcesPanel (the stores,
+			// their info buttons, crystals and bank) but in the constructor's modes; ViewPortRight shows goModeNormal, its
+			// buttons and badges with their counts, in the city's normal mode, else goModeConstructor (getCurrentModeLabelText).
+			// The troop shops (TroopShopControl, the building's TroopShopWindow) show goBuyPanel (hireButtonClick, the slider,
+			// the count and cost) only for a unit that can be hired, goProcessPanel (its progress, hireAccelerationButtonClick)
+			// while it is trained, goBlockedPanel with its restrictions, goProcessNotEmptyPanel with getLimitLabelText;
+			// TroopUpgradeControl as well, upgradeAttackButtonClick and upgradeDefenceButtonClick in goBuyPanel, each side's
+			// level in its panel; ScienceInfoWindow shows goBuyPanel (researchButtonClick, the cost) only for a science that
+			// can be researched, goProcessPanel (its progress, finish and acceleration) while it is, goNextLevelPanel for a
+			// next level (SetLevelDescriptionPanel). AllianceCreateControl's goDialogWindow holds the actions on the clan
+			// chosen (ShowDialogWindow), as the ratings' does. AllianceInfoControl's clanSettingsButtonClick shows the tooltip
+			// of the viewer's place (showToolTip): another clan's (write to its leader), a lieutenant's of his own (rename,
+			// disband, change leader, write to the leader, leave: those it greys; close or open, avatar), a member's (write to
+			// the leader, leave: buttons of its own). AllianceSquadControl's goDialogWindows holds the dialog of the tab and
+			// rank (ShowDialogWindow), each its actions on the member chosen and the profile button of its name (the
+			// officer's: OpenProfile).
+			new[] { "ViewPortTopLeft", "CityPanel", "AvatarIcon", "VipTimeIcon", "VipTimeLabel", "ImageCard", "Vip", "HoverFrame", "PrisonIcon", "Bonuses", "HeroTripFrame" },
+			new[] { "ViewPortTopLeft", "MapPanel", "ButtonIndicators", "ButtonGrid" },
+			new[] { "ViewPortTopLeft", "PrisonIcon", "PrisonNotifyCount" },
+			new[] { "ViewPortTopLeft", "Bonuses", "BonusesCount" },
+			new[] { "ViewPortTopLeft", "HeroTripFrame", "TripCountDown" },
+			new[] { "ViewPortTopLeftMobile", "MainPanel", "AvatarIcon", "VipTimeLabel", "VipTimeIcon", "VipInactiveLabel", "ImageCard", "Vip", "HeroTripFrame", "BonusesIcon", "BonusesButton", "BonusesCountIcon", "Jail", "Shop", "PowerPanel", "OpenBankButton" },
+			new[] { "ViewPortTopLeftMobile", "Marks", "MarksIcon", "MarkButton" },
+			new[] { "ViewPortTopLeftMobile", "CoordinatesPanel", "CoordinatesLabel", "ReturnButton", "FullScreenOnButton" },
+			new[] { "ViewPortTopLeftMobile", "FullScreenPanel", "CoordinatesFullScreenLabel", "FullScreenOffButton" },
+			new[] { "ViewPortTopLeftMobile", "Jail", "JailIcon", "PrisonNotifyIcon" },
+			new[] { "ViewPortTopLeftMobile", "PrisonNotifyIcon", "PrisonNotifyCount" },
+			new[] { "ViewPortTopLeftMobile", "BonusesCountIcon", "BonusesCount" },
+			new[] { "ViewPortTopLeftMobile", "Shop", "ShopIcon" },
+			new[] { "ViewPortTopLeftMobile", "PowerPanel", "PowerLabel" },
+			new[] { "ViewPortTopLeftMobile", "HeroTripFrame", "TripCountDown" },
+			new[] { "ViewPortTopMobile", "ResourcesPanel", "OpenBankButton", "ShowFuelInfo", "ShowEnergyInfo", "ShowMetalInfo", "ShowMoneyInfo", "ShowPlasticInfo", "FuelStoreAmount", "EnergyStoreAmount", "MetalStoreAmount", "MoneyStoreAmount", "PlasticStoreAmount", "CrystalsCount" },
+			new[] { "ViewPortRight", "ModeNormal", "Map", "Army", "Building", "City", "AllMarks", "Return", "FullScreenButton", "MailButton", "AllianceButton", "MoreButton", "ShopButton", "MailNotifyIcon", "AllianceNotifyIcon", "AllianceGiftIcon", "MoreNotifyIcon" },
+			new[] { "ViewPortRight", "ModeConstructor", "CurrentModeLabel" },
+			new[] { "ViewPortRight", "MailNotifyIcon", "MailNotifyCount" },
+			new[] { "ViewPortRight", "AllianceNotifyIcon", "ClanNotifyCount" },
+			new[] { "ViewPortRight", "MoreNotifyIcon", "MoreNotifyCount" },
+			new[] { "TroopShopControl", "BuyPanel", "Slider", "SliderPlus", "SliderMinus", "HireButton", "HireLabel", "UnitCountLabel", "FuelCount", "EnergyCount", "MetalCount", "MoneyCount", "PlasticCount", "FuelNeedCount", "EnergyNeedCount", "MetalNeedCount", "MoneyNeedCount", "PlasticNeedCount", "TimeLabel", "CrystalsCountLabel" },
+			new[] { "TroopShopControl", "ProcessPanel", "ProgressUnitNameLabel", "RecruitmentLabel", "ProgressBarPanel", "ProgressTimeLabel", "HireAccelerationButton" },
+			new[] { "TroopShopControl", "BlockedPanel", "GridRestrictions" },
+			new[] { "TroopShopControl", "ProcessNotEmptyPanel", "LimitLabel" },
+			new[] { "TroopShopWindow", "BuyPanel", "Slider", "SliderPlus", "SliderMinus", "HireButton", "HireLabel", "UnitCountLabel", "FuelCount", "EnergyCount", "MetalCount", "MoneyCount", "PlasticCount", "FuelNeedCount", "EnergyNeedCount", "MetalNeedCount", "MoneyNeedCount", "PlasticNeedCount", "TimeLabel", "CrystalsCountLabel" },
+			new[] { "TroopShopWindow", "ProcessPanel", "ProgressUnitNameLabel", "RecruitmentLabel", "ProgressBarPanel", "ProgressTimeLabel", "HireAccelerationButton" },
+			new[] { "TroopShopWindow", "BlockedPanel", "GridRestrictions" },
+			new[] { "TroopShopWindow", "ProcessNotEmptyPanel", "LimitLabel" },
+			new[] { "TroopUpgradeControl", "BuyPanel", "UpgradeAttackButton", "UpgradeDefenceButton", "FuelCount", "EnergyCount", "MetalCount", "MoneyCount", "PlasticCount", "FuelNeedCount", "EnergyNeedCount", "MetalNeedCount", "MoneyNeedCount", "PlasticNeedCount", "TimeLabel" },
+			new[] { "TroopUpgradeControl", "ProcessPanel", "ProgressUnitNameLabel", "RecruitmentLabel", "ProgressBarPanel", "ProgressTimeLabel", "HireAccelerationButton" },
+			new[] { "TroopUpgradeControl", "BlockedPanel", "GridRestrictions" },
+			new[] { "TroopUpgradeControl", "AttackUpgradePanel", "AttackLabel" },
+			new[] { "TroopUpgradeControl", "DefenceUpgradePanel", "DefenceLabel" },
+			new[] { "ScienceInfoWindow", "BuyPanel", "ResearchButton", "FuelCount", "EnergyCount", "MetalCount", "MoneyCount", "PlasticCount", "TimeLabel", "CrystalsCountLabel" },
+			new[] { "ScienceInfoWindow", "ProcessPanel", "ProgressScienceNameLabel", "ProgressBarPanel", "ProgressTimeLabel", "FinishButton", "AccelerationButton" },
+			new[] { "ScienceInfoWindow", "BlockedPanel", "GridRestrictions" },
+			new[] { "ScienceInfoWindow", "NextLevelPanel", "NextLevelIcon", "NextLevelCount", "NextLevelTxt", "NextLevelDescription", "NextLevelPower" },
+			new[] { "AllianceCreateControl", "DialogWindow", "JoinButton", "ClanInfoButton", "WriteButton" },
+			new[] { "AllianceInfoControl", "EnemyClanToolTip", "MessageEnemyClanLeaderButton" },
+			new[] { "AllianceInfoControl", "MyClanLeaderToolTip", "ChangeNameButton", "DeleteClan", "ChangeLeaderButton", "MessageMyClanLeaderButton", "LeaveClanButton", "CloseOpenClanButton", "ChangeAvatarButton" },
+			new[] { "AllianceInfoControl", "MyClanToolTip", "MessageMyClanLeaderButton", "LeaveClanButton" },
+			new[] { "AllianceSquadControl", "DialogWindows", "SquadOfficerDialogWindow", "SquadMemberDialogWindow", "InviteDialogWindow", "RequestDialogWindow" },
+			new[] { "AllianceSquadControl", "SquadOfficerDialogWindow", "IncreaseRangButton", "DecreaseRangButton", "ChangeStatusButton", "WriteButton", "ExcludeButton", "GiveLeaderButton", "OpenProfileButton" },
+			new[] { "AllianceSquadControl", "SquadMemberDialogWindow", "MessageAllyButton", "AllyProfileButton" },
+			new[] { "AllianceSquadControl", "InviteDialogWindow", "InviteWriteMessageToUserButton", "InviteDenyButton", "InviteUserProfileButton" },
+			new[] { "AllianceSquadControl", "RequestDialogWindow", "RequestWriteMessageToUserButton", "RequestDenyButton", "RequestAcceptButton", "RequestUserProfileButton" },
 		};
 
 		/// <summary>
@@ -277,7 +347,8 @@ namespace Host {
 		/// with "Panel" (mapButtonClick: goMap; accelerateButtonClick: goAcceleratePanel), is inside it; a
 		/// grid or table of the fields is inside the scroll view of the same name (goScrollView, goGrid;
 		/// goScrollViewCommonChat, goTableCommonChat); the lines
-		/// of Inside; an arrow there is drawn by a sprite of its name ("arrow_left").
+		/// of Inside, where a button one line's holder holds gets one of its own in another's; an arrow there is
+		/// drawn by a sprite of its name ("arrow_left").
 		/// </summary>
 		static void inside(GameObject go, Control ctrl) {
 			Dictionary<string, GameObject> fields = new Dictionary<string, GameObject>();
@@ -304,6 +375,11 @@ namespace Host {
 					continue;
 				for (int i = 2; i < line.Length; i++) {
 					GameObject item = child(go, line[i]);
+					// a button another line's holder holds already has one of its own here (the clan member's tooltip)
+					if (item.GetComponent<ButtonClick>() != null && Array.Exists(Inside, l => l[0] == line[0] && l != line && l[1] == item.transform.parent.name)) {
+						button(child(go, line[1]), ctrl, line[i]);
+						continue;
+					}
 					item.transform.SetParent(child(go, line[1]).transform, false);
 					if (line[1] == "Arrow" && item.GetComponent<UIWidget>() == null)
 						item.AddComponent<UISprite>().spriteName = "arrow_" + line[i].Substring(line[1].Length).ToLowerInvariant();
@@ -312,20 +388,26 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// The objects a control's HideControl hides (goInputArea.SetActive(false)) start hidden, as hiding it
-		/// leaves them.
+		/// The objects a control's HideControl hides (goInputArea.SetActive(false)), itself or by its own methods it
+		/// calls (AllianceInfoControl.hideToolTip), start hidden, as hiding it leaves them.
 		/// </summary>
 		static void hiddenAtFirst(GameObject go, Control ctrl) {
 			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
-				MethodInfo hide = t.GetMethod(nameof(Control.HideControl), Members, null, Type.EmptyTypes, null);
-				byte[] il = hide?.GetMethodBody()?.GetILAsByteArray();
-				for (int i = 0; il != null && i + 11 <= il.Length; i++) {
-					try {
-						if (il[i] == Ldfld && il[i + 5] == LdcI4_0 && il[i + 6] == Callvirt && hide.Module.ResolveMethod(BitConverter.ToInt32(il, i + 7)).Name == "SetActive"
-						    && hide.Module.ResolveField(BitConverter.ToInt32(il, i + 1)).GetValue(ctrl) is GameObject hidden && hidden != go)
-							hidden.SetActive(false);
-					} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
-						// not an instruction start
+				List<MethodBase> hiding = new List<MethodBase> { t.GetMethod(nameof(Control.HideControl), Members, null, Type.EmptyTypes, null) };
+				for (int h = 0; h < hiding.Count && hiding[0] != null; h++) {
+					MethodBase hide = hiding[h];
+					byte[] il = hide.GetMethodBody()?.GetILAsByteArray();
+					for (int i = 0; il != null && i + 11 <= il.Length; i++) {
+						try {
+							if (h == 0 && (il[i] == Call || il[i] == Callvirt) && hide.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)) is MethodBase own
+							    && own.DeclaringType == t && !hiding.Contains(own))
+								hiding.Add(own);
+							else if (il[i] == Ldfld && il[i + 5] == LdcI4_0 && il[i + 6] == Callvirt && hide.Module.ResolveMethod(BitConverter.ToInt32(il, i + 7)).Name == "SetActive"
+							    && hide.Module.ResolveField(BitConverter.ToInt32(il, i + 1)).GetValue(ctrl) is GameObject hidden && hidden != go)
+								hidden.SetActive(false);
+						} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+							// not an instruction start
+						}
 					}
 				}
 			}

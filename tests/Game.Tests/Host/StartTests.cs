@@ -31,7 +31,7 @@ namespace Game.Tests.Host
                     string screen = ScreenWhen(host, s => s.Contains(CityName) && s.Contains("FuelStoreAmount"), 90);
                     Assert.Contains("/CityName: label \"" + CityName + "\"", screen);
                     Assert.Matches("/FuelStoreAmount: label \".*800.*\"", screen);
-                    Assert.Contains("ViewPortRight_instance1/AllianceButton: button", screen);
+                    Assert.Contains("ViewPortRight_instance1/ModeNormal/AllianceButton: button", screen);
 
                     foreach (string window in new[] { "AllianceButton:AllianceCreateControl", "MailButton:MailDialogControl", "MoreButton:MoreControl" })
                     {

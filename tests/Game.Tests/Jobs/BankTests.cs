@@ -18,7 +18,7 @@ namespace Game.Tests.Jobs
         {
             // The promos come once after the login (3002); the bank lists those it has when it opens.
             Assert.True(GameFixture.RunUntil(() => PriceListNew.PLS[GameState.GOOGLE].CurrentPromos.Count > 0), game.Printed());
-            game.Click("ViewPortTopLeftMobile_instance1/OpenBankButton");
+            game.Click("ViewPortTopLeftMobile_instance1/MainPanel/OpenBankButton");
             Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("BankControlCard_instance1/Title: label \"VIP points\"")
                 && game.Screen().Contains("BankControlCard_instance2/Title: label \"Wood pack\"")), game.Printed() + game.Screen());
             game.Click("BankControlCard_instance2/BuyButton");

@@ -13,7 +13,7 @@ namespace Game.Tests.Jobs
         [Fact]
         public void AvatarOpensTheProfileWithTheHerosLevelAndExperience()
         {
-            game.Click("ViewPortTopLeftMobile_instance1/AvatarIcon");
+            game.Click("ViewPortTopLeftMobile_instance1/MainPanel/AvatarIcon");
             string[] shown = {
                 "UserProfileControl_instance1/NameValue: label \"Player\"",
                 "UserProfileControl_instance1/LevelValue: label \"2\"",

@@ -13,7 +13,8 @@ namespace Game.Tests.Jobs
         [Fact]
         public void RenamingAMarkSendsRequest201()
         {
-            game.Click("MarkButton");
+            game.Click("MoreButton");
+            game.Click("AllMarksButton");
             game.Click("MarksControl_instance1/Tab_3");
             Assert.Contains("MarkCard_instance1/NameLabel: label \"Lookout\"", game.Screen());
             game.Click("MarkCard_instance1/EditButton");

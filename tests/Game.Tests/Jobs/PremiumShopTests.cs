@@ -13,7 +13,7 @@ namespace Game.Tests.Jobs
         [Fact]
         public void ResourcesTabListsTheWoodPackAndBuyingItSends33()
         {
-            game.Click("ViewPortRight_instance1/ShopButton");
+            game.Click("ViewPortRight_instance1/ModeNormal/ShopButton");
             game.Click("TreasureControl_instance1/Tab_3");
             string screen = game.Screen();
             Assert.Contains("PremiumCard_instance1/ItemNameLabel: label \"Wood pack\"", screen);

@@ -19,8 +19,8 @@ namespace Game.Tests.Jobs
             Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("ScienceCard/ScienceNameLabel: label \"Agriculture\"")), game.Screen());
 
             game.Click("ScienceCard");
-            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("ScienceInfoWindow/EnergyCount: label \"200/1.5K\"")), game.Screen());
-            game.Click("ScienceInfoWindow/ResearchButton");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("ScienceInfoWindow/BuyPanel/EnergyCount: label \"200/1.5K\"")), game.Screen());
+            game.Click("ScienceInfoWindow/BuyPanel/ResearchButton");
             // the university 3004 researches science 1 for resources (0)
             Assert.True(game.ServerSaid("wrapper 80 "), game.Printed());
             Assert.Matches(@"wrapper 80 \(.*\): 3004 \| 1 \| 0 \| 2001\r?\n", game.Printed());

@@ -17,6 +17,9 @@ namespace Game.Tests.Jobs
             game.Click("ArmyHireButton");
             Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("UnitBuyCard_instance1/NameLabel: label \"Spearman\"")), game.Screen());
 
+            // the archer needs a shooting range the city has not: no hire to send
+            game.Click("UnitBuyCard_instance3/BackgroundSelected");
+            Assert.DoesNotContain("/HireButton: button", game.Screen());
             game.Click("UnitBuyCard_instance1/BackgroundSelected");
             game.Click("HireButton");
             // the barracks 3002 of city 2001 hires troop 1 for resources, as many as it allows (its Specific, 20)

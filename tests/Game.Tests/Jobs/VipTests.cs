@@ -13,7 +13,7 @@ namespace Game.Tests.Jobs
         [Fact]
         public void VipWindowShowsTheLevelAndBuysVipPoints()
         {
-            game.Click("ViewPortTopLeftMobile_instance1/Vip");
+            game.Click("ViewPortTopLeftMobile_instance1/MainPanel/Vip");
             string[] shown = {
                 // 120 points: level 2 (from 100), 20 of the 200 to level 3 (300)
                 "VipControl_instance1/CurrentLevel: label \"2\"",
