@@ -17,7 +17,8 @@
 // group of their own with the first on, each calling onSelectTab when it changes and showing its own page:
 // the entry of the same place in its grid lists, and Page_<n> holding what that case of onSelectTab fills (the
 // objects of the fields no other case uses that it uses, itself or in the control's methods it calls, and the
-// buttons whose handlers use such a field the code never sets). The controls a control finds among its
+// buttons whose handlers, and labels whose getters, use such a field the code never sets, or sets only in a
+// lambda). The controls a control finds among its
 // registered controls (getRegisteredControls()[0].GetComponent<ScienceInfoWindow>()) are registered children, a window among
 // them hidden, one per column where the code reads them at a column's place; a list the code reads at fixed
 // places (tabs[11]) holds items up to there, one read at a level's place (VipNums[vip.Level - 1]) an item
@@ -38,8 +39,8 @@
 // the control's On<slider>ValueChange() that reads its value, or else is named after it (SliderFuel:
 // OnSliderFuelValueChange). A button whose handler names an object of the fields (mapButtonClick: goMap,
 // accelerateButtonClick: goAcceleratePanel) is inside it, a grid (or table) inside the scroll view of its name, and the
-// few objects the names do not join are inside what the code shows them with (Inside: a button two holders
-// show is in each); the objects HideControl hides, or the control's own methods it calls, start hidden. The
+// few objects the names do not join are inside what the code shows them with, or on the page of the case
+// that shows their data (Inside: a button two holders show is in each); the objects HideControl hides, or the control's own methods it calls, start hidden. The
 // one window with no SetWindow() that the code shows for a tab number (buildingInfoWindow for tab number 1)
 // is shown by each toggle the code switches on for that number, in the branch that number's compare guards
 // (not in its else).
@@ -205,7 +206,13 @@ namespace Host {
 		/// accelerate record, whose labels read it; goInviteCard, goRequestCard, goSquadCard), AllianceGiftCard
 		/// goDurationInfoBlock for a gift to open, goExpiredGiftInfoBLock for an expired one; the profiles show
 		/// goToolTipThreeButtons (rename and avatar; invite, cancel the invite, write) by profileSettingsButtonClick
-		/// and goCaptureToolTip (the captor's profile, place and mail) by captureByPlayerClick; the progress
+		/// and goCaptureToolTip (the captor's profile, place and mail) by captureByPlayerClick, goCapturedPanel (the
+		/// captor, getCaptureByPlayerText and captureByPlayerClick, and getEscapeAfterTimeText) for a captive hero
+		/// (SetProfileImage), and UserProfileControl goResurrectionPanel in place of goBottomPanel for a hero killed
+		/// and resurrecting, with what SetProgressBarResurrection then sets (its bar and countdown) and
+		/// accelerateButtonClick (queue 14, the hero's resurrection); the talent reset (resetTalentPointsButtonClick:
+		/// DROP_HERO_TALENTS) and the talent window (TalentInfoWindow, which fillTalents and the talent cards it
+		/// makes show) are on the page of the talents (Page_4: onSelectTab case 4, fillTalents); the progress
 		/// category card shows goNoProgressScience (research, troop upgrade, craft) for an idle science and
 		/// upgrade category; LensControl shows
 		/// goReinforce to reinforce (sendReinforceButtonClick); ResourceFieldControl shows goContainerWithMyUser
@@ -266,8 +273,12 @@ namespace Host {
 			new[] { "AllianceSquadCard", "InviteCard", "InvitedNameLabel", "InvitedIndexLabel" },
 			new[] { "UserProfileControl", "ToolTipThreeButtons", "ChangeNameLabel", "ChangeAvatarLabel" },
 			new[] { "UserProfileControl", "CaptureToolTip", "WriteMessageLabel", "ShowOnMapLabel", "PlayerProfileLabel", "ToolTipCloseButton" },
+			new[] { "UserProfileControl", "CapturedPanel", "CaptureByPlayer", "EscapeAfterTime" },
+			new[] { "UserProfileControl", "ResurrectionPanel", "ResurrectionProgressBar", "ResurrectionValue", "AccelerateButton" },
+			new[] { "UserProfileControl", "Page_4", "ResetTalentPointsButton", "TalentInfoWindow" },
 			new[] { "UserProfileEnemyControl", "ToolTipThreeButtons", "InviteLabel", "CancelInvite", "WriteButton" },
 			new[] { "UserProfileEnemyControl", "CaptureToolTip", "WriteMessageLabel", "ShowOnMapLabel", "PlayerProfileLabel" },
+			new[] { "UserProfileEnemyControl", "CapturedPanel", "CaptureByPlayer", "EscapeAfterTime" },
 			new[] { "ProgressAgregatorCategoryCard", "NoProgressScience", "NoProgressResearchButton", "NoProgressUpgradeTroopButton", "NoProgressCraftButton" },
 			new[] { "LensControl", "Reinforce", "SendReinforceButton" },
 			new[] { "ResourceFieldControl", "ContainerWithMyUser", "ReinforcementButton", "ReturnButton" },
@@ -487,14 +498,15 @@ namespace Host {
 		/// <summary>
 		/// Whether a method of the field's class or of a class deriving from it stores field (a public field the
 		/// code sets itself, as a selection, or as ProgressAgregator its ProgressControl's category cards, which
-		/// ViewPortProgressMobile never uses, is not one the prefab held).
+		/// ViewPortProgressMobile never uses, is not one the prefab held); with lambdas false, not in the body the
+		/// compiler made of a lambda (OnToggleControl's, storing the talent card the player chose).
 		/// </summary>
-		static bool storedByCode(Type type, FieldInfo field) {
+		static bool storedByCode(Type type, FieldInfo field, bool lambdas = true) {
 			foreach (Type t in field.Module.GetTypes()) {
 				if (!field.DeclaringType.IsAssignableFrom(t))
 					continue;
 				foreach (MethodBase m in t.GetMethods(Members)) {
-					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+					byte[] il = lambdas || !m.Name.StartsWith("<", StringComparison.Ordinal) ? m.GetMethodBody()?.GetILAsByteArray() : null;
 					for (int i = 0; il != null && i + 5 <= il.Length; i++) {
 						if (il[i] == Stfld && m.Module == field.Module && BitConverter.ToInt32(il, i + 1) == field.MetadataToken)
 							return true;
@@ -892,9 +904,11 @@ namespace Host {
 		/// Each case of onSelectTab's switch on the tab number has a page, "Page_" and its number, that the tab
 		/// of that number shows: the objects of the fields the case uses, itself or in the control's methods it
 		/// calls (UserProfileControl case 3, fillInventory: goInventoryScrollView, goInventoryTable), and the
-		/// buttons whose handler, itself or in a method it calls, uses such a field that the code never sets
-		/// (visorClick: showWearItem reads _dressedItems, which case 2's setWearEquip fills; not the user that
-		/// UpdateControl sets). A field more cases use is on no page (goBlueBG); an object the page takes goes
+		/// buttons whose handler, and the labels whose getter, itself or in a method it calls, uses such a field
+		/// that the code never sets (visorClick: showWearItem reads _dressedItems, which case 2's setWearEquip
+		/// fills; not the user that UpdateControl sets), or sets only in a lambda (researchButtonClick,
+		/// getCostValueText: _selectedCard, which case 4's fillTalents reads and OnToggleControl sets to the talent
+		/// card chosen). A field more cases use is on no page (goBlueBG); an object the page takes goes
 		/// with the control's child that holds it. Built once the holder lists are filled (Slots).
 		/// </summary>
 		static void casePages(Control ctrl) {
@@ -923,12 +937,16 @@ namespace Host {
 						pageOf[o] = f.Value;
 				}
 			}
-			foreach (ButtonClick button in caseOf.Count > 0 ? ctrl.GetComponentsInChildren<ButtonClick>(true) : new ButtonClick[0]) {
-				MethodInfo handler = type.GetMethod(char.ToLowerInvariant(button.name[0]) + button.name.Substring(1) + ButtonClick.ClickMethodSuffix, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(GameObject) }, null);
-				List<FieldInfo> fields = handler == null || button.ctrl != ctrl ? new List<FieldInfo>() : used(type, handler, 0, int.MaxValue, true);
-				List<int> cases = fields.FindAll(f => caseOf.TryGetValue(f, out int c) && c > 0 && !storedByCode(type, f)).ConvertAll(f => caseOf[f]);
-				if (cases.Count > 0 && cases.TrueForAll(c => c == cases[0]) && !pageOf.ContainsKey(button.gameObject))
-					pageOf[button.gameObject] = cases[0];
+			List<Component> readers = new List<Component>(ctrl.GetComponentsInChildren<ButtonClick>(true));
+			readers.AddRange(ctrl.GetComponentsInChildren<ManagedLabel>(true));
+			foreach (Component reader in caseOf.Count > 0 ? readers : new List<Component>()) {
+				ManagedLabel label = reader as ManagedLabel;
+				MethodInfo handler = label != null ? type.GetMethod(ManagedLabel.TextMethodName(label.name), BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(ManagedLabel) }, null)
+					: type.GetMethod(char.ToLowerInvariant(reader.name[0]) + reader.name.Substring(1) + ButtonClick.ClickMethodSuffix, BindingFlags.Instance | BindingFlags.NonPublic, null, new[] { typeof(GameObject) }, null);
+				List<FieldInfo> fields = handler == null || (label != null ? label.ctrl : ((ButtonClick)reader).ctrl) != ctrl ? new List<FieldInfo>() : used(type, handler, 0, int.MaxValue, true);
+				List<int> cases = fields.FindAll(f => caseOf.TryGetValue(f, out int c) && c > 0 && !storedByCode(type, f, false)).ConvertAll(f => caseOf[f]);
+				if (cases.Count > 0 && cases.TrueForAll(c => c == cases[0]) && !pageOf.ContainsKey(reader.gameObject))
+					pageOf[reader.gameObject] = cases[0];
 			}
 			foreach (KeyValuePair<GameObject, int> o in pageOf) {
 				Transform top = o.Key.transform;
