@@ -42,7 +42,8 @@
 // show is in each); the objects HideControl hides, or the control's own methods it calls, start hidden. The
 // one window with no SetWindow() that the code shows for a tab number (buildingInfoWindow for tab number 1)
 // is shown by each toggle the code switches on for that number, in the branch that number's compare guards
-// (not in its else).
+// (not in its else), each of them the button of the handler that shows it (TabInfo); a toggle the code hands a
+// handler as its object (tabHireClick(tabs[12].gameObject)) is that handler's button (TabHire).
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -200,7 +201,7 @@ namespace Host {
 		/// buildButtonClick and buyButtonClick start, its time and price) only where it can be; BuildingInfoControl
 		/// shows the tab strip of the building's type (SetBuilding: goTabsUnivercity for FType 12 with
 		/// tabSciencesClick, goTabsWarAcademy 27 tabUpgradesClick, goTabsCraft 13 tabCraftEquipmentClick and
-		/// tabCraftMaterialsClick, goTabsHeadquarters 19 tabHeadquartersClick); AllianceHelpCard
+		/// tabCraftMaterialsClick); AllianceHelpCard
 		/// and AllianceSquadCard show the holder of their card type (setCardType: goAccelerateHelp for an
 		/// accelerate record, whose labels read it; goInviteCard, goRequestCard, goSquadCard), AllianceGiftCard
 		/// goDurationInfoBlock for a gift to open, goExpiredGiftInfoBLock for an expired one; the profiles show
@@ -255,7 +256,6 @@ namespace Host {
 			new[] { "BuildingInfoControl", "TabsUnivercity", "TabSciences" },
 			new[] { "BuildingInfoControl", "TabsWarAcademy", "TabUpgrades" },
 			new[] { "BuildingInfoControl", "TabsCraft", "TabCraftEquipment", "TabCraftMaterials" },
-			new[] { "BuildingInfoControl", "TabsHeadquarters", "TabHeadquarters" },
 			new[] { "AllianceHelpCard", "AccelerateHelp", "AccelerateLimit", "AcceleratePlayerName", "AccelerateObjectName", "HelpButton" },
 			new[] { "AllianceHelpCard", "SendReinforceHelp", "ReinforceNeedTroops", "ReinforcePlayerName", "ReinforceCityName", "ReinforceCityCoordinates", "ReinforceOnlineIcon", "SendReinforceButton", "SendReinforceButtonInactive" },
 			new[] { "AllianceHelpCard", "SendResourceHelp", "ResourcesRangLabel", "ResourcesPlayerName", "ResourcesCityName", "ResourcesCityCoordinates", "ResourcesOnlineIcon", "SendResourcesButton" },
@@ -787,12 +787,16 @@ namespace Host {
 		/// marketSellWindow...ShowControl(): a compare counts in the branch it guards, not in its else); several
 		/// windows of one number take its places in code order. The
 		/// one window the code shows for a number, where it has no SetWindow() (if (_activeTabNum == 1)
-		/// buildingInfoWindow.ShowControl()), is shown while any of that number's toggles is on.
+		/// buildingInfoWindow.ShowControl()), is shown while any of that number's toggles is on, each of them the
+		/// button of the handler that shows it (tabInfoClick); a toggle the code hands a handler as its object
+		/// (tabHireClick(tabs[12].gameObject)) is that handler's button.
 		/// </summary>
 		static void pages(Control ctrl) {
 			// (field compared, its number) to the places switched on and to the windows shown for it
 			Dictionary<string, List<Component>> places = new Dictionary<string, List<Component>>();
 			Dictionary<string, List<Control>> windows = new Dictionary<string, List<Control>>();
+			// a window to the click handler that shows it
+			Dictionary<Control, string> shownBy = new Dictionary<Control, string>();
 			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
 				foreach (MethodBase m in t.GetMethods(Members)) {
 					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
@@ -815,6 +819,11 @@ namespace Host {
 							           && il[next + 5] == LdcI4_0 + 1 && il[next + 6] == Callvirt && m.Module.ResolveMethod(BitConverter.ToInt32(il, next + 7)).Name == "set_value"
 							           && f.GetValue(ctrl) is List<UIToggle> toggles && number < toggles.Count) {
 								listAt(places, last).Add(toggles[number]);
+							} else if (next + 15 <= il.Length && il[next] == Callvirt && m.Module.ResolveMethod(BitConverter.ToInt32(il, next + 1)).Name == "get_Item"
+							           && il[next + 5] == Callvirt && m.Module.ResolveMethod(BitConverter.ToInt32(il, next + 6)).Name == "get_gameObject"
+							           && il[next + 10] == Call && m.Module.ResolveMethod(BitConverter.ToInt32(il, next + 11)) is MethodInfo handler && isHandler(handler)
+							           && f.GetValue(ctrl) is List<UIToggle> handed && number < handed.Count) {
+								tabButton(ctrl, handed[number], handler.Name);
 							} else if (typeof(Control).IsAssignableFrom(f.FieldType)) {
 								// window[.setParentControl(this)].ShowControl()
 								for (int j = i + 5; j + 5 <= il.Length && j < i + 12; j += il[j] == Ldarg0 ? 1 : 5) {
@@ -824,6 +833,8 @@ namespace Host {
 										break;
 									if (m.Module.ResolveMethod(BitConverter.ToInt32(il, j + 1)).Name == nameof(Control.ShowControl)) {
 										Control shown = ctrl.getRegisteredControls().Find(f.FieldType.IsInstanceOfType);
+										if (shown != null && m is MethodInfo click && isHandler(click))
+											shownBy[shown] = click.Name;
 										foreach (KeyValuePair<string, int[]> c in compared)
 											if (shown != null && c.Value[0] <= i && i < c.Value[1] && !listAt(windows, c.Key).Contains(shown))
 												listAt(windows, c.Key).Add(shown);
@@ -847,8 +858,11 @@ namespace Host {
 				}
 				// the one window shown for a number that has no SetWindow() (buildingInfoWindow for tab number 1)
 				if (windows.TryGetValue(tab.Key, out shown) && shown.Count == 1 && shown[0].GetType().GetMethod("SetWindow", Type.EmptyTypes) == null)
-					foreach (Component toggle in tab.Value)
+					foreach (Component toggle in tab.Value) {
 						(toggle.GetComponent<UIToggledObjects>() ?? toggle.gameObject.AddComponent<UIToggledObjects>()).activate.Add(shown[0].gameObject);
+						if (shownBy.ContainsKey(shown[0]))
+							tabButton(ctrl, toggle, shownBy[shown[0]]);
+					}
 			}
 			// A window no tab number shows is the page of the last tab of the strip named after it (goTabsHospital:
 			// HospitalWoundedWindow; the strip's first tab is the building's info, tab number 1).
@@ -1003,6 +1017,27 @@ namespace Host {
 				}
 			}
 			return fields;
+		}
+
+		static bool isHandler(MethodInfo m) {
+			ParameterInfo[] p = m.GetParameters();
+			return m.Name.EndsWith(ButtonClick.ClickMethodSuffix, StringComparison.Ordinal) && m.ReturnType == typeof(bool) && p.Length == 1 && p[0].ParameterType == typeof(GameObject);
+		}
+
+		/// <summary>
+		/// The toggle is the button of the handler (tabHireClick: TabHire), in place of the one made for it: its
+		/// click switches the tab and calls the handler.
+		/// </summary>
+		static void tabButton(Control ctrl, Component toggle, string handler) {
+			string name = objectName(handler.Substring(0, handler.Length - ButtonClick.ClickMethodSuffix.Length));
+			foreach (ButtonClick made in ctrl.GetComponentsInChildren<ButtonClick>(true)) {
+				if (made.name == name && made.ctrl == ctrl && made.GetComponent<UIToggle>() == null)
+					UnityEngine.Object.DestroyImmediate(made.gameObject);
+			}
+			toggle.gameObject.name = name;
+			(toggle.GetComponent<ButtonClick>() ?? toggle.gameObject.AddComponent<ButtonClick>()).ctrl = ctrl;
+			if (toggle.GetComponent<UIWidget>() == null)
+				toggle.gameObject.AddComponent<UISprite>();
 		}
 
 		/// <summary>The toggle sets the window up when it changes and shows it while on.</summary>
