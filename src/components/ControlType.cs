@@ -10,6 +10,6 @@ namespace dalbelix.components {
 		Notification,
 		Indicator,
 		SmallInterface,
-		Dialog = Window
+		Dialog = Interface
 	}	
 }

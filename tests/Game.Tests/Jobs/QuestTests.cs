@@ -61,6 +61,25 @@ namespace Game.Tests.Jobs
         }
     }
 
+    /// <summary>J30: a quest's Help opens its window with the arrow on the quest's button.</summary>
+    [Collection("Game")]
+    public class QuestHelpTests
+    {
+        readonly GameFixture game;
+
+        public QuestHelpTests(GameFixture game) { this.game = game; }
+
+        [Fact]
+        public void BarracksQuestHelpPointsAtBuildButton()
+        {
+            game.Click("QuestLineCard_instance2/IconFrame");
+            Assert.Contains("QuestsDetailControl_instance1/Title: label \"Stronger barracks\"", game.Screen());
+            game.Click("QuestsDetailControl_instance1/HelpButton");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("BuyPanel/BuildButton/UIArrowIndicator_instance1/Arrow/")), game.Screen());
+            game.Click("BuildingInfoControl_instance1/ControlCloseButton");
+        }
+    }
+
     /// <summary>J31: daily quests in finish order, finished by the server clock, with their awards.</summary>
     [Collection("Engine")]
     public class DailyQuestTests
