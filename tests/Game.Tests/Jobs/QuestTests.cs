@@ -61,7 +61,7 @@ namespace Game.Tests.Jobs
         }
     }
 
-    /// <summary>J30: a quest's Help opens its window with the arrow on the quest's button.</summary>
+    /// <summary>J29: a quest's Help opens its window with the arrow on the quest's button.</summary>
     [Collection("Game")]
     public class QuestHelpTests
     {
