@@ -30,7 +30,8 @@
 // switches on for the tab number it shows the window for, or else by the last tab of the strip named after
 // it; a [Serializable] holder of references (a field, or an item of such a list) gets its objects, a holder
 // inside it (a Record of Common) its own under an object named after its field; a control that is a toggle
-// tells OnControlToggle of itself, or of its parent, of its change. A button is a sprite too; a public
+// tells OnControlToggle of itself, or of its parent, of its change, a card's prefab in a toggle group of its
+// own (its cards in a grid exclude each other). A button is a sprite too; a public
 // Control field the code never sets is a child like a serialized one; an input with no label of its own
 // shows its text on the control's label named with Output for Input (ColliderInputNameLabel:
 // OutputNameLabel); an object the code hands to a method that asks it for a component
@@ -1205,12 +1206,18 @@ namespace Host {
 
 		/// <summary>
 		/// A control whose own object is a toggle (a selectable card) tells of its change to the
-		/// OnControlToggle(UIToggle) of the card itself or, where only its parent has one, of the parent.
+		/// OnControlToggle(UIToggle) of the card itself or, where only its parent has one, of the parent. A
+		/// card's own prefab puts its toggle in a group of its own, numbered as tabs() numbers groups, so the
+		/// cards the code makes of it in a grid exclude each other (where the code sets no group itself).
 		/// </summary>
 		static void toggled(Control ctrl, Control parent) {
 			UIToggle toggle = ctrl.GetComponent<UIToggle>();
 			if (toggle == null || toggle.onChange.Count > 0)
 				return;
+			if (parent == null) {
+				FieldInfo groups = typeof(Control).GetField("tabGroups", BindingFlags.Static | BindingFlags.NonPublic);
+				groups.SetValue(null, toggle.group = (int)groups.GetValue(null) + 1);
+			}
 			Control target = handlesToggle(ctrl) ? ctrl : parent != null && handlesToggle(parent) ? parent : null;
 			if (target != null)
 				EventDelegate.Add(toggle.onChange, new EventDelegate(target, nameof(Control.OnControlToggle), toggle));
