@@ -13,7 +13,8 @@
 // code), that object carries it: a parent asked for is put between the field's object and the control (an
 // input over its label); so does the control's own object for what its code asks of it
 // (gameObject.GetComponent<TweenAlpha>()). A control with onSelectTab(UIToggle) has tabs: its toggle lists
-// hold "Tab_1" to "Tab_4", or to the last case of the code's switch on the tab number (Tab_5), in a toggle
+// hold "Tab_1" to the last case of the code's switch on the tab number (Tab_5, Tab_2 for a switch compiled as
+// compares or for onSelectTab's if (2 == tabId)), or to "Tab_4" where there is none, in a toggle
 // group of their own with the first on, each calling onSelectTab when it changes and showing its own page:
 // the entry of the same place in its grid lists, and Page_<n> holding what that case of onSelectTab fills (the
 // objects of the fields no other case uses that it uses, itself or in the control's methods it calls, and the
@@ -40,7 +41,8 @@
 // OnSliderFuelValueChange). A button whose handler names an object of the fields (mapButtonClick: goMap,
 // accelerateButtonClick: goAcceleratePanel) is inside it, a grid (or table) inside the scroll view of its name, and the
 // few objects the names do not join are inside what the code shows them with, or on the page of the case
-// that shows their data (Inside: a button two holders show is in each); the objects HideControl hides, or the control's own methods it calls, start hidden. The
+// that shows their data (Inside: a button two holders show is in each; the page of a tab no case fills, as
+// AllianceCreateControl's Page_1, the new alliance's editor); the objects HideControl hides, or the control's own methods it calls, start hidden. The
 // one window with no SetWindow() that the code shows for a tab number (buildingInfoWindow for tab number 1)
 // is shown by each toggle the code switches on for that number, in the branch that number's compare guards
 // (not in its else), each of them the button of the handler that shows it (TabInfo); a toggle the code hands a
@@ -349,6 +351,8 @@ namespace Host {
 			new[] { "ScienceInfoWindow", "BlockedPanel", "GridRestrictions" },
 			new[] { "ScienceInfoWindow", "NextLevelPanel", "NextLevelIcon", "NextLevelCount", "NextLevelTxt", "NextLevelDescription", "NextLevelPower" },
 			new[] { "AllianceCreateControl", "DialogWindow", "JoinButton", "ClanInfoButton", "WriteButton" },
+			new[] { "AllianceCreateControl", "Page_1", "AllianceNameInput", "DescriptionLabel", "EmblemSprite", "ColorSprite", "LogoSprite", "FinalSpriteEmblem", "FinalSpriteColor", "EmblemArrowUp", "EmblemArrowDown", "ColorArrowUp", "ColorArrowDown", "LogoArrowUp", "LogoArrowDown", "CreateClanButton", "ScrollView1" },
+			new[] { "AllianceCreateControl", "Page_2", "PageLabel", "JoinClanButton", "DialogWindow", "ClanWindow" },
 			new[] { "AllianceInfoControl", "EnemyClanToolTip", "MessageEnemyClanLeaderButton" },
 			new[] { "AllianceInfoControl", "MyClanLeaderToolTip", "ChangeNameButton", "DeleteClan", "ChangeLeaderButton", "MessageMyClanLeaderButton", "LeaveClanButton", "CloseOpenClanButton", "ChangeAvatarButton" },
 			new[] { "AllianceInfoControl", "MyClanToolTip", "MessageMyClanLeaderButton", "LeaveClanButton" },
@@ -915,8 +919,8 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// Each case of onSelectTab's switch on the tab number has a page, "Page_" and its number, that the tab
-		/// of that number shows: the objects of the fields the case uses, itself or in the control's methods it
+		/// Each case of onSelectTab's switch on the tab number (or of its if (2 == tabId)) has a page, "Page_" and
+		/// its number, that the tab of that number shows: the objects of the fields the case uses, itself or in the control's methods it
 		/// calls (UserProfileControl case 3, fillInventory: goInventoryScrollView, goInventoryTable), and the
 		/// buttons whose handler, and the labels whose getter, itself or in a method it calls, uses such a field
 		/// that the code never sets (visorClick: showWearItem reads _dressedItems, which case 2's setWearEquip
@@ -968,13 +972,14 @@ namespace Host {
 					top = top.parent;
 				if (top.parent == null || top.name.StartsWith(Page, StringComparison.Ordinal))
 					continue;
-				GameObject page = child(ctrl.gameObject, Page + o.Value);
-				top.SetParent(page.transform, false);
-				foreach (Component tab in listed<UIToggle>(ctrl)) {
-					UIToggledObjects shown = tab.name == "Tab_" + o.Value ? tab.GetComponent<UIToggledObjects>() ?? tab.gameObject.AddComponent<UIToggledObjects>() : null;
-					if (shown != null && !shown.activate.Contains(page))
-						shown.activate.Add(page);
-				}
+				top.SetParent(child(ctrl.gameObject, Page + o.Value).transform, false);
+			}
+			// each page, its case's or a line of Inside's (AllianceCreateControl's Page_1), is shown by the tab of its number
+			foreach (Component tab in listed<UIToggle>(ctrl)) {
+				GameObject page = tab.name.StartsWith("Tab_", StringComparison.Ordinal) ? ctrl.transform.Find(Page + tab.name.Substring("Tab_".Length))?.gameObject : null;
+				UIToggledObjects shown = page != null ? tab.GetComponent<UIToggledObjects>() ?? tab.gameObject.AddComponent<UIToggledObjects>() : null;
+				if (shown != null && !shown.activate.Contains(page))
+					shown.activate.Add(page);
 			}
 		}
 
@@ -983,9 +988,10 @@ namespace Host {
 		/// <summary>
 		/// The cases of a switch on a number in il, each number to where its code begins and ends: a switch
 		/// instruction (ldc.i4.1, sub, switch: cases 1 to n) or, for a few cases, compares (ldloc, ldc.i4 n, beq);
-		/// a case ends where another begins or where the br after the switch or a compare goes.
+		/// a case ends where another begins or where the br after the switch or a compare goes. With fields, a
+		/// field's compare with a number (if (2 == tabId)) is a case too, the code its branch guards.
 		/// </summary>
-		static Dictionary<int, int[]> cases(byte[] il) {
+		static Dictionary<int, int[]> cases(byte[] il, bool fields = true) {
 			Dictionary<int, int> starts = new Dictionary<int, int>();
 			List<int> bounds = new List<int>();
 			for (int i = 0; i + 7 <= il.Length; i++) {
@@ -998,6 +1004,13 @@ namespace Host {
 				} else if (at > 0 && at + 6 <= il.Length && il[at] > LdcI4_0 && il[at] <= LdcI4_8 && (il[at + 1] == BeqS || il[at + 1] == Beq)) {
 					after = il[at + 1] == BeqS ? at + 3 : at + 6;
 					starts[il[at] - LdcI4_0] = after + (il[at + 1] == BeqS ? (sbyte)il[at + 2] : BitConverter.ToInt32(il, at + 2));
+				} else if (fields && (il[i] > LdcI4_0 && il[i] <= LdcI4_8 && il[i + 1] == Ldarg0 && il[i + 2] == Ldfld || il[i] == Ldarg0 && il[i + 1] == Ldfld && il[i + 6] > LdcI4_0 && il[i + 6] <= LdcI4_8)) {
+					// if (2 == tabId): the branch the compare guards
+					int[] guarded = branch(il, i + 7);
+					if (guarded != null) {
+						starts[il[i] == Ldarg0 ? il[i + 6] - LdcI4_0 : il[i] - LdcI4_0] = guarded[0];
+						bounds.Add(guarded[1]);
+					}
 				}
 				if (after > 0 && after + 5 <= il.Length && (il[after] == BrS || il[after] == Br))
 					bounds.Add(il[after] == BrS ? after + 2 + (sbyte)il[after + 1] : after + 5 + BitConverter.ToInt32(il, after + 1));
@@ -1137,14 +1150,15 @@ namespace Host {
 		}
 
 		/// <summary>
-		/// The cases of a switch on the tab number (ldc.i4.1, sub, switch n: cases 1 to n) in onSelectTab or in
-		/// a method that reads a field it, or the control's override of a method it calls, stores
-		/// (CraftEquipmentControl.FillGrid: _currentTab 1 to 5), or TabCount.
+		/// The last case of a switch on the tab number (ldc.i4.1, sub, switch n: cases 1 to n; or compares, as
+		/// UserProfileEnemyControl's two) in onSelectTab, with its compares of a field with a number
+		/// (AllianceCreateControl: if (2 == tabId)), or in a method that reads a field it, or the control's
+		/// override of a method it calls, stores (CraftEquipmentControl.FillGrid: _currentTab 1 to 5), or TabCount.
 		/// </summary>
 		static int tabCount(Type type, MethodInfo select) {
 			List<FieldInfo> stored = new List<FieldInfo>();
 			List<MethodBase> methods = new List<MethodBase> { select };
-			int count = TabCount;
+			int count = 0;
 			// onSelectTab and the control's own overrides of what it calls (FillGridWithData(tabId, ...))
 			List<MethodBase> selecting = new List<MethodBase> { select };
 			byte[] code = select.GetMethodBody()?.GetILAsByteArray();
@@ -1175,12 +1189,10 @@ namespace Host {
 			}
 			foreach (MethodBase m in methods) {
 				byte[] il = m.GetMethodBody()?.GetILAsByteArray();
-				for (int i = 0; il != null && i + 7 <= il.Length; i++) {
-					if (il[i] == LdcI4_0 + 1 && il[i + 1] == Sub && il[i + 2] == Switch && BitConverter.ToInt32(il, i + 3) > count)
-						count = BitConverter.ToInt32(il, i + 3);
-				}
+				foreach (KeyValuePair<int, int[]> c in il != null ? cases(il, m == select) : new Dictionary<int, int[]>())
+					count = Math.Max(count, c.Key);
 			}
-			return count;
+			return count > 0 ? count : TabCount;
 		}
 
 		/// <summary>

@@ -14,14 +14,15 @@ namespace Game.Tests.Jobs
         public void CreateSendsTheTypedNameAndEmblem()
         {
             game.Click("AllianceButton");
-            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("AllianceCreateControl_instance1/AllianceNameInput")), game.Screen());
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("AllianceCreateControl_instance1/Tab_1")), game.Screen());
             // shown again, the window opens on the tab its code marks, with the clans to join
             game.Click("AllianceCreateControl_instance1/ControlCloseButton");
             game.Click("AllianceButton");
             Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("AllianceRecordForJoin_instance1/ClanName: label \"Northern League\"")), game.Screen());
-            game.Type("AllianceCreateControl_instance1/AllianceNameInput", "Iron Pact");
-            game.Click("AllianceCreateControl_instance1/LogoArrowUp");
-            game.Click("AllianceCreateControl_instance1/CreateClanButton");
+            game.Click("AllianceCreateControl_instance1/Tab_1");
+            game.Type("AllianceCreateControl_instance1/Page_1/AllianceNameInput", "Iron Pact");
+            game.Click("AllianceCreateControl_instance1/Page_1/LogoArrowUp");
+            game.Click("AllianceCreateControl_instance1/Page_1/CreateClanButton");
             Assert.True(game.ServerSaid("wrapper 140 (session wrapper 1, rk "), game.Printed());
             // background 1, colour 0, logo 2
             Assert.Contains("): SXJvbiBQYWN0 (\"Iron Pact\") |  | 10002", game.Printed());
