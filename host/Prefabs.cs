@@ -40,7 +40,10 @@
 // OnSliderFuelValueChange). A button whose handler names an object of the fields (mapButtonClick: goMap,
 // accelerateButtonClick: goAcceleratePanel) is inside it, a grid (or table) inside the scroll view of its name, and the
 // few objects the names do not join are inside what the code shows them with, or on the page of the case
-// that shows their data (Inside: a button two holders show is in each); the objects HideControl hides, or the control's own methods it calls, start hidden. The
+// that shows their data (Inside: a button two holders show is in each); a label whose getter reads only what the code shows one
+// object by (goRequestCountIcon.SetActive(_requestNewCount > 0)) is inside it, one named as a button of the fields on it
+// (WithdrawLabel: goWithdrawButton), and the tabs in the strip the code shows where a compare holds (goTabsMyAlliance), not
+// fails; the objects HideControl hides, or the control's own methods it calls, start hidden. The
 // one window with no SetWindow() that the code shows for a tab number (buildingInfoWindow for tab number 1)
 // is shown by each toggle the code switches on for that number, in the branch that number's compare guards
 // (not in its else), each of them the button of the handler that shows it (TabInfo); a toggle the code hands a
@@ -365,7 +368,8 @@ namespace Host {
 		/// grid or table of the fields is inside the scroll view of the same name (goScrollView, goGrid;
 		/// goScrollViewCommonChat, goTableCommonChat); the lines
 		/// of Inside, where a button one line's holder holds gets one of its own in another's; an arrow there is
-		/// drawn by a sprite of its name ("arrow_left").
+		/// drawn by a sprite of its name ("arrow_left"). Before them, labels and tabs go with what the code shows
+		/// them by (shownBy).
 		/// </summary>
 		static void inside(GameObject go, Control ctrl) {
 			Dictionary<string, GameObject> fields = new Dictionary<string, GameObject>();
@@ -387,6 +391,24 @@ namespace Host {
 						holder.transform.SetParent(f.Value.transform, false);
 				}
 			}
+			// a label whose getter reads only what the code shows one object by (goRequestCountIcon.SetActive(_requestNewCount > 0))
+			// is inside it, one named as a button of the fields on it (WithdrawLabel: goWithdrawButton); the tabs in the strip the
+			// code shows where a compare holds (goTabsMyAlliance.SetActive(_currentClanId == GameState.selfClanId)), not fails
+			List<(GameObject o, List<FieldInfo> read, bool negated)> shown = shownBy(ctrl);
+			foreach (ManagedLabel label in go.GetComponentsInChildren<ManagedLabel>(true)) {
+				MethodInfo getter = label.ctrl == ctrl ? ctrl.GetType().GetMethod(ManagedLabel.TextMethodName(label.name), Members, null, new[] { typeof(ManagedLabel) }, null) : null;
+				List<FieldInfo> read = getter == null ? new List<FieldInfo>() : used(ctrl.GetType(), getter, 0, int.MaxValue, false);
+				List<(GameObject o, List<FieldInfo> read, bool negated)> by = shown.FindAll(s => s.read.Exists(read.Contains));
+				holder = by.Count > 0 && by.TrueForAll(s => s.o == by[0].o) && read.TrueForAll(by[0].read.Contains) && !by[0].o.transform.IsChildOf(label.transform) ? by[0].o : null;
+				if (holder != null || label.name.EndsWith("Label", StringComparison.Ordinal) && fields.TryGetValue(label.name.Substring(0, label.name.Length - "Label".Length) + "Button", out holder)
+				    && holder.GetComponent<ButtonClick>() != null)
+					label.transform.SetParent(holder.transform, false);
+			}
+			holder = shown.Find(s => s.o.name.StartsWith(Strip, StringComparison.Ordinal) && s.read.Count > 0 && !s.negated).o;
+			foreach (Component tab in holder != null ? listed<UIToggle>(ctrl) : new List<Component>()) {
+				if (tab.transform.parent == go.transform)
+					tab.transform.SetParent(holder.transform, false);
+			}
 			foreach (string[] line in Inside) {
 				if (line[0] != ctrl.GetType().Name)
 					continue;
@@ -402,6 +424,42 @@ namespace Host {
 						item.AddComponent<UISprite>().spriteName = "arrow_" + line[i].Substring(line[1].Length).ToLowerInvariant();
 				}
 			}
+		}
+
+		/// <summary>
+		/// Each object of the fields the code shows or hides with what it computes from the control's own fields,
+		/// constants and statics (goRequestCountIcon.SetActive(_requestNewCount > 0)): the fields read (none for a
+		/// constant), and whether it negates a compare (goTabsEnemyAlliance.SetActive(!(_currentClanId == ...))).
+		/// </summary>
+		static List<(GameObject o, List<FieldInfo> read, bool negated)> shownBy(Control ctrl) {
+			List<(GameObject o, List<FieldInfo> read, bool negated)> shown = new List<(GameObject o, List<FieldInfo> read, bool negated)>();
+			for (Type t = ctrl.GetType(); t != typeof(Control); t = t.BaseType) {
+				foreach (MethodBase m in t.GetMethods(Members)) {
+					byte[] il = m.GetMethodBody()?.GetILAsByteArray();
+					for (int i = 0; il != null && i + 10 <= il.Length; i++) {
+						try {
+							if (il[i] != Ldfld || !(m.Module.ResolveField(BitConverter.ToInt32(il, i + 1)) is FieldInfo f) || f.DeclaringType != t || !(f.GetValue(ctrl) is GameObject o))
+								continue;
+							List<FieldInfo> read = new List<FieldInfo>();
+							int j = i + 5;
+							for (bool on = true; on && j + 5 <= il.Length; ) {
+								FieldInfo r = il[j] == Ldfld ? m.Module.ResolveField(BitConverter.ToInt32(il, j + 1)) : null;
+								if (r != null && r.DeclaringType.IsAssignableFrom(ctrl.GetType()) && r.DeclaringType != typeof(Control))
+									read.Add(r);
+								on = r != null && read.Contains(r) || il[j] == Ldsfld || il[j] == Call && m.Module.ResolveMethod(BitConverter.ToInt32(il, j + 1)) is MethodInfo g && g.IsStatic && g.GetParameters().Length == 0
+									|| il[j] == Ldarg0 || il[j] >= LdcI4_0 && il[j] <= LdcI4S || il[j] == 0xFE && il[j + 1] >= Ceq && il[j + 1] <= Clt + 1;
+								if (on)
+									j += il[j] == Ldarg0 || il[j] >= LdcI4_0 && il[j] < LdcI4S ? 1 : il[j] == LdcI4S || il[j] == 0xFE ? 2 : 5;
+							}
+							if (j > i + 5 && il[j] == Callvirt && m.Module.ResolveMethod(BitConverter.ToInt32(il, j + 1)).Name == "SetActive")
+								shown.Add((o, read, il[j - 5] == 0xFE && il[j - 3] == LdcI4_0 && il[j - 2] == 0xFE && il[j - 1] == Ceq));
+						} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
+							// not an instruction start
+						}
+					}
+				}
+			}
+			return shown;
 		}
 
 		/// <summary>
@@ -1434,7 +1492,7 @@ namespace Host {
 		const byte Ldfld = 0x7B, Stfld = 0x7D, Ldstr = 0x72, Ldarg0 = 0x02, LdargS = 0x0E, Call = 0x28, Callvirt = 0x6F;
 		const byte Ceq = 0x01, Beq = 0x3B, BeqS = 0x2E, BneUn = 0x40, BneUnS = 0x33;
 		const byte Ldloc0 = 0x06, LdlocS = 0x11, Clt = 0x04, Blt = 0x3F, BltS = 0x32;
-		const byte Stloc0 = 0x0A, LdlocaS = 0x12, StlocS = 0x13, BrfalseS = 0x2C, Brfalse = 0x39, BrS = 0x2B, Br = 0x38, Ldflda = 0x7C;
+		const byte Ldsfld = 0x7E, Stloc0 = 0x0A, LdlocaS = 0x12, StlocS = 0x13, BrfalseS = 0x2C, Brfalse = 0x39, BrS = 0x2B, Br = 0x38, Ldflda = 0x7C;
 
 		/// <summary>
 		/// The constant an ldc.i4.0 to ldc.i4.8 or ldc.i4.s at i pushes, or -1.
