@@ -222,7 +222,7 @@ namespace dalbelix
                 return 0;
 
             // Split the file into individual lines
-            string[] lines = soundsFile.text.Split(new char[] { '\n' });
+            string[] lines = soundsFile.text.Split(new char[] { '\n', '\r' });
             if (null == lines)
                 return -1;
 
@@ -257,8 +257,8 @@ namespace dalbelix
                                 double len = 0.0d;
                                 
                                 int.TryParse(sub[0], out id);
-                                // The length is parsed with the current culture's number format.
-                                double.TryParse(sub[2], out len);
+                                // The length is parsed with the invariant culture's number format.
+                                double.TryParse(sub[2], System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out len);
                                 // A track is kept only with an id of 0 or more and a positive
                                 // length.
                                 if (id >= 0 && len > 0.0d)

@@ -25,5 +25,12 @@ namespace Game.Tests.Jobs
             Assert.Equal(2.5, SoundPlayerFunctions.SoundLength(1));
             Assert.Equal(new[] { 0, 1 }, SoundPlayerFunctions.trackLists["ambient"]);
         }
+
+        [Fact]
+        public void ASoundsListSavedWithWindowsLineEndingsLoadsItsLists()
+        {
+            Assert.Equal(2, SoundPlayerFunctions.loadTrackInfo(new TextAsset("0;click;1\r\n1;level_up;2.5\r\n2;silent;0\r\n---\r\nambient=0;2;1\r\n")));
+            Assert.Equal(new[] { 0, 1 }, SoundPlayerFunctions.trackLists["ambient"]);
+        }
     }
 }
