@@ -61,7 +61,7 @@ public class DailyQuestChestCard : dalbelix.components.Control {
 
 			int secDiff = 0;
             int lastUpdate = 0;
-			if (dalbelix.data.GameState.userDailyQuestLastUpdatesList.Any(x => x.FType == category))
+			if (dalbelix.data.GameState.userDailyQuestLastUpdatesList.Any(x => x.FType == category && x.UserId == dalbelix.data.GameState.selfUserId))
 			{
 				lastUpdate = dalbelix.data.GameState.userDailyQuestLastUpdatesList.FirstOrDefault(x => x.FType == category && x.UserId == dalbelix.data.GameState.selfUserId).LastUpdate;
 				// Seconds left until this category is due for a refresh, 18000 after its last
@@ -144,9 +144,9 @@ public class DailyQuestChestCard : dalbelix.components.Control {
         }
 
         // Counts unclaimed quests of the player's available categories whose FinishTime is below
-        // 1. Every DquestId must be a key of dailyQuestsDict here, since the indexer throws
-        // otherwise.
+        // 1. Quests whose DquestId is not a key of dailyQuestsDict are not counted.
         questCount = dalbelix.data.GameState.userDailyQuestsList.Where(x =>
+                                                                    dalbelix.data.GameStateStatic.dailyQuestsDict.ContainsKey(x.DquestId) &&
                                                                     x.WasGet == 0 &&
                                                                     (
                                                                         dalbelix.data.GameStateStatic.dailyQuestsDict[x.DquestId].Type2 == 1 ||
@@ -156,7 +156,7 @@ public class DailyQuestChestCard : dalbelix.components.Control {
                                                                 ).ToList().Count;
 
         // Any finished, unclaimed quest shows the lit check icon, which replaces the count badge.
-        if (dalbelix.data.GameState.userDailyQuestsList.Any(x => x.WasGet == 0 && (dalbelix.data.GameStateStatic.dailyQuestsDict[x.DquestId].Type2 == 1 || (dalbelix.data.GameStateStatic.dailyQuestsDict[x.DquestId].Type2 == 2 && dalbelix.data.GameState.selfClanId > 0) || (dalbelix.data.GameStateStatic.dailyQuestsDict[x.DquestId].Type2 == 3 && dalbelix.data.model.VipExt.isVipActive(dalbelix.data.model.UserExt.getCurrentVip(dalbelix.data.GameState.selfUser), dalbelix.data.model.UserExt.getVipInfo(dalbelix.data.GameState.selfUser).ExpireDate))) && dalbelix.data.model.UserDailyQuestExt.IsFinished(x)))
+        if (dalbelix.data.GameState.userDailyQuestsList.Any(x => dalbelix.data.GameStateStatic.dailyQuestsDict.ContainsKey(x.DquestId) && x.WasGet == 0 && (dalbelix.data.GameStateStatic.dailyQuestsDict[x.DquestId].Type2 == 1 || (dalbelix.data.GameStateStatic.dailyQuestsDict[x.DquestId].Type2 == 2 && dalbelix.data.GameState.selfClanId > 0) || (dalbelix.data.GameStateStatic.dailyQuestsDict[x.DquestId].Type2 == 3 && dalbelix.data.model.VipExt.isVipActive(dalbelix.data.model.UserExt.getCurrentVip(dalbelix.data.GameState.selfUser), dalbelix.data.model.UserExt.getVipInfo(dalbelix.data.GameState.selfUser).ExpireDate))) && dalbelix.data.model.UserDailyQuestExt.IsFinished(x)))
         {
             goLight.SetActive(true);
             goCheckBGDown.SetActive(true);

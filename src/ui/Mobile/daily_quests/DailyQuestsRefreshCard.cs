@@ -71,7 +71,7 @@ namespace dalbelix.ui.Mobile.daily_quests
 
 			KHAWUIHelper.setControlImage(spriteUpdateIcon, _premiumItem.Icon);
 
-			if (GameState.userDailyQuestLastUpdatesList.Any(x => x.FType == category))
+			if (GameState.userDailyQuestLastUpdatesList.Any(x => x.FType == category && x.UserId == GameState.selfUserId))
 			{
 				// Remaining is LastUpdate + 18000 minus server time. For example, LastUpdate
 				// 100000 and time 110000 give 8000. The countdown runs only while this is
