@@ -473,7 +473,7 @@ namespace dalbelix.animation
 
 		public static Vector2 MapPixelToTile(Vector3 p)
 		{
-			MapObjectsCollection._fx = (p.x + ObjectsCollection.MapPositionTop.x) / ObjectsCollection.HalfMapTileSize.x / 2f;
+			MapObjectsCollection._fx = (p.x - ObjectsCollection.MapPositionTop.x) / ObjectsCollection.HalfMapTileSize.x / 2f;
 			MapObjectsCollection._fy = (ObjectsCollection.MapPositionTop.y - p.y) / ObjectsCollection.HalfMapTileSize.y / 2f;
 			// Tile x is taken from fy + fx and tile y from fy - fx, both floored.
 			return new Vector2((float)Mathf.FloorToInt(MapObjectsCollection._fy + MapObjectsCollection._fx), (float)Mathf.FloorToInt(MapObjectsCollection._fy - MapObjectsCollection._fx));

@@ -861,7 +861,7 @@ namespace dalbelix.controllers
 		/// </summary>
 		public static Vector2 TileToPixel(Vector2 p)
 		{
-			return new Vector2(Mathf.Round(ObjectsCollection.HalfMapTileSize.x * (p.x - p.y)) - ObjectsCollection.MapPositionTop.x,
+			return new Vector2(Mathf.Round(ObjectsCollection.HalfMapTileSize.x * (p.x - p.y)) + ObjectsCollection.MapPositionTop.x,
 				ObjectsCollection.MapPositionTop.y - Mathf.Round(ObjectsCollection.HalfMapTileSize.y * (p.x + p.y)) -
 				ObjectsCollection.HalfMapTileSize.y);
 		}
