@@ -413,6 +413,7 @@ namespace dalbelix.communication {
                     else
                     {
                         synelix.Log.dbg("MyConnQueue", string.Format("sendNextRequest finished. Send error. requestId = {0}", re.realRequestId));
+                        queueWrapperRequestsToResponse.Remove(re);
                         if (null != re.getCallback())
                         {
                             re.getCallback()(0);
