@@ -28,14 +28,14 @@ namespace dalbelix.communication.action
                 if (action != null) {
                     actionCreated = true;
                     bool eventIdCreated = false;
-                    Log.d("ActionHelper", "processActionsJsoResponse executedWrapperId: " + executedWrapperId + " jso: " + jso.ToString());
+                    Log.d("ActionHelper", "processActionsJsoResponse executedWrapperId: " + executedWrapperId + " jso: " + (jso != null ? jso.ToString() : "null"));
                     try {
                         // If onPostExecuted or setEventId throws, eventIdCreated stays false, yet
                         // the method still returns true because the action was found.
                         eventIdCreated = action.setEventId(action.onPostExecuted(jso));
                     }
                     catch (Exception e) {
-                        Log.e("ActionHelper", "processActionsJsoResponse executedWrapperId: " + executedWrapperId + " jso: " + jso.ToString(), e);
+                        Log.e("ActionHelper", "processActionsJsoResponse executedWrapperId: " + executedWrapperId + " jso: " + (jso != null ? jso.ToString() : "null"), e);
                     }
                     if (eventIdCreated)  {
 						Log.d( "ActionHelper", "got event_id");
