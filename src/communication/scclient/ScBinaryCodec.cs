@@ -458,6 +458,7 @@ namespace dalbelix.communication.scclient
                         {
                             case MessagePackType.Nil:
                                 MessagePackBinary.ReadNil(decode_bytes, decode_offset, out decode_readSize);
+                                decode_cid = UnexistentValue;
                                 break;
 
                             case MessagePackType.Integer:
@@ -657,7 +658,9 @@ namespace dalbelix.communication.scclient
                 Delegate scReadData = scDecoder as Delegate;
                 // DynamicInvoke wraps anything the decoder throws in TargetInvocationException.
                 // PrintException therefore walks the inner chain to reach the real error.
-                object scData = scReadData.DynamicInvoke(new object[] { decode_bytes, decode_offset, decode_readSize });
+                object[] scArgs = new object[] { decode_bytes, decode_offset, decode_readSize };
+                object scData = scReadData.DynamicInvoke(scArgs);
+                decode_readSize = (int)scArgs[2];
                 decode_offset += decode_readSize;
 
                 Delegate scFin = scListener as Delegate;
@@ -687,15 +690,17 @@ namespace dalbelix.communication.scclient
             if (scDecoder == null)
                 return data;
 
+            object[] scArgs = new object[] { decode_bytes, decode_offset, decode_readSize };
             try
             {
                 Delegate scReadData = scDecoder as Delegate;
-                data = (D)scReadData.DynamicInvoke(new object[] { decode_bytes, decode_offset, decode_readSize });
+                data = (D)scReadData.DynamicInvoke(scArgs);
             }
             catch(Exception e)
             {
                 ScBinaryCodec.PrintException(e);
             }
+            decode_readSize = (int)scArgs[2];
             decode_offset += decode_readSize;
 
             return data;
