@@ -179,31 +179,31 @@ namespace dalbelix.components {
         protected User getUser() {
             // The data ids live on the root, so a child always reads the root's. A missing id
             // gives the default object, never null.
-            if (!_isRoot) return getRootControl().getUser();
+            if (!_isRoot && null != _parent) return getRootControl().getUser();
             var index = GameState.usersList.FindIndex(x => x.Id == _userId);
             return index >= 0 ? GameState.usersList[index] : Defaults.User;
         }
 
         protected bool hasUser() {
-            if (!_isRoot) return getRootControl().hasUser();
+            if (!_isRoot && null != _parent) return getRootControl().hasUser();
             var index = GameState.usersList.FindIndex(x => x.Id == _userId);
             return index >= 0;
         }
 
         protected int UserId {
-            get { return _isRoot ? _userId : getRootControl().UserId; }
+            get { return (_isRoot || null == _parent) ? _userId : getRootControl().UserId; }
         }
         /// <summary>
         /// returns data city for current control or its root
         /// </summary>
         protected City  getCity() {
-            if (!_isRoot) return getRootControl().getCity();
+            if (!_isRoot && null != _parent) return getRootControl().getCity();
             int index = GameState.citysList.FindIndex( x => x.Id == _cityId );
             return index >= 0 ? GameState.citysList[ index ] : Defaults.City;
         }
 
         protected bool hasCity() {
-            if (!_isRoot) return getRootControl().hasCity();
+            if (!_isRoot && null != _parent) return getRootControl().hasCity();
             int index = GameState.citysList.FindIndex( x => x.Id == _cityId );
             return index >= 0;
         }
@@ -211,13 +211,13 @@ namespace dalbelix.components {
         /// returns data cityId for current control or its root
         /// </summary>
         protected int CityId {
-            get { return _isRoot ? _cityId : getRootControl().CityId; }
+            get { return (_isRoot || null == _parent) ? _cityId : getRootControl().CityId; }
         }
         /// <summary>
         /// returns data clan for current control or its root
         /// </summary>
         protected Clan getClan() {
-            if (!_isRoot) return getRootControl().getClan();
+            if (!_isRoot && null != _parent) return getRootControl().getClan();
             int index = GameState.clansList.FindIndex( x => x.Id == _clanId );
             return index >= 0 ? GameState.clansList[ index ] : Defaults.Clan;
         }
@@ -225,14 +225,14 @@ namespace dalbelix.components {
         /// returns data clanId for current control or its root
         /// </summary>
         protected int ClanId {
-            get { return _isRoot ? _clanId : getRootControl().ClanId; }
+            get { return (_isRoot || null == _parent) ? _clanId : getRootControl().ClanId; }
         }
         /// <summary>
         /// returns data hero for current control or its root
         /// </summary>
         protected HeroUser getHero() {
             // A child with its own positive _heroId uses that hero instead of the root's.
-            if (_isRoot) {
+            if (_isRoot || null == _parent) {
                 int index = GameState.heroUsersList.FindIndex( x => x.Id == _heroId );
                 return index >= 0 ? GameState.heroUsersList[ index ] : Defaults.HeroUser;
             }
@@ -250,7 +250,7 @@ namespace dalbelix.components {
                 // Zero or a negative value means no hero is set on this control.
                 if (_heroId > 0)
                     return _heroId;
-                return _isRoot ? _heroId : getRootControl().HeroId;
+                return (_isRoot || null == _parent) ? _heroId : getRootControl().HeroId;
             }
         }
 
@@ -440,6 +440,7 @@ namespace dalbelix.components {
             // GetComponentInParent also checks goParent itself. With no goParent, or no Control
             // above it, the control becomes a root.
             var p = null != goParent ? goParent.transform.GetComponentInParent<Control>() : null;
+            if (p == control) p = null != goParent.transform.parent ? goParent.transform.parent.GetComponentInParent<Control>() : null;
             if (null == p) {
                 control._isRoot = true;
                 control._parent = null;
