@@ -125,6 +125,7 @@ namespace dalbelix.components
                                                          && prefabType != ControlType.Viewport &&
                                                          prefabType != ControlType.Notification)
             {
+                instance.instances[type].RemoveAll(c => null == c);
                 foreach (var pc in instance.instances[type])
                 {
                     if (null == pc)
