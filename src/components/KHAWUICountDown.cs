@@ -156,7 +156,7 @@ namespace dalbelix.components {
         }
 
         void setText() {
-            double realTime = 0.0d;
+            double realTime = _time;
             realTime = Math.Min( _time, realTime );
             realTime = Math.Max( 0, realTime );
             var ts = TimeSpan.FromSeconds( realTime );
