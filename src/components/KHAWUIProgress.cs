@@ -36,6 +36,8 @@ namespace dalbelix.components {
 
         float previousProgress;
 
+        bool ended;
+
         void Update() {
             if( run && passed < full ) {
                 passed += Time.deltaTime * rate;
@@ -44,14 +46,18 @@ namespace dalbelix.components {
             // With full at 0 the ratio is NaN or infinity, so the else branch runs.
             float progressState = passed / full;
             if( progressState <= 1.0f ) {
+                ended = false;
                 previousProgress = progress.value;
                 progress.value = progressState;
             } else {
                 progress.value = 1.0f;
-                if( turnOffonFinish ) {
-                    stop();
+                if( !ended ) {
+                    ended = true;
+                    if( turnOffonFinish ) {
+                        stop();
+                    }
+                    OnEnd();
                 }
-                OnEnd();
             }
             if( progressLabel != null ) {
                 progressLabel.text = string.Format( "{0}/{1}",
@@ -68,6 +74,7 @@ namespace dalbelix.components {
 
         public void start() {
             previousProgress = 0;
+            ended = false;
             run = true;
             OnStart();
         }
