@@ -107,7 +107,7 @@ namespace dalbelix.components.RenderAtlas
                     // already enabled registers here instead.
                     if (mEnabled)
                     {
-                        RenderHelper.UpdateUIAtlasRenderer(this, 1);
+                        this.registration = RenderHelper.UpdateUIAtlasRenderer(this, 1);
                         this.meshRenderer.sortingLayerName = "some";
                         this.meshRenderer.sortingOrder = 0;
                         var properties = new MaterialPropertyBlock();
@@ -220,6 +220,19 @@ namespace dalbelix.components.RenderAtlas
             if (this.atlasId >= 0)
             {
                 this.registration = RenderHelper.UpdateUIAtlasRenderer(this, -1);
+            }
+            if (null != this.mesh)
+            {
+                Destroy(this.mesh);
+                this.mesh = null;
+            }
+            if (null != this.materials)
+            {
+                for (int m = 0; m < this.materials.Count; ++m)
+                {
+                    Destroy(this.materials[m]);
+                }
+                this.materials.Clear();
             }
         }
 
