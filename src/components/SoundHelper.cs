@@ -110,6 +110,10 @@ namespace dalbelix.components
           {
             sceneSoundObject                = new GameObject();
             sceneSoundObject.name           = "DefaultSceneSoundObject";
+            if (Application.isPlaying)
+            {
+              DontDestroyOnLoad(sceneSoundObject);
+            }
           }
         }
         if (null == backgroundSoundObject)
@@ -119,6 +123,10 @@ namespace dalbelix.components
             {
                 backgroundSoundObject = new GameObject();
                 backgroundSoundObject.name = "BackgroundSoundObject";
+                if (Application.isPlaying)
+                {
+                    DontDestroyOnLoad(backgroundSoundObject);
+                }
             }
         }
         if (null == soundsFile)
