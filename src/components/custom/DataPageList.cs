@@ -67,7 +67,7 @@ namespace dalbelix.components.custom
                         // reached.
                         if (serial.Equals(lastEntity)) //последняя страница
                         {
-                            PageEntityCatalog.Add(catalogPageLimit, listOnPage);
+                            PageEntityCatalog[catalogPageLimit] = listOnPage;
                         }
                     }
                 }
