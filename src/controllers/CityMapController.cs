@@ -553,7 +553,7 @@ namespace dalbelix.controllers
 				
 				// Если тайлы не найдены - спавнимся там, где были при клике
 				if (tileCoords.x < 0) {
-					tileCoords = TileToPixel(PixelToTile(_invertedPos));
+					tileCoords = PixelToTile(_invertedPos);
 				}
 				else {
 					CreateFreeZoneTiles(tileCoords, mo.TileSize);
@@ -1203,14 +1203,14 @@ namespace dalbelix.controllers
 			for (var i = Math.Max(0, startX); i < mapTileSize.x; i++) {
 				for (var j = Math.Max(0, startY); j < mapTileSize.y; j++) {
 					t = this.GetTile(i, j);
-					if (type_ == -1) {
-						type_ = t.LocationNum;
+					foreach (var pcType in locationNums) {
+						type_ = pcType;
+						preCalcTiles[type_][pcCoords(i,j)] = 
+							preCalcTiles[type_][pcCoords(i-1,j)] + 
+							preCalcTiles[type_][pcCoords(i,j-1)] - 
+							preCalcTiles[type_][pcCoords(i-1,j-1)] + 
+							(type_ == t.LocationNum && !t.Equals(default(Tile)) && !t.Blocked && t.CanBuild ? 0 : 1);
 					}
-					preCalcTiles[type_][pcCoords(i,j)] = 
-						preCalcTiles[type_][pcCoords(i-1,j)] + 
-						preCalcTiles[type_][pcCoords(i,j-1)] - 
-						preCalcTiles[type_][pcCoords(i-1,j-1)] + 
-						(type_ == t.LocationNum && !t.Equals(default(Tile)) && !t.Blocked && t.CanBuild ? 0 : 1);
 				}
 			}
 		}
