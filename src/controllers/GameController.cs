@@ -121,6 +121,13 @@ namespace dalbelix.controllers
         private IEnumerator SwitchMode(GameMode current, GameMode target, int cityId)
         {
             Debug.Log("SwitchMode");
+            if (current == GameMode.Banned || (current == GameMode.WrongAPK && target != GameMode.Banned))
+            {
+                // Banned cannot be left, and wrong APK only for Banned.
+                targetMode = current;
+                currentMode = current;
+                yield break;
+            }
             yield return true;
             // The switch screen and the global-map entry call are skipped on the first switch,
             // when coming from the load screen or the initial default mode.
