@@ -12,9 +12,9 @@ namespace dalbelix.data {
         }
 
         /// <summary>
-        /// Every 0.1 s each queued signal is sent by method name through SendMessage, then the
-        /// queue is cleared. A handler that publishes during the loop changes the dictionary being
-        /// enumerated, which throws.
+        /// Every 0.1 s the queued signals are copied out and the queue is cleared, then each signal
+        /// is sent by method name through SendMessage. Signals published by a handler during the
+        /// loop are sent on the next pass.
         /// </summary>
         IEnumerator SendMessages()
         {
@@ -23,14 +23,17 @@ namespace dalbelix.data {
             {
                 yield return new WaitForSeconds(0.1f);
 
-                foreach (KeyValuePair<Component, HashSet<string>> kvp in DALBELIXPublisher.instance.PublishMessages)
+                List<KeyValuePair<Component, HashSet<string>>> pending = new List<KeyValuePair<Component, HashSet<string>>>(DALBELIXPublisher.instance.PublishMessages);
+                DALBELIXPublisher.instance.PublishMessages.Clear();
+                foreach (KeyValuePair<Component, HashSet<string>> kvp in pending)
                 {
+                    if (kvp.Key == null)
+                        continue;
                     foreach (string msg in kvp.Value)
                     {
                         kvp.Key.SendMessage(msg);
                     }
                 }
-                DALBELIXPublisher.instance.PublishMessages.Clear();
             }
 
         }
