@@ -190,7 +190,7 @@ namespace dalbelix.data
 			foreach (MapChange[] mapChanges in mapChangesDict.Values)
 			{
 				if (mapChanges == null || mapChanges.Length < 1)
-					return;
+					continue;
 				
 				foreach (MapChange ch in mapChanges)
 				{
