@@ -72,6 +72,11 @@ namespace UnityEngine {
         }
     }
 
+    public enum ParticleSystemStopBehavior {
+        StopEmittingAndClear = 0,
+        StopEmitting = 1
+    }
+
     /// <summary>Simulates nothing; keeps its settings and whether it plays.</summary>
     public sealed class ParticleSystem : Component {
         float duration = 5f;
@@ -88,7 +93,7 @@ namespace UnityEngine {
             isPlaying = true;
         }
 
-        public void Stop() {
+        public void Stop(bool withChildren = true, ParticleSystemStopBehavior stopBehavior = ParticleSystemStopBehavior.StopEmitting) {
             isPlaying = false;
         }
 

@@ -19,7 +19,7 @@ namespace dalbelix.data.map
             float totalTime = timeLeft > MapHelper.MAP_CITY_SMOKE_MINIMAL_LIFETIME ? MapHelper.MAP_CITY_SMOKE_MINIMAL_LIFETIME : MapHelper.MAP_CITY_SMOKE_MINIMAL_LIFETIME - (MapHelper.MAP_CITY_SMOKE_LIFETIME - timeLeft);
 
             // Main cloud effect correction
-            SmokeEffectMain.Stop();
+            SmokeEffectMain.Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
             var mainEffectSettings = SmokeEffectMain.main;
             mainEffectSettings.loop     = false;
             mainEffectSettings.duration = timeLeft - MapHelper.SMOKE_FADE_OUT_DELAY;
@@ -28,7 +28,7 @@ namespace dalbelix.data.map
             // Small clouds
             foreach (ParticleSystem particle in SmokeEffectParticles)
             {
-                particle.Stop();
+                particle.Stop(true, ParticleSystemStopBehavior.StopEmittingAndClear);
 
                 var effectSettings = particle.main;
                 effectSettings.loop = false;
@@ -38,6 +38,7 @@ namespace dalbelix.data.map
                 // Next excludes its upper bound, so the delay is 1 to 3. With 90 or less left
                 // there is no delay.
                 startDelay.constant        = timeLeft > MapHelper.MAP_CITY_SMOKE_MINIMAL_LIFETIME ? rnd.Next(MapHelper.MAP_CITY_SMOKE_MIN_DELAY, MapHelper.MAP_CITY_SMOKE_MAX_DELAY) : 0;
+                effectSettings.startDelay  = startDelay;
                 effectSettings.duration    = rnd.Next((int) totalTime, timeLeft) - startDelay.constant;
 
                 particle.Play();
