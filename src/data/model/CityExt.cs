@@ -620,8 +620,8 @@ namespace dalbelix.data.model
 		}
 
 		/// <summary>
-		/// At least one cost must be positive. Otherwise resCount stays 0 and the long division by
-		/// it throws DivideByZeroException.
+		/// When no cost is positive, resCount stays 0 and the resource term counts as 0, so only
+		/// duration contributes.
 		/// </summary>
 		private static long getcost(this City self, Dictionary<int, long> cost, int duration, float additionalCoefficient = 1.0f, int minCost = 10)
 		{
@@ -682,7 +682,7 @@ namespace dalbelix.data.model
 			// Example with no bonus, k0 0.1, tper 5325: missing 1000 over 2 resources, duration 10
 			// gives (500 / 5325 * 60 + 10) * 0.1 ≈ 1.56, which rounds to 2 and is raised to
 			// minCost 10. neededResource / resCount is integer division.
-			gold = (long)Math.Round((neededResource / resCount / tper * 60f + duration) * k0 * complectationBonus * additionalCoefficient);
+			gold = (long)Math.Round((neededResource / Math.Max(1, resCount) / tper * 60f + duration) * k0 * complectationBonus * additionalCoefficient);
 
 			gold = Math.Max(minCost, gold);
 			return gold;
