@@ -230,7 +230,7 @@ namespace dalbelix.data.model
 				result = text;
 			}
 
-			if (result != null)
+			if (result != null && substs.Count > 0)
 			{
 				result = string.Format(text, substs.ToArray());
 			}

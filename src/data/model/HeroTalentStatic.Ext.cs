@@ -35,9 +35,8 @@ namespace dalbelix.data.model
 
 		public static int Level(this HeroUserTalent self)
 		{
-			// Finds the first static talent whose FType equals this user talent's Id. The user
-			// talent's Id is compared against talent types, not static talent ids.
-			return GameStateStatic.heroTalentStaticsDict.Values.FirstOrDefault(x => x.FType == self.Id).Level;
+			// Finds the static talent whose Id equals this user talent's HeroTalentId.
+			return GameStateStatic.heroTalentStaticsDict.Values.FirstOrDefault(x => x.Id == self.HeroTalentId).Level;
 		}
 
 		/// <summary>
@@ -173,7 +172,7 @@ namespace dalbelix.data.model
 			{
 				l_result =  result;
 			}
-			if (l_result != null)
+			if (l_result != null && substitutions.Count > 0)
 			{
 				l_result = string.Format(result, substitutions.ToArray());
 			}

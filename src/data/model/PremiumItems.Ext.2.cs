@@ -71,7 +71,7 @@ namespace dalbelix.data.model
             {
                 l_result = result;
             }
-            if (l_result != null)
+            if (l_result != null && substitutions.Count > DALBELIXSystemConst.ZERO_COUNT)
             {
                 l_result = string.Format(result, substitutions.ToArray());
             }
@@ -104,7 +104,7 @@ namespace dalbelix.data.model
             {
                 l_result = result;
             }
-            if (l_result != null)
+            if (l_result != null && substitutions.Count > DALBELIXSystemConst.ZERO_COUNT)
             {
                 l_result = string.Format(result, substitutions.ToArray());
             }

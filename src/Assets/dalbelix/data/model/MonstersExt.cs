@@ -31,7 +31,7 @@ namespace Assets.dalbelix.data.model
 			{
 				l_result = result;
 			}
-			if (l_result != null)
+			if (l_result != null && substitutions.Count > 0)
 			{
 				l_result = string.Format(result, substitutions.ToArray());
 			}
