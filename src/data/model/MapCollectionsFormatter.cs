@@ -829,7 +829,8 @@ namespace dalbelix.data.model
 					break;
                     
                 // The grid change fields are maps from int key to an array of MapChange. Each
-                // entry reads the key, then an array header, then that many MapChange values.
+                // entry reads the key, then an array header, then that many MapChange values; a nil
+                // array is kept as a null entry.
                 case "map_can_build_changes":
 					if(!MessagePackBinary.IsNil(Data, Offset)) {
 						var diclength = MessagePackBinary.ReadMapHeader(Data, Offset, out byteLength);
@@ -852,6 +853,11 @@ namespace dalbelix.data.model
 							Offset += byteLength;
 							// The array header is read right after the key, reusing byteLength, so
 							// the offset must already be advanced past the key.
+							if(MessagePackBinary.IsNil(Data, Offset)) {
+								item.MapCanBuildChanges.Add(key, null);
+								Offset += 1;
+								continue;
+							}
 							var arrayLength = MessagePackBinary.ReadArrayHeader(Data, Offset, out byteLength);
 							Offset += byteLength;
 							
@@ -893,6 +899,11 @@ namespace dalbelix.data.model
 								continue;
 							}
 							Offset += byteLength;
+							if(MessagePackBinary.IsNil(Data, Offset)) {
+								item.MapObjectTypeChanges.Add(key, null);
+								Offset += 1;
+								continue;
+							}
 							var arrayLength = MessagePackBinary.ReadArrayHeader(Data, Offset, out byteLength);
 							Offset += byteLength;
 							
@@ -932,6 +943,11 @@ namespace dalbelix.data.model
 								continue;
 							}
 							Offset += byteLength;
+							if(MessagePackBinary.IsNil(Data, Offset)) {
+								item.MapObjectIdChanges.Add(key, null);
+								Offset += 1;
+								continue;
+							}
 							var arrayLength = MessagePackBinary.ReadArrayHeader(Data, Offset, out byteLength);
 							Offset += byteLength;
 							
