@@ -401,6 +401,12 @@ namespace dalbelix.data.model
                                 }
                                 // Advances past the key. size was set by whichever branch read it.
                                 read += size;
+                                if (MessagePackBinary.IsNil(Data, read))
+                                {
+                                    result.Sectors.Add(key, null);
+                                    read++;
+                                    continue;
+                                }
                                 int length = MessagePackBinary.ReadArrayHeader(Data, read, out size);
                                 read += size;
                                 // Add throws on a duplicate key, e.g. one sector sent both as 5
