@@ -207,7 +207,7 @@ namespace dalbelix.data.model
 
         public float getRemainingTime()
         {
-            return _timePassed;
+            return _timeLeft;
         }
 
         public int getCardType()

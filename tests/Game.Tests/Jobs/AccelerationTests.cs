@@ -13,8 +13,8 @@ namespace Game.Tests.Jobs
         [Fact]
         public void ProgressCardAcceleratesTheUpgradeForCrystals()
         {
-            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("ProgressCard_instance1/NameLabel: label \"Woodcutter [level 2]\"")), game.Screen());
-            game.Click("ProgressCard_instance1/AccelerateButton");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("ProgressCard_instance2/NameLabel: label \"Woodcutter [level 2]\"")), game.Screen());
+            game.Click("ProgressCard_instance2/AccelerateButton");
             Assert.Contains("AccelerationControl_instance1/LevelLabel: label \"Woodcutter [level 2]\"", game.Screen());
 
             game.Click("AccelerationControl_instance1/BuyInstantButton");

@@ -46,7 +46,7 @@ namespace Game.Tests.Jobs
         {
             using (GameFixture game = new GameFixture("de_DE", null))
             {
-                Assert.Contains("ProgressCard_instance1/NameLabel: label \"Holzfäller [Stufe 2]\"", game.Screen());
+                Assert.Contains("ProgressCard_instance2/NameLabel: label \"Holzfäller [Stufe 2]\"", game.Screen());
                 Assert.NotNull(QuestEventHandler.getQuestByName("SQ_100"));
             }
         }
