@@ -106,9 +106,8 @@ namespace dalbelix.data.model
 				result = strFormat;
 			}
 			
-			// Formats whenever text exists, so a placeholder with no substitution value makes
-			// string.Format throw FormatException.
-			if (result != null)
+			// Formats only when text and at least one substitution value exist.
+			if (result != null && args.Count > 0)
 				result = string.Format(strFormat, args.ToArray());
 			
 			return result;
