@@ -143,9 +143,8 @@ namespace dalbelix.data.model
 				result = strFormat;
 			}
 			
-			// Formats whenever text exists, so a placeholder with no substitution value makes
-			// string.Format throw FormatException.
-			if (result != null)
+			// Formats only when text and a substitution value both exist; otherwise the raw text is returned.
+			if (result != null && args.Count > 0)
 				result = string.Format(strFormat, args.ToArray());
 			
 			return result;
@@ -232,9 +231,10 @@ namespace dalbelix.data.model
         public static Room getRoomByLevelAndType(int level, int type)
         {
             Room res = Defaults.Room;
-            // Single throws InvalidOperationException unless exactly one room matches the type and
-            // level.
-            res = GameStateStatic.roomsDict.Values.Single(x => x.FType == type && x.Level == level);
+            // Returns Defaults.Room when no room matches; Single throws InvalidOperationException if
+            // more than one room matches the type and level.
+            if (GameStateStatic.roomsDict.Values.Any(x => x.FType == type && x.Level == level))
+                res = GameStateStatic.roomsDict.Values.Single(x => x.FType == type && x.Level == level);
             return res;
         }
         
