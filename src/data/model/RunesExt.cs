@@ -43,9 +43,8 @@ namespace dalbelix.data.model
 				result = strFormat;
 			}
 			
-			// Formats whenever text exists, so a placeholder with no substitution value makes
-			// string.Format throw FormatException.
-			if (result != null)
+			// Formats only when a substitution value exists; otherwise the text is returned as is.
+			if (result != null && args.Count > 0)
 				result = string.Format(strFormat, args.ToArray());
 			
 			return result;
