@@ -122,7 +122,7 @@ namespace dalbelix.data.model
 				Dictionary<int, Dictionary<int, int>> temp = new Dictionary<int, Dictionary<int, int>>();
 				foreach(Science science in GameStateStatic.sciencesDict.Values)
 				{
-					NextSciences.Add(science.Id, 0);
+					NextSciences[science.Id] = 0;
 					
 					if(!temp.ContainsKey(science.FType))
 					{
@@ -150,7 +150,7 @@ namespace dalbelix.data.model
 			}
 			
 			// 0 means no next level.
-			if(NextSciences[self.Id] == 0)
+			if(!NextSciences.ContainsKey(self.Id) || NextSciences[self.Id] == 0)
 			{
 				return Defaults.Science;
 			}
@@ -260,9 +260,8 @@ namespace dalbelix.data.model
 				result = strFormat;
 			}
 			
-			// Formats whenever text exists, so a placeholder with no substitution value makes
-			// string.Format throw FormatException.
-			if (result != null)
+			// Formats only when text and a substitution value exist.
+			if (result != null && args.Count > 0)
 				result = string.Format(strFormat, args.ToArray());
 			
 			return result;
@@ -290,7 +289,7 @@ namespace dalbelix.data.model
 				result = strFormat;
 			}
 			
-			if (result != null)
+			if (result != null && args.Count > 0)
 				result = string.Format(strFormat, args.ToArray());
 			
 			return result;
