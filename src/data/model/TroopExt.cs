@@ -747,7 +747,7 @@ public static long GetCountUnitForHire(this Troop self, long maxCount)
                     bonus += Bonus.getBonusAmountByType(445, hasHero);
                     break;
                 case 1:
-                    bonus += Bonus.getBonusAmountByType(151, hasHero);
+                    bonus += Bonus.getBonusAmountByType(59, hasHero);
                     break;
                 case 5:
                     bonus += Bonus.getBonusAmountByType(71, hasHero);
