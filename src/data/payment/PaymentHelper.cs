@@ -704,6 +704,7 @@ namespace dalbelix.data.payment
             // MARKET_DEFAULT_SKU must be filled before PLS, because the PriceListNew constructor
             // reads it.
             MARKET_DEFAULT_SKU = new Dictionary<int, string[]>();
+            MARKET_DEFAULT_SKU.Add(PaymentHelper.MARKET_TYPE_STUB, new [] {"crystal50", "crystal110", "crystal180", "crystal650", "crystal1390"});
             MARKET_DEFAULT_SKU.Add(PaymentHelper.PARTNER_TYPE_GOOGLE, new [] {"crystal50", "crystal110", "crystal180", "crystal650", "crystal1390"});
             MARKET_DEFAULT_SKU.Add(PaymentHelper.PARTNER_TYPE_ODNOKLASSNIKI, new [] {"crystal50", "crystal110", "crystal180", "crystal650", "crystal1390"});
             MARKET_DEFAULT_SKU.Add(PaymentHelper.PARTNER_TYPE_VKONTAKTE, new [] {"crystal50", "crystal110", "crystal180", "crystal650", "crystal1390"});
@@ -718,6 +719,7 @@ namespace dalbelix.data.payment
             MARKET_DEFAULT_SKU.Add(PaymentHelper.MARKET_TYPE_BAZAAR, new[] { "crystal50_me", "crystal110_me", "crystal180_me", "crystal650_me", "crystal1390_me" });
 
 			PLS = new Dictionary<int, PriceListNew>();
+			PLS.Add(PaymentHelper.MARKET_TYPE_STUB, new PriceListNew(PaymentHelper.MARKET_TYPE_STUB));
 			PLS.Add(PaymentHelper.PARTNER_TYPE_GOOGLE, new PriceListNew(PaymentHelper.PARTNER_TYPE_GOOGLE));
 			PLS.Add(PaymentHelper.PARTNER_TYPE_ODNOKLASSNIKI, new PriceListNew(PaymentHelper.PARTNER_TYPE_ODNOKLASSNIKI));
 			PLS.Add(PaymentHelper.PARTNER_TYPE_VKONTAKTE, new PriceListNew(PaymentHelper.PARTNER_TYPE_VKONTAKTE));
@@ -801,8 +803,8 @@ namespace dalbelix.data.payment
 
 						if (sArticuls.Length == 1 && string.Empty != sArticuls[0] && allKnownSKUs.ContainsKey(sArticuls[0]))
 						{
-							// An unknown market_type, including the -1 default, throws here and
-							// the promo is dropped by the catch below.
+							// An unknown market_type throws here and the promo is dropped by
+							// the catch below.
 							PriceListNew purchasePositions = PriceListNew.PLS[promo.marketType];
 							promo.pocketPosition = new Position(purchasePositions, sArticuls[0]);
 							promo.pocketPosition.currentArticul = sArticuls[0];
