@@ -55,14 +55,15 @@ namespace dalbelix.data.payment.markets {
         private Dictionary<int, string> activePrice = new Dictionary<int, string>();
         /// <summary>
         /// Maps each control number with a known app SKU to its market SKU and gives controls 1 to
-        /// 5 a placeholder price; other control numbers get none. Add throws if two controls
-        /// resolve to the same market SKU.
+        /// 5 a placeholder price; other control numbers get none. If two controls resolve to the
+        /// same market SKU, the first control's price is kept.
         /// </summary>
         public MPgooglePlay(Dictionary<int, string> appSKUs) {
             foreach (int i in appSKUs.Keys) {
                 string tAppSKU = appSKUs[i];
                 if(this.setAppSKUforControl(i, tAppSKU)){
                     string tMarketSKU = this.getMarketSKUbyAppSKU(tAppSKU);
+                    if (!this.priceValue.ContainsKey(tMarketSKU))
                     switch(i)
                     {
                     case 1:

@@ -20,11 +20,11 @@ namespace dalbelix.data.payment.markets {
 					// Only slots 1 to 5 get a fixed ruble price. Any other slot number is still
 					// registered in activePrice but has no price until updatePriceValue supplies
 					// one.
+					if (!priceValue.ContainsKey(marketSKU))
 					switch (controlN) {
 					case 1:
-						// Dictionary.Add throws if two slots resolve to the same market code, for
-						// example two app SKUs that both map to "1500", so the constructor fails
-						// rather than keeping one price.
+						// If two slots resolve to the same market code, for example two app SKUs
+						// that both map to "1500", the first slot's price is kept.
 						priceValue.Add(marketSKU, "150руб.");
 						break;
 					case 2:
