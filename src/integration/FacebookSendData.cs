@@ -353,11 +353,11 @@ namespace dalbelix.integration {
         return pSuper._hasParam;
       }
       /// <summary>
-      /// Resets only the flag, and the list keeps its items. A later addParam raises the flag
-      /// again, so all old items are sent too.
+      /// Empties the list and resets the flag, so a later addParam sends only the new items.
       /// </summary>
       public Builder clearParam()
       {
+        this.pSuper.Param.Clear();
         this.pSuper._hasParam = false;
         return this;
       }

@@ -252,6 +252,7 @@ namespace dalbelix.integration {
       }
 
       public GetMarketSKUsDetail.Builder clearQuerySkuNames() { 
+        pSuper.QuerySkuNames.Clear();
         pSuper._hasQuerySkuNames = false;
         return this;
       }

@@ -354,11 +354,11 @@ namespace dalbelix.integration {
         return pSuper._hasParam;
       }
       /// <summary>
-      /// Only the flag is reset and the list keeps its items. Calling addParam afterwards sends
-      /// every earlier item as well.
+      /// Empties the list and resets the flag, so a later addParam sends only the new items.
       /// </summary>
       public Builder clearParam()
       {
+        this.pSuper.Param.Clear();
         this.pSuper._hasParam = false;
         return this;
       }

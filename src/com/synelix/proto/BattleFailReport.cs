@@ -398,8 +398,7 @@ namespace com.synelix.proto {
 			}
 
 			/// <summary>
-			/// Appends to the list already held. Entries added before a clearBonuses are written
-			/// again once this sets the flag back.
+			/// Appends to the list already held. A clearBonuses empties it first.
 			/// </summary>
 			public BattleFailReport.Builder addBonuses(ReportBonusRecord msg) {
 				pSuper.Bonuses.Add(msg);
@@ -412,9 +411,10 @@ namespace com.synelix.proto {
 			}
 
 			/// <summary>
-			/// Only the flag is reset. The list keeps its entries.
+			/// Empties the list and resets the flag.
 			/// </summary>
 			public BattleFailReport.Builder clearBonuses() {
+				pSuper.Bonuses.Clear();
 				pSuper._hasBonuses = false;
 				return this;
 			}

@@ -1329,8 +1329,7 @@ namespace com.synelix.proto
 			
 			public Builder addReceivedMaterials(BattleReceivedMaterials val)
 			{
-				// This appends to the existing list. clearReceivedMaterials keeps the earlier
-				// elements, so after a later add they are serialized too.
+				// This appends to the existing list. clearReceivedMaterials empties it first.
 				result.ReceivedMaterials.Add(val);
 				result._hasReceivedMaterials = true;
 				return this;
@@ -1341,6 +1340,7 @@ namespace com.synelix.proto
 			}
 			public Builder clearReceivedMaterials()
 			{
+				result.ReceivedMaterials.Clear();
 				result._hasReceivedMaterials = false;
 				return this;
 			}
@@ -1357,6 +1357,7 @@ namespace com.synelix.proto
 			}
 			public Builder clearReceivedRunes()
 			{
+				result.ReceivedRunes.Clear();
 				result._hasReceivedRunes = false;
 				return this;
 			}

@@ -1442,11 +1442,11 @@ namespace com.synelix.proto {
 				return pSuper._hasTroops;
 			}
 			/// <summary>
-			/// The elements stay in the list. Serialize skips them, but the next addTroops sets the
-			/// flag again and they are written along with the new element. Every list's clear
-			/// method behaves this way.
+			/// Empties the list and resets the flag, so a later addTroops writes only the new
+			/// elements. Every list's clear method behaves this way.
 			/// </summary>
 			public com.synelix.proto.BattleRecordMember.Builder clearTroops() {
+				pSuper.Troops.Clear();
 				pSuper._hasTroops = false;
 				return this;
 			}
@@ -1459,6 +1459,7 @@ namespace com.synelix.proto {
 				return pSuper._hasDestruction;
 			}
 			public com.synelix.proto.BattleRecordMember.Builder clearDestruction() {
+				pSuper.Destruction.Clear();
 				pSuper._hasDestruction = false;
 				return this;
 			}
@@ -1471,6 +1472,7 @@ namespace com.synelix.proto {
 				return pSuper._hasScoutBuildings;
 			}
 			public com.synelix.proto.BattleRecordMember.Builder clearScoutBuildings() {
+				pSuper.ScoutBuildings.Clear();
 				pSuper._hasScoutBuildings = false;
 				return this;
 			}
@@ -1483,6 +1485,7 @@ namespace com.synelix.proto {
 				return pSuper._hasScoutSciences;
 			}
 			public com.synelix.proto.BattleRecordMember.Builder clearScoutSciences() {
+				pSuper.ScoutSciences.Clear();
 				pSuper._hasScoutSciences = false;
 				return this;
 			}
@@ -1495,6 +1498,7 @@ namespace com.synelix.proto {
 				return pSuper._hasBonuses;
 			}
 			public com.synelix.proto.BattleRecordMember.Builder clearBonuses() {
+				pSuper.Bonuses.Clear();
 				pSuper._hasBonuses = false;
 				return this;
 			}
@@ -1533,6 +1537,7 @@ namespace com.synelix.proto {
 				return pSuper._hasBonusesBuilding;
 			}
 			public com.synelix.proto.BattleRecordMember.Builder clearBonusesBuilding() {
+				pSuper.BonusesBuilding.Clear();
 				pSuper._hasBonusesBuilding = false;
 				return this;
 			}
@@ -1545,6 +1550,7 @@ namespace com.synelix.proto {
 				return pSuper._hasBonusesItem;
 			}
 			public com.synelix.proto.BattleRecordMember.Builder clearBonusesItem() {
+				pSuper.BonusesItem.Clear();
 				pSuper._hasBonusesItem = false;
 				return this;
 			}
@@ -1557,6 +1563,7 @@ namespace com.synelix.proto {
 				return pSuper._hasBonusesPremium;
 			}
 			public com.synelix.proto.BattleRecordMember.Builder clearBonusesPremium() {
+				pSuper.BonusesPremium.Clear();
 				pSuper._hasBonusesPremium = false;
 				return this;
 			}
@@ -1569,6 +1576,7 @@ namespace com.synelix.proto {
 				return pSuper._hasBonusesScience;
 			}
 			public com.synelix.proto.BattleRecordMember.Builder clearBonusesScience() {
+				pSuper.BonusesScience.Clear();
 				pSuper._hasBonusesScience = false;
 				return this;
 			}
@@ -1581,6 +1589,7 @@ namespace com.synelix.proto {
 				return pSuper._hasBonusesTalent;
 			}
 			public com.synelix.proto.BattleRecordMember.Builder clearBonusesTalent() {
+				pSuper.BonusesTalent.Clear();
 				pSuper._hasBonusesTalent = false;
 				return this;
 			}
@@ -1593,6 +1602,7 @@ namespace com.synelix.proto {
 				return pSuper._hasBonusesVip;
 			}
 			public com.synelix.proto.BattleRecordMember.Builder clearBonusesVip() {
+				pSuper.BonusesVip.Clear();
 				pSuper._hasBonusesVip = false;
 				return this;
 			}
@@ -1605,6 +1615,7 @@ namespace com.synelix.proto {
 				return pSuper._hasScoutBonuses;
 			}
 			public com.synelix.proto.BattleRecordMember.Builder clearScoutBonuses() {
+				pSuper.ScoutBonuses.Clear();
 				pSuper._hasScoutBonuses = false;
 				return this;
 			}
@@ -1628,6 +1639,7 @@ namespace com.synelix.proto {
 				return pSuper._hasBonusesRoom;
 			}
 			public com.synelix.proto.BattleRecordMember.Builder clearBonusesRoom() {
+				pSuper.BonusesRoom.Clear();
 				pSuper._hasBonusesRoom = false;
 				return this;
 			}
@@ -1640,6 +1652,7 @@ namespace com.synelix.proto {
 				return pSuper._hasBonusesCitadel;
 			}
 			public com.synelix.proto.BattleRecordMember.Builder clearBonusesCitadel() {
+				pSuper.BonusesCitadel.Clear();
 				pSuper._hasBonusesCitadel = false;
 				return this;
 			}
@@ -1663,6 +1676,7 @@ namespace com.synelix.proto {
 				return pSuper._hasBonusesSmith;
 			}
 			public com.synelix.proto.BattleRecordMember.Builder clearBonusesSmith() {
+				pSuper.BonusesSmith.Clear();
 				pSuper._hasBonusesSmith = false;
 				return this;
 			}

@@ -334,10 +334,10 @@ namespace com.synelix.proto {
 			}
 
 			/// <summary>
-			/// Resets only the flag. The entries stay in the list and are written again if
-			/// addTroops later sets the flag.
+			/// Empties the list and resets the flag.
 			/// </summary>
 			public ReportReinforceRecord.Builder clearTroops() {
+				pSuper.Troops.Clear();
 				pSuper._hasTroops = false;
 				return this;
 			}
@@ -353,6 +353,7 @@ namespace com.synelix.proto {
 			}
 
 			public ReportReinforceRecord.Builder clearComebackTroops() {
+				pSuper.ComebackTroops.Clear();
 				pSuper._hasComebackTroops = false;
 				return this;
 			}

@@ -706,13 +706,13 @@ namespace com.synelix.proto
 
 
             /// <summary>
-            /// Only the flag is reset and the list keeps its items. A later addTroops sets the flag
-            /// again, and every earlier item is then written along with the new one. The other
-            /// clear methods behave the same way: the old value stays readable through the
-            /// property.
+            /// Empties the list and resets the flag, so a later addTroops writes only the new
+            /// items. The other clear methods reset only the flag: the old value stays readable
+            /// through the property.
             /// </summary>
             public Builder clearTroops()
             {
+                pSuper.Troops.Clear();
                 pSuper._hasTroops = false;
                 return this;
             }
@@ -750,6 +750,7 @@ namespace com.synelix.proto
 
             public Builder clearBonuses()
             {
+                pSuper.Bonuses.Clear();
                 pSuper._hasBonuses = false;
                 return this;
             }
@@ -787,6 +788,7 @@ namespace com.synelix.proto
 
             public Builder clearReceivedRunes()
             {
+                pSuper.ReceivedRunes.Clear();
                 pSuper._hasReceivedRunes = false;
                 return this;
             }
@@ -824,6 +826,7 @@ namespace com.synelix.proto
 
             public Builder clearPrizes()
             {
+                pSuper.Prizes.Clear();
                 pSuper._hasPrizes = false;
                 return this;
             }

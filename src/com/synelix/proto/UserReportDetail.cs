@@ -1962,11 +1962,11 @@ namespace com.synelix.proto
 			}
 			
 			/// <summary>
-			/// Only the flag is reset. The list keeps its items, and a later add sets the flag
-			/// again, so those earlier items are written too.
+			/// Empties the list and resets the flag, so a later add writes only the new items.
 			/// </summary>
 			public proto.UserReportDetail.Builder clearCapturedGems()
 			{
+				pSuper.CapturedGems.Clear();
 				pSuper._hasCapturedGems = false;
 				return this;
 			}
@@ -2010,6 +2010,7 @@ namespace com.synelix.proto
 			
 			public proto.UserReportDetail.Builder clearTroops()
 			{
+				pSuper.Troops.Clear();
 				pSuper._hasTroops = false;
 				return this;
 			}
@@ -2031,6 +2032,7 @@ namespace com.synelix.proto
 			
 			public proto.UserReportDetail.Builder clearBonusesBuilding()
 			{
+				pSuper.BonusesBuilding.Clear();
 				pSuper._hasBonusesBuilding = false;
 				return this;
 			}
@@ -2052,6 +2054,7 @@ namespace com.synelix.proto
 			
 			public proto.UserReportDetail.Builder clearDestruction()
 			{
+				pSuper.Destruction.Clear();
 				pSuper._hasDestruction = false;
 				return this;
 			}
@@ -2073,6 +2076,7 @@ namespace com.synelix.proto
 			
 			public proto.UserReportDetail.Builder clearArmies()
 			{
+				pSuper.Armies.Clear();
 				pSuper._hasArmies = false;
 				return this;
 			}
@@ -2134,6 +2138,7 @@ namespace com.synelix.proto
 			
 			public proto.UserReportDetail.Builder clearBonusesRoom()
 			{
+				pSuper.BonusesRoom.Clear();
 				pSuper._hasBonusesRoom = false;
 				return this;
 			}

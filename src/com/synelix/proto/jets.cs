@@ -922,12 +922,12 @@ namespace com.synelix.proto
                 return pSuper._hasPrizes;
             }
             /// <summary>
-            /// The elements stay in the list and are simply no longer written. Calling addPrizes
-            /// afterwards sets the flag again, and the old elements reappear in the output together
-            /// with the new one.
+            /// Empties the list and resets the flag, so a later addPrizes writes only the new
+            /// element.
             /// </summary>
             public global::com.synelix.proto.MonsterAttack.Builder clearPrizes()
             {
+                pSuper.Prizes.Clear();
                 pSuper._hasPrizes = false;
                 return this;
             }
@@ -944,11 +944,11 @@ namespace com.synelix.proto
                 return pSuper._hasBonusesItem;
             }
             /// <summary>
-            /// As with clearPrizes, the elements remain in the list and return to the output once
-            /// the flag is set again.
+            /// As with clearPrizes, the list is emptied and the flag reset.
             /// </summary>
             public global::com.synelix.proto.MonsterAttack.Builder clearBonusesItem()
             {
+                pSuper.BonusesItem.Clear();
                 pSuper._hasBonusesItem = false;
                 return this;
             }
@@ -965,11 +965,11 @@ namespace com.synelix.proto
                 return pSuper._hasBonusesScience;
             }
             /// <summary>
-            /// Same rule: the list keeps its elements, and only the flag decides whether they are
-            /// written.
+            /// Same rule: the list is emptied and the flag reset.
             /// </summary>
             public global::com.synelix.proto.MonsterAttack.Builder clearBonusesScience()
             {
+                pSuper.BonusesScience.Clear();
                 pSuper._hasBonusesScience = false;
                 return this;
             }
