@@ -143,6 +143,7 @@ namespace dalbelix.integration {
 		    if( _instance != null && _instance.googleSDK != null ){
 				Debug.Log( "[Google SDK] trying to log out" );
 				_instance.googleSDK.SignOut();
+				_instance.currentUser = null;
 				onLoggedOut();
 			}
 		}
