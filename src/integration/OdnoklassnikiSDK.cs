@@ -13,6 +13,7 @@ namespace dalbelix.integration {
 					Debug.Log("[Osnoklassniki SDK] Has been initialized");
 					if(OK.IsLoggedIn){
 						Debug.Log("[Osnoklassniki SDK] already logged. Fetching Profile");
+						FetchOKProfile();
 					}
 				} else {
 					Debug.Log("[Osnoklassniki SDK] Hasnt been initialized");
@@ -35,7 +36,7 @@ namespace dalbelix.integration {
 			if (OK.IsInitialized) {
 				Debug.Log ("[Odnoklassniki SDK] trying to log in with read permissions");
 
-				OK.Auth (null);
+				OK.Auth (onLogged);
 			}
 		}
 		
