@@ -65,7 +65,7 @@ namespace dalbelix.quest
 				Debug.LogError("[QUEST ENGINE] Function doesnt exist :" + this.functionName + " " + questBlock.getName() + " " + conditionBlock.getName());
 			}
 			
-			this.functionId = QuestEventHandler.allFunctions[this.functionName];
+			this.functionId = QuestEventHandler.allFunctions.ContainsKey(this.functionName) ? QuestEventHandler.allFunctions[this.functionName] : (int)QuestConstants.QuestFunction.None;
 			this.prms = prms;
 			this.eventParams = eventParams;
 			this.questBlock = questBlock;
@@ -522,7 +522,7 @@ namespace dalbelix.quest
 								++i;
 							}
 
-						} while (buffer != null && buffer != string.Empty);
+						} while (mParam.Success && buffer != null && buffer != string.Empty);
 					}
 				}
 			} else {
