@@ -114,7 +114,7 @@ namespace dalbelix.quest
 				sstr = matcher.Groups [1].Value;
 				matcher = stringLogicalOperatorsPattern.Match (sstr);
 			}
-			sstr.Trim ();
+			sstr = sstr.Trim ();
 			if (sstr != null && sstr != string.Empty) {
                 conds.Insert(0, QCCondition.parseCondition(condBlock, sstr));
 			}
