@@ -194,7 +194,7 @@ namespace dalbelix.quest
             {
                 if (this.type == 4)
                 {
-                    return this.varComp.isTrueOrFalse();
+                    return this.varComp != null ? this.varComp.isTrueOrFalse() : 0;
                 }
                 if (this.questOrConditionNegation)
                 {
@@ -291,7 +291,7 @@ namespace dalbelix.quest
             {
                 if (this.type == 4)
                 {
-                    return this.varComp.isTrueOrFalse();
+                    return this.varComp != null ? this.varComp.isTrueOrFalse() : 0;
                 }
                 if (this.questOrConditionNegation)
                 {

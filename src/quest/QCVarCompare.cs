@@ -7,10 +7,10 @@ namespace dalbelix.quest
 	public class QCVarCompare
 	{
 		/// <summary>
-		/// Not anchored, so the first match anywhere in the text is used. Group 3 takes digits
-		/// only, so an empty or signed value leaves it empty and int.Parse throws FormatException.
+		/// Not anchored, so the first match anywhere in the text is used. Group 3 takes an optional
+		/// minus sign and at least one digit, so a condition with no value does not match.
 		/// </summary>
-		private static Regex comparePattern = new Regex("\\s*([a-zA-Z\\d_]+)\\s*([<>=!]+)\\s*(\\d*)\\s*");
+		private static Regex comparePattern = new Regex("\\s*([a-zA-Z\\d_]+)\\s*([<>=!]+)\\s*(-?\\d+)\\s*");
 
 		public QCVarCompare(QCQuestBlock quest, string varName, int logicOperation, int value)
 		{
