@@ -155,6 +155,7 @@ namespace dalbelix.quest
 
 			if (localAbbr == "MAIL_SEND") return MAIL_SEND;
 			if (localAbbr == "MAIL_TAKE") return MAIL_TAKE;
+			if (localAbbr == "MAIL_RECONNOITRE") return MAIL_RECONNOITRE;
 
 			if (localAbbr == "BUILDING_START_BUILD") return BUILDING_START_BUILD;
 			if (localAbbr == "BUILDING_END_BUILD") return BUILDING_END_BUILD;
