@@ -153,13 +153,13 @@ namespace dalbelix.ui.Mobile.chat
 		{
 			base.UpdateControl();
 
-			if (GameState.selfClanId <= 0)
+			if (GameState.selfClanId <= 0 && isAllianceChat)
 			{
 				commonChatSelect();
 			}
 
-			// Only the last message in GameState is checked here. If several arrive between
-			// updates, one card at most is added per update.
+			// Every message in GameState is checked below, so several arriving between updates
+			// each get a card.
 			if (GameState.redisChatMessages.Count > 0)
 			{
 				if (_messages.Count > 0)
@@ -180,48 +180,52 @@ namespace dalbelix.ui.Mobile.chat
 				return;
 			}
 
-			// Matching by Id means repeated updates with the same last message add no second card.
-			int messageIndex = _messages.FindIndex(x => x.Id == _message.Id);
-			if (messageIndex < 0)
+			foreach (RedisChatMessage newMessage in GameState.redisChatMessages)
 			{
-				_messages.Add(_message);
-
-				if(_message.ClanId < 1)
+				_message = newMessage;
+				// Matching by Id means repeated updates with the same message add no second card.
+				int messageIndex = _messages.FindIndex(x => x.Id == _message.Id);
+				if (messageIndex < 0)
 				{
-					AddCard(_message, goTableCommonChat, cardsCommon);
-					// Once the count exceeds MAX_CHAT_MESSAGES the oldest card is removed, so each
-					// tab holds at most 50 cards.
-					if (cardsCommon.Count > MAX_CHAT_MESSAGES)
-					{
-						cardsCommon[0].HideControl();
-						cardsCommon[0].RemoveControl();
-						cardsCommon.RemoveAt(0);
-					}
+					_messages.Add(_message);
 
-					float currentYValue = goScrollBarCommon.GetComponent<UISlider>().value;
-					if (currentYValue > CHAT_SCROLL_VALUE)
+					if(_message.ClanId < 1)
 					{
-						goTableCommonChat.GetComponent<UITable>().Reposition();
-						goScrollViewCommonChat.GetComponent<UIScrollView>().ResetPositionToBottom();
-						goScrollBarCommon.GetComponent<UISlider>().Set(1.0f, true);
-					}
-				}
-				else
-				{
-					AddCard(_message, goTableAllianceChat, cardsAlliance);
-					if (cardsAlliance.Count > MAX_CHAT_MESSAGES)
-					{
-						cardsAlliance[0].HideControl();
-						cardsAlliance[0].RemoveControl();
-						cardsAlliance.RemoveAt(0);
-					}
+						AddCard(_message, goTableCommonChat, cardsCommon);
+						// Once the count exceeds MAX_CHAT_MESSAGES the oldest card is removed, so each
+						// tab holds at most 50 cards.
+						if (cardsCommon.Count > MAX_CHAT_MESSAGES)
+						{
+							cardsCommon[0].HideControl();
+							cardsCommon[0].RemoveControl();
+							cardsCommon.RemoveAt(0);
+						}
 
-					float currentYValue = goScrollBarAlliance.GetComponent<UISlider>().value;
-					if (currentYValue > CHAT_SCROLL_VALUE)
+						float currentYValue = goScrollBarCommon.GetComponent<UISlider>().value;
+						if (currentYValue > CHAT_SCROLL_VALUE)
+						{
+							goTableCommonChat.GetComponent<UITable>().Reposition();
+							goScrollViewCommonChat.GetComponent<UIScrollView>().ResetPositionToBottom();
+							goScrollBarCommon.GetComponent<UISlider>().Set(1.0f, true);
+						}
+					}
+					else
 					{
-						goTableAllianceChat.GetComponent<UITable>().Reposition();
-						goScrollViewAllianceChat.GetComponent<UIScrollView>().ResetPositionToBottom();
-						goScrollBarAlliance.GetComponent<UISlider>().Set(1.0f, true);
+						AddCard(_message, goTableAllianceChat, cardsAlliance);
+						if (cardsAlliance.Count > MAX_CHAT_MESSAGES)
+						{
+							cardsAlliance[0].HideControl();
+							cardsAlliance[0].RemoveControl();
+							cardsAlliance.RemoveAt(0);
+						}
+
+						float currentYValue = goScrollBarAlliance.GetComponent<UISlider>().value;
+						if (currentYValue > CHAT_SCROLL_VALUE)
+						{
+							goTableAllianceChat.GetComponent<UITable>().Reposition();
+							goScrollViewAllianceChat.GetComponent<UIScrollView>().ResetPositionToBottom();
+							goScrollBarAlliance.GetComponent<UISlider>().Set(1.0f, true);
+						}
 					}
 				}
 			}
