@@ -170,6 +170,7 @@ namespace dalbelix.ui.acceleration {
 				card.HideControl();
 				card.RemoveControl();
 			}
+			cards.Clear();
 
 			base.HideControl ();
 		}
