@@ -175,6 +175,7 @@ namespace dalbelix.ui.alliance
 			else
 			{
 				HideControl();
+				return;
 			}
 			nededUserIds = new List<int>();
 			nededUserBonusIds = new List<int>();
