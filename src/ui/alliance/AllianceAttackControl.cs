@@ -186,6 +186,7 @@ namespace dalbelix.ui.alliance
 			if (GameState.selfClanId < 1)
 			{
 				this.HideControl();
+				return;
 			}
 			// Existing cards are removed before FillArmies adds new ones, otherwise each refresh
 			// would stack another set of cards in the list.

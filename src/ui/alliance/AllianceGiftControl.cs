@@ -70,6 +70,7 @@ namespace dalbelix.ui.alliance {
             if (GameState.selfClanId < 1)
             {
                 HideControl();
+                return;
             }
 
             // The delete-all button shows only when at least one gift has expired.

@@ -96,6 +96,7 @@ namespace dalbelix.ui.alliance {
 		public override void UpdateControl() {
 			if (GameState.selfClanId < 1) {
 				HideControl();
+				return;
             }
 			// Loading is staged. Missing users are requested and the method returns, then missing
 			// capitals, and only when both are present is a grid filled. The subscriptions bring

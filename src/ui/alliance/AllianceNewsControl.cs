@@ -80,6 +80,7 @@ namespace dalbelix.ui.alliance
             if (GameState.selfClanId < 1)
             {
                 this.HideControl();
+                return;
             }
             this.clearGrid();
             this.fillGrid();

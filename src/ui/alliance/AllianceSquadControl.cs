@@ -211,6 +211,7 @@ namespace dalbelix.ui.alliance {
         public override void UpdateControl() {
             if (_myClanId > 0 && GameState.selfClanId < 1) {
                 HideControl();
+                return;
             }
 
             var missingUsers = new List<int>();

@@ -69,6 +69,7 @@ namespace dalbelix.ui.alliance
 		public override void UpdateControl(){
 			if(GameState.selfClanId < 1) {
        			HideControl();
+       			return;
       		}
 			_userClanInfo = ClanHelper.getClanMemberByUserId(_userId);
       		// Fill ratio is battle points over needed points. For example, 300 of 1200 gives 0.25.

@@ -175,6 +175,7 @@ namespace dalbelix.ui.alliance {
             if (GameState.selfClanId < 1)
             {
                 HideControl();
+                return;
             }
             // These filters must stay identical to the ones in ShowControl, or a tab shows
             // different rows after a refresh than on first open.
