@@ -63,6 +63,7 @@ namespace dalbelix.ui.alliance {
 				// underscore throws IndexOutOfRangeException.
 				int.TryParse(toggle.gameObject.name.Split(new[] { '_' }, 2)[1], out _currentTabId);
 				Debug.Log(string.Format("On Select tab #{0}", _currentTabId));
+				_currentPage = 1;
 
 				if (_currentTabId == TAB_TYPE_ACCELERATE) {
 					// Entering the accelerate tab sends wrapper request 2195 with the player's
@@ -284,13 +285,13 @@ namespace dalbelix.ui.alliance {
 			_recordssOnCurrentPage.Clear();
 			switch (_currentTabId) {
 				case TAB_TYPE_ACCELERATE:
-					_recordssOnCurrentPage.AddRange(_accelerateHelpRecords.Select(record => record.queueId));
+					_recordssOnCurrentPage.AddRange(_accelerateHelpRecords.Skip((_currentPage - 1) * _maxItemsOnPage).Take(_maxItemsOnPage).Select(record => record.queueId));
                     break;
 				case TAB_TYPE_REINFORCE:
-					_recordssOnCurrentPage.AddRange(_needReinforceAttacks.Select(record => record.Id));
+					_recordssOnCurrentPage.AddRange(_needReinforceAttacks.Skip((_currentPage - 1) * _maxItemsOnPage).Take(_maxItemsOnPage).Select(record => record.Id));
                     break;
 				case TAB_TYPE_RESOURCE:
-					_recordssOnCurrentPage.AddRange(_usersList.Select(user => user.Id));
+					_recordssOnCurrentPage.AddRange(_usersList.Skip((_currentPage - 1) * _maxItemsOnPage).Take(_maxItemsOnPage).Select(user => user.Id));
                     break;
             }
         }
