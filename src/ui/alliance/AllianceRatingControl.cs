@@ -194,17 +194,20 @@ namespace dalbelix.ui.alliance
 
             int idx = 0;
             int recordsCounter = _topRecords.Count;
-            foreach (var record in _topRecords)
+            int start = Mathf.Max(currentPage - 1, 0) * PAGE_SIZE;
+            int end = Mathf.Min(start + PAGE_SIZE, recordsCounter);
+            for (int r = start; r < end; r++)
             {
+                var record = _topRecords[r];
                 // Existing row cards are reused by index, and a new card is created only when the
-                // grid lacks one. Rank is idx + 1.
+                // grid lacks one. Rank is the record's position in the whole list plus one.
                 if (_uiGrid.GetChild(idx) == null)
                 {
-                    Controls.get<RatingUserRecordCard>(goGrid).SetParentControl(this).SetAllianceRecord(record, idx + 1).ShowControl();
+                    Controls.get<RatingUserRecordCard>(goGrid).SetParentControl(this).SetAllianceRecord(record, r + 1).ShowControl();
                 }
                 else
                 {
-                    _uiGrid.GetChild(idx).GetComponent<RatingUserRecordCard>().SetAllianceRecord(record, idx + 1).ShowControl();
+                    _uiGrid.GetChild(idx).GetComponent<RatingUserRecordCard>().SetAllianceRecord(record, r + 1).ShowControl();
                 }
 
                 idx++;
