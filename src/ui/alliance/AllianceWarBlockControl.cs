@@ -458,6 +458,7 @@ namespace dalbelix.ui.alliance {
 		}
 
 		override protected bool arrowPreviousClick(GameObject go) {
+			if (!_currentPage.ContainsKey(_currentTab)) _currentPage[_currentTab] = 1;
 			if (_currentPage[_currentTab] > 1) {
 				SetPage(_currentTab, _currentPage[_currentTab]-1);
 				return true;
@@ -466,6 +467,7 @@ namespace dalbelix.ui.alliance {
 		}
 
 		override protected bool arrowNextClick(GameObject go) {
+			if (!_currentPage.ContainsKey(_currentTab)) _currentPage[_currentTab] = 1;
 			if (_currentPage[_currentTab] < _maxPages) {
 				SetPage(_currentTab, _currentPage[_currentTab]+1);
 				return true;
@@ -474,6 +476,7 @@ namespace dalbelix.ui.alliance {
 		}
 
 		override protected bool arrowBeginClick(GameObject go) {
+			if (!_currentPage.ContainsKey(_currentTab)) _currentPage[_currentTab] = 1;
 			if (_currentPage[_currentTab] != 1) {
 				SetPage(_currentTab, 1);
 				return true;
@@ -482,6 +485,7 @@ namespace dalbelix.ui.alliance {
 		}
 
 		override protected bool arrowEndClick(GameObject go) {
+			if (!_currentPage.ContainsKey(_currentTab)) _currentPage[_currentTab] = 1;
 			if (_currentPage[_currentTab] != _maxPages) {
 				SetPage(_currentTab, _maxPages);
 				return true;

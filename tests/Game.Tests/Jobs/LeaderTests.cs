@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using dalbelix.communication;
 using dalbelix.data;
 using Xunit;
@@ -42,6 +44,29 @@ namespace Game.Tests.Jobs
             game.Click("AllianceHelpCard_instance1/AccelerateHelp/HelpButton");
             Assert.True(game.ServerSaid("wrapper 59 "), game.Printed());
             game.Click("AllianceHelpControl_instance1/ControlCloseButton");
+        }
+
+        [Fact]
+        public void WarBlockPageArrowKeepsThePage()
+        {
+            game.Click("AllianceButton");
+            game.Click("AllianceControl_instance1/AllianceWarBlockButton");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("AllianceWarBlockControl_instance1/PageLabel: label \"1\"")), game.Screen());
+            var log = new StringWriter();
+            TextWriter console = Console.Error;
+            try
+            {
+                Console.SetError(log);
+                // the first tab has one page: the arrow finds no later one
+                game.Click("AllianceWarBlockControl_instance1/ArrowNext");
+            }
+            finally
+            {
+                Console.SetError(console);
+            }
+            Assert.DoesNotContain("Error: Click AllianceWarBlockControl : ArrowNext", log.ToString());
+            Assert.Contains("AllianceWarBlockControl_instance1/PageLabel: label \"1\"", game.Screen());
+            game.Click("AllianceWarBlockControl_instance1/ControlCloseButton");
         }
 
         [Fact]
