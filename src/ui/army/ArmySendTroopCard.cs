@@ -237,7 +237,7 @@ public class ArmySendTroopCard : Control
         }
         // INFO: Отсылка
         if (maxAvailableTroops > 0) {
-            armySendControl.onTroopsValueChanged(troop.Id, maxAvailableTroops);
+            armySendControl.onTroopsValueChanged(troop.Id, selectTroopCount);
             SetControlChanged();
         }
     }
