@@ -124,7 +124,7 @@ namespace dalbelix.ui.alliance
 								// requested.
 								if (GameState.selfHeroId != heroId)
 								{
-									subscribeToForeignData("hero_user", "user_id", heroId.ToString());
+									subscribeToForeignData("hero_user", "user_id", army.UserId.ToString());
 									if (GameState.heroUsersList.FindIndex((HeroUser x) => x.Id == heroId) < 0)
 									{
 										nededHeroesIds.Add(heroId);
@@ -217,7 +217,7 @@ namespace dalbelix.ui.alliance
 								int heroId = heroesList.getInt(key);
 								if (GameState.selfHeroId != heroId)
 								{
-									subscribeToForeignData("hero_user", "user_id", heroId.ToString());
+									subscribeToForeignData("hero_user", "user_id", army.UserId.ToString());
 									if (GameState.heroUsersList.FindIndex((HeroUser x) => x.Id == heroId) < 0)
 									{
 										nededHeroesIds.Add(heroId);

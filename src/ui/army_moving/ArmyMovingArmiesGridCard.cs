@@ -170,7 +170,7 @@ namespace dalbelix.ui.army_moving
 			// from parceTroops, which runs in SetAllianceArmy.
 			if (heroId > 0)
 			{
-				subscribeToForeignData("hero_user", "user_id", heroId.ToString());
+				subscribeToForeignData("hero_user", "user_id", userId.ToString());
 				subscribeToForeignData("hero_user_talent", "hero_user_id", heroId.ToString());
 				DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.HeroUser);
 				DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.HeroUserTalent);
