@@ -404,7 +404,8 @@ namespace dalbelix.ui.army_moving
 					// When the stored army's destination no longer matches the list copy, the
 					// details parent is closed. This check runs only while the cancel button is
 					// visible.
-					if (GameState.armysList.Find(x => x.Id == _army.Id).DestCityId != _army.DestCityId && parentControl != null)
+					var listedArmy = GameState.armysList.Find(x => x.Id == _army.Id);
+					if ((listedArmy.ByteBuffer == null || listedArmy.DestCityId != _army.DestCityId) && parentControl != null)
 					{
 						parentControl.GetComponent<ArmyMovingDetailsControl>().HideControl();
 					}
@@ -428,7 +429,8 @@ namespace dalbelix.ui.army_moving
 			}
 			else if (_carriage.Id > 0)
 			{
-				if (GameState.tradeCarriagesList.Find(x => x.Id == _carriage.Id).DestCityId != _carriage.DestCityId && parentControl != null)
+				var listedCarriage = GameState.tradeCarriagesList.Find(x => x.Id == _carriage.Id);
+				if ((listedCarriage.ByteBuffer == null || listedCarriage.DestCityId != _carriage.DestCityId) && parentControl != null)
 				{
 					parentControl.GetComponent<ArmyMovingDetailsControl>().HideControl();
 				}
