@@ -70,7 +70,7 @@ namespace dalbelix.ui.army_moving
             // hero bonuses.
             if (_army.HeroId > 0)
             {
-                subscribeToForeignData("hero_user", "user_id", _army.HeroId.ToString());
+                subscribeToForeignData("hero_user", "user_id", _army.UserId.ToString());
                 subscribeToForeignData("hero_user_talent", "hero_user_id", _army.HeroId.ToString());
 
                 DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.HeroUser, 0, "UpdateControl");
