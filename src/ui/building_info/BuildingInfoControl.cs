@@ -484,6 +484,9 @@ namespace dalbelix.ui.building_info
 					_cardId = 0;
 					tabHeadquartersClick(tabs[9].gameObject);
 					break;
+				case 32:
+					hospitalWoundedWindow.ShowControl();
+					break;
 				}
 			}
 			else if (_activeTabNum == 3)
@@ -509,7 +512,8 @@ namespace dalbelix.ui.building_info
 		{
 			// Looks the building up again by id in the shared list, so the panel reflects current
 			// data rather than the instance passed to SetBuilding.
-			_cityBuilding = GameState.cityBuildingsList.Find((CityBuilding x) => x.Id == _cityBuilding.Id);
+			var listedBuilding = GameState.cityBuildingsList.Find((CityBuilding x) => x.Id == _cityBuilding.Id);
+			if (listedBuilding.ByteBuffer != null) _cityBuilding = listedBuilding;
 			buildingInfoWindow.UpdateControl();
 			// Only the windows that belong to this building kind are refreshed. Kinds 12 and 27
 			// open separate controls, so they refresh no window here.
