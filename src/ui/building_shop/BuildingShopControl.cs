@@ -375,9 +375,9 @@ namespace dalbelix.ui.building_shop
                     break;
             }
 
-            for (int i = -1; i < buildings.Count; i++)
+            buildings = buildings.Skip(skip).ToList();
+            for (int i = 0; i < 4 && buildings.Count > 0; i++)
             {
-                i++;
                 _currentGrid.GetChild(i).gameObject.SetActive(true);
                 BuildingBuyCard buildingControl = _currentGrid.GetChild(i).GetComponent<BuildingBuyCard>().SetUnit(buildings[0]);
 
@@ -468,6 +468,7 @@ namespace dalbelix.ui.building_shop
             // no card matched the type, and then nothing opens.
             yield return new WaitForFixedUpdate();
             if (selectedBuild != null) selectedBuild.OpenBuildingInfo();
+            else _selectedContent.SetActive(true);
             // Cleared so a later opening of the shop does not jump to the same building again.
             _buildingType = 0;
 

@@ -1,3 +1,4 @@
+using System.Text.RegularExpressions;
 using dalbelix.controllers;
 using Xunit;
 
@@ -30,6 +31,19 @@ namespace Game.Tests.Jobs
             Assert.True(game.ServerSaid("wrapper 50 "), game.Printed());
             Assert.Matches(@"wrapper 50 \(.*\): 2001 \| 301 \| \d+ \| \{""for_money"":true", game.Printed());
             Assert.True(GameFixture.RunUntil(() => GameController.CurrentCityMode == CityMode.Normal));
+        }
+
+        [Fact]
+        public void NextPageStartsWithTheTabsFifthBuilding()
+        {
+            game.Click("BuildingButton");
+            // the other buildings' tab holds five (warehouse to hospital); chosen again, it counts its pages
+            game.Click("Tab_3");
+            game.Click("Tab_1");
+            game.Click("Tab_3");
+            game.Click("ArrowNext");
+            Assert.True(GameFixture.RunUntil(() => Regex.Match(game.Screen(), @"List_3/BuildingBuyCard_instance\d+/NameLabel: label ""([^""]*)""").Groups[1].Value == "Hospital"), game.Screen());
+            game.Click("BuildingShopControl_instance1/ControlCloseButton");
         }
     }
 }
