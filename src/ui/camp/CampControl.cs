@@ -145,6 +145,7 @@ namespace dalbelix.ui.camp
             // duplicates.
             RemoveCards();
             //army
+            army = Defaults.Army;
             foreach (Army armyTmp in GameState.armysList)
             {
                 if (armyTmp.StationedCityId == CityId && armyTmp.MissionType == (int)Army.Mission.type.CAMP)
@@ -154,9 +155,10 @@ namespace dalbelix.ui.camp
             }
             
             // эта строка добавлена для устранения ошибки, когда сразу после разгрома лагеря пытается обновиться
-            if(army.Id < 0)
+            if(army.Id <= 0)
             {
                 HideControl();
+                return;
             }
 
             DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.Army, army.Id); 
