@@ -187,7 +187,7 @@ namespace dalbelix.ui.daily_quests
       bool needResetScroll = ResizeScrollView();
  
       // Проверяем является ли эта группа заданий неактуальной
-      if(GameState.userDailyQuestLastUpdatesList.Any(x => x.FType == category)) {
+      if(GameState.userDailyQuestLastUpdatesList.Any(x => ((x.FType == category) && (x.UserId == GameState.selfUserId)))) {
         int timeLeft = (int)(GameState.userDailyQuestLastUpdatesList.First(x => ((x.FType == category) && (x.UserId == GameState.selfUserId))).LastUpdate + 
             18000 - GameState.currentServerTime);
         if (timeLeft <= 0)
