@@ -75,7 +75,7 @@ namespace dalbelix.ui.departments
 			}
 			// Only one marker shows: max level wins over locked, and locked wins over under
 			// construction.
-			if (_room.Level >= _room.GetMaxLevel())
+			if (_roomInCity && _room.Level >= _room.GetMaxLevel())
 			{
 				KHAWUIHelper.SetSpriteBlocked(true, spriteCardImage.gameObject);
 				goLevelMaxImage.SetActive(true);

@@ -255,7 +255,7 @@ namespace dalbelix.ui.departments
                             // construction in progress, which comes before a busy production
                             // queue, which comes before restrictions, which comes before buy.
                             // Exactly one panel ends up active because all were hidden above.
-                            if (_selectedCard.Level == _selectedCard.GetMaxLevel())
+                            if (0 < _rooms[_selectedCard] && _selectedCard.Level == _selectedCard.GetMaxLevel())
                             {
                                 /// Установка max уровня для выбранной комнаты
                                 parentControl.GetComponent<BuildingInfoControl>().SetBlueBG();
