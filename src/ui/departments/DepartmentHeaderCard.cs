@@ -48,7 +48,7 @@ namespace dalbelix.ui.departments
 
 		public override void UpdateControl()
 		{
-			if (GameState.selfCity.roomBonusActive())
+			if (getCity().roomBonusActive())
 			{
 				KHAWUIHelper.SetButtonState(false, goActivateBonusButton);
 
