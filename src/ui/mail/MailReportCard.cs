@@ -296,7 +296,7 @@ namespace dalbelix.ui.mail
 
     /// <summary>
     /// The city name is used as a format string. {0} is replaced by a dark legion leader's name, or
-    /// by an empty string. A name containing stray braces makes string.Format throw.
+    /// by an empty string. A name whose braces do not form a valid format is shown as it is.
     /// </summary>
     protected override string getCityNameText(ManagedLabel mLabel)
     {
@@ -317,7 +317,14 @@ namespace dalbelix.ui.mail
           format1 = GameStateStatic.darkLegionLeadersDict[this._report.getAttackerInfo().UserId].GetName();
         format2 = this._report.getAttackerInfo().getCityName().translitString(0);
       }
-      return string.Format(format2, (object) format1);
+      try
+      {
+        return string.Format(format2, (object) format1);
+      }
+      catch (FormatException)
+      {
+        return format2;
+      }
     }
 
     private string getCityCoordsText(ManagedLabel mLabel)
