@@ -180,7 +180,7 @@ namespace dalbelix.ui.mail
             this._inviteClan = this.getClanById(this._inviteClanId);
             if (this._inviteClan.Id < 1)
             {
-              MyConn.GetData(DALBELIXDataSources.Clan, new int[] { this._clanId });
+              MyConn.GetData(DALBELIXDataSources.Clan, new int[] { this._inviteClanId });
               return;
             }
           }
