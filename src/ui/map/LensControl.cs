@@ -195,6 +195,8 @@ namespace dalbelix.ui.map
 		private void fillLens()
 		{
 			this.goMark.SetActive(true);
+			this.goButtons.SetActive(true);
+			this.goObjectInfo.SetActive(true);
 			// State 0 is the empty tile and has no name to show.
 			this.goObjectName.SetActive(this._tileInfo.state != 0);
 			switch (this._tileInfo.state)
