@@ -215,8 +215,9 @@ namespace dalbelix.ui.market {
 			// fills grid
 			if (allLots.Count > 0) {
 	            int i = 0;
-                int counter = allLots.Count;
-                for (i = 0; i < counter; i++) {
+                currentPage = Math.Max(1, Math.Min(currentPage, maxPage));
+                int counter = Math.Min(currentPage * pageSize, allLots.Count);
+                for (i = (currentPage - 1) * pageSize; i < counter; i++) {
 		            // Index i drives the alternating row stripes.
 		            MarketBuyRecordCard rCard = Controls.get<MarketBuyRecordCard>(goGrid).SetLot(allLots[i], i);
 		            rCard.ShowControl();

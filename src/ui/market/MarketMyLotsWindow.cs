@@ -113,8 +113,9 @@ public class MarketMyLotsWindow
             // No lots gives maxPage 0.
             maxPage = (int)Math.Ceiling((double)(data.Count / (float)pageSize));
 
-			int startCycle = 0;
-			int endCycle = data.Count;
+			currentPage = Math.Max(1, Math.Min(currentPage, maxPage));
+			int startCycle = (currentPage - 1) * pageSize;
+			int endCycle = Math.Min(currentPage * pageSize, data.Count);
 
 			for (int i = startCycle; i < endCycle; i++)
 			{			
