@@ -328,10 +328,11 @@ namespace dalbelix.ui.player_profile {
         }
       }
       // Slots 1 to 6 were just filled, so this count is always 6. The full-set result therefore
-      // rests only on every slot sharing one ComplectId.
+      // rests only on every slot sharing one ComplectId above 0.
       bool isFullSet = _dressedItems.Count == 6;
       if (isFullSet) {
         int complectId = _dressedItems.First().Value.ComplectId;
+        isFullSet = complectId > 0;
         foreach (HeroItemsStatic item in _dressedItems.Values) {
           if (item.ComplectId != complectId) {
             isFullSet = false;

@@ -501,11 +501,12 @@ namespace dalbelix.ui.player_profile {
                     HeroItemsStatic itemsStatic = GameStateStatic.heroItemsStaticsDict[heroUserItem.ItemId];
                     _dressedItems[itemsStatic.Slot] = itemsStatic;
                 }
-            // The set counts as full only if all six slot entries carry the same ComplectId. The
-            // first mismatch ends the check.
+            // The set counts as full only if all six slot entries carry the same ComplectId above
+            // 0. The first mismatch ends the check.
             bool fullSet = _dressedItems.Count == 6;
             if (fullSet) {
                 int complect = _dressedItems.First().Value.ComplectId;
+                fullSet = complect > 0;
                 foreach (HeroItemsStatic itemsStatic in _dressedItems.Values) {
                     if (itemsStatic.ComplectId != complect) {
                         fullSet = false;
