@@ -395,7 +395,6 @@ namespace dalbelix.ui.player_profile
                         break;
                     case 102:
                         HiringTimeTroopList.Sabotour.IncValue(item.amount, typeValue);
-                        HiringTimeTroopList.LightTech.IncValue(item.amount, typeValue);
                         break;
                     case 104:
                         HiringTimeTroopList.DefenceBuilding.IncValue(item.amount, typeValue);
@@ -506,7 +505,7 @@ namespace dalbelix.ui.player_profile
         private string getExpString()
         {
             var expNext = GameStateStatic.heroStaticsDict.ContainsKey(_level + 1) ? GameStateStatic.heroStaticsDict[_level + 1].Exp : GameStateStatic.heroStaticsDict.ContainsKey(_level) ? GameStateStatic.heroStaticsDict[_level].Exp : 0;
-            return GameState.selfHero.Exp +"/"+expNext;
+            return _currentHero.Exp +"/"+expNext;
         }
     }
 
