@@ -269,7 +269,7 @@ namespace dalbelix.ui.quests
 								}
 								if (jsonDictionary.ContainsKey("last_time"))
 								{
-                                    lastTime = (Int64)jsonDictionary["last_time"];
+                                    lastTime = Convert.ToInt64(jsonDictionary["last_time"]);
 								}
 								if (jsonDictionary.ContainsKey("rslt_res"))
 								{
