@@ -16,6 +16,7 @@ namespace dalbelix.ui.reports
 
 		private string _name;
 		private long  _count;
+		private long  _baseCount;
 		private bool  _showCount;
 		private List<Army> _armies;
 
@@ -32,6 +33,7 @@ namespace dalbelix.ui.reports
 		{
 			_name = name;
 			_count = count;
+			_baseCount = count;
 			_showCount = showCount;
 
 			// The total panel's visibility does not depend on showCount, which only chooses
@@ -53,11 +55,11 @@ namespace dalbelix.ui.reports
 
 		public override void UpdateControl()
 		{
-			// With showCount set, _armies must already be set by SetArmyMovingCard. Each run adds
-			// the matching bonus count to the current _count, which starts from the value given to
-			// SetCard.
+			// With showCount set, _armies must already be set by SetArmyMovingCard. Each run sets
+			// _count to the value given to SetCard plus the matching bonus count.
 			if(_showCount)
 			{
+				_count = _baseCount;
 				foreach(Army army in _armies)
 				{
 					_count += GameState.userBonusList.Where(x => x.UserId == army.UserId).Count();
