@@ -74,7 +74,7 @@ namespace dalbelix.ui.reports
             }
             else
             {
-                string description = GameStateStatic.bonusTypesDict[bonus.Key].GetDescription();
+                string description = GameStateStatic.bonusTypesDict.ContainsKey(bonus.Key) ? GameStateStatic.bonusTypesDict[bonus.Key].GetDescription() : string.Empty;
                 // The amount is inserted only into templates with {0}. If the template also
                 // contains "%", the value is a fraction, so 0.125 becomes "12.5". The format
                 // "0.###" keeps up to three decimals and drops trailing zeros, so 3.0 becomes "3".
