@@ -237,9 +237,8 @@ public class ScienceLevelCard : Control
 
 	public override void UpdateControl()
 	{
-		// Heights are reset to their base values on every update because SetLinkState scales from
-		// the sprite's current height. Without this reset, each repeated UpdateControl would stack
-		// another scale onto the last result. Only these vertical sprites need it, since
+		// Heights are reset to their base values on every update, so a connector keeps no height
+		// from an earlier update. Only these vertical sprites need it, since
 		// horizontal segments and node icons are always scaled by 1.
 		linkedGameObjects.LinkVerticalFrom1.GetComponent<UISprite>().height = linkVerticalSize;
 		linkedGameObjects.LinkVerticalFrom2.GetComponent<UISprite>().height = linkVerticalSize;
@@ -398,8 +397,8 @@ public class ScienceLevelCard : Control
 		return _scienceLevel.ToString() + " " + Localization.Get("LVL");
 	}
 	/// <summary>
-	/// Restyles one connector and rescales it from its current height, so the caller must first
-	/// restore the base height (UpdateControl does this for both sets of vertical sprites). Blocked
+	/// Restyles one connector and rescales it from its base height, so a connector set by several
+	/// links takes the size of the last one. Other sprites are scaled from their current height. Blocked
 	/// links get the "unknown" sprites and open links the "known" ones; isNode picks the circle
 	/// variant used for node icons.
 	/// </summary>
@@ -429,11 +428,12 @@ public class ScienceLevelCard : Control
 			}
 		}
 		int height = 0;
+		int baseHeight = GetBaseHeight(go, sprite.height);
 		if (isVertical)
 		{
-			// Additive mode: each unit of width adds one level spacing to the current height. On
+			// Additive mode: each unit of width adds one level spacing to the base height. On
 			// the 130 base with width 2, the sprite becomes 130 + 364 * 2 = 858.
-			height = Mathf.RoundToInt(sprite.height + widthBetweenLevels * width);
+			height = Mathf.RoundToInt(baseHeight + widthBetweenLevels * width);
 		}
 		else
 		{
@@ -441,9 +441,26 @@ public class ScienceLevelCard : Control
 			// and node icons get restyled without being resized. A node drop on its 326 base with
 			// width 2 becomes 652. A fractional width such as 3.5 on the 130 base gives 455 after
 			// rounding.
-			height = Mathf.RoundToInt(sprite.height * width);
+			height = Mathf.RoundToInt(baseHeight * width);
 		}
 		sprite.height = height;
+	}
+
+	private int GetBaseHeight(GameObject go, int currentHeight)
+	{
+		if (go == linkedGameObjects.LinkNodeVertical1 || go == linkedGameObjects.LinkNodeVertical2
+			|| go == linkedGameObjects.LinkNodeVertical3 || go == linkedGameObjects.LinkNodeVertical4
+			|| go == linkedGameObjects.LinkNodeVertical5)
+		{
+			return linkNodeVerticalSize;
+		}
+		if (go == linkedGameObjects.LinkVerticalFrom1 || go == linkedGameObjects.LinkVerticalFrom2
+			|| go == linkedGameObjects.LinkVerticalFrom3 || go == linkedGameObjects.LinkVerticalFrom4
+			|| go == linkedGameObjects.LinkVerticalFrom5)
+		{
+			return linkVerticalSize;
+		}
+		return currentHeight;
 	}
 
 
