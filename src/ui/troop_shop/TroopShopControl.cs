@@ -86,6 +86,7 @@ namespace dalbelix.ui.troop_shop
                             _selectedCard = current.getUnit();
                             // All bottom panels are hidden first; exactly one of them is turned on
                             // again by the branches below.
+                            var buyPanelWasActive = goBuyPanel.activeSelf;
                             goBuyPanel.SetActive(false);
                             goProcessPanel.SetActive(false);
                             goBlockedPanel.SetActive(false);
@@ -185,7 +186,7 @@ namespace dalbelix.ui.troop_shop
                                         // the buy panel was hidden. UpdateControl stores the
                                         // previous Id in oldCardId so reselecting the same card
                                         // after a data refresh keeps the player's chosen quantity.
-                                        if (oldCardId != _selectedCard.Id || !goBuyPanel.activeSelf)
+                                        if (oldCardId != _selectedCard.Id || !buyPanelWasActive)
                                         {
                                             // A requested count from SetUnit is applied only when
                                             // it fits the current maximum, and it is further
@@ -459,9 +460,9 @@ namespace dalbelix.ui.troop_shop
                     break;
             }
 
-            for (var i = -1; i < res.Count; i++)
+            res.RemoveRange(0, Math.Min(res.Count, (page - 1) * 4));
+            for (var i = 0; i < 4 && res.Count > 0; i++)
             {
-                i++;
                 _currentGrid.GetChild(i).gameObject.SetActive(true);
 
                 var ubc = _currentGrid.GetChild(i).GetComponent<UnitBuyCard>().SetUnit(res[0]);
@@ -598,12 +599,16 @@ namespace dalbelix.ui.troop_shop
         IEnumerator OpenInfo()
         {
             // The list is hidden before waiting one fixed update; if no card matched _unitId,
-            // selectedTroop stays null and nothing opens.
+            // selectedTroop stays null, nothing opens and the list is shown again.
             _selectedContent.SetActive(false);
             yield return new WaitForFixedUpdate();
             if (selectedTroop != null)
             {
                 selectedTroop.OpenTroopInfo();
+            }
+            else
+            {
+                _selectedContent.SetActive(true);
             }
 
             // Cleared so later grid fills do not select or open this unit again.

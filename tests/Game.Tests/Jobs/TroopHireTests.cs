@@ -27,5 +27,23 @@ namespace Game.Tests.Jobs
             Assert.Matches(@"wrapper 100 \(.*\): 3002 \| 1 \| 20 \| 2001\r?\n", game.Printed());
             game.Click("TroopShopControl_instance1/ControlCloseButton");
         }
+
+        [Fact]
+        public void ChosenQuantityStaysWhenTheCityComesAgain()
+        {
+            game.Click("ArmyButton");
+            game.Click("ArmyHireButton");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("UnitBuyCard_instance1/NameLabel: label \"Spearman\"")), game.Screen());
+            game.Click("UnitBuyCard_instance3/BackgroundSelected");
+            game.Click("UnitBuyCard_instance1/BackgroundSelected");
+            // half of the barracks' 20: floor(19 * 0.5) + 1
+            game.Do("slide Slider 0.5");
+            Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("BuyPanel/UnitCountLabel: label \"10\"")), game.Screen());
+            // the city's row again from the server refreshes the screen, not the player's choice
+            dalbelix.communication.MyConn.GetData(dalbelix.data.DALBELIXDataSources.City, dalbelix.data.GameState.selfCityId);
+            game.Run(2);
+            Assert.Contains("BuyPanel/UnitCountLabel: label \"10\"", game.Screen());
+            game.Click("TroopShopControl_instance1/ControlCloseButton");
+        }
     }
 }
