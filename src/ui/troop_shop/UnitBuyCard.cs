@@ -236,6 +236,7 @@ namespace dalbelix.ui.troop_shop
 			currentLevel = 0;
 
 			TroopUpgrade attackUpgrade = Defaults.TroopUpgrade;
+			int attackLevel = 0;
 
 			Research attackResearch = ResearchHelper.GetUnitUpgradeResearch(_unit.Id, 1);
 			// Id < 1 means none of this kind is researched: the label stays empty and the level
@@ -256,7 +257,8 @@ namespace dalbelix.ui.troop_shop
 
 				attack = attackUpgrade.UpgradeLevel.ToString() + " (+" + DALBELIXHelper.PercentsAsString(attackUpgrade.GetCurrentUpgradeBonus()) + ")";
 
-				currentLevel += attackUpgrade.UpgradeLevel;
+				attackLevel = attackUpgrade.UpgradeLevel;
+				currentLevel += attackLevel;
 
 				// Moves to the next step so the restriction check below tests what that step
 				// needs.
@@ -268,6 +270,7 @@ namespace dalbelix.ui.troop_shop
 			}
 
 			TroopUpgrade defenceUpgrade = Defaults.TroopUpgrade;
+			int defenceLevel = 0;
 
 			Research defenceResearch = ResearchHelper.GetUnitUpgradeResearch(_unit.Id, 2);
 			if (defenceResearch.Id < 1)
@@ -286,7 +289,8 @@ namespace dalbelix.ui.troop_shop
 
 				defence = defenceUpgrade.UpgradeLevel.ToString() + " (+" + DALBELIXHelper.PercentsAsString(defenceUpgrade.GetCurrentUpgradeBonus()) + ")";
 
-				currentLevel += defenceUpgrade.UpgradeLevel;
+				defenceLevel = defenceUpgrade.UpgradeLevel;
+				currentLevel += defenceLevel;
 
 				if (!defenceResearch.GetUpgrade().IsLastUpgrade())
 				{
@@ -339,8 +343,9 @@ namespace dalbelix.ui.troop_shop
 					}
 				}
 
-				// The lower of the two max levels, compared with the summed currentLevel.
-				int maxUpgradeLevel = Math.Min(attackUpgrade.GetMaxUpgradeLevel(), defenceUpgrade.GetMaxUpgradeLevel());
+				// Max only when every existing upgrade kind has reached its own max level.
+				bool isMaxLevel = (attackUpgrade.Id < 1 || attackLevel >= attackUpgrade.GetMaxUpgradeLevel())
+					&& (defenceUpgrade.Id < 1 || defenceLevel >= defenceUpgrade.GetMaxUpgradeLevel());
 
 				// Restrictions take precedence: a blocked card never shows the max mark, and its
 				// image is not greyed, only overlaid.
@@ -350,7 +355,7 @@ namespace dalbelix.ui.troop_shop
 
 					this.goBlockImage.SetActive(true);
 				}
-				else if (currentLevel >= maxUpgradeLevel)
+				else if (isMaxLevel)
 				{
 					dalbelix.components.KHAWUIHelper.SetSpriteBlocked(true, spriteCardImage.gameObject);
 

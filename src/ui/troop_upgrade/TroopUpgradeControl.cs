@@ -172,6 +172,8 @@ namespace dalbelix.ui.troop_upgrade
 					// Sum of current attack and defence levels; a side with no current research
 					// adds nothing.
 					int testLevel = 0;
+					int attackLevel = 0;
+					int defenceLevel = 0;
 					Research upgrAtk = ResearchHelper.GetUnitUpgradeResearch(_selectedCard.Id, 1);
 					if (upgrAtk.Id < 1)
 					{
@@ -190,7 +192,8 @@ namespace dalbelix.ui.troop_upgrade
 					else
 					{
 						upgradeAtk = upgrAtk.GetUpgrade();
-						testLevel += upgradeAtk.UpgradeLevel;
+						attackLevel = upgradeAtk.UpgradeLevel;
+						testLevel += attackLevel;
 						// The text is the level followed by the current bonus in parentheses.
 						attackLevelInfo = upgradeAtk.UpgradeLevel + " (+" + DALBELIXHelper.PercentsAsString(upgradeAtk.GetCurrentUpgradeBonus()) + ")";
 						goAttackUpgradePanel.SetActive(true);
@@ -222,7 +225,8 @@ namespace dalbelix.ui.troop_upgrade
 					else
 					{
 						upgradeDef = upgrDef.GetUpgrade();
-						testLevel += upgradeDef.UpgradeLevel;
+						defenceLevel = upgradeDef.UpgradeLevel;
+						testLevel += defenceLevel;
 						goDefenceUpgradePanel.SetActive(true);
 						defenctLevelInfo = upgradeDef.UpgradeLevel + " (+" + DALBELIXHelper.PercentsAsString(upgradeDef.GetCurrentUpgradeBonus()) + ")";
 						
@@ -258,11 +262,9 @@ namespace dalbelix.ui.troop_upgrade
 						}
 					}
 					
-					// testLevel is the sum of the current attack and defence levels, while
-					// maxLevel is the smaller of the two maximums. For example, attack 3 and
-					// defence 2 give testLevel 5, and if either maximum is 5 the max-level panel
-					// is shown.
-					var maxLevel = Math.Min(upgradeAtk.GetMaxUpgradeLevel(), upgradeDef.GetMaxUpgradeLevel());     // текущий максимальный уровень прокачки
+					// Max only when every existing upgrade kind has reached its own max level.
+					var isMaxLevel = (upgradeAtk.Id < 1 || attackLevel >= upgradeAtk.GetMaxUpgradeLevel())
+						&& (upgradeDef.Id < 1 || defenceLevel >= upgradeDef.GetMaxUpgradeLevel());
 
 					Boolean HaveRestrictions = lisResTmp != null && lisResTmp.Count > 0;
 
@@ -297,7 +299,7 @@ namespace dalbelix.ui.troop_upgrade
 						
 						goBuildWarAcademyPanel.SetActive(true);
 					}
-					else if (testLevel >= maxLevel)																			         // если достигнут максимальный уровень прокачки
+					else if (isMaxLevel)																			         // если достигнут максимальный уровень прокачки
 					{
 						goBlueBG.SetActive(true);
 						goRedBG.SetActive(false);
