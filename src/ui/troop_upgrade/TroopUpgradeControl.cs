@@ -26,8 +26,8 @@ namespace dalbelix.ui.troop_upgrade
 		private UnitDetailsWindow UnitDetail;
 		
 		// ссылки на параметры модернизирумой единицы юнита
-		private TroopUpgrade upgradeAtk;
-		private TroopUpgrade upgradeDef;
+		private TroopUpgrade upgradeAtk = Defaults.TroopUpgrade;
+		private TroopUpgrade upgradeDef = Defaults.TroopUpgrade;
 		
 		// уровень текущей прокачки атаки в виде строки
 		private string attackLevelInfo;
