@@ -192,6 +192,10 @@ namespace dalbelix.ui.viewport
 		private void clearGrid()
 		{
 			UIGrid grid = this._uiGrid;
+			if (grid == null)
+			{
+				return;
+			}
 			// hideInactive is off while walking the children so GetChildList also returns hidden
 			// cards. It is turned back on before clear.
 			grid.hideInactive = false;
