@@ -171,7 +171,8 @@ namespace dalbelix.ui.vip
                 goBonusGrid.GetComponent<UIGrid>().GetChild(i).gameObject.SetActive(false);
             }
 
-            (goBonusGrid.GetComponent<UIGrid>().GetChild(0).GetComponent<VipLevelCard>()).MakeTableLines(numberOfBonuses, true);
+            if (goBonusGrid.GetComponent<UIGrid>().GetChildList().Count > 0)
+                (goBonusGrid.GetComponent<UIGrid>().GetChild(0).GetComponent<VipLevelCard>()).MakeTableLines(numberOfBonuses, true);
 
             // The off/on toggle and ResetPosition come after Reposition, so the scroll view resets
             // against the new layout.
