@@ -175,6 +175,7 @@ namespace dalbelix.ui.alliance {
             if (GameState.selfClanId < 1)
             {
                 HideControl();
+                return;
             }
             // These filters must stay identical to the ones in ShowControl, or a tab shows
             // different rows after a refresh than on first open.
@@ -457,6 +458,7 @@ namespace dalbelix.ui.alliance {
 		}
 
 		override protected bool arrowPreviousClick(GameObject go) {
+			if (!_currentPage.ContainsKey(_currentTab)) _currentPage[_currentTab] = 1;
 			if (_currentPage[_currentTab] > 1) {
 				SetPage(_currentTab, _currentPage[_currentTab]-1);
 				return true;
@@ -465,6 +467,7 @@ namespace dalbelix.ui.alliance {
 		}
 
 		override protected bool arrowNextClick(GameObject go) {
+			if (!_currentPage.ContainsKey(_currentTab)) _currentPage[_currentTab] = 1;
 			if (_currentPage[_currentTab] < _maxPages) {
 				SetPage(_currentTab, _currentPage[_currentTab]+1);
 				return true;
@@ -473,6 +476,7 @@ namespace dalbelix.ui.alliance {
 		}
 
 		override protected bool arrowBeginClick(GameObject go) {
+			if (!_currentPage.ContainsKey(_currentTab)) _currentPage[_currentTab] = 1;
 			if (_currentPage[_currentTab] != 1) {
 				SetPage(_currentTab, 1);
 				return true;
@@ -481,6 +485,7 @@ namespace dalbelix.ui.alliance {
 		}
 
 		override protected bool arrowEndClick(GameObject go) {
+			if (!_currentPage.ContainsKey(_currentTab)) _currentPage[_currentTab] = 1;
 			if (_currentPage[_currentTab] != _maxPages) {
 				SetPage(_currentTab, _maxPages);
 				return true;
