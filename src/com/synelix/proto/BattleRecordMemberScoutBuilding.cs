@@ -146,15 +146,15 @@ namespace com.synelix.proto
         {
             while (true)
             {
-                int num = stream.ReadByte();
-                if (num == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 {
                     break;
                 }
                 // Keys are (field << 3) | wire type: 8, 16, 24 and 32 are fields 1 to 4 as
                 // varints. Fields numbered 16 and above need multi-byte keys and never match these
                 // cases, so they reach ReadKey.
-                switch (num)
+                switch (keyByte)
                 {
                     case 8:
                         // A negative int is sent as a 10-byte varint of its sign-extended value,
@@ -172,7 +172,7 @@ namespace com.synelix.proto
                         instance.BuildingLevel = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
                         continue;
                 }
-                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                 uint field = key.Field;
                 // Field number 0 never occurs in valid data, so it marks a corrupt or misaligned
                 // stream.
@@ -190,16 +190,16 @@ namespace com.synelix.proto
         {
             // The end offset is the length prefix plus the current position. For example, length 8
             // read at position 20 stops at 28. This needs a stream that reports Position.
-            long num = (long)((ulong)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream));
-            num += stream.Position;
-            while (stream.Position < num)
+            long limit = (long)((ulong)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream));
+            limit += stream.Position;
+            while (stream.Position < limit)
             {
-                int num2 = stream.ReadByte();
-                if (num2 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 {
                     throw new EndOfStreamException();
                 }
-                switch (num2)
+                switch (keyByte)
                 {
                     case 8:
                         instance.Id = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
@@ -214,7 +214,7 @@ namespace com.synelix.proto
                         instance.BuildingLevel = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
                         continue;
                 }
-                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num2, stream);
+                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                 uint field = key.Field;
                 if (field == 0u)
                 {
@@ -224,7 +224,7 @@ namespace com.synelix.proto
             }
             // A value that crossed the declared end leaves Position past it, and that case is
             // rejected instead of being accepted.
-            if (stream.Position != num)
+            if (stream.Position != limit)
             {
                 throw new global::System.InvalidOperationException("Read past max limit");
             }
@@ -236,15 +236,15 @@ namespace com.synelix.proto
         /// </summary>
         public static BattleRecordMemberScoutBuilding DeserializeLength(Stream stream, int length, BattleRecordMemberScoutBuilding instance)
         {
-            long num = stream.Position + (long)length;
-            while (stream.Position < num)
+            long limit = stream.Position + (long)length;
+            while (stream.Position < limit)
             {
-                int num2 = stream.ReadByte();
-                if (num2 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 {
                     throw new EndOfStreamException();
                 }
-                switch (num2)
+                switch (keyByte)
                 {
                     case 8:
                         instance.Id = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
@@ -259,7 +259,7 @@ namespace com.synelix.proto
                         instance.BuildingLevel = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
                         continue;
                 }
-                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num2, stream);
+                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                 uint field = key.Field;
                 if (field == 0u)
                 {
@@ -267,7 +267,7 @@ namespace com.synelix.proto
                 }
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
             }
-            if (stream.Position != num)
+            if (stream.Position != limit)
             {
                 throw new global::System.InvalidOperationException("Read past max limit");
             }

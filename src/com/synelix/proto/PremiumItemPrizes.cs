@@ -120,14 +120,14 @@ namespace com.synelix.proto
         {
             while (true)
             {
-                int num = stream.ReadByte();
-                if (num == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 {
                     break;
                 }
                 // Key 8 is field 1 as a varint and key 16 is field 2 as a varint. Any other key
                 // goes through ReadKey.
-                switch (num)
+                switch (keyByte)
                 {
                     case 8:
                         instance.Id = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
@@ -138,7 +138,7 @@ namespace com.synelix.proto
                         instance.Count = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
                         continue;
                 }
-                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                 uint field = key.Field;
                 // Field number 0 is never valid, so the stream is treated as corrupt.
                 if (field == 0u)
@@ -155,16 +155,16 @@ namespace com.synelix.proto
         {
             // The end offset is the length prefix plus the current position, which requires a
             // stream with Position.
-            long num = (long)((ulong)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream));
-            num += stream.Position;
-            while (stream.Position < num)
+            long limit = (long)((ulong)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream));
+            limit += stream.Position;
+            while (stream.Position < limit)
             {
-                int num2 = stream.ReadByte();
-                if (num2 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 {
                     throw new EndOfStreamException();
                 }
-                switch (num2)
+                switch (keyByte)
                 {
                     case 8:
                         instance.Id = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
@@ -173,7 +173,7 @@ namespace com.synelix.proto
                         instance.Count = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
                         continue;
                 }
-                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num2, stream);
+                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                 uint field = key.Field;
                 if (field == 0u)
                 {
@@ -182,7 +182,7 @@ namespace com.synelix.proto
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
             }
             // A field that overran the declared length is rejected here.
-            if (stream.Position != num)
+            if (stream.Position != limit)
             {
                 throw new global::System.InvalidOperationException("Read past max limit");
             }
@@ -190,15 +190,15 @@ namespace com.synelix.proto
         }
         public static PremiumItemPrizes DeserializeLength(Stream stream, int length, PremiumItemPrizes instance)
         {
-            long num = stream.Position + (long)length;
-            while (stream.Position < num)
+            long limit = stream.Position + (long)length;
+            while (stream.Position < limit)
             {
-                int num2 = stream.ReadByte();
-                if (num2 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 {
                     throw new EndOfStreamException();
                 }
-                switch (num2)
+                switch (keyByte)
                 {
                     case 8:
                         instance.Id = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
@@ -207,7 +207,7 @@ namespace com.synelix.proto
                         instance.Count = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
                         continue;
                 }
-                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num2, stream);
+                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                 uint field = key.Field;
                 if (field == 0u)
                 {
@@ -215,7 +215,7 @@ namespace com.synelix.proto
                 }
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
             }
-            if (stream.Position != num)
+            if (stream.Position != limit)
             {
                 throw new global::System.InvalidOperationException("Read past max limit");
             }

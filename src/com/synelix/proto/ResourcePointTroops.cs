@@ -110,14 +110,14 @@ namespace com.synelix.proto
         {
             while (true)
             {
-                int num = stream.ReadByte();
-                if (num == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 {
                     break;
                 }
                 // A single-byte key is (field << 3) | wire type. Here 8 is field 1 as a varint and
                 // 16 is field 2 as a varint. Every other key falls through to ReadKey.
-                switch (num)
+                switch (keyByte)
                 {
                     case 8:
                         // A negative int is written as a 10-byte varint of its sign-extended
@@ -130,7 +130,7 @@ namespace com.synelix.proto
                         instance.TroopCount = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
                         continue;
                 }
-                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num, stream);
+                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                 uint field = key.Field;
                 // Field number 0 never occurs in a valid message, so it means the input is corrupt
                 // or misaligned.
@@ -148,16 +148,16 @@ namespace com.synelix.proto
         {
             // The end offset is the varint length plus the current position. For example, length 4
             // read at position 10 stops at 14. The stream must report Position.
-            long num = (long)((ulong)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream));
-            num += stream.Position;
-            while (stream.Position < num)
+            long limit = (long)((ulong)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream));
+            limit += stream.Position;
+            while (stream.Position < limit)
             {
-                int num2 = stream.ReadByte();
-                if (num2 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 {
                     throw new EndOfStreamException();
                 }
-                switch (num2)
+                switch (keyByte)
                 {
                     case 8:
                         instance.TroopId = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
@@ -166,7 +166,7 @@ namespace com.synelix.proto
                         instance.TroopCount = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
                         continue;
                 }
-                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num2, stream);
+                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                 uint field = key.Field;
                 if (field == 0u)
                 {
@@ -176,7 +176,7 @@ namespace com.synelix.proto
             }
             // A value that ran over the declared end leaves Position beyond it, and that case is
             // rejected.
-            if (stream.Position != num)
+            if (stream.Position != limit)
             {
                 throw new global::System.InvalidOperationException("Read past max limit");
             }
@@ -188,15 +188,15 @@ namespace com.synelix.proto
         /// </summary>
         public static ResourcePointTroops DeserializeLength(Stream stream, int length, ResourcePointTroops instance)
         {
-            long num = stream.Position + (long)length;
-            while (stream.Position < num)
+            long limit = stream.Position + (long)length;
+            while (stream.Position < limit)
             {
-                int num2 = stream.ReadByte();
-                if (num2 == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 {
                     throw new EndOfStreamException();
                 }
-                switch (num2)
+                switch (keyByte)
                 {
                     case 8:
                         instance.TroopId = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
@@ -205,7 +205,7 @@ namespace com.synelix.proto
                         instance.TroopCount = (int)(global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream));
                         continue;
                 }
-                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)num2, stream);
+                global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                 uint field = key.Field;
                 if (field == 0u)
                 {
@@ -213,7 +213,7 @@ namespace com.synelix.proto
                 }
                 global::SilentOrbit.ProtocolBuffers.ProtocolParser.SkipKey(stream, key);
             }
-            if (stream.Position != num)
+            if (stream.Position != limit)
             {
                 throw new global::System.InvalidOperationException("Read past max limit");
             }

@@ -362,11 +362,11 @@ namespace com.synelix.proto
 			// Reads until the stream ends, so all of the remaining data is taken as one record. A
 			// record followed by other data needs the length-delimited form.
 			while (true) {
-				int num = stream.ReadByte();
-				if (num == -1) {
+				int keyByte = stream.ReadByte();
+				if (keyByte == -1) {
 				break;
 				}
-				switch (num) {
+				switch (keyByte) {
 					// Key bytes are (field number << 3) | wire type. With wire type 0 (varint), 8
 					// is field 1 (wood) and 56 is field 7 (gold). If a field appears twice, the
 					// last value wins. A field missing from the data keeps whatever the passed
@@ -413,7 +413,7 @@ namespace com.synelix.proto
 				// Any other key is decoded in full and its value skipped. This covers multi-byte
 				// keys for field numbers above 15 and other wire types, so unknown fields do not
 				// stop parsing.
-				Key key = ProtocolParser.ReadKey((byte)num, stream);
+				Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 				uint field = key.Field;
 				// Field 0 is not valid in protocol buffers and means the reader has lost its place
 				// in the data.
@@ -435,16 +435,16 @@ namespace com.synelix.proto
 		{
 			// The varint prefix gives the byte count of the record body. The end offset is
 			// measured from the current Position, so the stream has to report Position.
-			long num = (long)ProtocolParser.ReadUInt32(stream);
-			num += stream.Position;
-			while (stream.Position < num) {
-				int num2 = stream.ReadByte();
-				if (num2 == -1) {
+			long limit = (long)ProtocolParser.ReadUInt32(stream);
+			limit += stream.Position;
+			while (stream.Position < limit) {
+				int keyByte = stream.ReadByte();
+				if (keyByte == -1) {
 					// Running out of data before the promised length throws here, unlike the
 					// unbounded Deserialize, which simply stops.
 					throw new EndOfStreamException();
 				}
-				switch (num2) {
+				switch (keyByte) {
 					case 8:
 					{
 						instance.Wood = (int)ProtocolParser.ReadUInt64(stream);
@@ -481,7 +481,7 @@ namespace com.synelix.proto
 						continue;
 					}
 				}
-				Key key = ProtocolParser.ReadKey((byte)num2, stream);
+				Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 				uint field = key.Field;
 				if (field == 0U) {
 					throw new System.Exception("Invalid field id: 0, something went wrong in the stream");
@@ -490,7 +490,7 @@ namespace com.synelix.proto
 			}
 			// A value that straddles the end offset leaves Position past it, and that is rejected
 			// rather than taking bytes that belong to whatever follows.
-			if (stream.Position != num) {
+			if (stream.Position != limit) {
 				throw new System.InvalidOperationException("Read past max limit");
 			}
 			return instance;
@@ -507,13 +507,13 @@ namespace com.synelix.proto
 		{
 			// Same as the length-delimited form, but the caller supplies the body length instead
 			// of it being read as a prefix from the stream.
-			long num = stream.Position + (long)length;
-			while (stream.Position < num) {
-				int num2 = stream.ReadByte();
-				if (num2 == -1) {
+			long limit = stream.Position + (long)length;
+			while (stream.Position < limit) {
+				int keyByte = stream.ReadByte();
+				if (keyByte == -1) {
 					throw new EndOfStreamException();
 				}
-				switch (num2) {
+				switch (keyByte) {
 					case 8:
 					{
 						instance.Wood = (int)ProtocolParser.ReadUInt64(stream);
@@ -550,14 +550,14 @@ namespace com.synelix.proto
 						continue;
 					}
 				}
-				Key key = ProtocolParser.ReadKey((byte)num2, stream);
+				Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 				uint field = key.Field;
 				if (field == 0U) {
 					throw new System.Exception("Invalid field id: 0, something went wrong in the stream");
 				}
 				ProtocolParser.SkipKey(stream, key);
 			}
-			if (stream.Position != num) {
+			if (stream.Position != limit) {
 				throw new System.InvalidOperationException("Read past max limit");
 			}
 			return instance;
