@@ -407,10 +407,10 @@ namespace dalbelix.integration
 		{
 			while (true)
 			{
-				int n = stream.ReadByte();
-				if (n == -1)
+				int keyByte = stream.ReadByte();
+				if (keyByte == -1)
 					break;
-				switch (n)
+				switch (keyByte)
 				{
 					// Single-byte keys are matched on the raw byte: key = (field << 3) | wire
 					// type. For example, 10 = (1 << 3) | 2 is field 1, length-delimited. 18 and 26
@@ -435,9 +435,9 @@ namespace dalbelix.integration
 						continue;
 					default:
 						// Fields 20 to 25 have keys of 160 or more, which take two varint bytes.
-						// ReadKey combines the first byte, already consumed as n, with the bytes
+						// ReadKey combines the first byte, already consumed as keyByte, with the bytes
 						// that follow.
-						Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)n, stream);
+						Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
 						switch(key.Field)
 						{
 							// Field number 0 is never valid in protobuf, so it means the reader
@@ -509,8 +509,8 @@ namespace dalbelix.integration
 			long limit = stream.Position + length;
 			while (stream.Position < limit)
 			{
-				int n = stream.ReadByte();
-				switch (n)
+				int keyByte = stream.ReadByte();
+				switch (keyByte)
 				{
 					// Inside a declared length, running out of data means the input is truncated.
 					// This differs from Deserialize, where end of stream is the normal stop.
@@ -535,7 +535,7 @@ namespace dalbelix.integration
 							TwitterSendData.DeserializeLengthDelimited(stream, instance.SendTwitter);
 						continue;
 					default:
-						Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)n, stream);
+						Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
 						switch(key.Field)
 						{
 							case 0:

@@ -201,14 +201,14 @@ namespace com.synelix.proto
 		{
 			while (true)
 			{
-				int kn = stream.ReadByte();
-				if(kn == -1){ break; }
-				switch(kn)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1){ break; }
+				switch(keyByte)
 				{
 					// Covers unknown fields, keys longer than one byte and known fields sent with
 					// another wire type, which are all skipped. Field 0 is invalid.
 					default:
-						Key key = ProtocolParser.ReadKey((byte)kn, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						if(key.Field == 0)
 							throw new System.Exception("Invalid field id: 0, something went wrong in the stream");
 						ProtocolParser.SkipKey(stream, key);
@@ -268,13 +268,13 @@ namespace com.synelix.proto
 					else
 						throw new System.InvalidOperationException("Read past max limit");
 				}
-				int kn = stream.ReadByte();
-				if(kn == -1)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1)
 					throw new System.IO.EndOfStreamException();
-				switch(kn)
+				switch(keyByte)
 				{
 					default:
-						Key key = ProtocolParser.ReadKey((byte)kn, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						if(key.Field == 0)
 							throw new System.Exception("Invalid field id: 0, something went wrong in the stream");
 						ProtocolParser.SkipKey(stream, key);
@@ -327,13 +327,13 @@ namespace com.synelix.proto
 					else
 						throw new System.InvalidOperationException("Read past max limit");
 				}
-				int kn = stream.ReadByte();
-				if(kn == -1)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1)
 					throw new System.IO.EndOfStreamException();
-				switch(kn)
+				switch(keyByte)
 				{
 					default:
-						Key key = ProtocolParser.ReadKey((byte)kn, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						if(key.Field == 0)
 							throw new System.Exception("Invalid field id: 0, something went wrong in the stream");
 						ProtocolParser.SkipKey(stream, key);

@@ -1426,15 +1426,15 @@ namespace com.synelix.proto
             // caller's stream. ReadSingle consumes exactly four bytes and treats them as
             // little-endian, which matches fixed32.
             BinaryReader br = new BinaryReader(stream);
-            int b;
+            int keyByte;
             while (true)
             {
                 // Running out of bytes is the normal way this loop ends. Every remaining byte of
                 // the stream is taken as part of this record. When a record is embedded in a
                 // larger stream, use DeserializeLengthDelimited or DeserializeLength so the read
                 // stops at its boundary.
-                b = stream.ReadByte();
-                if (b == -1)
+                keyByte = stream.ReadByte();
+                if (keyByte == -1)
                 break;
 
                 // This first switch matches the raw key byte for fields 1 to 15, where the key
@@ -1443,7 +1443,7 @@ namespace com.synelix.proto
                 // is below 128, so the first byte of a multi-byte key never lands here. A field
                 // from 1 to 15 that arrives with some other wire type also misses these cases and
                 // falls through to ReadKey, where the default branch skips it.
-                switch (b)
+                switch (keyByte)
                 {
                     case 8:
                     
@@ -1539,7 +1539,7 @@ namespace com.synelix.proto
                 // ReadKey is handed the byte already taken from the stream and reads any further
                 // key bytes itself. Do not read the byte again before this call, or the key will
                 // be misaligned.
-                var key = ProtocolParser.ReadKey((byte)b, stream);
+                var key = ProtocolParser.ReadKey((byte)keyByte, stream);
                 // This switch is on the decoded field number, not the raw byte. Case 18 here is
                 // field 18 (RealPopulation), which is unrelated to raw byte 18 (field 2, Name) in
                 // the switch above. The same holds for 24 and 32.
@@ -1721,14 +1721,14 @@ namespace com.synelix.proto
                     else
                         throw new InvalidOperationException("Read past max limit");
                 }
-				int b = stream.ReadByte();
+				int keyByte = stream.ReadByte();
 				// Inside a length-delimited record, the end of the stream before the limit is an
 				// error. This differs from Deserialize(Stream, CityRecord), where the end of the
 				// stream is the normal finish.
-				if(b == -1)
+				if(keyByte == -1)
 					throw new global::System.IO.EndOfStreamException();
 
-                switch (b)
+                switch (keyByte)
                 {
                     case 8:
                     
@@ -1806,7 +1806,7 @@ namespace com.synelix.proto
                         continue;
                 }
                 
-                var key = ProtocolParser.ReadKey((byte)b, stream);
+                var key = ProtocolParser.ReadKey((byte)keyByte, stream);
                 switch (key.Field)
                 {
                     case 0:
@@ -1972,11 +1972,11 @@ namespace com.synelix.proto
                     else
                         throw new InvalidOperationException("Read past max limit");
                 }
-				int b = stream.ReadByte();
-				if(b == -1)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1)
 					throw new global::System.IO.EndOfStreamException();
 
-                switch (b)
+                switch (keyByte)
                 {
                     case 8:
                     
@@ -2054,7 +2054,7 @@ namespace com.synelix.proto
                         continue;
                 }
                 
-                var key = ProtocolParser.ReadKey((byte)b, stream);
+                var key = ProtocolParser.ReadKey((byte)keyByte, stream);
                 switch (key.Field)
                 {
                     case 0:

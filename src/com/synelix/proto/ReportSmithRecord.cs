@@ -137,13 +137,13 @@ namespace com.synelix.proto
 			BinaryReader br = new BinaryReader(stream);
 			while (true)
 			{
-				int kn = stream.ReadByte();
-				if(kn == -1){ break; }
-				switch(kn)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1){ break; }
+				switch(keyByte)
 				{
 					// Unknown or multi-byte keys are skipped, and field 0 is rejected.
 					default:
-						Key key = ProtocolParser.ReadKey((byte)kn, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						if(key.Field == 0)
 							throw new System.Exception("Invalid field id: 0, something went wrong in the stream");
 						ProtocolParser.SkipKey(stream, key);
@@ -188,13 +188,13 @@ namespace com.synelix.proto
 					else
 						throw new System.InvalidOperationException("Read past max limit");
 				}
-				int kn = stream.ReadByte();
-				if(kn == -1)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1)
 					throw new System.IO.EndOfStreamException();
-				switch(kn)
+				switch(keyByte)
 				{
 					default:
-						Key key = ProtocolParser.ReadKey((byte)kn, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						if(key.Field == 0)
 							throw new System.Exception("Invalid field id: 0, something went wrong in the stream");
 						ProtocolParser.SkipKey(stream, key);
@@ -230,13 +230,13 @@ namespace com.synelix.proto
 					else
 						throw new System.InvalidOperationException("Read past max limit");
 				}
-				int kn = stream.ReadByte();
-				if(kn == -1)
+				int keyByte = stream.ReadByte();
+				if(keyByte == -1)
 					throw new System.IO.EndOfStreamException();
-				switch(kn)
+				switch(keyByte)
 				{
 					default:
-						Key key = ProtocolParser.ReadKey((byte)kn, stream);
+						Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
 						if(key.Field == 0)
 							throw new System.Exception("Invalid field id: 0, something went wrong in the stream");
 						ProtocolParser.SkipKey(stream, key);

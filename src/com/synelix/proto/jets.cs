@@ -425,10 +425,10 @@ namespace com.synelix.proto
                 // Keys for fields 1 to 15 fit in one byte (field << 3 | wire type), so the first
                 // byte is matched directly. Here -1 means the stream ended, which is the normal
                 // end of the message.
-                int field = stream.ReadByte();
-                if (field == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     break;
-                switch (field)
+                switch (keyByte)
                 {
                     // 8 is field 1 with wire type 0 (varint): 1 << 3 | 0.
                     case 8:
@@ -476,7 +476,7 @@ namespace com.synelix.proto
                     default:
                         // For any other first byte, ReadKey decodes the full key, which spans
                         // several bytes for field numbers above 15, together with its wire type.
-                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)field, stream);
+                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                         switch (key.Field)
                         {
                             // Field number 0 is never valid in protobuf, so a key decoding to it
@@ -525,8 +525,8 @@ namespace com.synelix.proto
                         break;
                     throw new global::System.InvalidOperationException("Read past max limit");
                 }
-                int field = stream.ReadByte();
-                switch (field)
+                int keyByte = stream.ReadByte();
+                switch (keyByte)
                 {
                     // A stream that ends before the limit is an error here, unlike in the plain
                     // Deserialize.
@@ -566,7 +566,7 @@ namespace com.synelix.proto
                         instance._hasBonusesScience = true;
                         continue;
                     default:
-                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)field, stream);
+                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                         switch (key.Field)
                         {
                             case 0:
@@ -603,8 +603,8 @@ namespace com.synelix.proto
                         break;
                     throw new global::System.InvalidOperationException("Read past max limit");
                 }
-                int field = stream.ReadByte();
-                switch (field)
+                int keyByte = stream.ReadByte();
+                switch (keyByte)
                 {
                     case -1:
                         throw new global::System.IO.EndOfStreamException();
@@ -642,7 +642,7 @@ namespace com.synelix.proto
                         instance._hasBonusesScience = true;
                         continue;
                     default:
-                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)field, stream);
+                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                         switch (key.Field)
                         {
                             case 0:
@@ -1119,10 +1119,10 @@ namespace com.synelix.proto
         {
             while (true)
             {
-                int field = stream.ReadByte();
-                if (field == -1)
+                int keyByte = stream.ReadByte();
+                if (keyByte == -1)
                     break;
-                switch (field)
+                switch (keyByte)
                 {
                     // The schema type is int32, but the value is read as a 64-bit varint and
                     // truncated to 32 bits. Negative values that other int32 writers encode in 10
@@ -1134,7 +1134,7 @@ namespace com.synelix.proto
                         instance.Count = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
                         continue;
                     default:
-                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)field, stream);
+                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                         switch (key.Field)
                         {
                             case 0:
@@ -1163,8 +1163,8 @@ namespace com.synelix.proto
                         break;
                     throw new global::System.InvalidOperationException("Read past max limit");
                 }
-                int field = stream.ReadByte();
-                switch (field)
+                int keyByte = stream.ReadByte();
+                switch (keyByte)
                 {
                     case -1:
                         throw new global::System.IO.EndOfStreamException();
@@ -1175,7 +1175,7 @@ namespace com.synelix.proto
                         instance.Count = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
                         continue;
                     default:
-                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)field, stream);
+                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                         switch (key.Field)
                         {
                             case 0:
@@ -1201,8 +1201,8 @@ namespace com.synelix.proto
                         break;
                     throw new global::System.InvalidOperationException("Read past max limit");
                 }
-                int field = stream.ReadByte();
-                switch (field)
+                int keyByte = stream.ReadByte();
+                switch (keyByte)
                 {
                     case -1:
                         throw new global::System.IO.EndOfStreamException();
@@ -1213,7 +1213,7 @@ namespace com.synelix.proto
                         instance.Count = (int)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt64(stream);
                         continue;
                     default:
-                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)field, stream);
+                        global::SilentOrbit.ProtocolBuffers.Key key = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadKey((byte)keyByte, stream);
                         switch (key.Field)
                         {
                             case 0:
