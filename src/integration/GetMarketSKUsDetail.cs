@@ -101,9 +101,9 @@ namespace dalbelix.integration {
     public static GetMarketSKUsDetail Deserialize(Stream stream, GetMarketSKUsDetail instance) {
       if(instance.QuerySkuNames == null)
         instance.QuerySkuNames = new List<string>();
-      int key;
-      while ((key = stream.ReadByte()) != -1) {
-        switch (key) {
+      int keyByte;
+      while ((keyByte = stream.ReadByte()) != -1) {
+        switch (keyByte) {
           case 8: 
             instance.Market = (PurchaseMarket)(int) ProtocolParser.ReadUInt64(stream);
             continue;
@@ -112,11 +112,11 @@ namespace dalbelix.integration {
             instance._hasQuerySkuNames = true;
             continue;
           default:
-            Key keyKey = ProtocolParser.ReadKey((byte)key, stream);
-            uint fieldId = keyKey.Field;
-            if (fieldId == 0)
+            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
+            uint field = key.Field;
+            if (field == 0)
               throw new global::System.Exception("Invalid field id: 0, something went wrong in the stream");
-            ProtocolParser.SkipKey(stream, keyKey);
+            ProtocolParser.SkipKey(stream, key);
             continue;
         }
       }
@@ -129,10 +129,10 @@ namespace dalbelix.integration {
       long limit = ProtocolParser.ReadUInt32(stream);
       limit += stream.Position;
       while (stream.Position < limit) {
-        int key = stream.ReadByte();
-        if (key == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           throw new System.IO.EndOfStreamException();
-        switch (key) {
+        switch (keyByte) {
           case 8: 
             instance.Market = (PurchaseMarket)(int) ProtocolParser.ReadUInt64(stream);
             continue;
@@ -141,11 +141,11 @@ namespace dalbelix.integration {
             instance._hasQuerySkuNames = true;
             continue;
           default:
-            Key keyKey = ProtocolParser.ReadKey((byte)key, stream);
-            uint fieldId = keyKey.Field;
-            if (fieldId == 0)
+            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
+            uint field = key.Field;
+            if (field == 0)
               throw new global::System.Exception("Invalid field id: 0, something went wrong in the stream");
-            ProtocolParser.SkipKey(stream, keyKey);
+            ProtocolParser.SkipKey(stream, key);
             continue;
         }
       }
@@ -160,10 +160,10 @@ namespace dalbelix.integration {
         instance.QuerySkuNames = new List<string>();
       long limit = stream.Position + length;
       while (stream.Position < limit) {
-        int key = stream.ReadByte();
-        if (key == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           throw new System.IO.EndOfStreamException();
-        switch (key) {
+        switch (keyByte) {
           case 8: 
             instance.Market = (PurchaseMarket)(int) ProtocolParser.ReadUInt64(stream);
             continue;
@@ -172,11 +172,11 @@ namespace dalbelix.integration {
             instance._hasQuerySkuNames = true;
             continue;
           default:
-            Key keyKey = ProtocolParser.ReadKey((byte)key, stream);
-            uint fieldId = keyKey.Field;
-            if (fieldId == 0)
+            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
+            uint field = key.Field;
+            if (field == 0)
               throw new global::System.Exception("Invalid field id: 0, something went wrong in the stream");
-            ProtocolParser.SkipKey(stream, keyKey);
+            ProtocolParser.SkipKey(stream, key);
             continue;
         }
       }

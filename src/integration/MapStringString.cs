@@ -109,10 +109,10 @@ namespace dalbelix.integration {
     }
     
     public static MapStringString Deserialize(Stream stream, MapStringString instance) {
-      int key;
-      while((key = stream.ReadByte()) != -1)
+      int keyByte;
+      while((keyByte = stream.ReadByte()) != -1)
       {
-        switch (key) {
+        switch (keyByte) {
           case 10: 
             instance.Key = ProtocolParser.ReadString(stream);
             continue;
@@ -120,11 +120,11 @@ namespace dalbelix.integration {
             instance.Value = ProtocolParser.ReadString(stream);
             continue;
           default:
-            Key keyKey = ProtocolParser.ReadKey((byte)key, stream);
-            uint fieldId = keyKey.Field;
-            if (fieldId == 0)
+            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
+            uint field = key.Field;
+            if (field == 0)
               throw new global::System.Exception("Invalid field id: 0, something went wrong in the stream");
-            ProtocolParser.SkipKey(stream, keyKey);
+            ProtocolParser.SkipKey(stream, key);
             continue;
         }
       }
@@ -138,10 +138,10 @@ namespace dalbelix.integration {
       limit += stream.Position;
       while (stream.Position < limit)
       {
-        int key = stream.ReadByte();
-        if (key == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           throw new System.IO.EndOfStreamException();
-        switch (key) {
+        switch (keyByte) {
           case 10: 
             instance.Key = ProtocolParser.ReadString(stream);
             continue;
@@ -149,11 +149,11 @@ namespace dalbelix.integration {
             instance.Value = ProtocolParser.ReadString(stream);
             continue;
           default:
-            Key keyKey = ProtocolParser.ReadKey((byte)key, stream);
-            uint fieldId = keyKey.Field;
-            if (fieldId == 0)
+            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
+            uint field = key.Field;
+            if (field == 0)
               throw new global::System.Exception("Invalid field id: 0, something went wrong in the stream");
-            ProtocolParser.SkipKey(stream, keyKey);
+            ProtocolParser.SkipKey(stream, key);
             continue;
         }
       }
@@ -168,10 +168,10 @@ namespace dalbelix.integration {
       long limit = stream.Position + length;
       while (stream.Position < limit)
       {
-        int key = stream.ReadByte();
-        if (key == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           throw new System.IO.EndOfStreamException();
-        switch (key) {
+        switch (keyByte) {
           case 10: 
             instance.Key = ProtocolParser.ReadString(stream);
             continue;
@@ -179,11 +179,11 @@ namespace dalbelix.integration {
             instance.Value = ProtocolParser.ReadString(stream);
             continue;
           default:
-            Key keyKey = ProtocolParser.ReadKey((byte)key, stream);
-            uint fieldId = keyKey.Field;
-            if (fieldId == 0)
+            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
+            uint field = key.Field;
+            if (field == 0)
               throw new global::System.Exception("Invalid field id: 0, something went wrong in the stream");
-            ProtocolParser.SkipKey(stream, keyKey);
+            ProtocolParser.SkipKey(stream, key);
             continue;
         }
       }

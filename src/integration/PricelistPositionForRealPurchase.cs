@@ -194,10 +194,10 @@ namespace dalbelix.integration {
     
     public static PricelistPositionForRealPurchase Deserialize(Stream stream, PricelistPositionForRealPurchase instance) {
       BinaryReader br = new BinaryReader(stream);
-      int key;
-      while((key = stream.ReadByte()) != -1)
+      int keyByte;
+      while((keyByte = stream.ReadByte()) != -1)
       {
-        switch (key) {
+        switch (keyByte) {
           case 8: 
             instance.Market = (PurchaseMarket)(int) ProtocolParser.ReadUInt64(stream);
             continue;
@@ -217,11 +217,11 @@ namespace dalbelix.integration {
             instance.UEPrice = br.ReadSingle();
             continue;
           default:
-            Key keyKey = ProtocolParser.ReadKey((byte)key, stream);
-            uint fieldId = keyKey.Field;
-            if (fieldId == 0)
+            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
+            uint field = key.Field;
+            if (field == 0)
               throw new global::System.Exception("Invalid field id: 0, something went wrong in the stream");
-            ProtocolParser.SkipKey(stream, keyKey);
+            ProtocolParser.SkipKey(stream, key);
             continue;
         }
       }
@@ -236,10 +236,10 @@ namespace dalbelix.integration {
       limit += stream.Position;
       while (stream.Position < limit)
       {
-        int key = stream.ReadByte();
-        if (key == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           throw new System.IO.EndOfStreamException();
-        switch (key) {
+        switch (keyByte) {
           case 8: 
             instance.Market = (PurchaseMarket)(int) ProtocolParser.ReadUInt64(stream);
             continue;
@@ -259,11 +259,11 @@ namespace dalbelix.integration {
             instance.UEPrice = br.ReadSingle();
             continue;
           default:
-            Key keyKey = ProtocolParser.ReadKey((byte)key, stream);
-            uint fieldId = keyKey.Field;
-            if (fieldId == 0)
+            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
+            uint field = key.Field;
+            if (field == 0)
               throw new global::System.Exception("Invalid field id: 0, something went wrong in the stream");
-            ProtocolParser.SkipKey(stream, keyKey);
+            ProtocolParser.SkipKey(stream, key);
             continue;
         }
       }
@@ -279,10 +279,10 @@ namespace dalbelix.integration {
       long limit = stream.Position + length;
       while (stream.Position < limit)
       {
-        int key = stream.ReadByte();
-        if (key == -1)
+        int keyByte = stream.ReadByte();
+        if (keyByte == -1)
           throw new System.IO.EndOfStreamException();
-        switch (key) {
+        switch (keyByte) {
           case 8: 
             instance.Market = (PurchaseMarket)(int) ProtocolParser.ReadUInt64(stream);
             continue;
@@ -302,11 +302,11 @@ namespace dalbelix.integration {
             instance.UEPrice = br.ReadSingle();
             continue;
           default:
-            Key keyKey = ProtocolParser.ReadKey((byte)key, stream);
-            uint fieldId = keyKey.Field;
-            if (fieldId == 0)
+            Key key = ProtocolParser.ReadKey((byte)keyByte, stream);
+            uint field = key.Field;
+            if (field == 0)
               throw new global::System.Exception("Invalid field id: 0, something went wrong in the stream");
-            ProtocolParser.SkipKey(stream, keyKey);
+            ProtocolParser.SkipKey(stream, key);
             continue;
         }
       }
