@@ -206,9 +206,9 @@ namespace dalbelix.integration
     {
       // The prefix is a varint byte count, turned into an absolute end position, so the stream
       // must support Position.
-      long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
-      length += stream.Position;
-      while (stream.Position < length)
+      long limit = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+      limit += stream.Position;
+      while (stream.Position < limit)
       {
         int keyByte = stream.ReadByte();
         if (keyByte == -1)
@@ -236,7 +236,7 @@ namespace dalbelix.integration
 
       // A field that straddles the limit leaves Position beyond it; this turns that into an error
       // instead of quietly reading into whatever follows.
-      if (stream.Position != length)
+      if (stream.Position != limit)
         throw new global::System.InvalidOperationException("Read past max limit");
       return instance;
     }
@@ -504,9 +504,9 @@ namespace dalbelix.integration
     public static ReportNewMainBuildingLevel DeserializeLengthDelimited(global::System.IO.Stream stream, ReportNewMainBuildingLevel instance)
     {
       // Varint byte count, made absolute so the position check below can catch overruns.
-      long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
-      length += stream.Position;
-      while (stream.Position < length)
+      long limit = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+      limit += stream.Position;
+      while (stream.Position < limit)
       {
         int keyByte = stream.ReadByte();
         if (keyByte == -1)
@@ -526,7 +526,7 @@ namespace dalbelix.integration
         }
       }
 
-      if (stream.Position != length)
+      if (stream.Position != limit)
         throw new global::System.InvalidOperationException("Read past max limit");
       return instance;
     }
@@ -754,9 +754,9 @@ namespace dalbelix.integration
     public static ReportPurchase DeserializeLengthDelimited(global::System.IO.Stream stream, ReportPurchase instance)
     {
       var br = new global::System.IO.BinaryReader(stream);
-      long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
-      length += stream.Position;
-      while (stream.Position < length)
+      long limit = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+      limit += stream.Position;
+      while (stream.Position < limit)
       {
         int keyByte = stream.ReadByte();
         if (keyByte == -1)
@@ -778,7 +778,7 @@ namespace dalbelix.integration
         }
       }
 
-      if (stream.Position != length)
+      if (stream.Position != limit)
         throw new global::System.InvalidOperationException("Read past max limit");
       return instance;
     }

@@ -258,15 +258,15 @@ namespace com.synelix.proto
 		{
 			// The stream needs a usable Position. The end is counted from just after the prefix: a
 			// prefix of 6 read at position 0 leaves Position at 1, so reading stops at 7.
-			long length = ProtocolParser.ReadUInt32(stream);
-			length += stream.Position;
+			long limit = ProtocolParser.ReadUInt32(stream);
+			limit += stream.Position;
 			while (true)
 			{
 				// A value that runs past the end is caught only after it has been read. Running
 				// out of bytes first throws EndOfStreamException.
-				if(stream.Position == length)
+				if(stream.Position == limit)
                     break;
-				else if(stream.Position > length)
+				else if(stream.Position > limit)
 					throw new global::System.InvalidOperationException("Read past max limit");
 
 				int keyByte = stream.ReadByte();

@@ -217,13 +217,13 @@ namespace com.synelix.proto
 		{
 			// The limit is the prefix value plus the position after the prefix, so the stream must
 			// support Position. A zero prefix returns instance untouched.
-			long length = ProtocolParser.ReadUInt32(stream);
-			length += stream.Position;
+			long limit = ProtocolParser.ReadUInt32(stream);
+			limit += stream.Position;
 			while (true)
 			{
-				if(stream.Position == length)
+				if(stream.Position == limit)
                     break;
-				else if(stream.Position > length)
+				else if(stream.Position > limit)
 					throw new global::System.InvalidOperationException("Read past max limit");
 
 				int keyByte = stream.ReadByte();

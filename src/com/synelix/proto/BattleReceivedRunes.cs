@@ -212,13 +212,13 @@ namespace com.synelix.proto
 		{
 			// The end is the position after the prefix plus its value. Reaching it exactly ends
 			// the loop, and overshooting it throws.
-			long length = ProtocolParser.ReadUInt32(stream);
-			length += stream.Position;
+			long limit = ProtocolParser.ReadUInt32(stream);
+			limit += stream.Position;
 			while (true)
 			{
-				if(stream.Position == length)
+				if(stream.Position == limit)
                     break;
-				else if(stream.Position > length)
+				else if(stream.Position > limit)
 					throw new global::System.InvalidOperationException("Read past max limit");
 
 				int keyByte = stream.ReadByte();

@@ -305,17 +305,17 @@ namespace com.synelix.proto {
     }
     
     public static CaptureRecord DeserializeLengthDelimited(global::System.IO.Stream stream, CaptureRecord instance) {
-      long length = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+      long limit = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
       // The prefix counts bytes from the current position, and adding Position turns it into an
       // absolute end, which needs a stream that reports Position. For example, a prefix of 5 read
       // leaving Position at 1 gives an end of 6.
-      length += stream.Position;
+      limit += stream.Position;
       while (true) {
         // A field whose value runs past the end throws instead of stopping early, and reaching end
         // of stream before the end throws too.
-        if (stream.Position >= length)
+        if (stream.Position >= limit)
         {
-          if (stream.Position == length)
+          if (stream.Position == limit)
             break; //Done
           else
             throw new global::System.InvalidOperationException("Read past max limit");

@@ -381,9 +381,9 @@ namespace com.synelix.proto
         var br = new global::System.IO.BinaryReader(stream);
         // The prefix is the body length. Adding Position turns it into an absolute end offset, so
         // the stream must support Position.
-        long length = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
-        length += stream.Position;
-        while (stream.Position < length)
+        long limit = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+        limit += stream.Position;
+        while (stream.Position < limit)
         {
             int keyByte = stream.ReadByte();
             // The stream ending before the declared length is an error here, unlike in
@@ -449,7 +449,7 @@ namespace com.synelix.proto
       
         // Triggers when the last field ran past the declared end. A clean read lands exactly on
         // it.
-        if (stream.Position != length)
+        if (stream.Position != limit)
           throw new global::System.InvalidOperationException("Read past max limit");
         return instance;
       }
