@@ -266,7 +266,7 @@ namespace dalbelix.integration {
 
 		public static PlatformMessage DeserializeLengthDelimited(System.IO.Stream stream, PlatformMessage instance) {
 			// The varint length prefix is the one written by SerializeLengthDelimited.
-			long length = (long) SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+			long length = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
 			return PlatformMessage.DeserializeLength(stream, (int)length, instance);
 		}
 

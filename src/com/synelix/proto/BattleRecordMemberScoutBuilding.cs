@@ -190,7 +190,7 @@ namespace com.synelix.proto
         {
             // The end offset is the length prefix plus the current position. For example, length 8
             // read at position 20 stops at 28. This needs a stream that reports Position.
-            long limit = (long)((ulong)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream));
+            long limit = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
             limit += stream.Position;
             while (stream.Position < limit)
             {
@@ -236,7 +236,7 @@ namespace com.synelix.proto
         /// </summary>
         public static BattleRecordMemberScoutBuilding DeserializeLength(Stream stream, int length, BattleRecordMemberScoutBuilding instance)
         {
-            long limit = stream.Position + (long)length;
+            long limit = stream.Position + length;
             while (stream.Position < limit)
             {
                 int keyByte = stream.ReadByte();

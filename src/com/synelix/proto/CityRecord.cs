@@ -85,7 +85,7 @@ namespace com.synelix.proto
         /// The getter returns 9000900 until a value is assigned. hasCellCoordinates stays false in
         /// that state, so Serialize leaves the field out.
         /// </summary>
-        private int _CellCoordinates = (int)9000900;
+        private int _CellCoordinates = 9000900;
         public int CellCoordinates
         {
             get { return _CellCoordinates; }

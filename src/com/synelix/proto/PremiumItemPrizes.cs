@@ -155,7 +155,7 @@ namespace com.synelix.proto
         {
             // The end offset is the length prefix plus the current position, which requires a
             // stream with Position.
-            long limit = (long)((ulong)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream));
+            long limit = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
             limit += stream.Position;
             while (stream.Position < limit)
             {
@@ -190,7 +190,7 @@ namespace com.synelix.proto
         }
         public static PremiumItemPrizes DeserializeLength(Stream stream, int length, PremiumItemPrizes instance)
         {
-            long limit = stream.Position + (long)length;
+            long limit = stream.Position + length;
             while (stream.Position < limit)
             {
                 int keyByte = stream.ReadByte();

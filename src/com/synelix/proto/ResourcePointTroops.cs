@@ -148,7 +148,7 @@ namespace com.synelix.proto
         {
             // The end offset is the varint length plus the current position. For example, length 4
             // read at position 10 stops at 14. The stream must report Position.
-            long limit = (long)((ulong)global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream));
+            long limit = global::SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
             limit += stream.Position;
             while (stream.Position < limit)
             {
@@ -188,7 +188,7 @@ namespace com.synelix.proto
         /// </summary>
         public static ResourcePointTroops DeserializeLength(Stream stream, int length, ResourcePointTroops instance)
         {
-            long limit = stream.Position + (long)length;
+            long limit = stream.Position + length;
             while (stream.Position < limit)
             {
                 int keyByte = stream.ReadByte();

@@ -435,7 +435,7 @@ namespace com.synelix.proto
 		{
 			// The varint prefix gives the byte count of the record body. The end offset is
 			// measured from the current Position, so the stream has to report Position.
-			long limit = (long)ProtocolParser.ReadUInt32(stream);
+			long limit = ProtocolParser.ReadUInt32(stream);
 			limit += stream.Position;
 			while (stream.Position < limit) {
 				int keyByte = stream.ReadByte();
@@ -507,7 +507,7 @@ namespace com.synelix.proto
 		{
 			// Same as the length-delimited form, but the caller supplies the body length instead
 			// of it being read as a prefix from the stream.
-			long limit = stream.Position + (long)length;
+			long limit = stream.Position + length;
 			while (stream.Position < limit) {
 				int keyByte = stream.ReadByte();
 				if (keyByte == -1) {

@@ -381,7 +381,7 @@ namespace com.synelix.proto
         var br = new global::System.IO.BinaryReader(stream);
         // The prefix is the body length. Adding Position turns it into an absolute end offset, so
         // the stream must support Position.
-        long limit = (long)SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
+        long limit = SilentOrbit.ProtocolBuffers.ProtocolParser.ReadUInt32(stream);
         limit += stream.Position;
         while (stream.Position < limit)
         {
