@@ -36,20 +36,20 @@ namespace com.synelix.feudals2.communication.action
 		{
 			// The payload carries timer_id and time; time defaults to 0, so timer 7 alone gives
 			// timer_id 7 and time 0.
-			global::com.synelix.json.JSONObject jSONObject = new global::com.synelix.json.JSONObject();
-			jSONObject.putInt("timer_id", timerId);
-			jSONObject.putInt("time", time);
-			global::dalbelix.communication.action.AbstractAction abstractAction = new Action_WRAPPER_HERO_RESURRECTION_ACCELERATE(heroId, jSONObject, forGold);
-			if (!abstractAction.registered)
+			global::com.synelix.json.JSONObject payload = new global::com.synelix.json.JSONObject();
+			payload.putInt("timer_id", timerId);
+			payload.putInt("time", time);
+			global::dalbelix.communication.action.AbstractAction action = new Action_WRAPPER_HERO_RESURRECTION_ACCELERATE(heroId, payload, forGold);
+			if (!action.registered)
 			{
-				abstractAction.processEventFailed(-2);
+				action.processEventFailed(-2);
 				return false;
 			}
 			// Hero id, payload text and forGold go in that order.
-			abstractAction.RequestKey = abstractAction.queRequestAsync(abstractAction.WrapperId, heroId.ToString(), jSONObject.ToString(), forGold.ToString(), null, null);
-			if (abstractAction.RequestKey < 1)
+			action.RequestKey = action.queRequestAsync(action.WrapperId, heroId.ToString(), payload.ToString(), forGold.ToString(), null, null);
+			if (action.RequestKey < 1)
 			{
-				abstractAction.processEventFailed(-2);
+				action.processEventFailed(-2);
 				return false;
 			}
 			return true;
