@@ -42,7 +42,7 @@ namespace Assets.dalbelix.data.model
         {
             // Bonus type 237 is subtracted as a fraction: EnergyCampaign 20 with a bonus of 0.25
             // gives 15. Mathf.Round sends halves to the even integer.
-            return (int)UnityEngine.Mathf.Round((float)self.EnergyCampaign * (1 - global::dalbelix.Bonus.getBonusAmountByType(237, true)));
+            return (int)UnityEngine.Mathf.Round(self.EnergyCampaign * (1 - global::dalbelix.Bonus.getBonusAmountByType(237, true)));
         }
 
     }
