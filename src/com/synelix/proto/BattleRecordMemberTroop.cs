@@ -296,7 +296,7 @@ namespace com.synelix.proto
 
     public static BattleRecordMemberTroop Deserialize (byte[] buffer, BattleRecordMemberTroop instance) {
       using (global::System.IO.MemoryStream memory = new global::System.IO.MemoryStream(buffer)) {
-        Deserialize((global::System.IO.Stream)memory, instance);
+        Deserialize(memory, instance);
       }
       return instance;
     }
