@@ -80,8 +80,7 @@ namespace com.synelix.proto
 		/// </summary>
 		public byte[] toByteArray() 
 		{
-			byte[] result = SerializeToBytes(this);
-			return result;
+			return SerializeToBytes(this);
 		}
 		#region Wood
 		#region Get and Set Methods
