@@ -832,11 +832,11 @@ namespace com.synelix.proto {
           ResourceRecord.Serialize(memStream, instance.Resources);
           // The nested message is serialized first because its byte length has to precede it on
           // the wire.
-          uint keyturku = (uint)memStream.Length;
-          global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt32(stream, keyturku);
+          uint resourcesLength = (uint)memStream.Length;
+          global::SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt32(stream, resourcesLength);
           // GetBuffer returns the whole backing array, which can be longer than the data, so only
           // Length bytes are copied.
-          stream.Write(memStream.GetBuffer(), 0, (int)keyturku);
+          stream.Write(memStream.GetBuffer(), 0, (int)resourcesLength);
         }
         
         if (instance.hasAim1())

@@ -1177,9 +1177,9 @@ namespace com.synelix.proto {
 				stream.WriteByte(106);
 				memStream.SetLength(0);
 				global::com.synelix.proto.UserReportDetail.Serialize(memStream, instance.Info);
-				int msgLength2 = (int)memStream.Length;
-				SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt32(stream, (uint)msgLength2);
-				stream.Write(memStream.GetBuffer(), 0, msgLength2);
+				int infoLength = (int)memStream.Length;
+				SilentOrbit.ProtocolBuffers.ProtocolParser.WriteUInt32(stream, (uint)infoLength);
+				stream.Write(memStream.GetBuffer(), 0, infoLength);
 				if (instance.hasHeroDetails()) {
 					stream.WriteByte(114);
 					memStream.SetLength(0);
