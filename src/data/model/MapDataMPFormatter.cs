@@ -23,26 +23,26 @@ public class MapStatMPFormatter : IMessagePackFormatter<MapStatMP>
 			// A null value is written as a single nil byte.
 			return MessagePackBinary.WriteNil(ref Data, Offset);
 		}
-		int num = Offset;
+		int position = Offset;
 		// The header count must equal the number of key/value pairs written below. When adding a
 		// field, raise it too, or readers will misread everything after this map.
-		num += MessagePackBinary.WriteMapHeader(ref Data, num, 3);
-		num += MessagePackBinary.WriteString(ref Data, num, "width");
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.Width);
-		num += MessagePackBinary.WriteString(ref Data, num, "height");
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.Height);
-		num += MessagePackBinary.WriteString(ref Data, num, "stat");
+		position += MessagePackBinary.WriteMapHeader(ref Data, position, 3);
+		position += MessagePackBinary.WriteString(ref Data, position, "width");
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.Width);
+		position += MessagePackBinary.WriteString(ref Data, position, "height");
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.Height);
+		position += MessagePackBinary.WriteString(ref Data, position, "stat");
 		// A null Info is written as nil rather than left out, so the map always holds exactly
 		// three entries.
 		if (value.Info == null)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += formatterResolver.GetFormatterWithVerify<MapStatMP>().Serialize(ref Data, num, value.Info, formatterResolver);
+			position += formatterResolver.GetFormatterWithVerify<MapStatMP>().Serialize(ref Data, position, value.Info, formatterResolver);
 		}
-		return num - Offset;
+		return position - Offset;
 	}
 
 	/// <summary>
@@ -57,45 +57,45 @@ public class MapStatMPFormatter : IMessagePackFormatter<MapStatMP>
 			readSize = 1;
 			return null;
 		}
-		MapStatMP MapStatMP = new MapStatMP();
-		int num = Offset;
-		int num2 = 0;
-		int num3 = MessagePackBinary.ReadMapHeader(Data, num, out num2);
-		num += num2;
-		// Runs num3 times, with i going from 0 to num3 - 1.
-		for (int i = -1; ++i < num3; )
+		MapStatMP result = new MapStatMP();
+		int position = Offset;
+		int size = 0;
+		int count = MessagePackBinary.ReadMapHeader(Data, position, out size);
+		position += size;
+		// Runs count times, with i going from 0 to count - 1.
+		for (int i = -1; ++i < count; )
 		{
-			string MapStatMPR = MessagePackBinary.ReadString(Data, num, out num2);
-			num += num2;
-			switch (MapStatMPR)
+			string key = MessagePackBinary.ReadString(Data, position, out size);
+			position += size;
+			switch (key)
 			{
 				case "width":
-					MapStatMP.Width = MessagePackBinary.ReadInt32(Data, num, out num2);
-					num += num2;
+					result.Width = MessagePackBinary.ReadInt32(Data, position, out size);
+					position += size;
 					break;
 				case "height":
-					MapStatMP.Height = MessagePackBinary.ReadInt32(Data, num, out num2);
-					num += num2;
+					result.Height = MessagePackBinary.ReadInt32(Data, position, out size);
+					position += size;
 					break;
 				case "stat":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						MapStatMP.Info = formatterResolver.GetFormatter<MapStatMP>().Deserialize(Data, num, formatterResolver, out num2);
-						num += num2;
+						result.Info = formatterResolver.GetFormatter<MapStatMP>().Deserialize(Data, position, formatterResolver, out size);
+						position += size;
 						continue;
 					}
 					// Nil takes one byte, so stepping by one moves past it and Info stays null.
-					num++;
+					position++;
 					break;
 				default:
 					// Skips the whole value of an unknown key, so the next key starts at the right
 					// offset.
-					num += MessagePackBinary.ReadNextBlock(Data, num);
+					position += MessagePackBinary.ReadNextBlock(Data, position);
 					break;
 			}
 		}
-		readSize = num - Offset;
-		return MapStatMP;
+		readSize = position - Offset;
+		return result;
 	}
 }
 
@@ -111,173 +111,173 @@ public class MapVersionsMPFormatter : IMessagePackFormatter<MapVersionsMP>
 		{
 			return MessagePackBinary.WriteNil(ref Data, Offset);
 		}
-		int num = Offset;
+		int position = Offset;
 		// Sixteen must match the entries written below. Every entry is always written, with nil
 		// standing in for a missing value.
-		num += MessagePackBinary.WriteMapHeader(ref Data, num, 16);
-		num += MessagePackBinary.WriteString(ref Data, num, "user_logins");
+		position += MessagePackBinary.WriteMapHeader(ref Data, position, 16);
+		position += MessagePackBinary.WriteString(ref Data, position, "user_logins");
 		// A counter without a value is written as nil, and it reads back as null rather than 0.
 		if (!value.UserLogins.HasValue)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteInt32(ref Data, num, value.UserLogins.GetValueOrDefault());
+			position += MessagePackBinary.WriteInt32(ref Data, position, value.UserLogins.GetValueOrDefault());
 		}
-		num += MessagePackBinary.WriteString(ref Data, num, "user_titles");
+		position += MessagePackBinary.WriteString(ref Data, position, "user_titles");
 		if (!value.UserTitles.HasValue)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteInt32(ref Data, num, value.UserTitles.GetValueOrDefault());
+			position += MessagePackBinary.WriteInt32(ref Data, position, value.UserTitles.GetValueOrDefault());
 		}
-		num += MessagePackBinary.WriteString(ref Data, num, "user_doms");
+		position += MessagePackBinary.WriteString(ref Data, position, "user_doms");
 		if (!value.UserDoms.HasValue)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteInt32(ref Data, num, value.UserDoms.GetValueOrDefault());
+			position += MessagePackBinary.WriteInt32(ref Data, position, value.UserDoms.GetValueOrDefault());
 		}
-		num += MessagePackBinary.WriteString(ref Data, num, "clan_names");
+		position += MessagePackBinary.WriteString(ref Data, position, "clan_names");
 		if (!value.ClanNames.HasValue)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteInt32(ref Data, num, value.ClanNames.GetValueOrDefault());
+			position += MessagePackBinary.WriteInt32(ref Data, position, value.ClanNames.GetValueOrDefault());
 		}
-		num += MessagePackBinary.WriteString(ref Data, num, "clan_leaders");
+		position += MessagePackBinary.WriteString(ref Data, position, "clan_leaders");
 		if (!value.ClanLeaders.HasValue)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteInt32(ref Data, num, value.ClanLeaders.GetValueOrDefault());
+			position += MessagePackBinary.WriteInt32(ref Data, position, value.ClanLeaders.GetValueOrDefault());
 		}
-		num += MessagePackBinary.WriteString(ref Data, num, "city_names");
+		position += MessagePackBinary.WriteString(ref Data, position, "city_names");
 		if (!value.CityNames.HasValue)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteInt32(ref Data, num, value.CityNames.GetValueOrDefault());
+			position += MessagePackBinary.WriteInt32(ref Data, position, value.CityNames.GetValueOrDefault());
 		}
-		num += MessagePackBinary.WriteString(ref Data, num, "city_attacks");
+		position += MessagePackBinary.WriteString(ref Data, position, "city_attacks");
 		if (!value.CityAttacks.HasValue)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteInt32(ref Data, num, value.CityAttacks.GetValueOrDefault());
+			position += MessagePackBinary.WriteInt32(ref Data, position, value.CityAttacks.GetValueOrDefault());
 		}
-		num += MessagePackBinary.WriteString(ref Data, num, "city_captures");
+		position += MessagePackBinary.WriteString(ref Data, position, "city_captures");
 		if (!value.CityCaptures.HasValue)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteInt32(ref Data, num, value.CityCaptures.GetValueOrDefault());
+			position += MessagePackBinary.WriteInt32(ref Data, position, value.CityCaptures.GetValueOrDefault());
 		}
-		num += MessagePackBinary.WriteString(ref Data, num, "city_owners");
+		position += MessagePackBinary.WriteString(ref Data, position, "city_owners");
 		if (!value.CityOwners.HasValue)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteInt32(ref Data, num, value.CityOwners.GetValueOrDefault());
+			position += MessagePackBinary.WriteInt32(ref Data, position, value.CityOwners.GetValueOrDefault());
 		}
-		num += MessagePackBinary.WriteString(ref Data, num, "city_clans");
+		position += MessagePackBinary.WriteString(ref Data, position, "city_clans");
 		if (!value.CityClans.HasValue)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteInt32(ref Data, num, value.CityClans.GetValueOrDefault());
+			position += MessagePackBinary.WriteInt32(ref Data, position, value.CityClans.GetValueOrDefault());
 		}
-		num += MessagePackBinary.WriteString(ref Data, num, "city_imgs");
+		position += MessagePackBinary.WriteString(ref Data, position, "city_imgs");
 		if (!value.CityImgs.HasValue)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteInt32(ref Data, num, value.CityImgs.GetValueOrDefault());
+			position += MessagePackBinary.WriteInt32(ref Data, position, value.CityImgs.GetValueOrDefault());
 		}
-		num += MessagePackBinary.WriteString(ref Data, num, "map_can_build");
+		position += MessagePackBinary.WriteString(ref Data, position, "map_can_build");
 		if (value.MapCanBuild == null)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
 			// Dictionary keys are written as decimal strings. For example, key 12 with value 3
 			// becomes "12": 3, and the reader turns the string back into an int.
-			num += MessagePackBinary.WriteMapHeader(ref Data, num, value.MapCanBuild.Count);
-			foreach (int item in value.MapCanBuild.Keys)
+			position += MessagePackBinary.WriteMapHeader(ref Data, position, value.MapCanBuild.Count);
+			foreach (int key in value.MapCanBuild.Keys)
 			{
-				num += MessagePackBinary.WriteString(ref Data, num, item.ToString());
-				num += MessagePackBinary.WriteInt32(ref Data, num, value.MapCanBuild[item]);
+				position += MessagePackBinary.WriteString(ref Data, position, key.ToString());
+				position += MessagePackBinary.WriteInt32(ref Data, position, value.MapCanBuild[key]);
 			}
 		}
-		num += MessagePackBinary.WriteString(ref Data, num, "map_object_type");
+		position += MessagePackBinary.WriteString(ref Data, position, "map_object_type");
 		if (value.MapObjectType == null)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteMapHeader(ref Data, num, value.MapObjectType.Count);
-			foreach (int item2 in value.MapObjectType.Keys)
+			position += MessagePackBinary.WriteMapHeader(ref Data, position, value.MapObjectType.Count);
+			foreach (int key in value.MapObjectType.Keys)
 			{
-				num += MessagePackBinary.WriteString(ref Data, num, item2.ToString());
-				num += MessagePackBinary.WriteInt32(ref Data, num, value.MapObjectType[item2]);
+				position += MessagePackBinary.WriteString(ref Data, position, key.ToString());
+				position += MessagePackBinary.WriteInt32(ref Data, position, value.MapObjectType[key]);
 			}
 		}
-		num += MessagePackBinary.WriteString(ref Data, num, "map_object_id");
+		position += MessagePackBinary.WriteString(ref Data, position, "map_object_id");
 		if (value.MapObjectId == null)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteMapHeader(ref Data, num, value.MapObjectId.Count);
-			foreach (int item3 in value.MapObjectId.Keys)
+			position += MessagePackBinary.WriteMapHeader(ref Data, position, value.MapObjectId.Count);
+			foreach (int key in value.MapObjectId.Keys)
 			{
-				num += MessagePackBinary.WriteString(ref Data, num, item3.ToString());
-				num += MessagePackBinary.WriteInt32(ref Data, num, value.MapObjectId[item3]);
+				position += MessagePackBinary.WriteString(ref Data, position, key.ToString());
+				position += MessagePackBinary.WriteInt32(ref Data, position, value.MapObjectId[key]);
 			}
 		}
-		num += MessagePackBinary.WriteString(ref Data, num, "tap_center");
+		position += MessagePackBinary.WriteString(ref Data, position, "tap_center");
 		if (!value.TapCenter.HasValue)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteInt32(ref Data, num, value.TapCenter.GetValueOrDefault());
+			position += MessagePackBinary.WriteInt32(ref Data, position, value.TapCenter.GetValueOrDefault());
 		}
-		num += MessagePackBinary.WriteString(ref Data, num, "npc_cities");
+		position += MessagePackBinary.WriteString(ref Data, position, "npc_cities");
 		if (!value.NpcCities.HasValue)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteInt32(ref Data, num, value.NpcCities.GetValueOrDefault());
+			position += MessagePackBinary.WriteInt32(ref Data, position, value.NpcCities.GetValueOrDefault());
 		}
-		return num - Offset;
+		return position - Offset;
 	}
 	private static Dictionary<string, int> bfk;
 
@@ -291,132 +291,132 @@ public class MapVersionsMPFormatter : IMessagePackFormatter<MapVersionsMP>
 			readSize = 1;
 			return null;
 		}
-		MapVersionsMP MapVersionsMP = new MapVersionsMP();
-		int num = Offset;
-		int num2 = 0;
-		int num3 = MessagePackBinary.ReadMapHeader(Data, num, out num2);
-		num += num2;
-		for (int i = -1; ++i < num3; )
+		MapVersionsMP result = new MapVersionsMP();
+		int position = Offset;
+		int size = 0;
+		int count = MessagePackBinary.ReadMapHeader(Data, position, out size);
+		position += size;
+		for (int i = -1; ++i < count; )
 		{
-			string MapVersionsMPR = MessagePackBinary.ReadString(Data, num, out num2);
-			num += num2;
-			switch (MapVersionsMPR)
+			string key = MessagePackBinary.ReadString(Data, position, out size);
+			position += size;
+			switch (key)
 			{
 				case "user_logins":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						MapVersionsMP.UserLogins = MessagePackBinary.ReadInt32(Data, num, out num2);
-						num += num2;
+						result.UserLogins = MessagePackBinary.ReadInt32(Data, position, out size);
+						position += size;
 						continue;
 					}
-					num++;
+					position++;
 					break;
 				case "user_titles":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						MapVersionsMP.UserTitles = MessagePackBinary.ReadInt32(Data, num, out num2);
-						num += num2;
+						result.UserTitles = MessagePackBinary.ReadInt32(Data, position, out size);
+						position += size;
 						continue;
 					}
-					num++;
+					position++;
 					break;
 				case "user_doms":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						MapVersionsMP.UserDoms = MessagePackBinary.ReadInt32(Data, num, out num2);
-						num += num2;
+						result.UserDoms = MessagePackBinary.ReadInt32(Data, position, out size);
+						position += size;
 						continue;
 					}
-					num++;
+					position++;
 					break;
 				case "clan_names":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						MapVersionsMP.ClanNames = MessagePackBinary.ReadInt32(Data, num, out num2);
-						num += num2;
+						result.ClanNames = MessagePackBinary.ReadInt32(Data, position, out size);
+						position += size;
 						continue;
 					}
-					num++;
+					position++;
 					break;
 				case "clan_leaders":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						MapVersionsMP.ClanLeaders = MessagePackBinary.ReadInt32(Data, num, out num2);
-						num += num2;
+						result.ClanLeaders = MessagePackBinary.ReadInt32(Data, position, out size);
+						position += size;
 						continue;
 					}
-					num++;
+					position++;
 					break;
 				case "city_names":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						MapVersionsMP.CityNames = MessagePackBinary.ReadInt32(Data, num, out num2);
-						num += num2;
+						result.CityNames = MessagePackBinary.ReadInt32(Data, position, out size);
+						position += size;
 						continue;
 					}
-					num++;
+					position++;
 					break;
 				case "city_attacks":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						MapVersionsMP.CityAttacks = MessagePackBinary.ReadInt32(Data, num, out num2);
-						num += num2;
+						result.CityAttacks = MessagePackBinary.ReadInt32(Data, position, out size);
+						position += size;
 						continue;
 					}
-					num++;
+					position++;
 					break;
 				case "city_captures":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						MapVersionsMP.CityCaptures = MessagePackBinary.ReadInt32(Data, num, out num2);
-						num += num2;
+						result.CityCaptures = MessagePackBinary.ReadInt32(Data, position, out size);
+						position += size;
 						continue;
 					}
-					num++;
+					position++;
 					break;
 				case "city_owners":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						MapVersionsMP.CityOwners = MessagePackBinary.ReadInt32(Data, num, out num2);
-						num += num2;
+						result.CityOwners = MessagePackBinary.ReadInt32(Data, position, out size);
+						position += size;
 						continue;
 					}
-					num++;
+					position++;
 					break;
 				case "city_clans":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						MapVersionsMP.CityClans = MessagePackBinary.ReadInt32(Data, num, out num2);
-						num += num2;
+						result.CityClans = MessagePackBinary.ReadInt32(Data, position, out size);
+						position += size;
 						continue;
 					}
-					num++;
+					position++;
 					break;
 				case "city_imgs":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						MapVersionsMP.CityImgs = MessagePackBinary.ReadInt32(Data, num, out num2);
-						num += num2;
+						result.CityImgs = MessagePackBinary.ReadInt32(Data, position, out size);
+						position += size;
 						continue;
 					}
-					num++;
+					position++;
 					break;
 				case "map_can_build":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						int num5 = MessagePackBinary.ReadMapHeader(Data, num, out num2);
-						num += num2;
-						MapVersionsMP.MapCanBuild = new Dictionary<int, int>();
-						for (int j = 0; j < num5; j++)
+						int entryCount = MessagePackBinary.ReadMapHeader(Data, position, out size);
+						position += size;
+						result.MapCanBuild = new Dictionary<int, int>();
+						for (int j = 0; j < entryCount; j++)
 						{
-							MessagePackType messagePackType = MessagePackBinary.GetMessagePackType(Data, num);
-							int num4;
+							MessagePackType messagePackType = MessagePackBinary.GetMessagePackType(Data, position);
+							int entryKey;
 							// Keys are accepted as integers or as numeric strings. int.Parse
 							// throws FormatException on a string that is not a whole number and
 							// OverflowException on one outside the int range.
 							if (messagePackType == MessagePackType.Integer)
 							{
-								num4 = MessagePackBinary.ReadInt32(Data, num, out num2);
+								entryKey = MessagePackBinary.ReadInt32(Data, position, out size);
 							}
 							else
 							{
@@ -424,113 +424,113 @@ public class MapVersionsMPFormatter : IMessagePackFormatter<MapVersionsMP>
 								// are skipped, so a map of n pairs still consumes exactly n pairs.
 								if (messagePackType != MessagePackType.String)
 								{
-									num += MessagePackBinary.ReadNextBlock(Data, num);
-									num += MessagePackBinary.ReadNextBlock(Data, num);
+									position += MessagePackBinary.ReadNextBlock(Data, position);
+									position += MessagePackBinary.ReadNextBlock(Data, position);
 									continue;
 								}
-								num4 = int.Parse(MessagePackBinary.ReadString(Data, num, out num2));
+								entryKey = int.Parse(MessagePackBinary.ReadString(Data, position, out size));
 							}
-							num += num2;
+							position += size;
 							// Add throws on a repeated key, so duplicate keys in the data make the
 							// whole read fail.
-							MapVersionsMP.MapCanBuild.Add(num4, MessagePackBinary.ReadInt32(Data, num, out num2));
-							num += num2;
+							result.MapCanBuild.Add(entryKey, MessagePackBinary.ReadInt32(Data, position, out size));
+							position += size;
 						}
 						continue;
 					}
 					// Nil leaves the dictionary null. An empty map instead gives an empty
 					// dictionary.
-					num++;
+					position++;
 					break;
 				case "map_object_type":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						int num5 = MessagePackBinary.ReadMapHeader(Data, num, out num2);
-						num += num2;
-						MapVersionsMP.MapObjectType = new Dictionary<int, int>();
-						for (int j = 0; j < num5; j++)
+						int entryCount = MessagePackBinary.ReadMapHeader(Data, position, out size);
+						position += size;
+						result.MapObjectType = new Dictionary<int, int>();
+						for (int j = 0; j < entryCount; j++)
 						{
-							MessagePackType messagePackType = MessagePackBinary.GetMessagePackType(Data, num);
-							int num4;
+							MessagePackType messagePackType = MessagePackBinary.GetMessagePackType(Data, position);
+							int entryKey;
 							if (messagePackType == MessagePackType.Integer)
 							{
-								num4 = MessagePackBinary.ReadInt32(Data, num, out num2);
+								entryKey = MessagePackBinary.ReadInt32(Data, position, out size);
 							}
 							else
 							{
 								if (messagePackType != MessagePackType.String)
 								{
-									num += MessagePackBinary.ReadNextBlock(Data, num);
-									num += MessagePackBinary.ReadNextBlock(Data, num);
+									position += MessagePackBinary.ReadNextBlock(Data, position);
+									position += MessagePackBinary.ReadNextBlock(Data, position);
 									continue;
 								}
-								num4 = int.Parse(MessagePackBinary.ReadString(Data, num, out num2));
+								entryKey = int.Parse(MessagePackBinary.ReadString(Data, position, out size));
 							}
-							num += num2;
-							MapVersionsMP.MapObjectType.Add(num4, MessagePackBinary.ReadInt32(Data, num, out num2));
-							num += num2;
+							position += size;
+							result.MapObjectType.Add(entryKey, MessagePackBinary.ReadInt32(Data, position, out size));
+							position += size;
 						}
 						continue;
 					}
-					num++;
+					position++;
 					break;
 				case "map_object_id":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						int num5 = MessagePackBinary.ReadMapHeader(Data, num, out num2);
-						num += num2;
-						MapVersionsMP.MapObjectId = new Dictionary<int, int>();
-						for (int j = 0; j < num5; j++)
+						int entryCount = MessagePackBinary.ReadMapHeader(Data, position, out size);
+						position += size;
+						result.MapObjectId = new Dictionary<int, int>();
+						for (int j = 0; j < entryCount; j++)
 						{
-							MessagePackType messagePackType = MessagePackBinary.GetMessagePackType(Data, num);
-							int num4;
+							MessagePackType messagePackType = MessagePackBinary.GetMessagePackType(Data, position);
+							int entryKey;
 							if (messagePackType == MessagePackType.Integer)
 							{
-								num4 = MessagePackBinary.ReadInt32(Data, num, out num2);
+								entryKey = MessagePackBinary.ReadInt32(Data, position, out size);
 							}
 							else
 							{
 								if (messagePackType != MessagePackType.String)
 								{
-									num += MessagePackBinary.ReadNextBlock(Data, num);
-									num += MessagePackBinary.ReadNextBlock(Data, num);
+									position += MessagePackBinary.ReadNextBlock(Data, position);
+									position += MessagePackBinary.ReadNextBlock(Data, position);
 									continue;
 								}
-								num4 = int.Parse(MessagePackBinary.ReadString(Data, num, out num2));
+								entryKey = int.Parse(MessagePackBinary.ReadString(Data, position, out size));
 							}
-							num += num2;
-							MapVersionsMP.MapObjectId.Add(num4, MessagePackBinary.ReadInt32(Data, num, out num2));
-							num += num2;
+							position += size;
+							result.MapObjectId.Add(entryKey, MessagePackBinary.ReadInt32(Data, position, out size));
+							position += size;
 						}
 						continue;
 					}
-					num++;
+					position++;
 					break;
 				case "tap_center":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						MapVersionsMP.TapCenter = MessagePackBinary.ReadInt32(Data, num, out num2);
-						num += num2;
+						result.TapCenter = MessagePackBinary.ReadInt32(Data, position, out size);
+						position += size;
 						continue;
 					}
-					num++;
+					position++;
 					break;
 				case "npc_cities":
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
-						MapVersionsMP.NpcCities = MessagePackBinary.ReadInt32(Data, num, out num2);
-						num += num2;
+						result.NpcCities = MessagePackBinary.ReadInt32(Data, position, out size);
+						position += size;
 						continue;
 					}
-					num++;
+					position++;
 					break;
 				default:
-					num += MessagePackBinary.ReadNextBlock(Data, num);
+					position += MessagePackBinary.ReadNextBlock(Data, position);
 					break;
 			}
 		}
-		readSize = num - Offset;
-		return MapVersionsMP;
+		readSize = position - Offset;
+		return result;
 	}
 }
 
@@ -545,16 +545,16 @@ public class MapCellMPFormatter : IMessagePackFormatter<MapCellMP>
 		{
 			return MessagePackBinary.WriteNil(ref Data, Offset);
 		}
-		int num = Offset;
+		int position = Offset;
 		// Three must match the pairs written below.
-		num += MessagePackBinary.WriteMapHeader(ref Data, num, 3);
-		num += MessagePackBinary.WriteString(ref Data, num, "x");
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.X);
-		num += MessagePackBinary.WriteString(ref Data, num, "y");
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.Y);
-		num += MessagePackBinary.WriteString(ref Data, num, "image_id");
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.ImageId);
-		return num - Offset;
+		position += MessagePackBinary.WriteMapHeader(ref Data, position, 3);
+		position += MessagePackBinary.WriteString(ref Data, position, "x");
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.X);
+		position += MessagePackBinary.WriteString(ref Data, position, "y");
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.Y);
+		position += MessagePackBinary.WriteString(ref Data, position, "image_id");
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.ImageId);
+		return position - Offset;
 	}
 
 	/// <summary>
@@ -567,36 +567,36 @@ public class MapCellMPFormatter : IMessagePackFormatter<MapCellMP>
 			readSize = 1;
 			return null;
 		}
-		MapCellMP MapCellMP = new MapCellMP();
-		int num = Offset;
-		int num2 = 0;
-		int num3 = MessagePackBinary.ReadMapHeader(Data, num, out num2);
-		num += num2;
-		for (int i = -1; ++i < num3; )
+		MapCellMP result = new MapCellMP();
+		int position = Offset;
+		int size = 0;
+		int count = MessagePackBinary.ReadMapHeader(Data, position, out size);
+		position += size;
+		for (int i = -1; ++i < count; )
 		{
-			string MapCellMPR = MessagePackBinary.ReadString(Data, num, out num2);
-			num += num2;
-			switch (MapCellMPR)
+			string key = MessagePackBinary.ReadString(Data, position, out size);
+			position += size;
+			switch (key)
 			{
 				case "x":
-					MapCellMP.X = MessagePackBinary.ReadInt32(Data, num, out num2);
-					num += num2;
+					result.X = MessagePackBinary.ReadInt32(Data, position, out size);
+					position += size;
 					break;
 				case "y":
-					MapCellMP.Y = MessagePackBinary.ReadInt32(Data, num, out num2);
-					num += num2;
+					result.Y = MessagePackBinary.ReadInt32(Data, position, out size);
+					position += size;
 					break;
 				case "image_id":
-					MapCellMP.ImageId = MessagePackBinary.ReadInt32(Data, num, out num2);
-					num += num2;
+					result.ImageId = MessagePackBinary.ReadInt32(Data, position, out size);
+					position += size;
 					break;
 				default:
-					num += MessagePackBinary.ReadNextBlock(Data, num);
+					position += MessagePackBinary.ReadNextBlock(Data, position);
 					break;
 			}
 		}
-		readSize = num - Offset;
-		return MapCellMP;
+		readSize = position - Offset;
+		return result;
 	}
 }
 
@@ -612,22 +612,22 @@ public class MapSectorMPFormatter : IMessagePackFormatter<MapSectorMP>
 		{
 			return MessagePackBinary.WriteNil(ref Data, Offset);
 		}
-		int num = Offset;
+		int position = Offset;
 		// Six must match the pairs written below.
-		num += MessagePackBinary.WriteMapHeader(ref Data, num, 6);
-		num += MessagePackBinary.WriteString(ref Data, num, "id");
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.Id);
-		num += MessagePackBinary.WriteString(ref Data, num, "x");
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.X);
-		num += MessagePackBinary.WriteString(ref Data, num, "y");
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.Y);
-		num += MessagePackBinary.WriteString(ref Data, num, "image_id");
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.ImageId);
-		num += MessagePackBinary.WriteString(ref Data, num, "hid");
-		num += MessagePackBinary.WriteBoolean(ref Data, num, value.Hidden);
-		num += MessagePackBinary.WriteString(ref Data, num, "inv");
-		num += MessagePackBinary.WriteBoolean(ref Data, num, value.Inverted);
-		return num - Offset;
+		position += MessagePackBinary.WriteMapHeader(ref Data, position, 6);
+		position += MessagePackBinary.WriteString(ref Data, position, "id");
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.Id);
+		position += MessagePackBinary.WriteString(ref Data, position, "x");
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.X);
+		position += MessagePackBinary.WriteString(ref Data, position, "y");
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.Y);
+		position += MessagePackBinary.WriteString(ref Data, position, "image_id");
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.ImageId);
+		position += MessagePackBinary.WriteString(ref Data, position, "hid");
+		position += MessagePackBinary.WriteBoolean(ref Data, position, value.Hidden);
+		position += MessagePackBinary.WriteString(ref Data, position, "inv");
+		position += MessagePackBinary.WriteBoolean(ref Data, position, value.Inverted);
+		return position - Offset;
 	}
 
 	/// <summary>
@@ -640,48 +640,48 @@ public class MapSectorMPFormatter : IMessagePackFormatter<MapSectorMP>
 			readSize = 1;
 			return null;
 		}
-		MapSectorMP MapSectorMP = new MapSectorMP();
-		int num = Offset;
-		int num2 = 0;
-		int num3 = MessagePackBinary.ReadMapHeader(Data, num, out num2);
-		num += num2;
-		for (int i = -1; ++i < num3; )
+		MapSectorMP result = new MapSectorMP();
+		int position = Offset;
+		int size = 0;
+		int count = MessagePackBinary.ReadMapHeader(Data, position, out size);
+		position += size;
+		for (int i = -1; ++i < count; )
 		{
-			string MapSectorMPR = MessagePackBinary.ReadString(Data, num, out num2);
-			num += num2;
-			switch (MapSectorMPR)
+			string key = MessagePackBinary.ReadString(Data, position, out size);
+			position += size;
+			switch (key)
 			{
 				case "id":
-					MapSectorMP.Id = MessagePackBinary.ReadInt32(Data, num, out num2);
-					num += num2;
+					result.Id = MessagePackBinary.ReadInt32(Data, position, out size);
+					position += size;
 					break;
 				case "x":
-					MapSectorMP.X = MessagePackBinary.ReadInt32(Data, num, out num2);
-					num += num2;
+					result.X = MessagePackBinary.ReadInt32(Data, position, out size);
+					position += size;
 					break;
 				case "y":
-					MapSectorMP.Y = MessagePackBinary.ReadInt32(Data, num, out num2);
-					num += num2;
+					result.Y = MessagePackBinary.ReadInt32(Data, position, out size);
+					position += size;
 					break;
 				case "image_id":
-					MapSectorMP.ImageId = MessagePackBinary.ReadInt32(Data, num, out num2);
-					num += num2;
+					result.ImageId = MessagePackBinary.ReadInt32(Data, position, out size);
+					position += size;
 					break;
 				case "hid":
-					MapSectorMP.Hidden = MessagePackBinary.ReadBoolean(Data, num, out num2);
-					num += num2;
+					result.Hidden = MessagePackBinary.ReadBoolean(Data, position, out size);
+					position += size;
 					break;
 				case "inv":
-					MapSectorMP.Inverted = MessagePackBinary.ReadBoolean(Data, num, out num2);
-					num += num2;
+					result.Inverted = MessagePackBinary.ReadBoolean(Data, position, out size);
+					position += size;
 					break;
 				default:
-					num += MessagePackBinary.ReadNextBlock(Data, num);
+					position += MessagePackBinary.ReadNextBlock(Data, position);
 					break;
 			}
 		}
-		readSize = num - Offset;
-		return MapSectorMP;
+		readSize = position - Offset;
+		return result;
 	}
 }
 
@@ -697,13 +697,13 @@ public class NpcCityFormatter : IMessagePackFormatter<NpcCity>
 		{
 			return MessagePackBinary.WriteNil(ref Data, Offset);
 		}
-		int num = Offset;
-		num += MessagePackBinary.WriteMapHeader(ref Data, num, 2);
-		num += MessagePackBinary.WriteString(ref Data, num, "city_id");
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.CityId);
-		num += MessagePackBinary.WriteString(ref Data, num, "cell_coord");
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.CellCoord);
-		return num - Offset;
+		int position = Offset;
+		position += MessagePackBinary.WriteMapHeader(ref Data, position, 2);
+		position += MessagePackBinary.WriteString(ref Data, position, "city_id");
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.CityId);
+		position += MessagePackBinary.WriteString(ref Data, position, "cell_coord");
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.CellCoord);
+		return position - Offset;
 	}
 
 	public NpcCity Deserialize(byte[] Data, int Offset, IFormatterResolver formatterResolver, out int readSize)
@@ -713,57 +713,57 @@ public class NpcCityFormatter : IMessagePackFormatter<NpcCity>
 			readSize = 1;
 			return null;
 		}
-		NpcCity NpcCity = new NpcCity();
-		int num = Offset;
-		int num2 = 0;
-		int num3 = MessagePackBinary.ReadMapHeader(Data, num, out num2);
-		num += num2;
-		for (int i = -1; ++i < num3; )
+		NpcCity result = new NpcCity();
+		int position = Offset;
+		int size = 0;
+		int count = MessagePackBinary.ReadMapHeader(Data, position, out size);
+		position += size;
+		for (int i = -1; ++i < count; )
 		{
-			string NpcCityR = MessagePackBinary.ReadString(Data, num, out num2);
-			num += num2;
-			switch (NpcCityR)
+			string key = MessagePackBinary.ReadString(Data, position, out size);
+			position += size;
+			switch (key)
 			{
 				case "city_id":
 					{
 						// city_id may arrive as an integer or as a numeric string. int.Parse
 						// throws FormatException on a string that is not a number.
-						MessagePackType messagePackType = MessagePackBinary.GetMessagePackType(Data, num);
+						MessagePackType messagePackType = MessagePackBinary.GetMessagePackType(Data, position);
 						if (messagePackType == MessagePackType.Integer)
 						{
-							NpcCity.CityId = MessagePackBinary.ReadInt32(Data, num, out num2);
-							num += num2;
+							result.CityId = MessagePackBinary.ReadInt32(Data, position, out size);
+							position += size;
 						}
 						else if (messagePackType == MessagePackType.String)
 						{
-							NpcCity.CityId = int.Parse(MessagePackBinary.ReadString(Data, num, out num2));
-							num += num2;
+							result.CityId = int.Parse(MessagePackBinary.ReadString(Data, position, out size));
+							position += size;
 						}
 						break;
 					}
 				case "cell_coord":
 					{
 						// cell_coord is read the same way as city_id.
-						MessagePackType messagePackType = MessagePackBinary.GetMessagePackType(Data, num);
+						MessagePackType messagePackType = MessagePackBinary.GetMessagePackType(Data, position);
 						if (messagePackType == MessagePackType.Integer)
 						{
-							NpcCity.CellCoord = MessagePackBinary.ReadInt32(Data, num, out num2);
-							num += num2;
+							result.CellCoord = MessagePackBinary.ReadInt32(Data, position, out size);
+							position += size;
 						}
 						else if (messagePackType == MessagePackType.String)
 						{
-							NpcCity.CellCoord = int.Parse(MessagePackBinary.ReadString(Data, num, out num2));
-							num += num2;
+							result.CellCoord = int.Parse(MessagePackBinary.ReadString(Data, position, out size));
+							position += size;
 						}
 						break;
 					}
 				default:
-					num += MessagePackBinary.ReadNextBlock(Data, num);
+					position += MessagePackBinary.ReadNextBlock(Data, position);
 					break;
 			}
 		}
-		readSize = num - Offset;
-		return NpcCity;
+		readSize = position - Offset;
+		return result;
 	}
 }
 
@@ -779,31 +779,31 @@ public class MapChangeFormatter : IMessagePackFormatter<MapChange>
 		{
 			return MessagePackBinary.WriteNil(ref Data, Offset);
 		}
-		int num = Offset;
-		num += MessagePackBinary.WriteArrayHeader(ref Data, num, 5);
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.Key);
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.Version);
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.Id);
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.Sector);
+		int position = Offset;
+		position += MessagePackBinary.WriteArrayHeader(ref Data, position, 5);
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.Key);
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.Version);
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.Id);
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.Sector);
 		// Value keeps its type only when it is a string or an int. Any other type, such as long or
 		// bool, is written as nil and reads back as null.
 		if (value.Value == null)
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
 		else if (value.Value is string)
 		{
-			num += MessagePackBinary.WriteString(ref Data, num, (string)value.Value);
+			position += MessagePackBinary.WriteString(ref Data, position, (string)value.Value);
 		}
 		else if (value.Value is int)
 		{
-			num += MessagePackBinary.WriteInt32(ref Data, num, (int)value.Value);
+			position += MessagePackBinary.WriteInt32(ref Data, position, (int)value.Value);
 		}
 		else
 		{
-			num += MessagePackBinary.WriteNil(ref Data, num);
+			position += MessagePackBinary.WriteNil(ref Data, position);
 		}
-		return num - Offset;
+		return position - Offset;
 	}
 
 	/// <summary>
@@ -817,63 +817,63 @@ public class MapChangeFormatter : IMessagePackFormatter<MapChange>
 			readSize = 1;
 			return null;
 		}
-		MapChange MapChange = new MapChange();
-		int num = Offset;
-		int num2 = 0;
-		int num3 = MessagePackBinary.ReadArrayHeader(Data, num, out num2);
-		num += num2;
-		for (int i = -1; ++i < num3; )
+		MapChange result = new MapChange();
+		int position = Offset;
+		int size = 0;
+		int length = MessagePackBinary.ReadArrayHeader(Data, position, out size);
+		position += size;
+		for (int i = -1; ++i < length; )
 		{
 			switch (i)
 			{
 				case 0:
-					MapChange.Key = MessagePackBinary.ReadInt32(Data, num, out num2);
-					num += num2;
+					result.Key = MessagePackBinary.ReadInt32(Data, position, out size);
+					position += size;
 					break;
 				case 1:
-					MapChange.Version = MessagePackBinary.ReadInt32(Data, num, out num2);
-					num += num2;
+					result.Version = MessagePackBinary.ReadInt32(Data, position, out size);
+					position += size;
 					break;
 				case 2:
-					MapChange.Id = MessagePackBinary.ReadInt32(Data, num, out num2);
-					num += num2;
+					result.Id = MessagePackBinary.ReadInt32(Data, position, out size);
+					position += size;
 					break;
 				case 3:
-					MapChange.Sector = MessagePackBinary.ReadInt32(Data, num, out num2);
-					num += num2;
+					result.Sector = MessagePackBinary.ReadInt32(Data, position, out size);
+					position += size;
 					break;
 				case 4:
-					if (!MessagePackBinary.IsNil(Data, num))
+					if (!MessagePackBinary.IsNil(Data, position))
 					{
 						// An integer comes back boxed as int and a string as string. Any other
 						// type is skipped and Value is set to null.
-						switch (MessagePackBinary.GetMessagePackType(Data, num))
+						switch (MessagePackBinary.GetMessagePackType(Data, position))
 						{
 							case MessagePackType.Integer:
-								MapChange.Value = MessagePackBinary.ReadInt32(Data, num, out num2);
-								num += num2;
+								result.Value = MessagePackBinary.ReadInt32(Data, position, out size);
+								position += size;
 								break;
 							case MessagePackType.String:
-								MapChange.Value = MessagePackBinary.ReadString(Data, num, out num2);
-								num += num2;
+								result.Value = MessagePackBinary.ReadString(Data, position, out size);
+								position += size;
 								break;
 							default:
-								MapChange.Value = null;
-								num += MessagePackBinary.ReadNextBlock(Data, num);
+								result.Value = null;
+								position += MessagePackBinary.ReadNextBlock(Data, position);
 								break;
 						}
 						continue;
 					}
 					// A nil Value is one byte, and Value stays null.
-					num++;
+					position++;
 					break;
 				default:
-					num += MessagePackBinary.ReadNextBlock(Data, num);
+					position += MessagePackBinary.ReadNextBlock(Data, position);
 					break;
 			}
 		}
-		readSize = num - Offset;
-		return MapChange;
+		readSize = position - Offset;
+		return result;
 	}
 }
 }
