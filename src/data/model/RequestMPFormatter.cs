@@ -15,15 +15,15 @@ public class RatingRequestFormatter : IMessagePackFormatter<RatingRequest>
 		{
 			return MessagePackBinary.WriteNil(ref Data, Offset);
 		}
-		int num = Offset;
-		num += MessagePackBinary.WriteMapHeader(ref Data, num, 3);
-		num += MessagePackBinary.WriteString(ref Data, num, "page_ids");
-		num += RequestMPFormatterHelper.WriteIntArray(ref Data, num, value.PageIds);
-		num += MessagePackBinary.WriteString(ref Data, num, "client_page_size");
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.ClientPageSize);
-		num += MessagePackBinary.WriteString(ref Data, num, "type_id");
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.TypeId);
-		return num - Offset;
+		int position = Offset;
+		position += MessagePackBinary.WriteMapHeader(ref Data, position, 3);
+		position += MessagePackBinary.WriteString(ref Data, position, "page_ids");
+		position += RequestMPFormatterHelper.WriteIntArray(ref Data, position, value.PageIds);
+		position += MessagePackBinary.WriteString(ref Data, position, "client_page_size");
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.ClientPageSize);
+		position += MessagePackBinary.WriteString(ref Data, position, "type_id");
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.TypeId);
+		return position - Offset;
 	}
 
 	public RatingRequest Deserialize(byte[] Data, int Offset, IFormatterResolver formatterResolver, out int readSize)
@@ -34,32 +34,32 @@ public class RatingRequestFormatter : IMessagePackFormatter<RatingRequest>
 			return null;
 		}
 		RatingRequest result = new RatingRequest();
-		int num = Offset;
-		int num2;
-		int count = MessagePackBinary.ReadMapHeader(Data, num, out num2);
-		num += num2;
+		int position = Offset;
+		int size;
+		int count = MessagePackBinary.ReadMapHeader(Data, position, out size);
+		position += size;
 		for (int i = 0; i < count; i++)
 		{
-			string key = MessagePackBinary.ReadString(Data, num, out num2);
-			num += num2;
+			string key = MessagePackBinary.ReadString(Data, position, out size);
+			position += size;
 			switch (key)
 			{
 				case "page_ids":
-					result.PageIds = RequestMPFormatterHelper.ReadIntArray(Data, num, out num2);
+					result.PageIds = RequestMPFormatterHelper.ReadIntArray(Data, position, out size);
 					break;
 				case "client_page_size":
-					result.ClientPageSize = MessagePackBinary.ReadInt32(Data, num, out num2);
+					result.ClientPageSize = MessagePackBinary.ReadInt32(Data, position, out size);
 					break;
 				case "type_id":
-					result.TypeId = MessagePackBinary.ReadInt32(Data, num, out num2);
+					result.TypeId = MessagePackBinary.ReadInt32(Data, position, out size);
 					break;
 				default:
-					num2 = MessagePackBinary.ReadNextBlock(Data, num);
+					size = MessagePackBinary.ReadNextBlock(Data, position);
 					break;
 			}
-			num += num2;
+			position += size;
 		}
-		readSize = num - Offset;
+		readSize = position - Offset;
 		return result;
 	}
 }
@@ -72,13 +72,13 @@ public class DalbelixDatabaseGetterFormatter : IMessagePackFormatter<DalbelixDat
 		{
 			return MessagePackBinary.WriteNil(ref Data, Offset);
 		}
-		int num = Offset;
-		num += MessagePackBinary.WriteMapHeader(ref Data, num, 2);
-		num += MessagePackBinary.WriteString(ref Data, num, "getter_name");
-		num += RequestMPFormatterHelper.WriteString(ref Data, num, value.GetterName);
-		num += MessagePackBinary.WriteString(ref Data, num, "params");
-		num += RequestMPFormatterHelper.WriteIntArray(ref Data, num, value.Params);
-		return num - Offset;
+		int position = Offset;
+		position += MessagePackBinary.WriteMapHeader(ref Data, position, 2);
+		position += MessagePackBinary.WriteString(ref Data, position, "getter_name");
+		position += RequestMPFormatterHelper.WriteString(ref Data, position, value.GetterName);
+		position += MessagePackBinary.WriteString(ref Data, position, "params");
+		position += RequestMPFormatterHelper.WriteIntArray(ref Data, position, value.Params);
+		return position - Offset;
 	}
 
 	public DalbelixDatabaseGetter Deserialize(byte[] Data, int Offset, IFormatterResolver formatterResolver, out int readSize)
@@ -89,29 +89,29 @@ public class DalbelixDatabaseGetterFormatter : IMessagePackFormatter<DalbelixDat
 			return null;
 		}
 		DalbelixDatabaseGetter result = new DalbelixDatabaseGetter();
-		int num = Offset;
-		int num2;
-		int count = MessagePackBinary.ReadMapHeader(Data, num, out num2);
-		num += num2;
+		int position = Offset;
+		int size;
+		int count = MessagePackBinary.ReadMapHeader(Data, position, out size);
+		position += size;
 		for (int i = 0; i < count; i++)
 		{
-			string key = MessagePackBinary.ReadString(Data, num, out num2);
-			num += num2;
+			string key = MessagePackBinary.ReadString(Data, position, out size);
+			position += size;
 			switch (key)
 			{
 				case "getter_name":
-					result.GetterName = RequestMPFormatterHelper.ReadString(Data, num, out num2);
+					result.GetterName = RequestMPFormatterHelper.ReadString(Data, position, out size);
 					break;
 				case "params":
-					result.Params = RequestMPFormatterHelper.ReadIntArray(Data, num, out num2);
+					result.Params = RequestMPFormatterHelper.ReadIntArray(Data, position, out size);
 					break;
 				default:
-					num2 = MessagePackBinary.ReadNextBlock(Data, num);
+					size = MessagePackBinary.ReadNextBlock(Data, position);
 					break;
 			}
-			num += num2;
+			position += size;
 		}
-		readSize = num - Offset;
+		readSize = position - Offset;
 		return result;
 	}
 }
@@ -124,13 +124,13 @@ public class UserMessagesRequestFormatter : IMessagePackFormatter<UserMessagesRe
 		{
 			return MessagePackBinary.WriteNil(ref Data, Offset);
 		}
-		int num = Offset;
-		num += MessagePackBinary.WriteMapHeader(ref Data, num, 2);
-		num += MessagePackBinary.WriteString(ref Data, num, "type");
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.Type);
-		num += MessagePackBinary.WriteString(ref Data, num, "ids");
-		num += RequestMPFormatterHelper.WriteIntArray(ref Data, num, value.Ids);
-		return num - Offset;
+		int position = Offset;
+		position += MessagePackBinary.WriteMapHeader(ref Data, position, 2);
+		position += MessagePackBinary.WriteString(ref Data, position, "type");
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.Type);
+		position += MessagePackBinary.WriteString(ref Data, position, "ids");
+		position += RequestMPFormatterHelper.WriteIntArray(ref Data, position, value.Ids);
+		return position - Offset;
 	}
 
 	public UserMessagesRequest Deserialize(byte[] Data, int Offset, IFormatterResolver formatterResolver, out int readSize)
@@ -141,29 +141,29 @@ public class UserMessagesRequestFormatter : IMessagePackFormatter<UserMessagesRe
 			return null;
 		}
 		UserMessagesRequest result = new UserMessagesRequest();
-		int num = Offset;
-		int num2;
-		int count = MessagePackBinary.ReadMapHeader(Data, num, out num2);
-		num += num2;
+		int position = Offset;
+		int size;
+		int count = MessagePackBinary.ReadMapHeader(Data, position, out size);
+		position += size;
 		for (int i = 0; i < count; i++)
 		{
-			string key = MessagePackBinary.ReadString(Data, num, out num2);
-			num += num2;
+			string key = MessagePackBinary.ReadString(Data, position, out size);
+			position += size;
 			switch (key)
 			{
 				case "type":
-					result.Type = MessagePackBinary.ReadInt32(Data, num, out num2);
+					result.Type = MessagePackBinary.ReadInt32(Data, position, out size);
 					break;
 				case "ids":
-					result.Ids = RequestMPFormatterHelper.ReadIntArray(Data, num, out num2);
+					result.Ids = RequestMPFormatterHelper.ReadIntArray(Data, position, out size);
 					break;
 				default:
-					num2 = MessagePackBinary.ReadNextBlock(Data, num);
+					size = MessagePackBinary.ReadNextBlock(Data, position);
 					break;
 			}
-			num += num2;
+			position += size;
 		}
-		readSize = num - Offset;
+		readSize = position - Offset;
 		return result;
 	}
 }
@@ -176,13 +176,13 @@ public class Feudals2WrapperRequestFormatter : IMessagePackFormatter<Feudals2Wra
 		{
 			return MessagePackBinary.WriteNil(ref Data, Offset);
 		}
-		int num = Offset;
-		num += MessagePackBinary.WriteMapHeader(ref Data, num, 2);
-		num += MessagePackBinary.WriteString(ref Data, num, "wrapper_id");
-		num += MessagePackBinary.WriteInt32(ref Data, num, value.WrapperId);
-		num += MessagePackBinary.WriteString(ref Data, num, "params");
-		num += RequestMPFormatterHelper.WriteStringArray(ref Data, num, value.Params);
-		return num - Offset;
+		int position = Offset;
+		position += MessagePackBinary.WriteMapHeader(ref Data, position, 2);
+		position += MessagePackBinary.WriteString(ref Data, position, "wrapper_id");
+		position += MessagePackBinary.WriteInt32(ref Data, position, value.WrapperId);
+		position += MessagePackBinary.WriteString(ref Data, position, "params");
+		position += RequestMPFormatterHelper.WriteStringArray(ref Data, position, value.Params);
+		return position - Offset;
 	}
 
 	public Feudals2WrapperRequest Deserialize(byte[] Data, int Offset, IFormatterResolver formatterResolver, out int readSize)
@@ -193,29 +193,29 @@ public class Feudals2WrapperRequestFormatter : IMessagePackFormatter<Feudals2Wra
 			return null;
 		}
 		Feudals2WrapperRequest result = new Feudals2WrapperRequest();
-		int num = Offset;
-		int num2;
-		int count = MessagePackBinary.ReadMapHeader(Data, num, out num2);
-		num += num2;
+		int position = Offset;
+		int size;
+		int count = MessagePackBinary.ReadMapHeader(Data, position, out size);
+		position += size;
 		for (int i = 0; i < count; i++)
 		{
-			string key = MessagePackBinary.ReadString(Data, num, out num2);
-			num += num2;
+			string key = MessagePackBinary.ReadString(Data, position, out size);
+			position += size;
 			switch (key)
 			{
 				case "wrapper_id":
-					result.WrapperId = MessagePackBinary.ReadInt32(Data, num, out num2);
+					result.WrapperId = MessagePackBinary.ReadInt32(Data, position, out size);
 					break;
 				case "params":
-					result.Params = RequestMPFormatterHelper.ReadStringArray(Data, num, out num2);
+					result.Params = RequestMPFormatterHelper.ReadStringArray(Data, position, out size);
 					break;
 				default:
-					num2 = MessagePackBinary.ReadNextBlock(Data, num);
+					size = MessagePackBinary.ReadNextBlock(Data, position);
 					break;
 			}
-			num += num2;
+			position += size;
 		}
-		readSize = num - Offset;
+		readSize = position - Offset;
 		return result;
 	}
 }
@@ -246,13 +246,13 @@ public static class RequestMPFormatterHelper
 		{
 			return MessagePackBinary.WriteNil(ref Data, Offset);
 		}
-		int num = Offset;
-		num += MessagePackBinary.WriteArrayHeader(ref Data, num, value.Length);
+		int position = Offset;
+		position += MessagePackBinary.WriteArrayHeader(ref Data, position, value.Length);
 		foreach (int item in value)
 		{
-			num += MessagePackBinary.WriteInt32(ref Data, num, item);
+			position += MessagePackBinary.WriteInt32(ref Data, position, item);
 		}
-		return num - Offset;
+		return position - Offset;
 	}
 
 	public static int[] ReadIntArray(byte[] Data, int Offset, out int readSize)
@@ -262,17 +262,17 @@ public static class RequestMPFormatterHelper
 			readSize = 1;
 			return null;
 		}
-		int num = Offset;
-		int num2;
-		int length = MessagePackBinary.ReadArrayHeader(Data, num, out num2);
-		num += num2;
+		int position = Offset;
+		int size;
+		int length = MessagePackBinary.ReadArrayHeader(Data, position, out size);
+		position += size;
 		int[] result = new int[length];
 		for (int i = 0; i < length; i++)
 		{
-			result[i] = MessagePackBinary.ReadInt32(Data, num, out num2);
-			num += num2;
+			result[i] = MessagePackBinary.ReadInt32(Data, position, out size);
+			position += size;
 		}
-		readSize = num - Offset;
+		readSize = position - Offset;
 		return result;
 	}
 
@@ -282,13 +282,13 @@ public static class RequestMPFormatterHelper
 		{
 			return MessagePackBinary.WriteNil(ref Data, Offset);
 		}
-		int num = Offset;
-		num += MessagePackBinary.WriteArrayHeader(ref Data, num, value.Length);
+		int position = Offset;
+		position += MessagePackBinary.WriteArrayHeader(ref Data, position, value.Length);
 		foreach (string item in value)
 		{
-			num += WriteString(ref Data, num, item);
+			position += WriteString(ref Data, position, item);
 		}
-		return num - Offset;
+		return position - Offset;
 	}
 
 	public static string[] ReadStringArray(byte[] Data, int Offset, out int readSize)
@@ -298,17 +298,17 @@ public static class RequestMPFormatterHelper
 			readSize = 1;
 			return null;
 		}
-		int num = Offset;
-		int num2;
-		int length = MessagePackBinary.ReadArrayHeader(Data, num, out num2);
-		num += num2;
+		int position = Offset;
+		int size;
+		int length = MessagePackBinary.ReadArrayHeader(Data, position, out size);
+		position += size;
 		string[] result = new string[length];
 		for (int i = 0; i < length; i++)
 		{
-			result[i] = ReadString(Data, num, out num2);
-			num += num2;
+			result[i] = ReadString(Data, position, out size);
+			position += size;
 		}
-		readSize = num - Offset;
+		readSize = position - Offset;
 		return result;
 	}
 }
