@@ -133,12 +133,12 @@ namespace dalbelix.communication
                 (byte[] bytes, int offset, out int readSize) =>
                 {
                     readSize = 0;
-                    var wtf = DynamicData.GetRootAsDynamicData(new ByteBuffer(bytes, offset));
+                    var dynamicData = DynamicData.GetRootAsDynamicData(new ByteBuffer(bytes, offset));
                     // A DynamicData with an empty Index is treated as absent and replaced by the
                     // default.
-                    if (wtf.IndexLength > 0)
+                    if (dynamicData.IndexLength > 0)
                     {
-                        return wtf;
+                        return dynamicData;
                     }
                     return Defaults.DynamicData;
                 });
