@@ -256,50 +256,50 @@ namespace dalbelix.data.map
             {
                 int count = typedBinsList.Bins.Count;
                 majorMapObject = null;
-                List<MapObject> l = new List<MapObject>();
+                List<MapObject> mapObjects = new List<MapObject>();
                 foreach (string mapObjectName in typedBinsList.Bins)
                 {
                     MapObject mo = KHAWUIHelper.GetMapObjectByName(mapObjectName);
                     if (mo != null)
                     {
-                        l.Add(mo);
+                        mapObjects.Add(mo);
                     }
                 }
                 // Type values must be unique within info.City, or Add throws. The same holds for
                 // CityRooms and misc below.
-                CityMO.Add(typedBinsList.Type, l);
+                CityMO.Add(typedBinsList.Type, mapObjects);
             }
 
             foreach (TypedBinsList typedBinsList in info.CityRooms)
             {
                 int count = typedBinsList.Bins.Count;
                 majorMapObject = null;
-                List<MapObject> l = new List<MapObject>();
+                List<MapObject> mapObjects = new List<MapObject>();
                 foreach (string mapObjectName in typedBinsList.Bins)
                 {
                     MapObject mo = KHAWUIHelper.GetMapObjectByName(mapObjectName);
                     if (mo != null)
                     {
-                        l.Add(mo);
+                        mapObjects.Add(mo);
                     }
                 }
-                RoomsMO.Add(typedBinsList.Type, l);
+                RoomsMO.Add(typedBinsList.Type, mapObjects);
             }
 
             foreach (TypedBinsList typedBinsList in info.misc)
             {
                 int count = typedBinsList.Bins.Count;
                 majorMapObject = null;
-                List<MapObject> l = new List<MapObject>();
+                List<MapObject> mapObjects = new List<MapObject>();
                 foreach (string mapObjectName in typedBinsList.Bins)
                 {
                     MapObject mo = KHAWUIHelper.GetMapObjectByName(mapObjectName);
                     if (mo != null)
                     {
-                        l.Add(mo);
+                        mapObjects.Add(mo);
                     }
                 }
-                MiscMO.Add(typedBinsList.Type, l);
+                MiscMO.Add(typedBinsList.Type, mapObjects);
             }
         }
 
