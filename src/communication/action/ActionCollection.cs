@@ -40,17 +40,17 @@ namespace dalbelix.communication.action
         protected internal static bool register(AbstractAction action)
         {
             int wrapperId = action.WrapperId;
-            int forWrapperId = getActiveRequestsCountForWrapperId(wrapperId);
+            int activeRequests = getActiveRequestsCountForWrapperId(wrapperId);
             // Seconds since the class was first used. The stopwatch is monotonic, so clock changes
             // do not affect the timeout.
-            double num = 0.001 * sw.ElapsedMilliseconds;
+            double now = 0.001 * sw.ElapsedMilliseconds;
             // At the cap, a new request is refused until 60 s have passed since the last accepted
             // one. Example: with one accepted at 10 s, a request at 40 s is refused (70 > 40), and
             // one at 75 s is accepted. In that case the counter is left at the cap rather than
             // raised.
-            if (forWrapperId >= getMaxPendingRequestCount(wrapperId))
+            if (activeRequests >= getMaxPendingRequestCount(wrapperId))
             {
-                if (lastRequestTime.ContainsKey(wrapperId) && lastRequestTime[wrapperId] + BlockTimeout > num)
+                if (lastRequestTime.ContainsKey(wrapperId) && lastRequestTime[wrapperId] + BlockTimeout > now)
                 {
                     Log.w(nameof(ActionCollection), "Cant register. Maximum of active requests reached for wrapperId: " + wrapperId);
                     return false;
@@ -60,14 +60,14 @@ namespace dalbelix.communication.action
             {
                 if (requestCounters.ContainsKey(wrapperId))
                     requestCounters.Remove(wrapperId);
-                requestCounters.Add(wrapperId, forWrapperId + 1);
+                requestCounters.Add(wrapperId, activeRequests + 1);
             }
             // The timestamp is refreshed on every accepted registration, including one let through
             // after the timeout.
             if (lastRequestTime.ContainsKey(wrapperId))
-                lastRequestTime[wrapperId] = num;
+                lastRequestTime[wrapperId] = now;
             else
-                lastRequestTime.Add(wrapperId, num);
+                lastRequestTime.Add(wrapperId, now);
             activeActions.Add(action);
             Log.d(nameof(ActionCollection), "Registered action for wrapperId: " + wrapperId);
             return true;
@@ -89,10 +89,10 @@ namespace dalbelix.communication.action
                 Log.w(nameof(ActionCollection), "cant UnRegister! numberOfPendingActions<1 || !activeActions.Contains(action) wrapperId: " + wrapperId);
                 return false;
             }
-            int num = requestCounters.ContainsKey(wrapperId) ? requestCounters[wrapperId] : 0;
+            int counter = requestCounters.ContainsKey(wrapperId) ? requestCounters[wrapperId] : 0;
             if (requestCounters.ContainsKey(wrapperId))
                 requestCounters.Remove(wrapperId);
-            requestCounters.Add(wrapperId, num - 1);
+            requestCounters.Add(wrapperId, counter - 1);
             activeActions.Remove(action);
             Log.d(nameof(ActionCollection), "UnRegistered action for wrapperId: " + wrapperId);
             return true;
