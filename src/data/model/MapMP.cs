@@ -359,14 +359,14 @@ namespace dalbelix.data.model
                     case "cells":
                         if (!MessagePackBinary.IsNil(Data, read))
                         {
-                            MapCellMP[] array;
+                            MapCellMP[] cells;
                             int count = MessagePackBinary.ReadArrayHeader(Data, read, out size);
                             read += size;
                             // A count of zero gives an empty array, not null.
-                            result.Cells = array = new MapCellMP[count];
+                            result.Cells = cells = new MapCellMP[count];
                             for (int m = 0; m < count; m++)
                             {
-                                array[m] = formatterResolver.GetFormatter<MapCellMP>().Deserialize(Data, read, formatterResolver, out size);
+                                cells[m] = formatterResolver.GetFormatter<MapCellMP>().Deserialize(Data, read, formatterResolver, out size);
                                 read += size;
                             }
                         }
