@@ -62,8 +62,7 @@ public class MapStatMPFormatter : IMessagePackFormatter<MapStatMP>
 		int size = 0;
 		int count = MessagePackBinary.ReadMapHeader(Data, position, out size);
 		position += size;
-		// Runs count times, with i going from 0 to count - 1.
-		for (int i = -1; ++i < count; )
+		for (int i = 0; i < count; i++)
 		{
 			string key = MessagePackBinary.ReadString(Data, position, out size);
 			position += size;
@@ -296,7 +295,7 @@ public class MapVersionsMPFormatter : IMessagePackFormatter<MapVersionsMP>
 		int size = 0;
 		int count = MessagePackBinary.ReadMapHeader(Data, position, out size);
 		position += size;
-		for (int i = -1; ++i < count; )
+		for (int i = 0; i < count; i++)
 		{
 			string key = MessagePackBinary.ReadString(Data, position, out size);
 			position += size;
@@ -572,7 +571,7 @@ public class MapCellMPFormatter : IMessagePackFormatter<MapCellMP>
 		int size = 0;
 		int count = MessagePackBinary.ReadMapHeader(Data, position, out size);
 		position += size;
-		for (int i = -1; ++i < count; )
+		for (int i = 0; i < count; i++)
 		{
 			string key = MessagePackBinary.ReadString(Data, position, out size);
 			position += size;
@@ -645,7 +644,7 @@ public class MapSectorMPFormatter : IMessagePackFormatter<MapSectorMP>
 		int size = 0;
 		int count = MessagePackBinary.ReadMapHeader(Data, position, out size);
 		position += size;
-		for (int i = -1; ++i < count; )
+		for (int i = 0; i < count; i++)
 		{
 			string key = MessagePackBinary.ReadString(Data, position, out size);
 			position += size;
@@ -718,7 +717,7 @@ public class NpcCityFormatter : IMessagePackFormatter<NpcCity>
 		int size = 0;
 		int count = MessagePackBinary.ReadMapHeader(Data, position, out size);
 		position += size;
-		for (int i = -1; ++i < count; )
+		for (int i = 0; i < count; i++)
 		{
 			string key = MessagePackBinary.ReadString(Data, position, out size);
 			position += size;
@@ -822,7 +821,7 @@ public class MapChangeFormatter : IMessagePackFormatter<MapChange>
 		int size = 0;
 		int length = MessagePackBinary.ReadArrayHeader(Data, position, out size);
 		position += size;
-		for (int i = -1; ++i < length; )
+		for (int i = 0; i < length; i++)
 		{
 			switch (i)
 			{

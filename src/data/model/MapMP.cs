@@ -185,7 +185,7 @@ namespace dalbelix.data.model
             read += size;
             // Runs exactly mapCount times, because k starts at -1 and is incremented before each
             // test.
-            for (int k = -1; ++k < mapCount;)
+            for (int k = 0; k < mapCount; k++)
             {
                 string s = MessagePackBinary.ReadString(Data, read, out size);
                 read += size;
@@ -301,7 +301,7 @@ namespace dalbelix.data.model
             int size = 0;
             int mapCount = MessagePackBinary.ReadMapHeader(Data, read, out size);
             read += size;
-            for (int k = -1; ++k < mapCount;)
+            for (int k = 0; k < mapCount; k++)
             {
                 string s = MessagePackBinary.ReadString(Data, read, out size);
                 read += size;
