@@ -254,7 +254,6 @@ namespace dalbelix.data.map
 
             foreach (TypedBinsList typedBinsList in info.City)
             {
-                int count = typedBinsList.Bins.Count;
                 majorMapObject = null;
                 List<MapObject> mapObjects = new List<MapObject>();
                 foreach (string mapObjectName in typedBinsList.Bins)
@@ -272,7 +271,6 @@ namespace dalbelix.data.map
 
             foreach (TypedBinsList typedBinsList in info.CityRooms)
             {
-                int count = typedBinsList.Bins.Count;
                 majorMapObject = null;
                 List<MapObject> mapObjects = new List<MapObject>();
                 foreach (string mapObjectName in typedBinsList.Bins)
@@ -288,7 +286,6 @@ namespace dalbelix.data.map
 
             foreach (TypedBinsList typedBinsList in info.misc)
             {
-                int count = typedBinsList.Bins.Count;
                 majorMapObject = null;
                 List<MapObject> mapObjects = new List<MapObject>();
                 foreach (string mapObjectName in typedBinsList.Bins)
