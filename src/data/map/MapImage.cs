@@ -91,7 +91,7 @@ namespace dalbelix.data.map
                             // Spreads MaxCityLevel levels over however many bins exist. With 10
                             // bins, level 1 gives floor(0.4) = bin 0, level 13 gives floor(5.2) =
                             // bin 5, and level 25 gives 10, clamped to bin 9.
-                            int number = (int)Mathf.Min(count - 1, Mathf.FloorToInt(count * i / (float)MaxCityLevel));
+                            int number = Mathf.Min(count - 1, Mathf.FloorToInt(count * i / (float)MaxCityLevel));
                             MapObject mo = KHAWUIHelper.GetMapObjectByName(mapElementTypedBinsList.Bins[number]);
                             if (majorMapObject == null && mo != null)
                                 majorMapObject = mo;
@@ -104,7 +104,7 @@ namespace dalbelix.data.map
                     case "province_cities":
                         for (int i = 0; i <= MaxCityLevel; i++)
                         {
-                            int number = (int)Mathf.Min(count - 1, Mathf.FloorToInt(count * i / (float)MaxCityLevel));
+                            int number = Mathf.Min(count - 1, Mathf.FloorToInt(count * i / (float)MaxCityLevel));
                             MapObject mo = KHAWUIHelper.GetMapObjectByName(mapElementTypedBinsList.Bins[number]);
                             if (majorMapObject == null && mo != null)
                                 majorMapObject = mo;
@@ -117,7 +117,7 @@ namespace dalbelix.data.map
                     case "npc_cities":
                         for (int i = 0; i <= MaxCityLevel; i++)
                         {
-                            int number = (int)Mathf.Min(count - 1, Mathf.FloorToInt(count * i / (float)MaxCityLevel));
+                            int number = Mathf.Min(count - 1, Mathf.FloorToInt(count * i / (float)MaxCityLevel));
                             MapObject mo = KHAWUIHelper.GetMapObjectByName(mapElementTypedBinsList.Bins[number]);
                             if (majorMapObject == null && mo != null)
                                 majorMapObject = mo;
