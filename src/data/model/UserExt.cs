@@ -145,7 +145,7 @@ namespace dalbelix.data.model
 			if (self.ClanId > 0 && GameState.clansList.Exists((Clan x) => x.Id == self.ClanId))
 			{
 				Clan userClan = GameState.clansList.Find((Clan x) => x.Id == self.ClanId);
-				speedKoeff += (float)GameStateStatic.clanLevelsDict[userClan.Level].Speed / 100f;
+				speedKoeff += GameStateStatic.clanLevelsDict[userClan.Level].Speed / 100f;
 			}
 			return 1000f * speedKoeff;
 		}
