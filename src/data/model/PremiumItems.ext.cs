@@ -257,7 +257,7 @@ namespace dalbelix.data.model
                 PremiumAwards premiumAwards = premiumItem.Awards.GetValueOrDefault();
                 try
                 {
-                    int exp = (int)premiumAwards.Exp(0).GetValueOrDefault().Id;
+                    int exp = premiumAwards.Exp(0).GetValueOrDefault().Id;
                 }
                 catch (Exception e)
                 {
