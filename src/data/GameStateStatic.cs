@@ -204,7 +204,7 @@ namespace dalbelix.data
             staticScienceTreeReverse.Clear();
             foreach (ScienceRestriction restriction in scienceRestrictionsList)
             {
-                if (restriction.FType == 5 && sciencesDict.ContainsKey(restriction.ScienceId))
+                if (restriction.FType == CommonConstants.RESTRICTION_TYPE_SCIENCE && sciencesDict.ContainsKey(restriction.ScienceId))
                 {
                     link(staticScienceTree, staticScienceTreeReverse, restriction.Value / 100, sciencesDict[restriction.ScienceId].FType);
                 }
@@ -214,11 +214,11 @@ namespace dalbelix.data
             staticTalentTreeReverse.Clear();
             foreach (HeroTalentRestriction restriction in heroTalentRestrictionsList)
             {
-                if (restriction.FType == 7)
+                if (restriction.FType == CommonConstants.RESTRICTION_TYPE_TALENT)
                 {
                     link(staticTalentTree, staticTalentTreeReverse, restriction.Value, restriction.HeroTalentType);
                 }
-                else if (restriction.FType == 8 && heroTalentStaticsDict.ContainsKey(restriction.HeroTalentType))
+                else if (restriction.FType == CommonConstants.RESTRICTION_TYPE_TALENT_LEVEL && heroTalentStaticsDict.ContainsKey(restriction.HeroTalentType))
                 {
                     link(staticTalentTree, staticTalentTreeReverse, restriction.Value / 100, heroTalentStaticsDict[restriction.HeroTalentType].FType);
                 }

@@ -77,7 +77,7 @@ namespace dalbelix.data.model
 		/// </summary>
 		public static List<BuildingRestriction> GetBuildingRestrictions(this Building self)
 		{
-			return GameStateStatic.buildingRestrictionsList.Where(x => x.BuildingId == self.Id && (x.FType == 1 || x.FType == 5)).OrderBy(x=>x.Id).ToList();
+			return GameStateStatic.buildingRestrictionsList.Where(x => x.BuildingId == self.Id && (x.FType == CommonConstants.RESTRICTION_TYPE_BUILDING || x.FType == CommonConstants.RESTRICTION_TYPE_SCIENCE)).OrderBy(x=>x.Id).ToList();
 		}
 		
 		/// <summary>
@@ -85,7 +85,7 @@ namespace dalbelix.data.model
 		/// </summary>
 		public static int GetRestrictionCount(this Building self)
 		{
-			List<BuildingRestriction> list = GameStateStatic.buildingRestrictionsList.Where(x => x.BuildingId == self.Id && x.FType == 3).ToList();
+			List<BuildingRestriction> list = GameStateStatic.buildingRestrictionsList.Where(x => x.BuildingId == self.Id && x.FType == CommonConstants.RESTRICTION_TYPE_COUNT).ToList();
 			return list.Count > 0 ? list[0].Value : 0;
 		}
 

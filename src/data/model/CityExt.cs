@@ -280,12 +280,12 @@ namespace dalbelix.data.model
 				return 0;
 			foreach(var restriction in room.GetRoomRestrictions())
 			{
-				if (restriction.FType == 1){
+				if (restriction.FType == CommonConstants.RESTRICTION_TYPE_BUILDING){
 					// Restriction values pack type and level as type * 100 + level. Example: 1205
 					// checks type 12 at level 5 or higher.
 					if (!self.checkCityBuildingByLevel(restriction.Value % 100, restriction.Value / 100) && !neededRestrictions.Contains(restriction))
 						neededRestrictions.Add(restriction);
-				} else if (restriction.FType == 4) {
+				} else if (restriction.FType == CommonConstants.RESTRICTION_TYPE_ROOM) {
 					if(!self.checkCityRoomByLevel(restriction.Value % 100, restriction.Value / 100))
 						neededRestrictions.Add(restriction);
 				}
@@ -300,7 +300,7 @@ namespace dalbelix.data.model
 				return 0;
 			List<TroopRestriction> neededRestrictions = new List<TroopRestriction>();
 			foreach (var restriction in unit.GetTroopRestriction()) {
-				if (restriction.FType == 2) {
+				if (restriction.FType == CommonConstants.RESTRICTION_TYPE_RESEARCH) {
 					// Throws if the research id is absent. Researches with Id 0 or below are never
 					// counted as missing.
 					var research = GameStateStatic.researchsDict[restriction.Value];
@@ -308,10 +308,10 @@ namespace dalbelix.data.model
 					if (research.Id > 0 && !citysResearch.Contains(research.Id)) {
 						neededRestrictions.Add(restriction);
 					}
-				} else if (restriction.FType == 1) {
+				} else if (restriction.FType == CommonConstants.RESTRICTION_TYPE_BUILDING) {
 					if (!self.checkCityBuildingByLevel(restriction.Value % 100, restriction.Value / 100) && !neededRestrictions.Contains(restriction))
 						neededRestrictions.Add(restriction);
-				} else if (restriction.FType == 5) {
+				} else if (restriction.FType == CommonConstants.RESTRICTION_TYPE_SCIENCE) {
 					if(!self.checkCityScienceByLevel(restriction.Value % 100, restriction.Value / 100))
 						neededRestrictions.Add(restriction);
 				}
@@ -351,7 +351,7 @@ namespace dalbelix.data.model
 			var restrictions = building.GetBuildingRestrictions();
 			
 			foreach(var restriction in restrictions) {
-				if (restriction.FType == 1){
+				if (restriction.FType == CommonConstants.RESTRICTION_TYPE_BUILDING){
 					if (!self.checkCityBuildingByLevel(restriction.Value % 100, restriction.Value / 100)) {
 						// Value2 is an alternative building. The restriction counts as missing
 						// only when both are unmet, and a Value2 of 0 means there is no
@@ -361,7 +361,7 @@ namespace dalbelix.data.model
 								neededRestrictions.Add(restriction);
 						}
 					}
-				} else if (restriction.FType == 5) {
+				} else if (restriction.FType == CommonConstants.RESTRICTION_TYPE_SCIENCE) {
 					if(!self.checkCityScienceByLevel(restriction.Value % 100, restriction.Value / 100))
 						neededRestrictions.Add(restriction);
 				}
@@ -375,10 +375,10 @@ namespace dalbelix.data.model
 				return 0;
 			List<PremiumItemRestriction> restrictions = new List<PremiumItemRestriction>();
 			foreach (var restriction in item.GetPremiumItemRestrictions()) {
-				if (restriction.FType == 1){
+				if (restriction.FType == CommonConstants.RESTRICTION_TYPE_BUILDING){
 					if (!self.checkCityBuildingByLevel(restriction.Value % 100, restriction.Value / 100) && !restrictions.Contains(restriction))
 						restrictions.Add(restriction);
-				} else if (restriction.FType == 5){
+				} else if (restriction.FType == CommonConstants.RESTRICTION_TYPE_SCIENCE){
 					if(!self.checkCityScienceByLevel(restriction.Value % 100, restriction.Value / 100))
 						restrictions.Add(restriction);
 				}
@@ -395,10 +395,10 @@ namespace dalbelix.data.model
 				synelix.Log.e(science.GetScienceRestrictions().Count.ToString());
 			}
 			foreach (var restriction in science.GetScienceRestrictions()) {
-				if (restriction.FType == 1){
+				if (restriction.FType == CommonConstants.RESTRICTION_TYPE_BUILDING){
 					if (!self.checkCityBuildingByLevel(restriction.Value % 100, restriction.Value / 100) && !restrictions.Contains(restriction))
 						restrictions.Add(restriction);
-				} else if (restriction.FType == 5){
+				} else if (restriction.FType == CommonConstants.RESTRICTION_TYPE_SCIENCE){
 					if(!self.checkCityScienceByLevel(restriction.Value % 100, restriction.Value / 100))
 						restrictions.Add(restriction);
 				}

@@ -86,7 +86,7 @@ namespace dalbelix.data.model
 
 			// Type 7 restrictions attach to the talent's FType and are met by owning any talent
 			// whose FType equals Value. Type 8 restrictions attach to this exact talent Id.
-			List<HeroTalentRestriction> talantRestrictions = GameStateStatic.heroTalentRestrictionsList.Where(restriction => (restriction.FType == 7 && restriction.HeroTalentType == self.FType) || (restriction.FType == 8 && restriction.HeroTalentType == self.Id)).ToList();
+			List<HeroTalentRestriction> talantRestrictions = GameStateStatic.heroTalentRestrictionsList.Where(restriction => (restriction.FType == CommonConstants.RESTRICTION_TYPE_TALENT && restriction.HeroTalentType == self.FType) || (restriction.FType == CommonConstants.RESTRICTION_TYPE_TALENT_LEVEL && restriction.HeroTalentType == self.Id)).ToList();
 
 			foreach (HeroTalentRestriction talantRestriction in talantRestrictions)
 			{
@@ -94,11 +94,11 @@ namespace dalbelix.data.model
 
 				switch (talantRestriction.FType)
 				{
-				case 7:
+				case CommonConstants.RESTRICTION_TYPE_TALENT:
 					if (GameState.selfHero.Talents().Any(talent => talent.Value.FType == talantRestriction.Value))
 						valid = true;
 					break;
-				case 8:
+				case CommonConstants.RESTRICTION_TYPE_TALENT_LEVEL:
 					// Value packs type and minimum level: 1203 needs talent type 12 at level 3 or
 					// higher. The level part is limited to 0–99.
 					int needTalentType = talantRestriction.Value / 100;
@@ -123,7 +123,7 @@ namespace dalbelix.data.model
 			if (self.Id < 1)
 				return null;
 
-			return GameStateStatic.heroTalentRestrictionsList.Where(restriction => (restriction.FType == 7 && restriction.HeroTalentType == self.FType) || (restriction.FType == 8 && restriction.HeroTalentType == self.Id)).ToList();
+			return GameStateStatic.heroTalentRestrictionsList.Where(restriction => (restriction.FType == CommonConstants.RESTRICTION_TYPE_TALENT && restriction.HeroTalentType == self.FType) || (restriction.FType == CommonConstants.RESTRICTION_TYPE_TALENT_LEVEL && restriction.HeroTalentType == self.Id)).ToList();
 		}
 
 

@@ -10,7 +10,7 @@ namespace dalbelix.data.model
         public static List<PremiumItemRestriction> GetPremiumItemRestrictions(this PremiumItems self)
         {
             // Only restriction types 1 and 5, with type 5 first.
-            return GameStateStatic.premiumItemRestrictionsList.Where(x => x.PremiumItemId == self.Id && (x.FType == 1 || x.FType == 5)).OrderByDescending(x => x.FType).ToList();
+            return GameStateStatic.premiumItemRestrictionsList.Where(x => x.PremiumItemId == self.Id && (x.FType == CommonConstants.RESTRICTION_TYPE_BUILDING || x.FType == CommonConstants.RESTRICTION_TYPE_SCIENCE)).OrderByDescending(x => x.FType).ToList();
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace dalbelix.data.model
 			
 			foreach(ResearchRestriction researchRestriction in researchRestrictions)
 			{
-				if(researchRestriction.FType == 2)
+				if(researchRestriction.FType == CommonConstants.RESTRICTION_TYPE_RESEARCH)
 				{
 					// FType 2: Value is a research id that must already be in the player's city
 					// research list; the indexer throws if researchsDict lacks it.
@@ -37,7 +37,7 @@ namespace dalbelix.data.model
 						researchRestrictionsError.Add(researchRestriction);
 					}
 				}
-				else if(researchRestriction.FType == 1)
+				else if(researchRestriction.FType == CommonConstants.RESTRICTION_TYPE_BUILDING)
 				{
 					// Value packs two numbers: 1205 passes 5 (Value % 100) and 12 (Value / 100).
 					if(!GameState.selfCity.checkCityBuildingByLevel(researchRestriction.Value % 100, researchRestriction.Value / 100)
@@ -46,7 +46,7 @@ namespace dalbelix.data.model
 						researchRestrictionsError.Add(researchRestriction);
 					}
 				}
-				else if(researchRestriction.FType == 5)
+				else if(researchRestriction.FType == CommonConstants.RESTRICTION_TYPE_SCIENCE)
 				{
 					if(!GameState.selfCity.checkCityScienceByLevel(researchRestriction.Value % 100, researchRestriction.Value / 100))
 						researchRestrictionsError.Add(researchRestriction);

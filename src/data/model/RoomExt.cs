@@ -34,7 +34,7 @@ namespace dalbelix.data.model
 		public static List<RoomRestriction> GetRoomRestrictions(this Room self)
 		{
 			// Only FType 1 and 4 restrictions are returned, ordered by Id.
-			return GameStateStatic.roomRestrictionsList.Where(x => x.RoomId == self.Id && (x.FType == 1 || x.FType == 4)).OrderBy(x => x.Id).ToList();
+			return GameStateStatic.roomRestrictionsList.Where(x => x.RoomId == self.Id && (x.FType == CommonConstants.RESTRICTION_TYPE_BUILDING || x.FType == CommonConstants.RESTRICTION_TYPE_ROOM)).OrderBy(x => x.Id).ToList();
 		}
 
 		/// <summary> Получает максимальный левел текущего типа или текущий левел, если выше нет. </summary>

@@ -368,7 +368,7 @@ public static long GetCountUnitForHire(this Troop self, long maxCount)
             // current level plus one. Unit 7 at level 2 gives 703.
             var pressResearchId = self.Id * 100 + unitLevel + 1;
 
-            var researchRestrictionList = GameStateStatic.researchRestrictionsList.Where(x => x.ResearchId == pressResearchId && x.FType == 9).ToList();
+            var researchRestrictionList = GameStateStatic.researchRestrictionsList.Where(x => x.ResearchId == pressResearchId && x.FType == CommonConstants.RESTRICTION_TYPE_RESEARCH_BY_UNIT_LEVEL).ToList();
             foreach (var researchRestriction in researchRestrictionList)
             {
                 // For FType 9, Value packs a unit Id and a required level as Id * 100 + level. A
@@ -382,7 +382,7 @@ public static long GetCountUnitForHire(this Troop self, long maxCount)
                     researchRestrictionArray.Add(researchRestriction);
 	            }
             }
-            researchRestrictionList = GameStateStatic.researchRestrictionsList.Where(x => x.ResearchId == pressResearchId && x.FType == 10).ToList();
+            researchRestrictionList = GameStateStatic.researchRestrictionsList.Where(x => x.ResearchId == pressResearchId && x.FType == CommonConstants.RESTRICTION_TYPE_RESEARCH_BY_BUILDING_LEVEL).ToList();
             foreach (var researchRestriction in researchRestrictionList)
             {
                 // For FType 10, Value packs a building type and level the same way. A Value of
@@ -408,12 +408,12 @@ public static long GetCountUnitForHire(this Troop self, long maxCount)
             var unitLevel = ResearchHelper.GetUnitLevel(self.Id);
             var pressResearchId = self.Id * 100 + unitLevel + 1;
 
-            var researchRestrictionList = GameStateStatic.researchRestrictionsList.Where(x => x.ResearchId == pressResearchId && x.FType == 9).ToList();
+            var researchRestrictionList = GameStateStatic.researchRestrictionsList.Where(x => x.ResearchId == pressResearchId && x.FType == CommonConstants.RESTRICTION_TYPE_RESEARCH_BY_UNIT_LEVEL).ToList();
             foreach (var researchRestriction in researchRestrictionList)
             {
                 researchRestrictionArray.Add(researchRestriction);
             }
-            researchRestrictionList = GameStateStatic.researchRestrictionsList.Where(x => x.ResearchId == pressResearchId && x.FType == 10).ToList();
+            researchRestrictionList = GameStateStatic.researchRestrictionsList.Where(x => x.ResearchId == pressResearchId && x.FType == CommonConstants.RESTRICTION_TYPE_RESEARCH_BY_BUILDING_LEVEL).ToList();
             foreach (var researchRestriction in researchRestrictionList)
             {
                 researchRestrictionArray.Add(researchRestriction);
