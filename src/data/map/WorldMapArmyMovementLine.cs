@@ -88,7 +88,7 @@ public class WorldMapArmyMovementLine
 		worldMapArmyMovementLine.setTransform(army.LastCoordinates, army.DestCoordinates);
 		// Mission 6 with zero last coordinates shows a chip in place of lines and gets no
 		// helicopter. ownerClanId is cached only in this branch.
-		if (army.MissionType == 6 && army.LastCoordinates == 0)
+		if (army.MissionType == ArmyHelper.MISSION_TYPE_ATTACK_FIELD && army.LastCoordinates == 0)
 		{
 			worldMapArmyMovementLine.needHelicopter = false;
 			worldMapArmyMovementLine.setStationedChipColor();
@@ -251,35 +251,35 @@ public class WorldMapArmyMovementLine
 		// The first matching rule wins, so order matters. For example, mission 1 from one of the
 		// player's cities is yellow even when its target is also one of the player's cities.
 		colorType = COLOR_LINE_GRAY;
-		if ((army.MissionType == 3 && (userCitiesId.Contains(army.DestCityId) || userCitiesId.Contains(army.HomeCityId))) ||
-			(army.MissionType == 6 && userCitiesId.Contains(army.DestCityId) &&
+		if ((army.MissionType == ArmyHelper.MISSION_TYPE_DEFENCE && (userCitiesId.Contains(army.DestCityId) || userCitiesId.Contains(army.HomeCityId))) ||
+			(army.MissionType == ArmyHelper.MISSION_TYPE_ATTACK_FIELD && userCitiesId.Contains(army.DestCityId) &&
 			army.UserId == GameState.selfUserId))
 		{
 			colorType = COLOR_LINE_GREEN;
 		}
-		else if (army.MissionType == 4 && userCitiesId.Contains(army.DestCityId))
+		else if (army.MissionType == ArmyHelper.MISSION_TYPE_COMEBACK && userCitiesId.Contains(army.DestCityId))
 		{
 			colorType = COLOR_LINE_YELLOW;
 		}
-		else if (army.MissionType == 5 && userCitiesId.Contains(army.HomeCityId))
+		else if (army.MissionType == ArmyHelper.MISSION_TYPE_SCOUTING && userCitiesId.Contains(army.HomeCityId))
 		{
 			colorType = COLOR_LINE_BLUE;
 		}
 		else
 		{
-			if ((army.MissionType == 11 || army.MissionType == 2 || army.MissionType == 1 || army.MissionType == 8) && userCitiesId.Contains(army.HomeCityId))
+			if ((army.MissionType == ArmyHelper.MISSION_TYPE_ATTACK_HYBRIDE || army.MissionType == ArmyHelper.MISSION_TYPE_PLUNDER || army.MissionType == ArmyHelper.MISSION_TYPE_ATTACK || army.MissionType == ArmyHelper.MISSION_TYPE_REFOUND_CAMP) && userCitiesId.Contains(army.HomeCityId))
 			{
 				colorType = COLOR_LINE_YELLOW;
 			}
-			else if ((army.MissionType == 11 || army.MissionType == 2 || army.MissionType == 1 || army.MissionType == 6 || army.MissionType == 8 || army.MissionType == 5) && userCitiesId.Contains(army.DestCityId))
+			else if ((army.MissionType == ArmyHelper.MISSION_TYPE_ATTACK_HYBRIDE || army.MissionType == ArmyHelper.MISSION_TYPE_PLUNDER || army.MissionType == ArmyHelper.MISSION_TYPE_ATTACK || army.MissionType == ArmyHelper.MISSION_TYPE_ATTACK_FIELD || army.MissionType == ArmyHelper.MISSION_TYPE_REFOUND_CAMP || army.MissionType == ArmyHelper.MISSION_TYPE_SCOUTING) && userCitiesId.Contains(army.DestCityId))
 			{
 				colorType = COLOR_LINE_RED;
 			}
-			else if (army.MissionType == 6 && userCitiesId.Contains(army.HomeCityId))
+			else if (army.MissionType == ArmyHelper.MISSION_TYPE_ATTACK_FIELD && userCitiesId.Contains(army.HomeCityId))
 			{
 				colorType = COLOR_LINE_YELLOW;
 			}
-			else if (army.MissionType == 10 && userCitiesId.Contains(army.HomeCityId))
+			else if (army.MissionType == ArmyHelper.MISSION_TYPE_ATTACK_MONSTER && userCitiesId.Contains(army.HomeCityId))
 			{
 				colorType = COLOR_LINE_YELLOW;
 			}

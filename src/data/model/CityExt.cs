@@ -898,8 +898,8 @@ namespace dalbelix.data.model
 			if (totalOnDefense > 0)
 			{
 				// && binds tighter than ||, so each pair of conditions is tested as a unit.
-				var armiesIds = GameState.armysList.Where(x => x.MissionType == 3 && x.DestCityId == self.Id ||
-														  x.SendMissionType == 3 && x.StationedCityId == self.Id).Select(army => army.Id).ToList();
+				var armiesIds = GameState.armysList.Where(x => x.MissionType == ArmyHelper.MISSION_TYPE_DEFENCE && x.DestCityId == self.Id ||
+														  x.SendMissionType == ArmyHelper.MISSION_TYPE_DEFENCE && x.StationedCityId == self.Id).Select(army => army.Id).ToList();
 				var troops = GameState.armyTroopsList.Where(x => armiesIds.Contains(x.ArmyId)).ToList();
 				int curOnDefense = 0;
 				foreach(var curTroops in troops)

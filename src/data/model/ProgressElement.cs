@@ -129,7 +129,7 @@ namespace dalbelix.data.model
             // for an open-ended bar with nothing passed.
             if (_army.MissionType < 1)
             {
-                if (_army.SendMissionType == 3)
+                if (_army.SendMissionType == ArmyHelper.MISSION_TYPE_DEFENCE)
                 {
                     _timeFull = 9999999f;
                     _timePassed = 0f;
@@ -139,13 +139,13 @@ namespace dalbelix.data.model
             {
                 switch (_army.MissionType)
                 {
-                    case 1:
-                    case 2:
-                    case 3:
-                    case 5:
-                    case 8:
-                    case 9:
-                    case 11:
+                    case ArmyHelper.MISSION_TYPE_ATTACK:
+                    case ArmyHelper.MISSION_TYPE_PLUNDER:
+                    case ArmyHelper.MISSION_TYPE_DEFENCE:
+                    case ArmyHelper.MISSION_TYPE_SCOUTING:
+                    case ArmyHelper.MISSION_TYPE_REFOUND_CAMP:
+                    case ArmyHelper.MISSION_TYPE_FOUND_CAMP:
+                    case ArmyHelper.MISSION_TYPE_ATTACK_HYBRIDE:
                         // MoveStart set without MoveFinish means a fixed 1800 s window ending at
                         // MoveStart. Example: MoveStart 5000 and now 4400 give 1200 of 1800
                         // passed.
@@ -161,7 +161,7 @@ namespace dalbelix.data.model
                             _timePassed = 0f;
                         }
                         break;
-                    case 6:
+                    case ArmyHelper.MISSION_TYPE_ATTACK_FIELD:
                         // Own type 6 armies with MoveFinish set but no MoveStart or destination
                         // measure the span from MoveFinish to Aim1.
                         if (_army.HomeCityId == GameState.selfCityId && _army.MoveFinish > 0)
