@@ -81,8 +81,8 @@ namespace dalbelix.data {
 		/// </summary>
 		public static int getUniversityLevel() {
 			int university_level = 0;
-			if (GameState.cityBuildingsList.Any(x => GameStateStatic.buildingsDict[x.BuildingId].FType == 12 && x.CityId == GameState.selfCapitalCityId)) {
-				int id = GameState.cityBuildingsList.First(x =>	GameStateStatic.buildingsDict[x.BuildingId].FType == 12 && x.CityId == GameState.selfCapitalCityId).BuildingId;
+			if (GameState.cityBuildingsList.Any(x => GameStateStatic.buildingsDict[x.BuildingId].FType == CommonConstants.BuildingType.UNIVERSITY && x.CityId == GameState.selfCapitalCityId)) {
+				int id = GameState.cityBuildingsList.First(x =>	GameStateStatic.buildingsDict[x.BuildingId].FType == CommonConstants.BuildingType.UNIVERSITY && x.CityId == GameState.selfCapitalCityId).BuildingId;
 				university_level = GameStateStatic.buildingsDict[id].Level;
 			}
 			return university_level;

@@ -408,7 +408,7 @@ namespace dalbelix.data.model
 
 		public static bool checkCityBuildingByLevel(this City self, int level, int type) {
 			// Buildings of type 12 never satisfy a requirement outside the player's capital.
-			if (self.Id != GameState.selfCapitalCity.Id && type == 12) {
+			if (self.Id != GameState.selfCapitalCity.Id && type == CommonConstants.BuildingType.UNIVERSITY) {
 				return false;
 			}
 			var buildings = self.buildingsValues();
@@ -584,7 +584,7 @@ namespace dalbelix.data.model
 		/// </summary>
 		public static int getAvalibleTraps(this City self) {
 			int traps = 0;
-			Building buildingDefence = self.getBuildingInCityByType(7);
+			Building buildingDefence = self.getBuildingInCityByType(CommonConstants.BuildingType.WALL);
 			if (buildingDefence.Id < 1)
 				return 0;
 			traps = (int)buildingDefence.Specific;
@@ -857,7 +857,7 @@ namespace dalbelix.data.model
 		/// </summary>
 		public static int MaxTroopsInArmy(this City self, bool hero)
 		{
-			var controlCenter = self.getBuildingInCityByType(8);
+			var controlCenter = self.getBuildingInCityByType(CommonConstants.BuildingType.COLLECTION_POINT);
 			float count = (int)controlCenter.Specific2;		//баз вместимость
 			count += Bonus.getBonusAmountByType(37, hero);
 			count *= 1f + Bonus.getBonusAmountByType(114, hero);
@@ -868,7 +868,7 @@ namespace dalbelix.data.model
 		{
 			int level = 0;
 			// Always reads the player's own city, not self.
-			Building intellectBuilding = GameState.selfCity.getBuildingInCityByType(28);
+			Building intellectBuilding = GameState.selfCity.getBuildingInCityByType(CommonConstants.BuildingType.ARMORY);
 			if (intellectBuilding.Id > 0)
 				level = intellectBuilding.Level;
 			return level;
@@ -878,7 +878,7 @@ namespace dalbelix.data.model
 		{
 			// Always reads the player's own city, not self. Returns 0 when it has no type-8
 			// building.
-			Building controlCenterCurLevel = GameState.selfCity.getBuildingInCityByType(8);
+			Building controlCenterCurLevel = GameState.selfCity.getBuildingInCityByType(CommonConstants.BuildingType.COLLECTION_POINT);
 			if (controlCenterCurLevel.Id > 0)
 			{
 				return (int)(controlCenterCurLevel.Specific + Bonus.getBonusAmountByType(38, withDynamic));
@@ -892,7 +892,7 @@ namespace dalbelix.data.model
 		/// </summary>
 		public static int GetAvailableDefenceTroopsInCity(this City self)
 		{
-			int totalOnDefense = (int)self.getBuildingInCityByType(8).Specific3;
+			int totalOnDefense = (int)self.getBuildingInCityByType(CommonConstants.BuildingType.COLLECTION_POINT).Specific3;
 			totalOnDefense += (int)Bonus.getBonusAmountByType(300, false);
 
 			if (totalOnDefense > 0)
