@@ -64,7 +64,7 @@ namespace dalbelix.data.model
 					
 					// Only FType 1 and 5 are kept; sciences whose restrictions are all of other
 					// types get an empty list.
-					if(restr.FType == 1 || restr.FType == 5)
+					if(restr.FType == CommonConstants.RESTRICTION_TYPE_BUILDING || restr.FType == CommonConstants.RESTRICTION_TYPE_SCIENCE)
 						ScienceRestrictions[restr.ScienceId].Add(restr);
 				}
 				

@@ -72,7 +72,7 @@ namespace dalbelix.data.model
         public static List<TroopRestriction> GetTroopRestriction(this Troop self)
         {
             return GameStateStatic.troopRestrictionsList
-                .Where(x => x.TroopId == self.Id && (x.FType == 1 || x.FType == 5))
+                .Where(x => x.TroopId == self.Id && (x.FType == CommonConstants.RESTRICTION_TYPE_BUILDING || x.FType == CommonConstants.RESTRICTION_TYPE_SCIENCE))
                 .OrderBy(x => x.Id)
                 .ToList();
         }
