@@ -125,27 +125,27 @@ namespace dalbelix.data.model
 		public static long getStoreFuel(this City self)
 		{
 			// The cast drops fractional production.
-			return (long)getStoredResourceAtNowTime(self, 2);
+			return (long)getStoredResourceAtNowTime(self, CommonConstants.Resources.FUEL);
 		}
 
 		public static long getStoreEnergy(this City self)
 		{
-			return (long)getStoredResourceAtNowTime(self, 3);
+			return (long)getStoredResourceAtNowTime(self, CommonConstants.Resources.ENERGY);
 		}
 
 		public static long getStoreMetal(this City self)
 		{
-			return (long)getStoredResourceAtNowTime(self, 4);
+			return (long)getStoredResourceAtNowTime(self, CommonConstants.Resources.METAL);
 		}
 
 		public static long getStoreMoney(this City self)
 		{
-			return (long)getStoredResourceAtNowTime(self, 1);
+			return (long)getStoredResourceAtNowTime(self, CommonConstants.Resources.MONEY);
 		}
 
 		public static long getStorePlastic(this City self)
 		{
-			return (long)getStoredResourceAtNowTime(self, 5);
+			return (long)getStoredResourceAtNowTime(self, CommonConstants.Resources.PLASTIC);
 		}
 
 		public static long getMaxFuel(this City self)
@@ -181,15 +181,15 @@ namespace dalbelix.data.model
 		{
 			switch (resId)
 			{
-				case 1:
+				case CommonConstants.Resources.MONEY:
 					return (long)self.StoreSilver;
-				case 2:
+				case CommonConstants.Resources.FUEL:
 					return (long)self.StoreStone;
-				case 3:
+				case CommonConstants.Resources.ENERGY:
 					return (long)self.StoreFood;
-				case 4:
+				case CommonConstants.Resources.METAL:
 					return (long)self.StoreIron;
-				case 5:
+				case CommonConstants.Resources.PLASTIC:
 					return (long)self.StoreWood;
 			}
 
@@ -200,15 +200,15 @@ namespace dalbelix.data.model
 		{
 			switch (resId)
 			{
-				case 1:
+				case CommonConstants.Resources.MONEY:
 					return (long)self.MaxSilver;
-				case 2:
+				case CommonConstants.Resources.FUEL:
 					return (long)self.MaxStone;
-				case 3:
+				case CommonConstants.Resources.ENERGY:
 					return (long)self.MaxFood;
-				case 4:
+				case CommonConstants.Resources.METAL:
 					return (long)self.MaxIron;
-				case 5:
+				case CommonConstants.Resources.PLASTIC:
 					return (long)self.MaxWood;
 			}
 
@@ -259,16 +259,16 @@ namespace dalbelix.data.model
 		{
 			switch (resId)
 			{
-				case 1:
-					return self.productivity()[35];
-				case 2:
-					return self.productivity()[2];
-				case 3:
-					return self.productivity()[4];
-				case 4:
-					return self.productivity()[3];
-				case 5:
-					return self.productivity()[1];
+				case CommonConstants.Resources.MONEY:
+					return self.productivity()[CommonConstants.ProductivityType.SILVER];
+				case CommonConstants.Resources.FUEL:
+					return self.productivity()[CommonConstants.ProductivityType.STONE];
+				case CommonConstants.Resources.ENERGY:
+					return self.productivity()[CommonConstants.ProductivityType.FOOD];
+				case CommonConstants.Resources.METAL:
+					return self.productivity()[CommonConstants.ProductivityType.IRON];
+				case CommonConstants.Resources.PLASTIC:
+					return self.productivity()[CommonConstants.ProductivityType.WOOD];
 			}
 
 			return 0;
