@@ -275,8 +275,7 @@ namespace dalbelix.communication.scclient
                 offset += MessagePackBinary.WriteInt32(ref bytes, offset, scClientEmit.iEvent);
                 // D is mapped to its id and then to its encoder. The cast relies on
                 // registerEncoder having stored a BinaryEncoder<D> under that same id.
-                object obj = encoders[iType];
-                BinaryEncoder<D> encoder_method = obj as BinaryEncoder<D>;
+                BinaryEncoder<D> encoder_method = encoders[iType] as BinaryEncoder<D>;
                 offset += encoder_method(data, iType, ref bytes, offset);
                 MessagePackBinary.FastResize(ref bytes, offset);
                 return bytes;
@@ -294,8 +293,7 @@ namespace dalbelix.communication.scclient
                 offset += MessagePackBinary.WriteInt32(ref bytes, offset, scClientAck.code);
                 offset += MessagePackBinary.WriteInt32(ref bytes, offset, scClientAck.rid);
 
-                object obj = encoders[iType];
-                BinaryEncoder<D> encoder_method = obj as BinaryEncoder<D>;
+                BinaryEncoder<D> encoder_method = encoders[iType] as BinaryEncoder<D>;
                 offset += encoder_method(data, iType, ref bytes, offset);
                 MessagePackBinary.FastResize(ref bytes, offset);
                 return bytes;
