@@ -59,7 +59,7 @@ namespace dalbelix.data.model
                 string vs = self.Name.Value.Subst(0);
                 // Numbers in the name are formatted, unlike the description below, which passes
                 // its substitution raw.
-                substitutions.Add(long.TryParse(vs, out v) ? System.Convert.ToString(DALBELIXHelper.getFormattedNumber(v)) : vs);
+                substitutions.Add(long.TryParse(vs, out v) ? DALBELIXHelper.getFormattedNumber(v) : vs);
             }
 
             string l_result = null;
