@@ -328,7 +328,7 @@ namespace dalbelix.data.model
         /// </summary>
         public static bool compareTwoArmiesList(Dictionary<int, Army> oldArmies, List<Army> newArmies)
         {
-            List<Army> restNewList = oldArmies.Values.ToList();
+            List<Army> unmatchedOldArmies = oldArmies.Values.ToList();
             foreach (Army army in newArmies)
             {
                 //проверяем что нового говна не появилось
@@ -347,10 +347,10 @@ namespace dalbelix.data.model
                 {
                     return true;
                 }
-                restNewList.Remove(army);
+                unmatchedOldArmies.Remove(army);
 
             }
-            return restNewList.Count > 0;
+            return unmatchedOldArmies.Count > 0;
         }
 
         /// <summary>
@@ -359,7 +359,7 @@ namespace dalbelix.data.model
         /// </summary>
         public static bool compareTwoArmiesListForWarBlock(Dictionary<int, Army> oldArmies, List<Army> newArmies)
         {
-            List<Army> restNewList = oldArmies.Values.ToList();
+            List<Army> unmatchedOldArmies = oldArmies.Values.ToList();
             foreach (Army army in newArmies)
             {
                 //проверяем что нового говна не появилось
@@ -380,10 +380,10 @@ namespace dalbelix.data.model
                 {
                     return true;
                 }
-                restNewList.Remove(army);
+                unmatchedOldArmies.Remove(army);
 
             }
-            return restNewList.Count > 0;
+            return unmatchedOldArmies.Count > 0;
         }
 
         /// <summary>
