@@ -383,21 +383,21 @@ namespace dalbelix.communication
 
                         if (jvar.has("variables"))
                         {
-                            JSONObject jv_var = jvar.getJSONObject("variables");
+                            JSONObject variables = jvar.getJSONObject("variables");
                             // Each variable key is replaced literally wherever it appears in the
                             // text. An object value holds one string per locale, and the current
                             // locale is used.
-                            foreach (string str in jv_var.getKeys())
+                            foreach (string variableName in variables.getKeys())
                             {
-                                if (jv_var.isString(str) || jv_var.isNumber(str))
+                                if (variables.isString(variableName) || variables.isNumber(variableName))
                                 {
-                                    text = text.Replace(str, jv_var.getString(str));
+                                    text = text.Replace(variableName, variables.getString(variableName));
                                 }
                                 else
                                 {
-                                    if (jv_var.isObject(str))
+                                    if (variables.isObject(variableName))
                                     {
-                                        text = text.Replace(str, jv_var.getJSONObject(str).getString(locale));
+                                        text = text.Replace(variableName, variables.getJSONObject(variableName).getString(locale));
                                     }
                                 }
                             }
