@@ -424,16 +424,16 @@ namespace dalbelix.data {
 		public static JSONObject makeLot(int offerItem, int offerCount, int cost) {
 			string res = string.Empty;
 			switch (offerItem) {
-			case 2005:
+			case CommonConstants.CURRENCY_FOOD_CURRENCY:
 				res = "food";
 				break;
-			case 2003:
+			case CommonConstants.CURRENCY_STONE_CURRENCY:
 				res = "stone";
 				break;
-			case 2004:
+			case CommonConstants.CURRENCY_IRON_CURRENCY:
 				res = "iron";
 				break;
-			case 2002:
+			case CommonConstants.CURRENCY_WOOD_CURRENCY:
 				res = "wood";
 				break;
 			default:

@@ -653,23 +653,23 @@ namespace dalbelix.data.model
 					long currentCityResource = 0;
 					// Cost keys map to stock as 2005 energy, 2002 plastic, 2004 metal, 2008 money,
 					// 2003 fuel. An unknown positive key counts in full because its stock stays 0.
-					if (key == 2005)
+					if (key == CommonConstants.CURRENCY_FOOD_CURRENCY)
 					{
 						currentCityResource = self.getStoreEnergy();
 					}
-					else if (key == 2002)
+					else if (key == CommonConstants.CURRENCY_WOOD_CURRENCY)
 					{
 						currentCityResource = self.getStorePlastic();
 					}
-					else if (key == 2004)
+					else if (key == CommonConstants.CURRENCY_IRON_CURRENCY)
 					{
 						currentCityResource = self.getStoreMetal();
 					}
-					else if (key == 2008)
+					else if (key == CommonConstants.CURRENCY_SILVER_CURRENCY)
 					{
 						currentCityResource = self.getStoreMoney();
 					}
-					else if (key == 2003)
+					else if (key == CommonConstants.CURRENCY_STONE_CURRENCY)
 					{
 						currentCityResource = self.getStoreFuel();
 					}
@@ -691,11 +691,11 @@ namespace dalbelix.data.model
 		public static long getGoldDynamicCost(this City self, Building building)
 		{
 			var cost = new Dictionary<int, long>();
-			cost.Add(2005, building.GetCostEnergy());
-			cost.Add(2002, building.GetCostPlastic());
-			cost.Add(2004, building.GetCostMetal());
-			cost.Add(2008, building.GetCostMoney());
-			cost.Add(2003, building.GetCostFuel());
+			cost.Add(CommonConstants.CURRENCY_FOOD_CURRENCY, building.GetCostEnergy());
+			cost.Add(CommonConstants.CURRENCY_WOOD_CURRENCY, building.GetCostPlastic());
+			cost.Add(CommonConstants.CURRENCY_IRON_CURRENCY, building.GetCostMetal());
+			cost.Add(CommonConstants.CURRENCY_SILVER_CURRENCY, building.GetCostMoney());
+			cost.Add(CommonConstants.CURRENCY_STONE_CURRENCY, building.GetCostFuel());
 
 			return self.getcost(cost, building.GetBuildingTime());
 		}
@@ -703,11 +703,11 @@ namespace dalbelix.data.model
 		public static long getGoldDynamicCost(this City self, Room room)
 		{
 			var cost = new Dictionary<int, long>();
-			cost.Add(2005, room.GetCostEnergy());
-			cost.Add(2002, room.GetCostPlastic());
-			cost.Add(2004, room.GetCostMetal());
-			cost.Add(2008, room.GetCostMoney());
-			cost.Add(2003, room.GetCostFuel());
+			cost.Add(CommonConstants.CURRENCY_FOOD_CURRENCY, room.GetCostEnergy());
+			cost.Add(CommonConstants.CURRENCY_WOOD_CURRENCY, room.GetCostPlastic());
+			cost.Add(CommonConstants.CURRENCY_IRON_CURRENCY, room.GetCostMetal());
+			cost.Add(CommonConstants.CURRENCY_SILVER_CURRENCY, room.GetCostMoney());
+			cost.Add(CommonConstants.CURRENCY_STONE_CURRENCY, room.GetCostFuel());
 
 			return self.getcost(cost, room.GetBuildingTime());
 		}
@@ -715,11 +715,11 @@ namespace dalbelix.data.model
 		public static long getDynamicCostGold(this City self, Science science)
 		{
 			var cost = new Dictionary<int, long>();
-			cost.Add(2005, science.GetCostEnergy());
-			cost.Add(2002, science.GetCostPlastic());
-			cost.Add(2004, science.GetCostMetal());
-			cost.Add(2008, science.GetCostMoney());
-			cost.Add(2003, science.GetCostFuel());
+			cost.Add(CommonConstants.CURRENCY_FOOD_CURRENCY, science.GetCostEnergy());
+			cost.Add(CommonConstants.CURRENCY_WOOD_CURRENCY, science.GetCostPlastic());
+			cost.Add(CommonConstants.CURRENCY_IRON_CURRENCY, science.GetCostMetal());
+			cost.Add(CommonConstants.CURRENCY_SILVER_CURRENCY, science.GetCostMoney());
+			cost.Add(CommonConstants.CURRENCY_STONE_CURRENCY, science.GetCostFuel());
 
 			return self.getcost(cost, science.GetResearchingTime());
 		}
@@ -727,11 +727,11 @@ namespace dalbelix.data.model
 		public static long getDynamicCostGold(this City self, Troop troop, int unitCount)
 		{
 			var cost = new Dictionary<int, long>();
-			cost.Add(2005, troop.GetCostEnergy(unitCount));
-			cost.Add(2002, troop.GetCostPlastic(unitCount));
-			cost.Add(2004, troop.GetCostMetal(unitCount));
-			cost.Add(2008, troop.GetCostMoney(unitCount));
-			cost.Add(2003, troop.GetCostFuel(unitCount));
+			cost.Add(CommonConstants.CURRENCY_FOOD_CURRENCY, troop.GetCostEnergy(unitCount));
+			cost.Add(CommonConstants.CURRENCY_WOOD_CURRENCY, troop.GetCostPlastic(unitCount));
+			cost.Add(CommonConstants.CURRENCY_IRON_CURRENCY, troop.GetCostMetal(unitCount));
+			cost.Add(CommonConstants.CURRENCY_SILVER_CURRENCY, troop.GetCostMoney(unitCount));
+			cost.Add(CommonConstants.CURRENCY_STONE_CURRENCY, troop.GetCostFuel(unitCount));
 			// Troop production is charged 1.3 times the building rate.
 			return self.getcost(cost, troop.GetProductionTime(unitCount, self.HeroInCity > 0), 1.3f);
 		}
