@@ -742,7 +742,7 @@ namespace dalbelix.data.model
 		public static int carriageCapacity(this City self)
 		{
 			var modificator = 1.0f + Bonus.getBonusAmountByType(20, true);
-			var carriageCapacity = (int)Math.Round(7500.0f * modificator);
+			var carriageCapacity = (int)Math.Round(CommonConstants.CARRIAGE_CAPACITY * modificator);
 			return carriageCapacity;
 		}
 

@@ -147,7 +147,7 @@ namespace dalbelix.data.model
 				Clan userClan = GameState.clansList.Find((Clan x) => x.Id == self.ClanId);
 				speedKoeff += GameStateStatic.clanLevelsDict[userClan.Level].Speed / 100f;
 			}
-			return 1000f * speedKoeff;
+			return CommonConstants.CARRIAGE_SPEED * speedKoeff;
 		}
 
 		public static bool hadBeenAttackedByUser(this User self, int anotherUserId)
