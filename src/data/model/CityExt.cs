@@ -632,7 +632,7 @@ namespace dalbelix.data.model
 			int resCount = 0;
 			long neededResource = 0;
 
-			int speeditBuildingType = self.Id == GameState.selfCapitalCityId ? 19 : 5;
+			int speeditBuildingType = self.Id == GameState.selfCapitalCityId ? CommonConstants.BuildingType.CASTLE : CommonConstants.BuildingType.MAIN_BUILDING;
 
 			float k0 = 0.1f;
 			float tper = 5325f;
