@@ -499,25 +499,25 @@ namespace dalbelix.data.model
 				case 1:
 				case 2:
 				case 3:
-				case 4: cityBuilding = self.getCityBuildingByType(9); break;
+				case 4: cityBuilding = self.getCityBuildingByType(CommonConstants.BuildingType.BARRACKS); break;
 				case 9:
 				case 10:
 				case 11:
-				case 12:cityBuilding = self.getCityBuildingByType(23); break;
+				case 12:cityBuilding = self.getCityBuildingByType(CommonConstants.BuildingType.SHOOTING_RANGE); break;
 				case 5:
 				case 6:
 				case 7:
-				case 8:cityBuilding = self.getCityBuildingByType(24); break;
+				case 8:cityBuilding = self.getCityBuildingByType(CommonConstants.BuildingType.STABLE); break;
 				case 13:
 				case 14:
 				case 15:
-				case 16:cityBuilding = self.getCityBuildingByType(25); break;
+				case 16:cityBuilding = self.getCityBuildingByType(CommonConstants.BuildingType.MAGE_TOWER); break;
 				case 18:
-				case 19: cityBuilding = self.getCityBuildingByType(14); break;
-				case 17: cityBuilding = self.getCityBuildingByType(28); break;
+				case 19: cityBuilding = self.getCityBuildingByType(CommonConstants.BuildingType.WORKSHOP); break;
+				case 17: cityBuilding = self.getCityBuildingByType(CommonConstants.BuildingType.ARMORY); break;
 			}
 			if (troop.FType == 10)
-				cityBuilding = self.getCityBuildingByType(7);
+				cityBuilding = self.getCityBuildingByType(CommonConstants.BuildingType.WALL);
 			return cityBuilding;
 		}
 

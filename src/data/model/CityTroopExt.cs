@@ -35,7 +35,7 @@ namespace dalbelix.data.model
 			var troop = GameStateStatic.troopsDict[self.TroopId];
 			var city = GameState.citysList.Find(x => x.Id == self.CityId);
 			
-			CityBuilding cityBuilding = city.getCityBuildingByType(13);
+			CityBuilding cityBuilding = city.getCityBuildingByType(CommonConstants.BuildingType.BLACKSMITH);
 			// Without a type-13 building this stays Defaults.Building, and the Id > 0 checks below
 			// then skip the Specific values.
 			Building building = Defaults.Building;
@@ -48,7 +48,7 @@ namespace dalbelix.data.model
 			attackBonus += self.getUpgradeBonusByType(1);
 			attackBonus += Bonus.getBonusAmountByType(2, hero);
 			
-			CityBuilding cityBuildingClanLab = city.getCityBuildingByType(28);
+			CityBuilding cityBuildingClanLab = city.getCityBuildingByType(CommonConstants.BuildingType.ARMORY);
 			
 			if (cityBuildingClanLab.Id > 0)
 			{
