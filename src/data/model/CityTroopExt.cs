@@ -45,7 +45,7 @@ namespace dalbelix.data.model
 			
 			double attackBonus = 0;
 			
-			attackBonus += self.getUpgradeBonusByType(1);
+			attackBonus += self.getUpgradeBonusByType(CommonConstants.UNIT_UPGRADE_TYPE_ATTACK);
 			attackBonus += Bonus.getBonusAmountByType(2, hero);
 			
 			CityBuilding cityBuildingClanLab = city.getCityBuildingByType(CommonConstants.BuildingType.ARMORY);

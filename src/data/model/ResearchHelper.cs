@@ -103,13 +103,13 @@ namespace dalbelix.data.model
 		public static int GetUnitLevel(int troopId)
 		{
 			int result = 0;
-			Research research = GetUnitUpgradeResearch(troopId, 1);
+			Research research = GetUnitUpgradeResearch(troopId, CommonConstants.UNIT_UPGRADE_TYPE_ATTACK);
 			if(research.Id > 0)
 			{
 				TroopUpgrade upgrade = research.GetUpgrade();
 				result += upgrade.UpgradeLevel;
 			}
-			Research research2 = GetUnitUpgradeResearch(troopId, 2);
+			Research research2 = GetUnitUpgradeResearch(troopId, CommonConstants.UNIT_UPGRADE_TYPE_DEFENCE);
 			if(research2.Id > 0)
 			{
 				TroopUpgrade upgrade = research2.GetUpgrade();
