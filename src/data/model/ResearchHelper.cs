@@ -103,16 +103,16 @@ namespace dalbelix.data.model
 		public static int GetUnitLevel(int troopId)
 		{
 			int result = 0;
-			Research research = GetUnitUpgradeResearch(troopId, CommonConstants.UNIT_UPGRADE_TYPE_ATTACK);
-			if(research.Id > 0)
+			Research attackResearch = GetUnitUpgradeResearch(troopId, CommonConstants.UNIT_UPGRADE_TYPE_ATTACK);
+			if(attackResearch.Id > 0)
 			{
-				TroopUpgrade upgrade = research.GetUpgrade();
+				TroopUpgrade upgrade = attackResearch.GetUpgrade();
 				result += upgrade.UpgradeLevel;
 			}
-			Research research2 = GetUnitUpgradeResearch(troopId, CommonConstants.UNIT_UPGRADE_TYPE_DEFENCE);
-			if(research2.Id > 0)
+			Research defenceResearch = GetUnitUpgradeResearch(troopId, CommonConstants.UNIT_UPGRADE_TYPE_DEFENCE);
+			if(defenceResearch.Id > 0)
 			{
-				TroopUpgrade upgrade = research2.GetUpgrade();
+				TroopUpgrade upgrade = defenceResearch.GetUpgrade();
 				result += upgrade.UpgradeLevel;
 			}
 			
