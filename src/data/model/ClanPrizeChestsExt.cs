@@ -27,7 +27,7 @@ namespace dalbelix.data.model
 		public static string GetChestIcon(this ClanPrizeChests self)
 		{
 			// FType 0 always uses the fixed terrorists chest sprite, whatever the id.
-			return self.FType == 0 ? "alliance_chest_terrorists" : GameStateStatic.clanPrizeChestsDict.ContainsKey(self.Id) ? GameStateStatic.clanPrizeChestsDict[self.Id].Image : string.Empty;
+			return self.FType == 0 ? CommonConstants.CHEST_MONSTER_ICON : GameStateStatic.clanPrizeChestsDict.ContainsKey(self.Id) ? GameStateStatic.clanPrizeChestsDict[self.Id].Image : string.Empty;
 		}
 	}
 }
