@@ -86,7 +86,7 @@ namespace dalbelix.communication.action
                 AllianceAttackDetailsControl detailsControl = Controls.get<AllianceAttackDetailsControl>(null);
                 // For item 1624 on the map, the treasury closes and the view returns to the
                 // player's own city in normal mode.
-                if (GameController.CurrentMode == GameMode.Map && premiumItem.Id == 1624)
+                if (GameController.CurrentMode == GameMode.Map && premiumItem.Id == CommonConstants.PremiumItem.TELEPORT_TYPE_RANDOM)
                 {
                     control1.HideControl();
                     if (GameController.CurrentMode == GameMode.Map)
@@ -111,7 +111,7 @@ namespace dalbelix.communication.action
         {
             // For item 1624, a failure shows the CANT_TELEPORT_INCOMING_ATTACK message before
             // logging.
-            if (premId == 1624)
+            if (premId == CommonConstants.PremiumItem.TELEPORT_TYPE_RANDOM)
                 Controls.get<AssistantSmallControl>().Set(1, Localization.Get("CANT_TELEPORT_INCOMING_ATTACK"), Localization.Get("OK")).ShowControl();
             Log.d("Action_WRAPPER_USER_BUY_PREMIUM_ITEM FAIL");
         }
