@@ -325,7 +325,7 @@ namespace dalbelix.data {
 
 			// Russian clients see the original Cyrillic. Other languages map each character
 			// through CyrilicTranslit and keep unmapped characters unchanged.
-			if (Localization.language == "Russian") {
+			if (Localization.language == CommonConstants.LOCALIZATION_LANGUAGE_RUSSIAN) {
 				return inputString;
 			}
 			string transformed = string.Empty;
