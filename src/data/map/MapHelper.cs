@@ -78,10 +78,10 @@ namespace dalbelix.data.map
 
             if (_instance.MapEffectsPool.ContainsKey(effectId) && _instance.MapEffectsPool[effectId].Count > 0)
             {
-                List<MapEffect> s = _instance.MapEffectsPool[effectId];
-                MapEffect       r = s[s.Count - 1];
-                s.RemoveAt(s.Count - 1);
-                return r;
+                List<MapEffect> pool = _instance.MapEffectsPool[effectId];
+                MapEffect       effect = pool[pool.Count - 1];
+                pool.RemoveAt(pool.Count - 1);
+                return effect;
             }
 
             return null;
