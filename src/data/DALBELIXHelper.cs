@@ -81,8 +81,8 @@ namespace dalbelix.data {
 		/// </summary>
 		public static int getUniversityLevel() {
 			int university_level = 0;
-			if (GameState.cityBuildingsList.Any(x => GameStateStatic.buildingsDict[x.BuildingId].FType == 12 && x.CityId == GameState.selfCapitalCityId)) {
-				int id = GameState.cityBuildingsList.First(x =>	GameStateStatic.buildingsDict[x.BuildingId].FType == 12 && x.CityId == GameState.selfCapitalCityId).BuildingId;
+			if (GameState.cityBuildingsList.Any(x => GameStateStatic.buildingsDict[x.BuildingId].FType == CommonConstants.BuildingType.UNIVERSITY && x.CityId == GameState.selfCapitalCityId)) {
+				int id = GameState.cityBuildingsList.First(x =>	GameStateStatic.buildingsDict[x.BuildingId].FType == CommonConstants.BuildingType.UNIVERSITY && x.CityId == GameState.selfCapitalCityId).BuildingId;
 				university_level = GameStateStatic.buildingsDict[id].Level;
 			}
 			return university_level;
@@ -325,7 +325,7 @@ namespace dalbelix.data {
 
 			// Russian clients see the original Cyrillic. Other languages map each character
 			// through CyrilicTranslit and keep unmapped characters unchanged.
-			if (Localization.language == "Russian") {
+			if (Localization.language == CommonConstants.LOCALIZATION_LANGUAGE_RUSSIAN) {
 				return inputString;
 			}
 			string transformed = string.Empty;
@@ -424,16 +424,16 @@ namespace dalbelix.data {
 		public static JSONObject makeLot(int offerItem, int offerCount, int cost) {
 			string res = string.Empty;
 			switch (offerItem) {
-			case 2005:
+			case CommonConstants.CURRENCY_FOOD_CURRENCY:
 				res = "food";
 				break;
-			case 2003:
+			case CommonConstants.CURRENCY_STONE_CURRENCY:
 				res = "stone";
 				break;
-			case 2004:
+			case CommonConstants.CURRENCY_IRON_CURRENCY:
 				res = "iron";
 				break;
-			case 2002:
+			case CommonConstants.CURRENCY_WOOD_CURRENCY:
 				res = "wood";
 				break;
 			default:

@@ -91,7 +91,7 @@ namespace dalbelix.data.map
                             // Spreads MaxCityLevel levels over however many bins exist. With 10
                             // bins, level 1 gives floor(0.4) = bin 0, level 13 gives floor(5.2) =
                             // bin 5, and level 25 gives 10, clamped to bin 9.
-                            int number = (int)Mathf.Min(count - 1, Mathf.FloorToInt(count * i / (float)MaxCityLevel));
+                            int number = Mathf.Min(count - 1, Mathf.FloorToInt(count * i / (float)MaxCityLevel));
                             MapObject mo = KHAWUIHelper.GetMapObjectByName(mapElementTypedBinsList.Bins[number]);
                             if (majorMapObject == null && mo != null)
                                 majorMapObject = mo;
@@ -104,7 +104,7 @@ namespace dalbelix.data.map
                     case "province_cities":
                         for (int i = 0; i <= MaxCityLevel; i++)
                         {
-                            int number = (int)Mathf.Min(count - 1, Mathf.FloorToInt(count * i / (float)MaxCityLevel));
+                            int number = Mathf.Min(count - 1, Mathf.FloorToInt(count * i / (float)MaxCityLevel));
                             MapObject mo = KHAWUIHelper.GetMapObjectByName(mapElementTypedBinsList.Bins[number]);
                             if (majorMapObject == null && mo != null)
                                 majorMapObject = mo;
@@ -117,7 +117,7 @@ namespace dalbelix.data.map
                     case "npc_cities":
                         for (int i = 0; i <= MaxCityLevel; i++)
                         {
-                            int number = (int)Mathf.Min(count - 1, Mathf.FloorToInt(count * i / (float)MaxCityLevel));
+                            int number = Mathf.Min(count - 1, Mathf.FloorToInt(count * i / (float)MaxCityLevel));
                             MapObject mo = KHAWUIHelper.GetMapObjectByName(mapElementTypedBinsList.Bins[number]);
                             if (majorMapObject == null && mo != null)
                                 majorMapObject = mo;
@@ -254,52 +254,49 @@ namespace dalbelix.data.map
 
             foreach (TypedBinsList typedBinsList in info.City)
             {
-                int count = typedBinsList.Bins.Count;
                 majorMapObject = null;
-                List<MapObject> l = new List<MapObject>();
+                List<MapObject> mapObjects = new List<MapObject>();
                 foreach (string mapObjectName in typedBinsList.Bins)
                 {
                     MapObject mo = KHAWUIHelper.GetMapObjectByName(mapObjectName);
                     if (mo != null)
                     {
-                        l.Add(mo);
+                        mapObjects.Add(mo);
                     }
                 }
                 // Type values must be unique within info.City, or Add throws. The same holds for
                 // CityRooms and misc below.
-                CityMO.Add(typedBinsList.Type, l);
+                CityMO.Add(typedBinsList.Type, mapObjects);
             }
 
             foreach (TypedBinsList typedBinsList in info.CityRooms)
             {
-                int count = typedBinsList.Bins.Count;
                 majorMapObject = null;
-                List<MapObject> l = new List<MapObject>();
+                List<MapObject> mapObjects = new List<MapObject>();
                 foreach (string mapObjectName in typedBinsList.Bins)
                 {
                     MapObject mo = KHAWUIHelper.GetMapObjectByName(mapObjectName);
                     if (mo != null)
                     {
-                        l.Add(mo);
+                        mapObjects.Add(mo);
                     }
                 }
-                RoomsMO.Add(typedBinsList.Type, l);
+                RoomsMO.Add(typedBinsList.Type, mapObjects);
             }
 
             foreach (TypedBinsList typedBinsList in info.misc)
             {
-                int count = typedBinsList.Bins.Count;
                 majorMapObject = null;
-                List<MapObject> l = new List<MapObject>();
+                List<MapObject> mapObjects = new List<MapObject>();
                 foreach (string mapObjectName in typedBinsList.Bins)
                 {
                     MapObject mo = KHAWUIHelper.GetMapObjectByName(mapObjectName);
                     if (mo != null)
                     {
-                        l.Add(mo);
+                        mapObjects.Add(mo);
                     }
                 }
-                MiscMO.Add(typedBinsList.Type, l);
+                MiscMO.Add(typedBinsList.Type, mapObjects);
             }
         }
 

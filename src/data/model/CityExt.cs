@@ -125,27 +125,27 @@ namespace dalbelix.data.model
 		public static long getStoreFuel(this City self)
 		{
 			// The cast drops fractional production.
-			return (long)getStoredResourceAtNowTime(self, 2);
+			return (long)getStoredResourceAtNowTime(self, CommonConstants.Resources.FUEL);
 		}
 
 		public static long getStoreEnergy(this City self)
 		{
-			return (long)getStoredResourceAtNowTime(self, 3);
+			return (long)getStoredResourceAtNowTime(self, CommonConstants.Resources.ENERGY);
 		}
 
 		public static long getStoreMetal(this City self)
 		{
-			return (long)getStoredResourceAtNowTime(self, 4);
+			return (long)getStoredResourceAtNowTime(self, CommonConstants.Resources.METAL);
 		}
 
 		public static long getStoreMoney(this City self)
 		{
-			return (long)getStoredResourceAtNowTime(self, 1);
+			return (long)getStoredResourceAtNowTime(self, CommonConstants.Resources.MONEY);
 		}
 
 		public static long getStorePlastic(this City self)
 		{
-			return (long)getStoredResourceAtNowTime(self, 5);
+			return (long)getStoredResourceAtNowTime(self, CommonConstants.Resources.PLASTIC);
 		}
 
 		public static long getMaxFuel(this City self)
@@ -181,15 +181,15 @@ namespace dalbelix.data.model
 		{
 			switch (resId)
 			{
-				case 1:
+				case CommonConstants.Resources.MONEY:
 					return (long)self.StoreSilver;
-				case 2:
+				case CommonConstants.Resources.FUEL:
 					return (long)self.StoreStone;
-				case 3:
+				case CommonConstants.Resources.ENERGY:
 					return (long)self.StoreFood;
-				case 4:
+				case CommonConstants.Resources.METAL:
 					return (long)self.StoreIron;
-				case 5:
+				case CommonConstants.Resources.PLASTIC:
 					return (long)self.StoreWood;
 			}
 
@@ -200,15 +200,15 @@ namespace dalbelix.data.model
 		{
 			switch (resId)
 			{
-				case 1:
+				case CommonConstants.Resources.MONEY:
 					return (long)self.MaxSilver;
-				case 2:
+				case CommonConstants.Resources.FUEL:
 					return (long)self.MaxStone;
-				case 3:
+				case CommonConstants.Resources.ENERGY:
 					return (long)self.MaxFood;
-				case 4:
+				case CommonConstants.Resources.METAL:
 					return (long)self.MaxIron;
-				case 5:
+				case CommonConstants.Resources.PLASTIC:
 					return (long)self.MaxWood;
 			}
 
@@ -259,16 +259,16 @@ namespace dalbelix.data.model
 		{
 			switch (resId)
 			{
-				case 1:
-					return self.productivity()[35];
-				case 2:
-					return self.productivity()[2];
-				case 3:
-					return self.productivity()[4];
-				case 4:
-					return self.productivity()[3];
-				case 5:
-					return self.productivity()[1];
+				case CommonConstants.Resources.MONEY:
+					return self.productivity()[CommonConstants.ProductivityType.SILVER];
+				case CommonConstants.Resources.FUEL:
+					return self.productivity()[CommonConstants.ProductivityType.STONE];
+				case CommonConstants.Resources.ENERGY:
+					return self.productivity()[CommonConstants.ProductivityType.FOOD];
+				case CommonConstants.Resources.METAL:
+					return self.productivity()[CommonConstants.ProductivityType.IRON];
+				case CommonConstants.Resources.PLASTIC:
+					return self.productivity()[CommonConstants.ProductivityType.WOOD];
 			}
 
 			return 0;
@@ -280,12 +280,12 @@ namespace dalbelix.data.model
 				return 0;
 			foreach(var restriction in room.GetRoomRestrictions())
 			{
-				if (restriction.FType == 1){
+				if (restriction.FType == CommonConstants.RESTRICTION_TYPE_BUILDING){
 					// Restriction values pack type and level as type * 100 + level. Example: 1205
 					// checks type 12 at level 5 or higher.
 					if (!self.checkCityBuildingByLevel(restriction.Value % 100, restriction.Value / 100) && !neededRestrictions.Contains(restriction))
 						neededRestrictions.Add(restriction);
-				} else if (restriction.FType == 4) {
+				} else if (restriction.FType == CommonConstants.RESTRICTION_TYPE_ROOM) {
 					if(!self.checkCityRoomByLevel(restriction.Value % 100, restriction.Value / 100))
 						neededRestrictions.Add(restriction);
 				}
@@ -300,7 +300,7 @@ namespace dalbelix.data.model
 				return 0;
 			List<TroopRestriction> neededRestrictions = new List<TroopRestriction>();
 			foreach (var restriction in unit.GetTroopRestriction()) {
-				if (restriction.FType == 2) {
+				if (restriction.FType == CommonConstants.RESTRICTION_TYPE_RESEARCH) {
 					// Throws if the research id is absent. Researches with Id 0 or below are never
 					// counted as missing.
 					var research = GameStateStatic.researchsDict[restriction.Value];
@@ -308,10 +308,10 @@ namespace dalbelix.data.model
 					if (research.Id > 0 && !citysResearch.Contains(research.Id)) {
 						neededRestrictions.Add(restriction);
 					}
-				} else if (restriction.FType == 1) {
+				} else if (restriction.FType == CommonConstants.RESTRICTION_TYPE_BUILDING) {
 					if (!self.checkCityBuildingByLevel(restriction.Value % 100, restriction.Value / 100) && !neededRestrictions.Contains(restriction))
 						neededRestrictions.Add(restriction);
-				} else if (restriction.FType == 5) {
+				} else if (restriction.FType == CommonConstants.RESTRICTION_TYPE_SCIENCE) {
 					if(!self.checkCityScienceByLevel(restriction.Value % 100, restriction.Value / 100))
 						neededRestrictions.Add(restriction);
 				}
@@ -351,7 +351,7 @@ namespace dalbelix.data.model
 			var restrictions = building.GetBuildingRestrictions();
 			
 			foreach(var restriction in restrictions) {
-				if (restriction.FType == 1){
+				if (restriction.FType == CommonConstants.RESTRICTION_TYPE_BUILDING){
 					if (!self.checkCityBuildingByLevel(restriction.Value % 100, restriction.Value / 100)) {
 						// Value2 is an alternative building. The restriction counts as missing
 						// only when both are unmet, and a Value2 of 0 means there is no
@@ -361,7 +361,7 @@ namespace dalbelix.data.model
 								neededRestrictions.Add(restriction);
 						}
 					}
-				} else if (restriction.FType == 5) {
+				} else if (restriction.FType == CommonConstants.RESTRICTION_TYPE_SCIENCE) {
 					if(!self.checkCityScienceByLevel(restriction.Value % 100, restriction.Value / 100))
 						neededRestrictions.Add(restriction);
 				}
@@ -375,10 +375,10 @@ namespace dalbelix.data.model
 				return 0;
 			List<PremiumItemRestriction> restrictions = new List<PremiumItemRestriction>();
 			foreach (var restriction in item.GetPremiumItemRestrictions()) {
-				if (restriction.FType == 1){
+				if (restriction.FType == CommonConstants.RESTRICTION_TYPE_BUILDING){
 					if (!self.checkCityBuildingByLevel(restriction.Value % 100, restriction.Value / 100) && !restrictions.Contains(restriction))
 						restrictions.Add(restriction);
-				} else if (restriction.FType == 5){
+				} else if (restriction.FType == CommonConstants.RESTRICTION_TYPE_SCIENCE){
 					if(!self.checkCityScienceByLevel(restriction.Value % 100, restriction.Value / 100))
 						restrictions.Add(restriction);
 				}
@@ -395,10 +395,10 @@ namespace dalbelix.data.model
 				synelix.Log.e(science.GetScienceRestrictions().Count.ToString());
 			}
 			foreach (var restriction in science.GetScienceRestrictions()) {
-				if (restriction.FType == 1){
+				if (restriction.FType == CommonConstants.RESTRICTION_TYPE_BUILDING){
 					if (!self.checkCityBuildingByLevel(restriction.Value % 100, restriction.Value / 100) && !restrictions.Contains(restriction))
 						restrictions.Add(restriction);
-				} else if (restriction.FType == 5){
+				} else if (restriction.FType == CommonConstants.RESTRICTION_TYPE_SCIENCE){
 					if(!self.checkCityScienceByLevel(restriction.Value % 100, restriction.Value / 100))
 						restrictions.Add(restriction);
 				}
@@ -408,7 +408,7 @@ namespace dalbelix.data.model
 
 		public static bool checkCityBuildingByLevel(this City self, int level, int type) {
 			// Buildings of type 12 never satisfy a requirement outside the player's capital.
-			if (self.Id != GameState.selfCapitalCity.Id && type == 12) {
+			if (self.Id != GameState.selfCapitalCity.Id && type == CommonConstants.BuildingType.UNIVERSITY) {
 				return false;
 			}
 			var buildings = self.buildingsValues();
@@ -499,25 +499,25 @@ namespace dalbelix.data.model
 				case 1:
 				case 2:
 				case 3:
-				case 4: cityBuilding = self.getCityBuildingByType(9); break;
+				case 4: cityBuilding = self.getCityBuildingByType(CommonConstants.BuildingType.BARRACKS); break;
 				case 9:
 				case 10:
 				case 11:
-				case 12:cityBuilding = self.getCityBuildingByType(23); break;
+				case 12:cityBuilding = self.getCityBuildingByType(CommonConstants.BuildingType.SHOOTING_RANGE); break;
 				case 5:
 				case 6:
 				case 7:
-				case 8:cityBuilding = self.getCityBuildingByType(24); break;
+				case 8:cityBuilding = self.getCityBuildingByType(CommonConstants.BuildingType.STABLE); break;
 				case 13:
 				case 14:
 				case 15:
-				case 16:cityBuilding = self.getCityBuildingByType(25); break;
+				case 16:cityBuilding = self.getCityBuildingByType(CommonConstants.BuildingType.MAGE_TOWER); break;
 				case 18:
-				case 19: cityBuilding = self.getCityBuildingByType(14); break;
-				case 17: cityBuilding = self.getCityBuildingByType(28); break;
+				case 19: cityBuilding = self.getCityBuildingByType(CommonConstants.BuildingType.WORKSHOP); break;
+				case 17: cityBuilding = self.getCityBuildingByType(CommonConstants.BuildingType.ARMORY); break;
 			}
 			if (troop.FType == 10)
-				cityBuilding = self.getCityBuildingByType(7);
+				cityBuilding = self.getCityBuildingByType(CommonConstants.BuildingType.WALL);
 			return cityBuilding;
 		}
 
@@ -584,7 +584,7 @@ namespace dalbelix.data.model
 		/// </summary>
 		public static int getAvalibleTraps(this City self) {
 			int traps = 0;
-			Building buildingDefence = self.getBuildingInCityByType(7);
+			Building buildingDefence = self.getBuildingInCityByType(CommonConstants.BuildingType.WALL);
 			if (buildingDefence.Id < 1)
 				return 0;
 			traps = (int)buildingDefence.Specific;
@@ -632,7 +632,7 @@ namespace dalbelix.data.model
 			int resCount = 0;
 			long neededResource = 0;
 
-			int speeditBuildingType = self.Id == GameState.selfCapitalCityId ? 19 : 5;
+			int speeditBuildingType = self.Id == GameState.selfCapitalCityId ? CommonConstants.BuildingType.CASTLE : CommonConstants.BuildingType.MAIN_BUILDING;
 
 			float k0 = 0.1f;
 			float tper = 5325f;
@@ -653,23 +653,23 @@ namespace dalbelix.data.model
 					long currentCityResource = 0;
 					// Cost keys map to stock as 2005 energy, 2002 plastic, 2004 metal, 2008 money,
 					// 2003 fuel. An unknown positive key counts in full because its stock stays 0.
-					if (key == 2005)
+					if (key == CommonConstants.CURRENCY_FOOD_CURRENCY)
 					{
 						currentCityResource = self.getStoreEnergy();
 					}
-					else if (key == 2002)
+					else if (key == CommonConstants.CURRENCY_WOOD_CURRENCY)
 					{
 						currentCityResource = self.getStorePlastic();
 					}
-					else if (key == 2004)
+					else if (key == CommonConstants.CURRENCY_IRON_CURRENCY)
 					{
 						currentCityResource = self.getStoreMetal();
 					}
-					else if (key == 2008)
+					else if (key == CommonConstants.CURRENCY_SILVER_CURRENCY)
 					{
 						currentCityResource = self.getStoreMoney();
 					}
-					else if (key == 2003)
+					else if (key == CommonConstants.CURRENCY_STONE_CURRENCY)
 					{
 						currentCityResource = self.getStoreFuel();
 					}
@@ -691,11 +691,11 @@ namespace dalbelix.data.model
 		public static long getGoldDynamicCost(this City self, Building building)
 		{
 			var cost = new Dictionary<int, long>();
-			cost.Add(2005, building.GetCostEnergy());
-			cost.Add(2002, building.GetCostPlastic());
-			cost.Add(2004, building.GetCostMetal());
-			cost.Add(2008, building.GetCostMoney());
-			cost.Add(2003, building.GetCostFuel());
+			cost.Add(CommonConstants.CURRENCY_FOOD_CURRENCY, building.GetCostEnergy());
+			cost.Add(CommonConstants.CURRENCY_WOOD_CURRENCY, building.GetCostPlastic());
+			cost.Add(CommonConstants.CURRENCY_IRON_CURRENCY, building.GetCostMetal());
+			cost.Add(CommonConstants.CURRENCY_SILVER_CURRENCY, building.GetCostMoney());
+			cost.Add(CommonConstants.CURRENCY_STONE_CURRENCY, building.GetCostFuel());
 
 			return self.getcost(cost, building.GetBuildingTime());
 		}
@@ -703,11 +703,11 @@ namespace dalbelix.data.model
 		public static long getGoldDynamicCost(this City self, Room room)
 		{
 			var cost = new Dictionary<int, long>();
-			cost.Add(2005, room.GetCostEnergy());
-			cost.Add(2002, room.GetCostPlastic());
-			cost.Add(2004, room.GetCostMetal());
-			cost.Add(2008, room.GetCostMoney());
-			cost.Add(2003, room.GetCostFuel());
+			cost.Add(CommonConstants.CURRENCY_FOOD_CURRENCY, room.GetCostEnergy());
+			cost.Add(CommonConstants.CURRENCY_WOOD_CURRENCY, room.GetCostPlastic());
+			cost.Add(CommonConstants.CURRENCY_IRON_CURRENCY, room.GetCostMetal());
+			cost.Add(CommonConstants.CURRENCY_SILVER_CURRENCY, room.GetCostMoney());
+			cost.Add(CommonConstants.CURRENCY_STONE_CURRENCY, room.GetCostFuel());
 
 			return self.getcost(cost, room.GetBuildingTime());
 		}
@@ -715,11 +715,11 @@ namespace dalbelix.data.model
 		public static long getDynamicCostGold(this City self, Science science)
 		{
 			var cost = new Dictionary<int, long>();
-			cost.Add(2005, science.GetCostEnergy());
-			cost.Add(2002, science.GetCostPlastic());
-			cost.Add(2004, science.GetCostMetal());
-			cost.Add(2008, science.GetCostMoney());
-			cost.Add(2003, science.GetCostFuel());
+			cost.Add(CommonConstants.CURRENCY_FOOD_CURRENCY, science.GetCostEnergy());
+			cost.Add(CommonConstants.CURRENCY_WOOD_CURRENCY, science.GetCostPlastic());
+			cost.Add(CommonConstants.CURRENCY_IRON_CURRENCY, science.GetCostMetal());
+			cost.Add(CommonConstants.CURRENCY_SILVER_CURRENCY, science.GetCostMoney());
+			cost.Add(CommonConstants.CURRENCY_STONE_CURRENCY, science.GetCostFuel());
 
 			return self.getcost(cost, science.GetResearchingTime());
 		}
@@ -727,11 +727,11 @@ namespace dalbelix.data.model
 		public static long getDynamicCostGold(this City self, Troop troop, int unitCount)
 		{
 			var cost = new Dictionary<int, long>();
-			cost.Add(2005, troop.GetCostEnergy(unitCount));
-			cost.Add(2002, troop.GetCostPlastic(unitCount));
-			cost.Add(2004, troop.GetCostMetal(unitCount));
-			cost.Add(2008, troop.GetCostMoney(unitCount));
-			cost.Add(2003, troop.GetCostFuel(unitCount));
+			cost.Add(CommonConstants.CURRENCY_FOOD_CURRENCY, troop.GetCostEnergy(unitCount));
+			cost.Add(CommonConstants.CURRENCY_WOOD_CURRENCY, troop.GetCostPlastic(unitCount));
+			cost.Add(CommonConstants.CURRENCY_IRON_CURRENCY, troop.GetCostMetal(unitCount));
+			cost.Add(CommonConstants.CURRENCY_SILVER_CURRENCY, troop.GetCostMoney(unitCount));
+			cost.Add(CommonConstants.CURRENCY_STONE_CURRENCY, troop.GetCostFuel(unitCount));
 			// Troop production is charged 1.3 times the building rate.
 			return self.getcost(cost, troop.GetProductionTime(unitCount, self.HeroInCity > 0), 1.3f);
 		}
@@ -742,7 +742,7 @@ namespace dalbelix.data.model
 		public static int carriageCapacity(this City self)
 		{
 			var modificator = 1.0f + Bonus.getBonusAmountByType(20, true);
-			var carriageCapacity = (int)Math.Round(7500.0f * modificator);
+			var carriageCapacity = (int)Math.Round(CommonConstants.CARRIAGE_CAPACITY * modificator);
 			return carriageCapacity;
 		}
 
@@ -857,7 +857,7 @@ namespace dalbelix.data.model
 		/// </summary>
 		public static int MaxTroopsInArmy(this City self, bool hero)
 		{
-			var controlCenter = self.getBuildingInCityByType(8);
+			var controlCenter = self.getBuildingInCityByType(CommonConstants.BuildingType.COLLECTION_POINT);
 			float count = (int)controlCenter.Specific2;		//баз вместимость
 			count += Bonus.getBonusAmountByType(37, hero);
 			count *= 1f + Bonus.getBonusAmountByType(114, hero);
@@ -868,7 +868,7 @@ namespace dalbelix.data.model
 		{
 			int level = 0;
 			// Always reads the player's own city, not self.
-			Building intellectBuilding = GameState.selfCity.getBuildingInCityByType(28);
+			Building intellectBuilding = GameState.selfCity.getBuildingInCityByType(CommonConstants.BuildingType.ARMORY);
 			if (intellectBuilding.Id > 0)
 				level = intellectBuilding.Level;
 			return level;
@@ -878,7 +878,7 @@ namespace dalbelix.data.model
 		{
 			// Always reads the player's own city, not self. Returns 0 when it has no type-8
 			// building.
-			Building controlCenterCurLevel = GameState.selfCity.getBuildingInCityByType(8);
+			Building controlCenterCurLevel = GameState.selfCity.getBuildingInCityByType(CommonConstants.BuildingType.COLLECTION_POINT);
 			if (controlCenterCurLevel.Id > 0)
 			{
 				return (int)(controlCenterCurLevel.Specific + Bonus.getBonusAmountByType(38, withDynamic));
@@ -892,14 +892,14 @@ namespace dalbelix.data.model
 		/// </summary>
 		public static int GetAvailableDefenceTroopsInCity(this City self)
 		{
-			int totalOnDefense = (int)self.getBuildingInCityByType(8).Specific3;
+			int totalOnDefense = (int)self.getBuildingInCityByType(CommonConstants.BuildingType.COLLECTION_POINT).Specific3;
 			totalOnDefense += (int)Bonus.getBonusAmountByType(300, false);
 
 			if (totalOnDefense > 0)
 			{
 				// && binds tighter than ||, so each pair of conditions is tested as a unit.
-				var armiesIds = GameState.armysList.Where(x => x.MissionType == 3 && x.DestCityId == self.Id ||
-														  x.SendMissionType == 3 && x.StationedCityId == self.Id).Select(army => army.Id).ToList();
+				var armiesIds = GameState.armysList.Where(x => x.MissionType == ArmyHelper.MISSION_TYPE_DEFENCE && x.DestCityId == self.Id ||
+														  x.SendMissionType == ArmyHelper.MISSION_TYPE_DEFENCE && x.StationedCityId == self.Id).Select(army => army.Id).ToList();
 				var troops = GameState.armyTroopsList.Where(x => armiesIds.Contains(x.ArmyId)).ToList();
 				int curOnDefense = 0;
 				foreach(var curTroops in troops)

@@ -10,7 +10,7 @@ namespace dalbelix.data.model
         public static List<PremiumItemRestriction> GetPremiumItemRestrictions(this PremiumItems self)
         {
             // Only restriction types 1 and 5, with type 5 first.
-            return GameStateStatic.premiumItemRestrictionsList.Where(x => x.PremiumItemId == self.Id && (x.FType == 1 || x.FType == 5)).OrderByDescending(x => x.FType).ToList();
+            return GameStateStatic.premiumItemRestrictionsList.Where(x => x.PremiumItemId == self.Id && (x.FType == CommonConstants.RESTRICTION_TYPE_BUILDING || x.FType == CommonConstants.RESTRICTION_TYPE_SCIENCE)).OrderByDescending(x => x.FType).ToList();
         }
 
         /// <summary>
@@ -59,7 +59,7 @@ namespace dalbelix.data.model
                 string vs = self.Name.Value.Subst(0);
                 // Numbers in the name are formatted, unlike the description below, which passes
                 // its substitution raw.
-                substitutions.Add(long.TryParse(vs, out v) ? System.Convert.ToString(DALBELIXHelper.getFormattedNumber(v)) : vs);
+                substitutions.Add(long.TryParse(vs, out v) ? DALBELIXHelper.getFormattedNumber(v) : vs);
             }
 
             string l_result = null;
