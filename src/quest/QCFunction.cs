@@ -102,15 +102,15 @@ namespace dalbelix.quest
 		public virtual void useFunction()
         {
 		    string str, str2, target, text2;
-            int num;
+            int darknessType;
 		    bool arrowToLeft;
-		    int neededState;
+		    int arrowType;
             string nameFront;
 		    Vector2 tileIndexes;
 		    bool closeWindow;
 		    string sTcname;
-            string text;
-            int num5;
+            string buttonText;
+            int userQuestId;
 		    string sParamScroller;
 		    string sObjectSID;
 
@@ -151,29 +151,29 @@ namespace dalbelix.quest
                     #region
 				    closeWindow = Convertions.objectToBoolean(getFunctionParam(4));
 					// Parameter 4 picks the button text: true shows CLOSE, false shows NEXT.
-					text = closeWindow ? Localization.Get("CLOSE") : Localization.Get("NEXT");
+					buttonText = closeWindow ? Localization.Get("CLOSE") : Localization.Get("NEXT");
 				    nameFront = Convertions.objectToString(getFunctionParam(1));
 					text2 = Convertions.objectToString(getFunctionParam(2));
 					str2 = Convertions.objectToString(getFunctionParam(3));
-					Controls.get<AssistantBigControl>(null).SetOneButtonParams(nameFront, text, str2, text2, closeWindow, true).ShowControl();
+					Controls.get<AssistantBigControl>(null).SetOneButtonParams(nameFront, buttonText, str2, text2, closeWindow, true).ShowControl();
                     #endregion
 					break;
 
 				case QuestConstants.QuestFunction.AddArrowToObjectByName:
                     #region
-					neededState = Convertions.objectToInt(getFunctionParam(1));
+					arrowType = Convertions.objectToInt(getFunctionParam(1));
 					target = Convertions.objectToString(getFunctionParam(2));
 					// Optional parameter 3 defaults to 0.
-					num = hasFunctionParam(3) ? Convertions.objectToInt(getFunctionParam(3)) : 0;
-					QuestHelper.addArrowToMapObjectByName(target, neededState, num);
+					darknessType = hasFunctionParam(3) ? Convertions.objectToInt(getFunctionParam(3)) : 0;
+					QuestHelper.addArrowToMapObjectByName(target, arrowType, darknessType);
                     #endregion
 					break;
 
 				case QuestConstants.QuestFunction.AddArrowToTile:
                     #region
 					tileIndexes = new Vector2(Convertions.objectToInt(getFunctionParam(2)), Convertions.objectToInt(getFunctionParam(3)));
-                    neededState = Convertions.objectToInt(getFunctionParam(1));
-                    num = hasFunctionParam(4) ? Convertions.objectToInt(getFunctionParam(4)) : 0;
+                    arrowType = Convertions.objectToInt(getFunctionParam(1));
+                    darknessType = hasFunctionParam(4) ? Convertions.objectToInt(getFunctionParam(4)) : 0;
                     #endregion
 					break;
 
@@ -181,12 +181,12 @@ namespace dalbelix.quest
                     #region
 					text2 = Convertions.objectToString(getFunctionParam(2));
 				    str = Convertions.objectToString(getFunctionParam(3));
-					neededState = Convertions.objectToInt(getFunctionParam(1));
-					num = hasFunctionParam(4) ? Convertions.objectToInt(getFunctionParam(4)) : 0;
+					arrowType = Convertions.objectToInt(getFunctionParam(1));
+					darknessType = hasFunctionParam(4) ? Convertions.objectToInt(getFunctionParam(4)) : 0;
 				    nameFront = hasFunctionParam(5) ? Convertions.objectToString(getFunctionParam(5)) : null;
 					// The arrow points left unless parameter 6 says otherwise.
 					arrowToLeft = hasFunctionParam(6) ? Convertions.objectToBoolean(getFunctionParam(6)) : true;
-					QuestHelper.addArrowToUIObjectBySID(text2, str, neededState, num, nameFront, arrowToLeft);
+					QuestHelper.addArrowToUIObjectBySID(text2, str, arrowType, darknessType, nameFront, arrowToLeft);
                     #endregion
 					break;
 
@@ -213,8 +213,8 @@ namespace dalbelix.quest
 
 				case QuestConstants.QuestFunction.TakeServerQuestAward:
                     #region
-					num5 = Convertions.objectToInt(getFunctionParam(1));
-					Action_WRAPPER_QUEST_GET_REWARD.create(num5);
+					userQuestId = Convertions.objectToInt(getFunctionParam(1));
+					Action_WRAPPER_QUEST_GET_REWARD.create(userQuestId);
                     #endregion
 					break;
 
@@ -298,10 +298,10 @@ namespace dalbelix.quest
 					sParamScroller = Convertions.objectToString(getFunctionParam(3));
 					str = Convertions.objectToString(getFunctionParam(4));
 					sTcname = Convertions.objectToString((getFunctionParam(5)));
-					neededState = Convertions.objectToInt(getFunctionParam(1));
-					num = hasFunctionParam(6) ? Convertions.objectToInt(getFunctionParam(6)) : 0;
+					arrowType = Convertions.objectToInt(getFunctionParam(1));
+					darknessType = hasFunctionParam(6) ? Convertions.objectToInt(getFunctionParam(6)) : 0;
 					nameFront = hasFunctionParam(7) ? Convertions.objectToString(getFunctionParam(7)) : null;
-					QuestHelper.addArrowToUIObjectOnScrollerBySID(text2, sParamScroller, str, sTcname, neededState, num, nameFront);
+					QuestHelper.addArrowToUIObjectOnScrollerBySID(text2, sParamScroller, str, sTcname, arrowType, darknessType, nameFront);
                     #endregion
 					break;
 
@@ -348,11 +348,11 @@ namespace dalbelix.quest
 				case QuestConstants.QuestFunction.OpenAssistantBigWindowOnTop:
                     #region
 					closeWindow = Convertions.objectToBoolean(getFunctionParam(4));
-					text = closeWindow ? Localization.Get("CLOSE") : Localization.Get("NEXT");
+					buttonText = closeWindow ? Localization.Get("CLOSE") : Localization.Get("NEXT");
 				    nameFront = Convertions.objectToString(getFunctionParam(1));
 					text2 = Convertions.objectToString(getFunctionParam(2));
 					str2 = Convertions.objectToString(getFunctionParam(3));
-					Controls.get<AssistantBigControl>(null).SetOneButtonParams(nameFront, text, str2, text2, closeWindow, false).ShowControl();
+					Controls.get<AssistantBigControl>(null).SetOneButtonParams(nameFront, buttonText, str2, text2, closeWindow, false).ShowControl();
                     #endregion
 					break;
 
