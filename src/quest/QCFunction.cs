@@ -103,7 +103,7 @@ namespace dalbelix.quest
         {
 		    string str, str2, target, text2;
             int darknessType;
-		    bool arrowToLeft;
+		    bool needDarkness;
 		    int arrowType;
             string nameFront;
 		    Vector2 tileIndexes;
@@ -184,9 +184,9 @@ namespace dalbelix.quest
 					arrowType = Convertions.objectToInt(getFunctionParam(1));
 					darknessType = hasFunctionParam(4) ? Convertions.objectToInt(getFunctionParam(4)) : 0;
 				    nameFront = hasFunctionParam(5) ? Convertions.objectToString(getFunctionParam(5)) : null;
-					// The arrow points left unless parameter 6 says otherwise.
-					arrowToLeft = hasFunctionParam(6) ? Convertions.objectToBoolean(getFunctionParam(6)) : true;
-					QuestHelper.addArrowToUIObjectBySID(text2, str, arrowType, darknessType, nameFront, arrowToLeft);
+					// The darkness shows unless parameter 6 says otherwise.
+					needDarkness = hasFunctionParam(6) ? Convertions.objectToBoolean(getFunctionParam(6)) : true;
+					QuestHelper.addArrowToUIObjectBySID(text2, str, arrowType, darknessType, nameFront, needDarkness);
                     #endregion
 					break;
 
