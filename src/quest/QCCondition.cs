@@ -123,45 +123,45 @@ namespace dalbelix.quest
             Match match = QCCondition.eventConditionPattern.Match(str);
             if (match.Success)
             {
-                Point point = new Point(0, 0);
-                point.x = QuestEventType.getEventIdByAbbr(match.Groups[2].Value);
-                point.y = QuestEventType.getSubEventIdByAbbr(match.Groups[3].Value);
+                Point eventSubEventPoint = new Point(0, 0);
+                eventSubEventPoint.x = QuestEventType.getEventIdByAbbr(match.Groups[2].Value);
+                eventSubEventPoint.y = QuestEventType.getSubEventIdByAbbr(match.Groups[3].Value);
                 // Event 5 with sub-event 3 gives 5003. Sub-event 0 gives 5000, which QCCompare
                 // matches against any sub-event.
-                int eventSubEvent = point.x * 1000 + point.y;
-                string text = match.Groups[4].Value;
-                List<QCCompare> list = new List<QCCompare>();
-                List<int> list2 = new List<int>();
-                int value = 0;
-                while (text != null && !(text == string.Empty))
+                int eventSubEvent = eventSubEventPoint.x * 1000 + eventSubEventPoint.y;
+                string comparisons = match.Groups[4].Value;
+                List<QCCompare> comparers = new List<QCCompare>();
+                List<int> logicOperators = new List<int>();
+                int logicOperator = 0;
+                while (comparisons != null && !(comparisons == string.Empty))
                 {
-                    match = QCCondition.stringLogicalOperatorsPattern.Match(text);
+                    match = QCCondition.stringLogicalOperatorsPattern.Match(comparisons);
                     if (!match.Success)
                     {
                         break;
                     }
-                    string str2 = match.Groups[1].Value;
-                    list.Add(QCCompare.parseCompare(eventSubEvent, str2));
+                    string comparison = match.Groups[1].Value;
+                    comparers.Add(QCCompare.parseCompare(eventSubEvent, comparison));
                     // Only a single "|" means OR (1). "||", "&" and "&&" all mean AND (0).
                     if (match.Groups[2].Value == "|")
                     {
-                        value = 1;
+                        logicOperator = 1;
                     }
                     else
                     {
-                        value = 0;
+                        logicOperator = 0;
                     }
                     // One operator per split. A trailing comparison leaves the comparers one
                     // longer than the operators.
-                    list2.Add(value);
-                    text = match.Groups[3].Value;
+                    logicOperators.Add(logicOperator);
+                    comparisons = match.Groups[3].Value;
                 }
-                text.Trim();
-                if (text != null && !(text == string.Empty))
+                comparisons.Trim();
+                if (comparisons != null && !(comparisons == string.Empty))
                 {
-                    list.Add(QCCompare.parseCompare(point.x * 1000 + point.y, text));
+                    comparers.Add(QCCompare.parseCompare(eventSubEventPoint.x * 1000 + eventSubEventPoint.y, comparisons));
                 }
-                return QCCondition.CONDITION_TYPE_BY_EVENT(condBlock.questBlock, point, list, list2);
+                return QCCondition.CONDITION_TYPE_BY_EVENT(condBlock.questBlock, eventSubEventPoint, comparers, logicOperators);
             }
             match = QCCondition.conditionConditionPattern.Match(str);
             if (match.Success)
@@ -215,7 +215,7 @@ namespace dalbelix.quest
             }
             else
             {
-                int num = 0;
+                int index = 0;
                 // With no comparisons, only the event type and sub type are checked. A condition
                 // sub type of 0 matches any sub type.
                 if (this.eventComparers.Count <= 0)
@@ -229,26 +229,26 @@ namespace dalbelix.quest
                     }
                     return -1;
                 }
-                if (this.eventComparers[num] == null)
+                if (this.eventComparers[index] == null)
                 {
                     Debug.Log("Error here");
                 }
-                int num2 = this.eventComparers[num].isTrueOrFalse();
+                int result = this.eventComparers[index].isTrueOrFalse();
                 // Terms fold left to right with no precedence. The loop stops when the running
                 // value equals the next operator code (0 before AND, 1 before OR), and that value
                 // is returned. So with A false, A & B | C gives 0. Any -1 also stops it.
-                while (num2 >= 0 && num < this.eventLogicOperators.Count && this.eventLogicOperators[num] != num2)
+                while (result >= 0 && index < this.eventLogicOperators.Count && this.eventLogicOperators[index] != result)
                 {
                     // Needs a comparer after every operator.
-                    int num3 = this.eventComparers[num + 1].isTrueOrFalse();
-                    if (num3 < 0)
+                    int nextResult = this.eventComparers[index + 1].isTrueOrFalse();
+                    if (nextResult < 0)
                     {
-                        num2 = num3;
+                        result = nextResult;
                     }
-                    else if (this.eventLogicOperators[num] == 0)
+                    else if (this.eventLogicOperators[index] == 0)
                     {
                         int num4;
-                        if (num2 == 1 && num3 == 1)
+                        if (result == 1 && nextResult == 1)
                         {
                             num4 = 1;
                         }
@@ -256,12 +256,12 @@ namespace dalbelix.quest
                         {
                             num4 = 0;
                         }
-                        num2 = num4;
+                        result = num4;
                     }
                     else
                     {
                         int num5;
-                        if (num2 == 1 || num3 == 1)
+                        if (result == 1 || nextResult == 1)
                         {
                             num5 = 1;
                         }
@@ -269,11 +269,11 @@ namespace dalbelix.quest
                         {
                             num5 = 0;
                         }
-                        num2 = num5;
+                        result = num5;
                     }
-                    num++;
+                    index++;
                 }
-                return num2;
+                return result;
             }
         }
 
