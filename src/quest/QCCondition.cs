@@ -247,29 +247,25 @@ namespace dalbelix.quest
                     }
                     else if (this.eventLogicOperators[index] == 0)
                     {
-                        int num4;
                         if (result == 1 && nextResult == 1)
                         {
-                            num4 = 1;
+                            result = 1;
                         }
                         else
                         {
-                            num4 = 0;
+                            result = 0;
                         }
-                        result = num4;
                     }
                     else
                     {
-                        int num5;
                         if (result == 1 || nextResult == 1)
                         {
-                            num5 = 1;
+                            result = 1;
                         }
                         else
                         {
-                            num5 = 0;
+                            result = 0;
                         }
-                        result = num5;
                     }
                     index++;
                 }
@@ -312,8 +308,7 @@ namespace dalbelix.quest
             }
             else
             {
-                int result = -1;
-                return result;
+                return -1;
             }
         }
 
