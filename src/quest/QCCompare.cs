@@ -92,10 +92,10 @@ namespace dalbelix.quest
                 // A double-quoted value compares as a string, taken from the first quote to the
                 // last. Anything else must parse as a float in the current culture or Convert
                 // throws.
-                Match match2 = QCCompare.stringValuePattern.Match(match.Groups[4].Value);
-                if (match2.Success)
+                Match stringValueMatch = QCCompare.stringValuePattern.Match(match.Groups[4].Value);
+                if (stringValueMatch.Success)
                 {
-                    return QCCompare.String(eventSubEvent, numParam, operation, match2.Groups[1].Value);
+                    return QCCompare.String(eventSubEvent, numParam, operation, stringValueMatch.Groups[1].Value);
                 }
                 return QCCompare.Float(eventSubEvent, numParam, operation, System.Convert.ToSingle(match.Groups[4].Value));
             }

@@ -26,26 +26,26 @@ namespace dalbelix.quest
 			if(matcher.Success)
 			{
 				string varName = matcher.Groups[1].Value;
-				int log = 0;
+				int logicOperation = 0;
                 // Any operator not listed, such as "=" or "==", maps to 0 (equality). Example:
                 // "gold >= 100" gives code 1 and value 100.
                 if(matcher.Groups[2].Value == "<")
                 {
-                    log = -2;
+                    logicOperation = -2;
                 }else if(matcher.Groups[2].Value == "<=")
                 {
-                    log = -1;
+                    logicOperation = -1;
 				}else if(matcher.Groups[2].Value == ">=")
 				{
-					log = 1;
+					logicOperation = 1;
 				}else if(matcher.Groups[2].Value == ">")
 				{
-					log = 2;
+					logicOperation = 2;
 				}else if(matcher.Groups[2].Value == "!=")
 				{
-					log = 3;
+					logicOperation = 3;
 				}
-				return new QCVarCompare(quest, varName, log, int.Parse(matcher.Groups[3].Value));
+				return new QCVarCompare(quest, varName, logicOperation, int.Parse(matcher.Groups[3].Value));
 			}
 			return null;
 		}
