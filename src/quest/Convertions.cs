@@ -60,7 +60,7 @@ namespace dalbelix.quest
             }
             if (obj is int)
             {
-                return (float)((int)obj);
+                return (int)obj;
             }
             return 0f;
         }
