@@ -58,8 +58,8 @@ namespace dalbelix.ui.bank
 			// The countdown is the promo length minus whole seconds elapsed since it began.
 			// Example: begin 1000, end 4600, now 1500.7 gives 3600 - 500 = 3100.
 			float time = _promo.dateEnd - _promo.dateBegin;
-			float num = (int)(GameState.currentServerTime - _promo.dateBegin);
-			lblTimerSaleEndLabel.GetComponent<KHAWUICountDown>().time = time - num;
+			float elapsedSeconds = (int)(GameState.currentServerTime - _promo.dateBegin);
+			lblTimerSaleEndLabel.GetComponent<KHAWUICountDown>().time = time - elapsedSeconds;
 			lblTimerSaleEndLabel.GetComponent<KHAWUICountDown>().start();
 			FillGrid();
 			goGrid.GetComponent<UIGrid>().Reposition();
@@ -79,8 +79,8 @@ namespace dalbelix.ui.bank
 
 		private void FillGrid()
 		{
-			Dictionary<int, int> dictionary = new Dictionary<int, int>();
-			int num = 0;
+			Dictionary<int, int> itemCounts = new Dictionary<int, int>();
+			int entryCount = 0;
 			int premiumType = _purchasePosition.getPromoPanelItemsType();
 			// Panel type 3 lists only mercenaries, as troop cards of type 2, then returns.
 			if (premiumType == 3)
@@ -89,9 +89,9 @@ namespace dalbelix.ui.bank
 				{
 					foreach (Mercenaries item in mercenaries)
 					{
-						BankDetailResourceItemCard component = Controls.get<BankDetailResourceItemCard>(goGrid).SetItem(item.TroopId, 2, item.TroopCount);
-						component.ShowControl();
-						_cards.Add(component);
+						BankDetailResourceItemCard mercenaryCard = Controls.get<BankDetailResourceItemCard>(goGrid).SetItem(item.TroopId, 2, item.TroopCount);
+						mercenaryCard.ShowControl();
+						_cards.Add(mercenaryCard);
 					}
 					return;
 				}
@@ -104,28 +104,28 @@ namespace dalbelix.ui.bank
 				{
 					continue;
 				}
-				int value = PremiumItemsExt.getAward(_item).PremiumItems(i).GetValueOrDefault().Count;
-				if (dictionary.ContainsKey(premiumItem.Id))
+				int count = PremiumItemsExt.getAward(_item).PremiumItems(i).GetValueOrDefault().Count;
+				if (itemCounts.ContainsKey(premiumItem.Id))
 				{
-					dictionary[premiumItem.Id] = dictionary[premiumItem.Id] + value;
+					itemCounts[premiumItem.Id] = itemCounts[premiumItem.Id] + count;
 				}
 				else
 				{
-					dictionary.Add(premiumItem.Id, value);
+					itemCounts.Add(premiumItem.Id, count);
 				}
 				// Every matching entry counts, even a repeated id, so fewer than 5 distinct cards
 				// may appear.
-				num++;
-				if (num == 5)
+				entryCount++;
+				if (entryCount == 5)
 				{
 					break;
 				}
 			}
-			foreach (int key in dictionary.Keys)
+			foreach (int key in itemCounts.Keys)
 			{
-				BankDetailResourceItemCard component2 = Controls.get<BankDetailResourceItemCard>(goGrid).SetItem(key, 1, dictionary[key]);
-				component2.ShowControl();
-				_cards.Add(component2);
+				BankDetailResourceItemCard itemCard = Controls.get<BankDetailResourceItemCard>(goGrid).SetItem(key, 1, itemCounts[key]);
+				itemCard.ShowControl();
+				_cards.Add(itemCard);
 			}
 		}
 

@@ -82,47 +82,47 @@ namespace dalbelix.ui.bank
 			ClearGrid();
 			for (int i = 0; i < PremiumItemsExt.getAward(_item).PremiumItemsLength; i++)
 			{
-				int num = 0;
+				int itemCategory = 0;
 				PremiumItems premiumItem = PremiumItemsExt.getAward(_item).getPremiumItem(i);
-				int value = PremiumItemsExt.getAward(_item).PremiumItems(i).GetValueOrDefault().Count;
+				int count = PremiumItemsExt.getAward(_item).PremiumItems(i).GetValueOrDefault().Count;
 				// Mapping from FType to category: 3 to 1, 2 to 2, 4 to 3, 1 to 4, and 15, 16, 31
 				// and 39 to 5. Anything else goes to 6.
 				switch (premiumItem.FType)
 				{
 					case 2:
-						num = 2;
+						itemCategory = 2;
 						break;
 					case 4:
-						num = 3;
+						itemCategory = 3;
 						break;
 					case 1:
-						num = 4;
+						itemCategory = 4;
 						break;
 					case 15:
 					case 16:
 					case 31:
 					case 39:
-						num = 5;
+						itemCategory = 5;
 						break;
 					case 3:
-						num = 1;
+						itemCategory = 1;
 						break;
 					default:
-						num = 6;
+						itemCategory = 6;
 						break;
 				}
-				if (!_awardItems.ContainsKey(num))
+				if (!_awardItems.ContainsKey(itemCategory))
 				{
-					_awardItems.Add(num, new Dictionary<int, int>());
+					_awardItems.Add(itemCategory, new Dictionary<int, int>());
 				}
 				// Repeated ids within a category add their counts.
-				if (_awardItems[num].ContainsKey(premiumItem.Id))
+				if (_awardItems[itemCategory].ContainsKey(premiumItem.Id))
 				{
-					_awardItems[num][premiumItem.Id] = _awardItems[num][premiumItem.Id] + value;
+					_awardItems[itemCategory][premiumItem.Id] = _awardItems[itemCategory][premiumItem.Id] + count;
 				}
 				else
 				{
-					_awardItems[num].Add(premiumItem.Id, value);
+					_awardItems[itemCategory].Add(premiumItem.Id, count);
 				}
 			}
 			// Mercenaries fill category 1 as troop id to count.
@@ -135,35 +135,35 @@ namespace dalbelix.ui.bank
 					_awardItems[1].Add(item.TroopId, item.TroopCount);
 				}
 			}
-			BankDetailTopCard component = Controls.get<BankDetailTopCard>(goBackgroundTable).SetPromo(_promo);
-			component.ShowControl();
-			bool active = false;
+			BankDetailTopCard topCard = Controls.get<BankDetailTopCard>(goBackgroundTable).SetPromo(_promo);
+			topCard.ShowControl();
+			bool resourcesCardShown = false;
 			// The resources card is always created and tracked, but it is shown only when category
 			// 2 exists.
-			BankDetailResourcesCard component2 = Controls.get<BankDetailResourcesCard>(goBackgroundTable);
+			BankDetailResourcesCard resourcesCard = Controls.get<BankDetailResourcesCard>(goBackgroundTable);
 			if (_awardItems.ContainsKey(2))
 			{
-				component2.SetResources(_awardItems[2], 1);
-				component2.ShowControl();
-				active = true;
+				resourcesCard.SetResources(_awardItems[2], 1);
+				resourcesCard.ShowControl();
+				resourcesCardShown = true;
 			}
-			int num2 = 1;
-			while (num2 <= 6)
+			int category = 1;
+			while (category <= 6)
 			{
 				// Category 2 gets a generic card only when the resources card did not already show
 				// it.
-				if (_awardItems.ContainsKey(num2) && _awardItems[num2].Count > 0 && (num2 != 2 || !active))
+				if (_awardItems.ContainsKey(category) && _awardItems[category].Count > 0 && (category != 2 || !resourcesCardShown))
 				{
-					BankDetailCard component3 = Controls.get<BankDetailCard>(goBackgroundTable).SetParent(this).SetItems(num2);
-					cards.Add(component3);
-					component3.ShowControl();
+					BankDetailCard card = Controls.get<BankDetailCard>(goBackgroundTable).SetParent(this).SetItems(category);
+					cards.Add(card);
+					card.ShowControl();
 				}
-				num2++;
+				category++;
 			}
 			// The top and resources cards are tracked too, so ClearGrid removes them with the
 			// rest.
-			cards.Add(component);
-			cards.Add(component2);
+			cards.Add(topCard);
+			cards.Add(resourcesCard);
 			goBackgroundTable.GetComponent<UITable>().Reposition();
 		}
 
