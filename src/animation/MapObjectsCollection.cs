@@ -115,7 +115,7 @@ namespace dalbelix.animation
 			ObjectsCollection._id = mark.Id;
 			ObjectsCollection._ot = 4;
 			Vector3 mapTilePosition = DALBELIXHelper.getVectorCoordinates(mark.MapCell);
-			int num = -1;
+			int objectIdx = -1;
 			if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 			{
 				ObjectsCollection._idx = this.ObjectsIndex[ObjectsCollection._ot][ObjectsCollection._id];
@@ -126,7 +126,7 @@ namespace dalbelix.animation
 					{
 						ObjectsCollection._op.Visible = true;
 						ObjectsCollection._op.Pos = MapObjectsCollection.MapTilePosition((int)mapTilePosition.x, (int)mapTilePosition.y);
-						num = ObjectsCollection._op.idx;
+						objectIdx = ObjectsCollection._op.idx;
 					}
 				}
 			}
@@ -145,9 +145,9 @@ namespace dalbelix.animation
 				if (!this.ObjectsByCoords[ObjectsCollection._coordId].Contains(ObjectsCollection._cityElem))
 					this.ObjectsByCoords[ObjectsCollection._coordId].Add(ObjectsCollection._cityElem);
 				ObjectsCollection._op = new ObjectPosition(this, ObjectsCollection._id, ObjectsCollection._ot, true, mo, LayerType.Idle, MapObjectsCollection.MapTilePosition((int)mapTilePosition.x, (int)mapTilePosition.y), false, MapObjectsCollection.MAP_DEPTH_MARKS, 3, 0);
-				num = ObjectsCollection._op.idx;
+				objectIdx = ObjectsCollection._op.idx;
 			}
-			return num;
+			return objectIdx;
 		}
 
 		/// <summary>
@@ -197,8 +197,8 @@ namespace dalbelix.animation
 			ObjectsCollection._op = (ObjectPosition)null;
 			ObjectsCollection._id = mapMovement.getObjectKey();
 			ObjectsCollection._ot = mapMovement.chipMO.ObjectType;
-			Vector3 vector3 = new Vector3((mapMovement.fromCoordinates.x + mapMovement.toCoordinates.x) / 2f, (mapMovement.fromCoordinates.y + mapMovement.toCoordinates.y) / 2f);
-			int num = -1;
+			Vector3 midpoint = new Vector3((mapMovement.fromCoordinates.x + mapMovement.toCoordinates.x) / 2f, (mapMovement.fromCoordinates.y + mapMovement.toCoordinates.y) / 2f);
+			int objectIdx = -1;
 			if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 			{
 				ObjectsCollection._idx = this.ObjectsIndex[ObjectsCollection._ot][ObjectsCollection._id];
@@ -212,7 +212,7 @@ namespace dalbelix.animation
 						if (ObjectsCollection._op.MO.Id == mapMovement.chipMO.Id)
 						{
 							ObjectsCollection._op.Visible = true;
-							num = ObjectsCollection._op.idx;
+							objectIdx = ObjectsCollection._op.idx;
 						}
 						else
 						{
@@ -223,7 +223,7 @@ namespace dalbelix.animation
 				}
 			}
 			if (ObjectsCollection._op == null)
-				ObjectsCollection._op = new ObjectPosition(this, ObjectsCollection._id, ObjectsCollection._ot, true, mapMovement.chipMO, LayerType.Idle, (Vector2)vector3, false, MapObjectsCollection.MAP_DEPTH_CHIP, 1, 2);
+				ObjectsCollection._op = new ObjectPosition(this, ObjectsCollection._id, ObjectsCollection._ot, true, mapMovement.chipMO, LayerType.Idle, (Vector2)midpoint, false, MapObjectsCollection.MAP_DEPTH_CHIP, 1, 2);
 			// The midpoint used at creation is always overwritten here: the chip sits at the
 			// destination, moved left by its own width and 10 units along y.
 			ObjectsCollection._op.Pos = (Vector2)new Vector3(mapMovement.toCoordinates.x - mapMovement.chipMO.PixelSize.x, mapMovement.toCoordinates.y + 10f);
@@ -232,18 +232,18 @@ namespace dalbelix.animation
 
 		public void registerArmyMovementLineObjects(WorldMapArmyMovementLine armyMovement)
 		{
-			float num = 0.0f;
+			float lineOffset = 0.0f;
 			foreach (MapObject mapObject in armyMovement.lineMapObjects)
 			{
 				ObjectsCollection._op = (ObjectPosition)null;
 				ObjectsCollection._id = -1;
 				ObjectsCollection._ot = 6;
-				// Segments are laid end to end from fromCoordinates along normVector, and num is
+				// Segments are laid end to end from fromCoordinates along normVector, and lineOffset is
 				// the length used so far. With segments 20 wide, segment k starts 20 * k along the
 				// line. Each segment is then moved half its width along the direction, minus half
 				// its width on x and plus half its height on y.
-				Vector3 vector3 = new Vector3((armyMovement.fromCoordinates.x + armyMovement.toCoordinates.x) / 2f, (armyMovement.fromCoordinates.y + armyMovement.toCoordinates.y) / 2f);
-				int num1 = -1;
+				Vector3 midpoint = new Vector3((armyMovement.fromCoordinates.x + armyMovement.toCoordinates.x) / 2f, (armyMovement.fromCoordinates.y + armyMovement.toCoordinates.y) / 2f);
+				int objectIdx = -1;
 				if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 				{
 					ObjectsCollection._idx = this.ObjectsIndex[ObjectsCollection._ot][ObjectsCollection._id];
@@ -253,7 +253,7 @@ namespace dalbelix.animation
 						if (ObjectsCollection._op != null)
 						{
 							ObjectsCollection._op.Visible = true;
-							num1 = ObjectsCollection._op.idx;
+							objectIdx = ObjectsCollection._op.idx;
 						}
 					}
 				}
@@ -262,14 +262,14 @@ namespace dalbelix.animation
 					// colorType goes in the place where other calls pass a draw depth.
 					// animTimeBase is set only for a new segment, so a reused one keeps its
 					// animation timing.
-					ObjectsCollection._op = new ObjectPosition(this, ObjectsCollection._id, ObjectsCollection._ot, true, mapObject, LayerType.Idle, (Vector2)vector3, false, armyMovement.colorType, 0, 2);
+					ObjectsCollection._op = new ObjectPosition(this, ObjectsCollection._id, ObjectsCollection._ot, true, mapObject, LayerType.Idle, (Vector2)midpoint, false, armyMovement.colorType, 0, 2);
 					ObjectsCollection._op.animTimeBase = armyMovement.startAnimationTime;
 				}
-				float x = armyMovement.fromCoordinates.x + num * armyMovement.normVector.x + ObjectsCollection._op.MO.PixelSize.x * armyMovement.normVector.x / 2f - ObjectsCollection._op.MO.PixelSize.x / 2f;
-				float y = armyMovement.fromCoordinates.y + num * armyMovement.normVector.y + ObjectsCollection._op.MO.PixelSize.x * armyMovement.normVector.y / 2f + ObjectsCollection._op.MO.PixelSize.y / 2f;
+				float x = armyMovement.fromCoordinates.x + lineOffset * armyMovement.normVector.x + ObjectsCollection._op.MO.PixelSize.x * armyMovement.normVector.x / 2f - ObjectsCollection._op.MO.PixelSize.x / 2f;
+				float y = armyMovement.fromCoordinates.y + lineOffset * armyMovement.normVector.y + ObjectsCollection._op.MO.PixelSize.x * armyMovement.normVector.y / 2f + ObjectsCollection._op.MO.PixelSize.y / 2f;
 				ObjectsCollection._op.Rotation = armyMovement.rotateZ;
 				ObjectsCollection._op.Pos = (Vector2)new Vector3(x, y);
-				num += ObjectsCollection._op.MO.PixelSize.x;
+				lineOffset += ObjectsCollection._op.MO.PixelSize.x;
 				armyMovement.lineObjectPositions.Add(ObjectsCollection._op);
 			}
 		}
@@ -303,7 +303,7 @@ namespace dalbelix.animation
 			ObjectsCollection._id = tileInfo.mapObjectId;
 			ObjectsCollection._ot = 1;
 			ObjectsCollection._op = (ObjectPosition)null;
-			int num = -1;
+			int objectIdx = -1;
 			if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 			{
 				ObjectsCollection._idx = this.ObjectsIndex[ObjectsCollection._ot][ObjectsCollection._id];
@@ -318,7 +318,7 @@ namespace dalbelix.animation
 						{
 							ObjectsCollection._op.Visible = true;
 							ObjectsCollection._op.Pos = MapObjectsCollection.MapTileCenter(x, y);
-							num = ObjectsCollection._op.idx;
+							objectIdx = ObjectsCollection._op.idx;
 						}
 						else
 						{
@@ -331,7 +331,7 @@ namespace dalbelix.animation
 			if (ObjectsCollection._op == null)
 			{
 				ObjectsCollection._op = new ObjectPosition(this, ObjectsCollection._id, ObjectsCollection._ot, true, mo, LayerType.Idle, MapObjectsCollection.MapTileCenter(x, y), false, MapObjectsCollection.MAP_DEPTH_CITY, 1, 1);
-				num = ObjectsCollection._op.idx;
+				objectIdx = ObjectsCollection._op.idx;
 			}
 			ObjectsCollection._coordId = x + 10000 * y;
 			ObjectsCollection._cityElem = ObjectsCollection._id * (int)MapObjectsCollection.MAP_DEPTH_ARMY_LINE_GRAY + ObjectsCollection._ot;
@@ -352,7 +352,7 @@ namespace dalbelix.animation
 			if ((int)tileInfo.state == 1)
 				this.checkCityGuard(ObjectsCollection._op, tileInfo);
 			this.checkCityFire(ObjectsCollection._op, tileInfo);
-			return num;
+			return objectIdx;
 		}
 
 		public void deleteVisibleCityObject(ObjectPosition _opForDelete)
@@ -374,10 +374,10 @@ namespace dalbelix.animation
 			ObjectsCollection._coordId = x + 10000 * y;
 			if (!this.ObjectsByCoords.ContainsKey(ObjectsCollection._coordId) || this.ObjectsByCoords[ObjectsCollection._coordId] == null || this.ObjectsByCoords[ObjectsCollection._coordId].Count <= 0)
 				return;
-			foreach (int num in this.ObjectsByCoords[ObjectsCollection._coordId])
+			foreach (int packedKey in this.ObjectsByCoords[ObjectsCollection._coordId])
 			{
-				ObjectsCollection._id = num / (int)MapObjectsCollection.MAP_DEPTH_ARMY_LINE_GRAY;
-				ObjectsCollection._ot = num % (int)MapObjectsCollection.MAP_DEPTH_ARMY_LINE_GRAY;
+				ObjectsCollection._id = packedKey / (int)MapObjectsCollection.MAP_DEPTH_ARMY_LINE_GRAY;
+				ObjectsCollection._ot = packedKey % (int)MapObjectsCollection.MAP_DEPTH_ARMY_LINE_GRAY;
 				if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 				{
 					ObjectsCollection._idx = this.ObjectsIndex[ObjectsCollection._ot][ObjectsCollection._id];
@@ -584,18 +584,18 @@ namespace dalbelix.animation
 				return;
 			helicopter.transform.localRotation = armyMovement.getDefaulthelicopterRotation();
 			helicopter.transform.RotateAround(helicopter.transform.position, helicopter.transform.up, -armyMovement.rotateZ);
-			double num1 = armyMovement.finishTime - armyMovement.startTime;
+			double duration = armyMovement.finishTime - armyMovement.startTime;
 			// Server time is scaled by 0.001 here to compare with startTime. With start 100,
 			// finish 200 and server time 150000, elapsed is 50 and the helicopter starts halfway.
 			// Start and finish must differ, or the speed divides by zero.
-			double num2 = 0.001 * GameState.currentServerTime - armyMovement.startTime;
-			Vector3 vector3_1 = new Vector3();
-			vector3_1.x = (armyMovement.toCoordinates.x - armyMovement.fromCoordinates.x) / (float)num1;
-			vector3_1.y = (armyMovement.toCoordinates.y - armyMovement.fromCoordinates.y) / (float)num1;
-			Vector3 vector3_2 = new Vector3();
-			vector3_2.x = armyMovement.fromCoordinates.x + vector3_1.x * (float)num2;
-			vector3_2.y = armyMovement.fromCoordinates.y + vector3_1.y * (float)num2;
-			helicopter.Activate(vector3_2);
+			double elapsed = 0.001 * GameState.currentServerTime - armyMovement.startTime;
+			Vector3 velocity = new Vector3();
+			velocity.x = (armyMovement.toCoordinates.x - armyMovement.fromCoordinates.x) / (float)duration;
+			velocity.y = (armyMovement.toCoordinates.y - armyMovement.fromCoordinates.y) / (float)duration;
+			Vector3 startPosition = new Vector3();
+			startPosition.x = armyMovement.fromCoordinates.x + velocity.x * (float)elapsed;
+			startPosition.y = armyMovement.fromCoordinates.y + velocity.y * (float)elapsed;
+			helicopter.Activate(startPosition);
 			armyMovement.helicopter = helicopter;
 		}
 
