@@ -137,7 +137,7 @@ namespace dalbelix.animation
 				ObjectsCollection._coordId = (int)mapTilePosition.x + 10000 * (int)mapTilePosition.y;
 				// Packs id and type as id * 10 + type, so mark 37 gives 374.
 				// unregisterVisibleCityObjects splits it again with / 10 and % 10.
-				ObjectsCollection._cityElem = ObjectsCollection._id * (int)MapObjectsCollection.MAP_DEPTH_ARMY_LINE_GRAY + ObjectsCollection._ot;
+				ObjectsCollection._cityElem = ObjectsCollection._id * 10 + ObjectsCollection._ot;
 				if (!this.ObjectsByCoords.ContainsKey(ObjectsCollection._coordId))
 					this.ObjectsByCoords.Add(ObjectsCollection._coordId, new HashSet<int>());
 				else if (this.ObjectsByCoords[ObjectsCollection._coordId] == null)
@@ -334,7 +334,7 @@ namespace dalbelix.animation
 				objectIdx = ObjectsCollection._op.idx;
 			}
 			ObjectsCollection._coordId = x + 10000 * y;
-			ObjectsCollection._cityElem = ObjectsCollection._id * (int)MapObjectsCollection.MAP_DEPTH_ARMY_LINE_GRAY + ObjectsCollection._ot;
+			ObjectsCollection._cityElem = ObjectsCollection._id * 10 + ObjectsCollection._ot;
 			if (!this.ObjectsByCoords.ContainsKey(ObjectsCollection._coordId))
 				this.ObjectsByCoords.Add(ObjectsCollection._coordId, new HashSet<int>());
 			else if (this.ObjectsByCoords[ObjectsCollection._coordId] == null)
@@ -376,8 +376,8 @@ namespace dalbelix.animation
 				return;
 			foreach (int packedKey in this.ObjectsByCoords[ObjectsCollection._coordId])
 			{
-				ObjectsCollection._id = packedKey / (int)MapObjectsCollection.MAP_DEPTH_ARMY_LINE_GRAY;
-				ObjectsCollection._ot = packedKey % (int)MapObjectsCollection.MAP_DEPTH_ARMY_LINE_GRAY;
+				ObjectsCollection._id = packedKey / 10;
+				ObjectsCollection._ot = packedKey % 10;
 				if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 				{
 					ObjectsCollection._idx = this.ObjectsIndex[ObjectsCollection._ot][ObjectsCollection._id];
