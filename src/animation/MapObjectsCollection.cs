@@ -85,7 +85,7 @@ namespace dalbelix.animation
 		/// </summary>
 		public override void flashChanges(int mask, SpriteBatch[] batches)
 		{
-			if ((mask & 1) != 0)
+			if ((mask & MapObjectsCollection.DoRenderCityStaticLayers) != 0)
 			{
 				foreach (int idxEl in this.VisibleObjects)
 				{
@@ -94,7 +94,7 @@ namespace dalbelix.animation
 						ObjectsCollection._op.fillStaticLayers(this.DirtyRenderers, batches);
 				}
 			}
-			if ((mask & 2) != 0)
+			if ((mask & MapObjectsCollection.DoRenderCityAnimation) != 0)
 			{
 				foreach (int idxEl in this.VisibleObjects)
 				{
@@ -113,7 +113,7 @@ namespace dalbelix.animation
 		{
 			ObjectsCollection._op = (ObjectPosition)null;
 			ObjectsCollection._id = mark.Id;
-			ObjectsCollection._ot = 4;
+			ObjectsCollection._ot = MapObjectsCollection.TypeUserMark;
 			Vector3 mapTilePosition = DALBELIXHelper.getVectorCoordinates(mark.MapCell);
 			int objectIdx = -1;
 			if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
@@ -170,7 +170,7 @@ namespace dalbelix.animation
 		/// </summary>
 		public void registerMapMovement(WorldMapArmyMovementLine movement)
 		{
-			if (movement.type == 1)
+			if (movement.type == WorldMapArmyMovementLine.MOVEMENT_TYPE_ARMY)
 			{
 				if (this.armyMovements.ContainsKey(movement.armyId))
 					return;
@@ -184,7 +184,7 @@ namespace dalbelix.animation
 			}
 			else
 			{
-				if (movement.type != 2 || this.carriageMovements.ContainsKey(movement.carriage.Id))
+				if (movement.type != WorldMapArmyMovementLine.MOVEMENT_TYPE_TRADE_CARRIAGE || this.carriageMovements.ContainsKey(movement.carriage.Id))
 					return;
 				if (movement.needHelicopter && movement.helicopter == null)
 					this.addHelicopter(movement);
@@ -237,7 +237,7 @@ namespace dalbelix.animation
 			{
 				ObjectsCollection._op = (ObjectPosition)null;
 				ObjectsCollection._id = -1;
-				ObjectsCollection._ot = 6;
+				ObjectsCollection._ot = MapObjectsCollection.TypeArmyMovement;
 				// Segments are laid end to end from fromCoordinates along normVector, and lineOffset is
 				// the length used so far. With segments 20 wide, segment k starts 20 * k along the
 				// line. Each segment is then moved half its width along the direction, minus half
@@ -280,7 +280,7 @@ namespace dalbelix.animation
 			// Clearing both lists lets a later registration build the line from scratch.
 			if (movement.chip != null)
 				movement.chip.Visible = false;
-			if (movement.type == 1)
+			if (movement.type == WorldMapArmyMovementLine.MOVEMENT_TYPE_ARMY)
 			{
 				foreach (ObjectPosition lineObjectPosition in movement.lineObjectPositions)
 					lineObjectPosition.Visible = false;
@@ -291,7 +291,7 @@ namespace dalbelix.animation
 			}
 			else
 			{
-				if (movement.type != 2)
+				if (movement.type != WorldMapArmyMovementLine.MOVEMENT_TYPE_TRADE_CARRIAGE)
 					return;
 				this.removeHelicopter(movement);
 				this.carriageMovements.Remove(movement.carriage.Id);
@@ -301,7 +301,7 @@ namespace dalbelix.animation
 		public int registerVisibleCityObject(int x, int y, MapObject mo, TileInfo tileInfo)
 		{
 			ObjectsCollection._id = tileInfo.mapObjectId;
-			ObjectsCollection._ot = 1;
+			ObjectsCollection._ot = MapObjectsCollection.TypeCityObject;
 			ObjectsCollection._op = (ObjectPosition)null;
 			int objectIdx = -1;
 			if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
@@ -347,9 +347,9 @@ namespace dalbelix.animation
 			// must still be this city when it runs.
 			if (GlobalMapController.getInstance().ShowIndicators)
 				this.addMapIndicatorForObject(ObjectsCollection._op, tileInfo);
-			if ((int)tileInfo.state == 5 && !this.resourceEffectsCollection.ContainsKey(ObjectsCollection._op.idx))
+			if ((int)tileInfo.state == CommonConstants.CityStateTypes.CITY_STATE_FIELD && !this.resourceEffectsCollection.ContainsKey(ObjectsCollection._op.idx))
 				this.addResourceEffect(ObjectsCollection._op, tileInfo);
-			if ((int)tileInfo.state == 1)
+			if ((int)tileInfo.state == CommonConstants.CityStateTypes.CITY_STATE_CITY)
 				this.checkCityGuard(ObjectsCollection._op, tileInfo);
 			this.checkCityFire(ObjectsCollection._op, tileInfo);
 			return objectIdx;
@@ -402,7 +402,7 @@ namespace dalbelix.animation
 		public int registerVisibleTileObject(MapSectorMP mc, MapObject mo, int imageId)
 		{
 			ObjectsCollection._id = mc.X + 10000 * mc.Y;
-			ObjectsCollection._ot = 2;
+			ObjectsCollection._ot = MapObjectsCollection.TypeTileObject;
 			ObjectsCollection._op = (ObjectPosition)null;
 			if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 			{
@@ -432,7 +432,7 @@ namespace dalbelix.animation
 		public int registerVisibleBackgroundObject(int x, int y, Vector2 pos, MapObject mo)
 		{
 			ObjectsCollection._id = x + 10000 * y;
-			ObjectsCollection._ot = 3;
+			ObjectsCollection._ot = MapObjectsCollection.TypeBackground;
 			ObjectsCollection._op = (ObjectPosition)null;
 			if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 			{
@@ -635,7 +635,7 @@ namespace dalbelix.animation
 				// a second one.
 				if (this.firesCollection.ContainsKey(op.idx) && this.firesCollection[op.idx].lastAttackTime < lastAttackTime)
 					this.firesCollection[op.idx].correctEffectTime(lastAttackTime + 150 - (int)GameState.currentServerTime, lastAttackTime);
-				else if ((int)tileInfo.state == 1 && this.firesCollection.ContainsKey(op.idx))
+				else if ((int)tileInfo.state == CommonConstants.CityStateTypes.CITY_STATE_CITY && this.firesCollection.ContainsKey(op.idx))
 					this.firesCollection[op.idx].transform.localPosition = new Vector3(op.Pos.x, op.Pos.y, -500f);
 			}
 		}
