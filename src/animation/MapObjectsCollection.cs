@@ -105,13 +105,13 @@ namespace dalbelix.animation
 			}
 			// Clearing the shared scratch and the dirty set after both passes means each change is
 			// written once, and the next call starts from nothing dirty.
-			ObjectsCollection._op = (ObjectPosition)null;
+			ObjectsCollection._op = null;
 			this.DirtyRenderers.Clear();
 		}
 
 		public int registerUserMark(UserMark mark, MapObject mo)
 		{
-			ObjectsCollection._op = (ObjectPosition)null;
+			ObjectsCollection._op = null;
 			ObjectsCollection._id = mark.Id;
 			ObjectsCollection._ot = MapObjectsCollection.TypeUserMark;
 			Vector3 mapTilePosition = DALBELIXHelper.getVectorCoordinates(mark.MapCell);
@@ -194,7 +194,7 @@ namespace dalbelix.animation
 
 		public void registerMovementChipObject(WorldMapArmyMovementLine mapMovement)
 		{
-			ObjectsCollection._op = (ObjectPosition)null;
+			ObjectsCollection._op = null;
 			ObjectsCollection._id = mapMovement.getObjectKey();
 			ObjectsCollection._ot = mapMovement.chipMO.ObjectType;
 			Vector3 midpoint = new Vector3((mapMovement.fromCoordinates.x + mapMovement.toCoordinates.x) / 2f, (mapMovement.fromCoordinates.y + mapMovement.toCoordinates.y) / 2f);
@@ -217,7 +217,7 @@ namespace dalbelix.animation
 						else
 						{
 							this.deleteVisibleCityObject(ObjectsCollection._op);
-							ObjectsCollection._op = (ObjectPosition)null;
+							ObjectsCollection._op = null;
 						}
 					}
 				}
@@ -235,7 +235,7 @@ namespace dalbelix.animation
 			float lineOffset = 0.0f;
 			foreach (MapObject mapObject in armyMovement.lineMapObjects)
 			{
-				ObjectsCollection._op = (ObjectPosition)null;
+				ObjectsCollection._op = null;
 				ObjectsCollection._id = -1;
 				ObjectsCollection._ot = MapObjectsCollection.TypeArmyMovement;
 				// Segments are laid end to end from fromCoordinates along normVector, and lineOffset is
@@ -302,7 +302,7 @@ namespace dalbelix.animation
 		{
 			ObjectsCollection._id = tileInfo.mapObjectId;
 			ObjectsCollection._ot = MapObjectsCollection.TypeCityObject;
-			ObjectsCollection._op = (ObjectPosition)null;
+			ObjectsCollection._op = null;
 			int objectIdx = -1;
 			if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 			{
@@ -323,7 +323,7 @@ namespace dalbelix.animation
 						else
 						{
 							this.deleteVisibleCityObject(ObjectsCollection._op);
-							ObjectsCollection._op = (ObjectPosition)null;
+							ObjectsCollection._op = null;
 						}
 					}
 				}
@@ -347,9 +347,9 @@ namespace dalbelix.animation
 			// must still be this city when it runs.
 			if (GlobalMapController.getInstance().ShowIndicators)
 				this.addMapIndicatorForObject(ObjectsCollection._op, tileInfo);
-			if ((int)tileInfo.state == CommonConstants.CityStateTypes.CITY_STATE_FIELD && !this.resourceEffectsCollection.ContainsKey(ObjectsCollection._op.idx))
+			if (tileInfo.state == CommonConstants.CityStateTypes.CITY_STATE_FIELD && !this.resourceEffectsCollection.ContainsKey(ObjectsCollection._op.idx))
 				this.addResourceEffect(ObjectsCollection._op, tileInfo);
-			if ((int)tileInfo.state == CommonConstants.CityStateTypes.CITY_STATE_CITY)
+			if (tileInfo.state == CommonConstants.CityStateTypes.CITY_STATE_CITY)
 				this.checkCityGuard(ObjectsCollection._op, tileInfo);
 			this.checkCityFire(ObjectsCollection._op, tileInfo);
 			return objectIdx;
@@ -403,7 +403,7 @@ namespace dalbelix.animation
 		{
 			ObjectsCollection._id = mc.X + 10000 * mc.Y;
 			ObjectsCollection._ot = MapObjectsCollection.TypeTileObject;
-			ObjectsCollection._op = (ObjectPosition)null;
+			ObjectsCollection._op = null;
 			if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 			{
 				ObjectsCollection._idx = this.ObjectsIndex[ObjectsCollection._ot][ObjectsCollection._id];
@@ -433,7 +433,7 @@ namespace dalbelix.animation
 		{
 			ObjectsCollection._id = x + 10000 * y;
 			ObjectsCollection._ot = MapObjectsCollection.TypeBackground;
-			ObjectsCollection._op = (ObjectPosition)null;
+			ObjectsCollection._op = null;
 			if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 			{
 				ObjectsCollection._idx = this.ObjectsIndex[ObjectsCollection._ot][ObjectsCollection._id];
@@ -462,13 +462,13 @@ namespace dalbelix.animation
 		{
 			// Isometric projection: screen x follows tx - ty and screen y falls with tx + ty. Tile
 			// (3, 1) gives top.x + round(2 * halfX) and top.y - round(4 * halfY).
-			return new Vector2(ObjectsCollection.MapPositionTop.x + Mathf.Round((float)ObjectsCollection.HalfMapTileSize.x * (float)(tPosX - tPosY)), ObjectsCollection.MapPositionTop.y - Mathf.Round((float)ObjectsCollection.HalfMapTileSize.y * (float)(tPosX + tPosY)));
+			return new Vector2(ObjectsCollection.MapPositionTop.x + Mathf.Round(ObjectsCollection.HalfMapTileSize.x * (tPosX - tPosY)), ObjectsCollection.MapPositionTop.y - Mathf.Round(ObjectsCollection.HalfMapTileSize.y * (tPosX + tPosY)));
 		}
 
 		public static Vector2 MapTileCenter(int tPosX, int tPosY)
 		{
 			// Same as MapTilePosition, moved down one more half tile height to the tile centre.
-			return new Vector2(ObjectsCollection.MapPositionTop.x + Mathf.Round((float)ObjectsCollection.HalfMapTileSize.x * (float)(tPosX - tPosY)), ObjectsCollection.MapPositionTop.y - Mathf.Round((float)ObjectsCollection.HalfMapTileSize.y * (float)(tPosX + tPosY)) - (float)ObjectsCollection.HalfMapTileSize.y);
+			return new Vector2(ObjectsCollection.MapPositionTop.x + Mathf.Round(ObjectsCollection.HalfMapTileSize.x * (tPosX - tPosY)), ObjectsCollection.MapPositionTop.y - Mathf.Round(ObjectsCollection.HalfMapTileSize.y * (tPosX + tPosY)) - ObjectsCollection.HalfMapTileSize.y);
 		}
 
 		public static Vector2 MapPixelToTile(Vector3 p)
@@ -476,7 +476,7 @@ namespace dalbelix.animation
 			MapObjectsCollection._fx = (p.x - ObjectsCollection.MapPositionTop.x) / ObjectsCollection.HalfMapTileSize.x / 2f;
 			MapObjectsCollection._fy = (ObjectsCollection.MapPositionTop.y - p.y) / ObjectsCollection.HalfMapTileSize.y / 2f;
 			// Tile x is taken from fy + fx and tile y from fy - fx, both floored.
-			return new Vector2((float)Mathf.FloorToInt(MapObjectsCollection._fy + MapObjectsCollection._fx), (float)Mathf.FloorToInt(MapObjectsCollection._fy - MapObjectsCollection._fx));
+			return new Vector2(Mathf.FloorToInt(MapObjectsCollection._fy + MapObjectsCollection._fx), Mathf.FloorToInt(MapObjectsCollection._fy - MapObjectsCollection._fx));
 		}
 
 		/// <summary>
@@ -487,7 +487,7 @@ namespace dalbelix.animation
 		{
 			if (idx > 0)
 			{
-				MapIndicator mapIndicator = MapObjectsCollection.connectedIndicatorsCollection.ContainsKey(idx) ? MapObjectsCollection.connectedIndicatorsCollection[idx] : (MapIndicator)null;
+				MapIndicator mapIndicator = MapObjectsCollection.connectedIndicatorsCollection.ContainsKey(idx) ? MapObjectsCollection.connectedIndicatorsCollection[idx] : null;
 				if (!((UnityEngine.Object)mapIndicator != (UnityEngine.Object)null))
 					return;
 				mapIndicator.HideControl();
@@ -513,7 +513,7 @@ namespace dalbelix.animation
 		{
 			// The effect is looked up as "effect_" plus the map object name. When none is created
 			// nothing is recorded, so the next registration tries again.
-			string effectName = string.Format("effect_{0}", (object)tileInfo.mapObject.Name);
+			string effectName = string.Format("effect_{0}", tileInfo.mapObject.Name);
 			MapEffect mapEffect = MapHelper.createResourceEffect(effectName);
 			if (mapEffect == null)
 				return;
@@ -532,7 +532,7 @@ namespace dalbelix.animation
 					MapObjectsCollection.reusableIndicatorsCollection.RemoveAt(0);
 				}
 				else
-					mapIndicator = Controls.get<MapIndicator>((GameObject)null);
+					mapIndicator = Controls.get<MapIndicator>(null);
 				mapIndicator.SetIndicator(op, tileInfo).ShowControl();
 				MapObjectsCollection.connectedIndicatorsCollection.Add(op.idx, mapIndicator);
 			}
@@ -556,7 +556,7 @@ namespace dalbelix.animation
 			}
 			else
 			{
-				if (userGuardType > 1 && this.guardsCollection.ContainsKey(op.idx) && (int)MapHelper.getGuardTypeByEffectId(this.guardsCollection[op.idx].effectId) != userGuardType)
+				if (userGuardType > 1 && this.guardsCollection.ContainsKey(op.idx) && MapHelper.getGuardTypeByEffectId(this.guardsCollection[op.idx].effectId) != userGuardType)
 				{
 					this.removeMapEffect(op.idx, MapHelper.MapEffectType.GUARD);
 					this.addCityGuard(ObjectsCollection._op, tileInfo);
@@ -569,7 +569,7 @@ namespace dalbelix.animation
 				{
 					if (userGuardType <= 1 || !this.guardsCollection.ContainsKey(op.idx))
 						return;
-					MapEffect mapEffect = this.guardsCollection.ContainsKey(op.idx) ? this.guardsCollection[op.idx] : (MapEffect)null;
+					MapEffect mapEffect = this.guardsCollection.ContainsKey(op.idx) ? this.guardsCollection[op.idx] : null;
 					if (!((UnityEngine.Object)mapEffect != (UnityEngine.Object)null))
 						return;
 					mapEffect.UpdatePosition(new Vector3(op.Pos.x, op.Pos.y, -500f));
@@ -579,7 +579,7 @@ namespace dalbelix.animation
 
 		public void addHelicopter(WorldMapArmyMovementLine armyMovement)
 		{
-			MapEffect helicopter = MapHelper.createHelicopter((int)armyMovement.type);
+			MapEffect helicopter = MapHelper.createHelicopter(armyMovement.type);
 			if (helicopter == null)
 				return;
 			helicopter.transform.localRotation = armyMovement.getDefaulthelicopterRotation();
@@ -604,7 +604,7 @@ namespace dalbelix.animation
 			if (!((UnityEngine.Object)armyMovement.helicopter != (UnityEngine.Object)null))
 				return;
 			armyMovement.helicopter.DeActivate();
-			armyMovement.helicopter = (MapEffect)null;
+			armyMovement.helicopter = null;
 		}
 
 		public void addCityGuard(ObjectPosition op, TileInfo tileInfo)
@@ -635,7 +635,7 @@ namespace dalbelix.animation
 				// a second one.
 				if (this.firesCollection.ContainsKey(op.idx) && this.firesCollection[op.idx].lastAttackTime < lastAttackTime)
 					this.firesCollection[op.idx].correctEffectTime(lastAttackTime + 150 - (int)GameState.currentServerTime, lastAttackTime);
-				else if ((int)tileInfo.state == CommonConstants.CityStateTypes.CITY_STATE_CITY && this.firesCollection.ContainsKey(op.idx))
+				else if (tileInfo.state == CommonConstants.CityStateTypes.CITY_STATE_CITY && this.firesCollection.ContainsKey(op.idx))
 					this.firesCollection[op.idx].transform.localPosition = new Vector3(op.Pos.x, op.Pos.y, -500f);
 			}
 		}
@@ -657,11 +657,11 @@ namespace dalbelix.animation
 
 		public void removeMapEffect(int idx, MapHelper.MapEffectType type)
 		{
-			MapEffect mapEffect = (MapEffect)null;
+			MapEffect mapEffect = null;
 			switch (type)
 			{
 				case MapHelper.MapEffectType.FIRE:
-					mapEffect = this.firesCollection.ContainsKey(idx) ? this.firesCollection[idx] : (MapEffect)null;
+					mapEffect = this.firesCollection.ContainsKey(idx) ? this.firesCollection[idx] : null;
 					if ((UnityEngine.Object)mapEffect != (UnityEngine.Object)null)
 					{
 						// The entry is removed from its collection before deactivation. A type
@@ -671,7 +671,7 @@ namespace dalbelix.animation
 					}
 					break;
 				case MapHelper.MapEffectType.GUARD:
-					mapEffect = this.guardsCollection.ContainsKey(idx) ? this.guardsCollection[idx] : (MapEffect)null;
+					mapEffect = this.guardsCollection.ContainsKey(idx) ? this.guardsCollection[idx] : null;
 					if ((UnityEngine.Object)mapEffect != (UnityEngine.Object)null)
 					{
 						this.guardsCollection.Remove(idx);
@@ -679,7 +679,7 @@ namespace dalbelix.animation
 					}
 					break;
 				case MapHelper.MapEffectType.RESOURCE_POINT_EFFECT:
-					mapEffect = this.resourceEffectsCollection.ContainsKey(idx) ? this.resourceEffectsCollection[idx] : (MapEffect)null;
+					mapEffect = this.resourceEffectsCollection.ContainsKey(idx) ? this.resourceEffectsCollection[idx] : null;
 					if ((UnityEngine.Object)mapEffect != (UnityEngine.Object)null)
 					{
 						this.resourceEffectsCollection.Remove(idx);
