@@ -45,9 +45,9 @@ namespace dalbelix.animation
 				_op = Objects[idx];
 				if (_op == null)
 					continue;
-				if ((mask & 1) != 0)
+				if ((mask & MapObjectsCollection.DoRenderCityStaticLayers) != 0)
 					_op.fillStaticLayers(DirtyRenderers, batches);
-				if ((mask & 2) != 0 && _op.VisiblePassive)
+				if ((mask & MapObjectsCollection.DoRenderCityAnimation) != 0 && _op.VisiblePassive)
 					_op.fillAnimatedLayers(DirtyRenderers, batches);
 			}
 			_op = null;
