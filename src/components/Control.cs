@@ -463,14 +463,14 @@ namespace dalbelix.components {
         }
 
         public static bool Link(Control ctrl, Control root, Control parent) {
-            var flag = ctrl.__controlName == ctrl.gameObject.name; //how to determine whether this is really rename case
-            if (!flag) {
+            var nameUnchanged = ctrl.__controlName == ctrl.gameObject.name; //how to determine whether this is really rename case
+            if (!nameUnchanged) {
                 // sync under editor
                 ctrl.__controlName = ctrl.gameObject.name;
             }
             // Returns true only when the name, the non-root state and the parent were all already
             // in place. Otherwise it syncs them and returns false.
-            if (flag && !ctrl._isRoot && ctrl._parent == parent)
+            if (nameUnchanged && !ctrl._isRoot && ctrl._parent == parent)
                 return true;
             else {
                 ctrl._isRoot = false;

@@ -1236,7 +1236,7 @@ namespace dalbelix.controllers
 		}
 		
 		public Vector2 getRandomFreeTilesByPixelRect(Point tileSize, int type) {
-			List<Vector3> list = new List<Vector3>();
+			List<Vector3> freeCorners = new List<Vector3>();
 			bool checked_ = false;
 			int mapx = mapTileSize.x;
 			int mapy = mapTileSize.y; 
@@ -1246,11 +1246,11 @@ namespace dalbelix.controllers
 				for (var j = 0; j <= mapy - tileSize.y; j++) {
 					if (canBuildInTiles(type, i, j, tileSize.x, tileSize.y)) {
 						checked_ = true;
-						list.Add(new Vector3(i, j));
+						freeCorners.Add(new Vector3(i, j));
 					}
 				}
 			}
-			if (list.Count==0) {
+			if (freeCorners.Count==0) {
 				if (checked_)
 					return Vector2.zero;
 				Debug.LogError("Free tiles not found");
@@ -1259,7 +1259,7 @@ namespace dalbelix.controllers
 			}
 			// Takes the first match in scan order, the lowest x and then the lowest y. The Vector3
 			// is narrowed to Vector2 on return.
-			return list[0];
+			return freeCorners[0];
 		}
 		
 		public bool hasMovingObject() {
