@@ -605,27 +605,27 @@ public class ArmySendControl : Control {
 	}
 
 	private string getTitleText(ManagedLabel managedLabel) {
-		string text;
+		string title;
 		switch (mission) {
 			case Missions.MISSION_ATTACK:
             case Missions.MISSION_ZONE_ATTACK:
-				text = Localization.Get("ATTACK");
+				title = Localization.Get("ATTACK");
 				break;
 			case Missions.MISSION_REINFORCEMENT:
-				text = Localization.Get("REINFORCEMENT");
+				title = Localization.Get("REINFORCEMENT");
 				break;
 			case Missions.MISSION_SCOUTS:
-				text = Localization.Get("SCOUTS");
+				title = Localization.Get("SCOUTS");
 				break;
 			case Missions.MISSION_ESTABLISH_CAMP_MARKER:
             case Missions.MISSION_ESTABLISH_CAMP:
-				text = Localization.Get("FOUND_CAMP");
+				title = Localization.Get("FOUND_CAMP");
 				break;
 			default:
-				text = Localization.Get("ATTACK");
+				title = Localization.Get("ATTACK");
 				break;
 		}
-		return text;
+		return title;
 	}
 
 	private string getMyCityNameText(ManagedLabel mLabel) {

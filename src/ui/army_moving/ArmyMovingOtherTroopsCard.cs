@@ -223,11 +223,11 @@ namespace dalbelix.ui.army_moving
       {
         DALBELIXHelper.AddSubsciption((synelix.subscription.SubscribeAble<Component>) this, DALBELIXDataSources.Army, this._army.Id, nameof (UpdateControl));
         City cityById = this.getCityById(this._army.DestCityId);
-        List<int> list = GameState.citysList.Where<City>(x => x.UserId == GameState.selfUserId).Select<City, int>(x => x.Id).ToList<int>();
+        List<int> ownCityIds = GameState.citysList.Where<City>(x => x.UserId == GameState.selfUserId).Select<City, int>(x => x.Id).ToList<int>();
         // The help button needs all of the following: the player is in a clan and has a city, the
         // destination is one of the player's own cities, help was not already asked, the mission
         // type is not 3, and the destination state is neither 8 nor 5.
-        this.goHelpButton.SetActive(GameState.selfClanId > 0 && GameState.selfCityId > 0 && list.Contains(this._army.DestCityId) && this._army.NeedClanHelp == 0 && this._army.MissionType != 3 && cityById.State != 8 && cityById.State != 5);
+        this.goHelpButton.SetActive(GameState.selfClanId > 0 && GameState.selfCityId > 0 && ownCityIds.Contains(this._army.DestCityId) && this._army.NeedClanHelp == 0 && this._army.MissionType != 3 && cityById.State != 8 && cityById.State != 5);
         this.goHelpSentLabel.SetActive(GameState.selfClanId > 0 && GameState.selfCityId > 0 && this._army.NeedClanHelp > 0 && this._army.MissionType != 3);
         // attackerCity still holds whatever the previous UpdateControl found. On the first show it
         // is the default, because UpdateControl only runs at the end of this method.

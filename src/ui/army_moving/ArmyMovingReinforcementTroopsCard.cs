@@ -157,9 +157,9 @@ namespace dalbelix.ui.army_moving
                 else if (vip.FType == (int)VIP_F_TYPE.PRESTIGE)
                     KHAWUIHelper.setControlImage(spriteAttackerUserVipImage, "gui_icon_prestige_mob");
 
-                foreach(var num in AttackerVipNums)
+                foreach(var vipNum in AttackerVipNums)
                 {
-                    num.SetActive(false);
+                    vipNum.SetActive(false);
                 }
 
                 // Level n turns on AttackerVipNums[n - 1]; for example, level 3 uses index 2. A
@@ -189,9 +189,9 @@ namespace dalbelix.ui.army_moving
                 else if (vip.FType == (int)VIP_F_TYPE.PRESTIGE)
                     KHAWUIHelper.setControlImage(spriteDefenderUserVipImage, "gui_icon_prestige_mob");
 
-                foreach(var num in DefenderVipNums)
+                foreach(var vipNum in DefenderVipNums)
                 {
-                    num.SetActive(false);
+                    vipNum.SetActive(false);
                 }
 
                 if(DefenderVipNums.Count >= vip.Level)

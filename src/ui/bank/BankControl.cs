@@ -92,8 +92,8 @@ namespace dalbelix.ui.bank
 			{
 				// A promo id missing from _currentPromos compares as 0. That forces a rebuild
 				// unless the card's end time is 0.
-				float num = _currentPromos.ContainsKey(card.GetPromoId()) ? _currentPromos[card.GetPromoId()] : 0f;
-				if (card.GetPromoExpirationTime() != num)
+				float storedEndTime = _currentPromos.ContainsKey(card.GetPromoId()) ? _currentPromos[card.GetPromoId()] : 0f;
+				if (card.GetPromoExpirationTime() != storedEndTime)
 				{
 					return true;
 				}
@@ -109,9 +109,9 @@ namespace dalbelix.ui.bank
 				orderby x.promo_type descending
 				select x)
 			{
-				BankControlCard component = Controls.get<BankControlCard>(goBankGrid).SetPromo(item);
-				component.ShowControl();
-				cards.Add(component);
+				BankControlCard card = Controls.get<BankControlCard>(goBankGrid).SetPromo(item);
+				card.ShowControl();
+				cards.Add(card);
 				// Dictionary.Add throws if two active promos share an id.
 				_currentPromos.Add(item.id, item.dateEnd);
 			}

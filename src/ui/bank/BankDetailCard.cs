@@ -76,16 +76,16 @@ namespace dalbelix.ui.bank
 			foreach (int key in _items.Keys)
 			{
 				// Category 1 holds units, so those rows use the mercenary card type 2.
-				BankDetailCardItem component = Controls.get<BankDetailCardItem>(goFrameGrid).SetItem(key, (_category == 1) ? 2 : 1, _items[key]);
-				component.ShowControl();
-				_cards.Add(component);
+				BankDetailCardItem itemCard = Controls.get<BankDetailCardItem>(goFrameGrid).SetItem(key, (_category == 1) ? 2 : 1, _items[key]);
+				itemCard.ShowControl();
+				_cards.Add(itemCard);
 			}
-			UIGrid component2 = goFrameGrid.GetComponent<UIGrid>();
-			component2.Reposition();
+			UIGrid grid = goFrameGrid.GetComponent<UIGrid>();
+			grid.Reposition();
 			int count = _items.Keys.Count;
 			// The height is rows times cell height plus DELTA. For example, 3 rows of 100 give
 			// 320.
-			goCenterContainer.GetComponent<UISprite>().height = (int)((float)count * component2.cellHeight) + 20;
+			goCenterContainer.GetComponent<UISprite>().height = (int)((float)count * grid.cellHeight) + 20;
 		}
 
 		protected string getItemsGroupNameLabelText(ManagedLabel mLabel)

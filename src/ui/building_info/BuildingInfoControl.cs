@@ -503,8 +503,8 @@ namespace dalbelix.ui.building_info
 					marketMyLotsWindow.setParentControl(this).ShowControl();
 				}
 			}
-			int num2 = 86;
-			MainScrollView.GetComponent<UIScrollView>().ResizeScrollViewOnMobiles(num2);
+			int topOffset = 86;
+			MainScrollView.GetComponent<UIScrollView>().ResizeScrollViewOnMobiles(topOffset);
 			MainScrollView.GetComponent<UIScrollView>().ResetPosition();
 		}
 
@@ -667,7 +667,7 @@ namespace dalbelix.ui.building_info
 				return false;
 			}
 			troopShopWindow.setParentControl(this);
-			List<int> list = new List<int>();
+			List<int> troopIds = new List<int>();
 			// Each hire building kind offers a fixed set of troop ids. Kind 7 shows defence
 			// structures instead and returns early. A kind not listed here gets an empty list.
 			switch (_buildingType)
@@ -677,38 +677,38 @@ namespace dalbelix.ui.building_info
 				troopShopWindow.ShowControl();
 				return true;
 			case 9:
-				list.Add(1);
-				list.Add(2);
-				list.Add(3);
-				list.Add(4);
+				troopIds.Add(1);
+				troopIds.Add(2);
+				troopIds.Add(3);
+				troopIds.Add(4);
 				break;
 			case 23:
-				list.Add(9);
-				list.Add(10);
-				list.Add(11);
-				list.Add(12);
+				troopIds.Add(9);
+				troopIds.Add(10);
+				troopIds.Add(11);
+				troopIds.Add(12);
 				break;
 			case 24:
-				list.Add(5);
-				list.Add(6);
-				list.Add(7);
-				list.Add(8);
+				troopIds.Add(5);
+				troopIds.Add(6);
+				troopIds.Add(7);
+				troopIds.Add(8);
 				break;
 			case 25:
-				list.Add(13);
-				list.Add(14);
-				list.Add(15);
-				list.Add(16);
+				troopIds.Add(13);
+				troopIds.Add(14);
+				troopIds.Add(15);
+				troopIds.Add(16);
 				break;
 			case 28:
-				list.Add(17);
+				troopIds.Add(17);
 				break;
 			case 14:
-				list.Add(18);
-				list.Add(19);
+				troopIds.Add(18);
+				troopIds.Add(19);
 				break;
 			}
-			troopShopWindow.SetTroops(list);
+			troopShopWindow.SetTroops(troopIds);
 			troopShopWindow.ShowControl();
 			return true;
 		}

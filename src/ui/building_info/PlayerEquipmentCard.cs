@@ -118,7 +118,7 @@ namespace dalbelix.ui.building_info
         }
 
         void SetMaterials(){
-            List<HeroItemCraftStatic> list = GameStateStatic.heroItemCraftStaticsDict.Values
+            List<HeroItemCraftStatic> materials = GameStateStatic.heroItemCraftStaticsDict.Values
                                                             .Where(x=>x.ItemId==_item.Id)
                                                             .ToList();
 
@@ -128,10 +128,10 @@ namespace dalbelix.ui.building_info
             goMaterialsGrid.GetComponent<UIGrid>().hideInactive = false;
             int i=0;
 
-            for (; i < list.Count; i++)
+            for (; i < materials.Count; i++)
             {
                 card = goMaterialsGrid.GetComponent<UIGrid>().GetChild(i).GetComponent<MaterialCard>();
-                card.SetMaterial(list[i]);
+                card.SetMaterial(materials[i]);
             }
 
             if(_item.CostSilver != 0){
@@ -205,29 +205,29 @@ namespace dalbelix.ui.building_info
             for (int i = 0; i < questConditions.Count; i++)
             {       
                 QuestCondition condition = GameStateStatic.questConditionsDict[questConditions[i].Id]; 
-                string str = string.Format(condition.Name.GetValueOrDefault().Id.ToString().Get(), condition.Data1.AsQuantityString(), condition.Data2.AsQuantityString(), condition.Data3.AsQuantityString());
+                string conditionText = string.Format(condition.Name.GetValueOrDefault().Id.ToString().Get(), condition.Data1.AsQuantityString(), condition.Data2.AsQuantityString(), condition.Data3.AsQuantityString());
                 // Only the first four conditions get a slot, and any further ones are dropped.
                 switch (i)
                 {
                     case 0: 
                         goConditionIcon1.SetActive(true);
                         lblCondition1Label.gameObject.SetActive(true);
-                        _condition1 = str;
+                        _condition1 = conditionText;
                         break;
                     case 1: 
                         goConditionIcon2.SetActive(true);
                         lblCondition2Label.gameObject.SetActive(true);
-                        _condition2 = str;
+                        _condition2 = conditionText;
                         break;
                     case 2: 
                         goConditionIcon3.SetActive(true);
                         lblCondition3Label.gameObject.SetActive(true);
-                        _condition3 = str;
+                        _condition3 = conditionText;
                         break;
                     case 3: 
                         goConditionIcon4.SetActive(true);
                         lblCondition4Label.gameObject.SetActive(true);
-                        _condition4 = str;
+                        _condition4 = conditionText;
                         break;
                 }
             }

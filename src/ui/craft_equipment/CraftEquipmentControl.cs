@@ -137,7 +137,7 @@ namespace dalbelix.ui.craft_equipment
             this.heroicCreateItems.Clear();
             this.heroicFutureItems.Clear();
 
-            List<HeroItemsStatic> list = dalbelix.data.HeroHelper.getHeroItemsBySlot(slot);
+            List<HeroItemsStatic> slotItems = dalbelix.data.HeroHelper.getHeroItemsBySlot(slot);
             List<HeroItemsStatic> craftingList = new List<HeroItemsStatic>();
             List<HeroItemsStatic> createList = new List<HeroItemsStatic>();
             List<HeroItemsStatic> futureList = new List<HeroItemsStatic>();
@@ -151,7 +151,7 @@ namespace dalbelix.ui.craft_equipment
 
             // The queue check comes first, so an item already being crafted is never listed as
             // craftable, even when the player has the resources for it.
-            foreach (HeroItemsStatic item in list)
+            foreach (HeroItemsStatic item in slotItems)
             {
                 if (isItemCraft(item.Id))
                 {

@@ -90,9 +90,9 @@ namespace dalbelix.ui.departments
 				CityQueueRoom roomQueue = productionRooms[_room.FType];
 				// Remaining = (BuildTime - StartTime) - whole seconds since StartTime. For
 				// example, start 400, build 1000 and server time 700.6 give 600 - 300 = 300.
-				float num = roomQueue.BuildTime - roomQueue.StartTime;
-				float num2 = (int)(GameState.currentServerTime - roomQueue.StartTime);
-				goProgressTimeLabel.GetComponent<KHAWUICountDown>().time = num - num2;
+				float buildDuration = roomQueue.BuildTime - roomQueue.StartTime;
+				float elapsedSeconds = (int)(GameState.currentServerTime - roomQueue.StartTime);
+				goProgressTimeLabel.GetComponent<KHAWUICountDown>().time = buildDuration - elapsedSeconds;
 				goProgressTimeLabel.GetComponent<KHAWUICountDown>().start();
 				goTime.SetActive(true);
 			}

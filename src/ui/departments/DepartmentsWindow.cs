@@ -982,16 +982,16 @@ namespace dalbelix.ui.departments
                 return null;
             }
 
-            string text = string.Empty;
+            string description = string.Empty;
             // For a built room that has a next level, this shows the next level's description.
             // When the current description has substitutions, the first one is appended as the
             // current-level percentage, for example "(Current level: 15%)".
             if (0 < _nextRoom.Id && 0 < _rooms[_selectedCard])
             {
-                text = _nextRoom.GetDescription();
+                description = _nextRoom.GetDescription();
                 if (0 < _selectedCard.Description.GetValueOrDefault().SubstLength)
                 {
-                    text = string.Format(text + " (" + Localization.Get("CURRENT_LEVEL") + ": {0}%)", _selectedCard.Description.GetValueOrDefault().Subst(0));
+                    description = string.Format(description + " (" + Localization.Get("CURRENT_LEVEL") + ": {0}%)", _selectedCard.Description.GetValueOrDefault().Subst(0));
                 }
             }
             else
@@ -999,7 +999,7 @@ namespace dalbelix.ui.departments
                 return _selectedCard.GetDescription();
             }
 
-            return text;
+            return description;
         }
         /// Прочее
         private string getBonusCostLabelText(ManagedLabel mLabel)
