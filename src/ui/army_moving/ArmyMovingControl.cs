@@ -147,9 +147,9 @@ namespace dalbelix.ui.army_moving
 		/// </summary>
 		private void FillArmies(int tabId, bool updateAnyway = false)
 		{
-			bool l = ArmyHelper.compareTwoArmiesList(_currentArmies, allArmies);
+			bool armiesChanged = ArmyHelper.compareTwoArmiesList(_currentArmies, allArmies);
 			if (updateAnyway || _lastMovementsCount != (allArmies.Count + allCarriages.Count) || 
-				ArmyHelper.compareTwoArmiesList(_currentArmies, allArmies))
+				armiesChanged)
 			{
 				// ToDictionary throws if two armies or two carriages share an id.
 				_currentArmies = allArmies.ToDictionary(x => x.Id);
