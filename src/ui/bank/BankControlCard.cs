@@ -83,7 +83,7 @@ namespace dalbelix.ui.bank
 			int entryCount = 0;
 			int premiumType = _purchasePosition.getPromoPanelItemsType();
 			// Panel type 3 lists only mercenaries, as troop cards of type 2, then returns.
-			if (premiumType == 3)
+			if (premiumType == CommonConstants.PremiumType.MERCENARIES)
 			{
 				List<Mercenaries> mercenaries = PremiumItemsExt.getAward(_item).getMercenaries();
 				{

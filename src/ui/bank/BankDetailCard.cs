@@ -76,7 +76,7 @@ namespace dalbelix.ui.bank
 			foreach (int key in _items.Keys)
 			{
 				// Category 1 holds units, so those rows use the mercenary card type 2.
-				BankDetailCardItem itemCard = Controls.get<BankDetailCardItem>(goFrameGrid).SetItem(key, (_category == 1) ? 2 : 1, _items[key]);
+				BankDetailCardItem itemCard = Controls.get<BankDetailCardItem>(goFrameGrid).SetItem(key, (_category == BankControl.PREMIUM_ITEM_CATEGORY_UNITS) ? 2 : 1, _items[key]);
 				itemCard.ShowControl();
 				_cards.Add(itemCard);
 			}
@@ -93,15 +93,15 @@ namespace dalbelix.ui.bank
 			// Category 2 returns empty, since resources have their own card.
 			switch (_category)
 			{
-				case 3:
+				case BankControl.PREMIUM_ITEM_CATEGORY_ACCELERATIONS:
 					return Localization.Get("ACCELERATIONS");
-				case 4:
+				case BankControl.PREMIUM_ITEM_CATEGORY_SUBSCRIPTIONS:
 					return Localization.Get("BUFFS");
-				case 5:
+				case BankControl.PREMIUM_ITEM_CATEGORY_HERO_STUFF:
 					return Localization.Get("HERO_OBJECTS");
-				case 6:
+				case BankControl.PREMIUM_ITEM_CATEGORY_OTHER:
 					return Localization.Get("OTHERS");
-				case 1:
+				case BankControl.PREMIUM_ITEM_CATEGORY_UNITS:
 					return Localization.Get("UNITS");
 				default:
 					return string.Empty;

@@ -89,26 +89,26 @@ namespace dalbelix.ui.bank
 				// and 39 to 5. Anything else goes to 6.
 				switch (premiumItem.FType)
 				{
-					case 2:
-						itemCategory = 2;
+					case CommonConstants.PremiumType.RESOURCES:
+						itemCategory = BankControl.PREMIUM_ITEM_CATEGORY_RESOURCES;
 						break;
-					case 4:
-						itemCategory = 3;
+					case CommonConstants.PremiumType.TIMER:
+						itemCategory = BankControl.PREMIUM_ITEM_CATEGORY_ACCELERATIONS;
 						break;
-					case 1:
-						itemCategory = 4;
+					case CommonConstants.PremiumType.SUBSCRIPTION:
+						itemCategory = BankControl.PREMIUM_ITEM_CATEGORY_SUBSCRIPTIONS;
 						break;
-					case 15:
-					case 16:
-					case 31:
-					case 39:
-						itemCategory = 5;
+					case CommonConstants.PremiumType.HERO_PACK:
+					case CommonConstants.PremiumType.HERO_EXPIRIENCE:
+					case CommonConstants.PremiumType.DROP_HERO_TALENTS:
+					case CommonConstants.PremiumType.HERO_ENERGY:
+						itemCategory = BankControl.PREMIUM_ITEM_CATEGORY_HERO_STUFF;
 						break;
-					case 3:
-						itemCategory = 1;
+					case CommonConstants.PremiumType.MERCENARIES:
+						itemCategory = BankControl.PREMIUM_ITEM_CATEGORY_UNITS;
 						break;
 					default:
-						itemCategory = 6;
+						itemCategory = BankControl.PREMIUM_ITEM_CATEGORY_OTHER;
 						break;
 				}
 				if (!_awardItems.ContainsKey(itemCategory))
@@ -126,13 +126,13 @@ namespace dalbelix.ui.bank
 				}
 			}
 			// Mercenaries fill category 1 as troop id to count.
-			if (_promo.pocketPosition.getPromoPanelItemsType() == 3)
+			if (_promo.pocketPosition.getPromoPanelItemsType() == CommonConstants.PremiumType.MERCENARIES)
 			{
-				_awardItems.Add(1, new Dictionary<int, int>());
+				_awardItems.Add(BankControl.PREMIUM_ITEM_CATEGORY_UNITS, new Dictionary<int, int>());
 				List<Mercenaries> mercenaries = PremiumItemsExt.getAward(_item).getMercenaries();
 				foreach (Mercenaries item in mercenaries)
 				{
-					_awardItems[1].Add(item.TroopId, item.TroopCount);
+					_awardItems[BankControl.PREMIUM_ITEM_CATEGORY_UNITS].Add(item.TroopId, item.TroopCount);
 				}
 			}
 			BankDetailTopCard topCard = Controls.get<BankDetailTopCard>(goBackgroundTable).SetPromo(_promo);
@@ -141,9 +141,9 @@ namespace dalbelix.ui.bank
 			// The resources card is always created and tracked, but it is shown only when category
 			// 2 exists.
 			BankDetailResourcesCard resourcesCard = Controls.get<BankDetailResourcesCard>(goBackgroundTable);
-			if (_awardItems.ContainsKey(2))
+			if (_awardItems.ContainsKey(BankControl.PREMIUM_ITEM_CATEGORY_RESOURCES))
 			{
-				resourcesCard.SetResources(_awardItems[2], 1);
+				resourcesCard.SetResources(_awardItems[BankControl.PREMIUM_ITEM_CATEGORY_RESOURCES], 1);
 				resourcesCard.ShowControl();
 				resourcesCardShown = true;
 			}
@@ -152,7 +152,7 @@ namespace dalbelix.ui.bank
 			{
 				// Category 2 gets a generic card only when the resources card did not already show
 				// it.
-				if (_awardItems.ContainsKey(category) && _awardItems[category].Count > 0 && (category != 2 || !resourcesCardShown))
+				if (_awardItems.ContainsKey(category) && _awardItems[category].Count > 0 && (category != BankControl.PREMIUM_ITEM_CATEGORY_RESOURCES || !resourcesCardShown))
 				{
 					BankDetailCard card = Controls.get<BankDetailCard>(goBackgroundTable).SetParent(this).SetItems(category);
 					cards.Add(card);
