@@ -92,8 +92,8 @@ namespace dalbelix.ui.bank
 			{
 				// A promo id missing from _currentPromos compares as 0. That forces a rebuild
 				// unless the card's end time is 0.
-				float storedEndTime = _currentPromos.ContainsKey(card.GetPromoId()) ? _currentPromos[card.GetPromoId()] : 0f;
-				if (card.GetPromoExpirationTime() != storedEndTime)
+				float num = _currentPromos.ContainsKey(card.GetPromoId()) ? _currentPromos[card.GetPromoId()] : 0f;
+				if (card.GetPromoExpirationTime() != num)
 				{
 					return true;
 				}
