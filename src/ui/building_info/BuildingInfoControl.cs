@@ -203,12 +203,12 @@ namespace dalbelix.ui.building_info
 			// UpdateControl, and whether the info window gets tabs at all.
 			switch (_buildingType)
 			{
-			case 9:
-			case 14:
-			case 23:
-			case 24:
-			case 25:
-			case 28:
+			case CommonConstants.BuildingType.BARRACKS:
+			case CommonConstants.BuildingType.WORKSHOP:
+			case CommonConstants.BuildingType.SHOOTING_RANGE:
+			case CommonConstants.BuildingType.STABLE:
+			case CommonConstants.BuildingType.MAGE_TOWER:
+			case CommonConstants.BuildingType.ARMORY:
 				this.AddSubsciption(DALBELIXDataSources.CityBuildingQueueProduction, CityId, "UpdateControl");
 				this.AddSubsciption(DALBELIXDataSources.CityTroop, CityId, "UpdateControl");
 				this.AddSubsciption(DALBELIXDataSources.CityResearch, 0, "UpdateControl");
@@ -233,7 +233,7 @@ namespace dalbelix.ui.building_info
 					tabs[12].value = true;
 				}
 				break;
-			case 7:
+			case CommonConstants.BuildingType.WALL:
 				this.AddSubsciption(DALBELIXDataSources.CityBuildingQueueProduction, CityId, "UpdateControl");
 				this.AddSubsciption(DALBELIXDataSources.CityTroop, CityId, "UpdateControl");
 				this.AddSubsciption(DALBELIXDataSources.CityResearch, 0, "UpdateControl");
@@ -255,15 +255,15 @@ namespace dalbelix.ui.building_info
 					tabs[14].value = true;
 				}
 				break;
-			case 12:
+			case CommonConstants.BuildingType.UNIVERSITY:
 				hasTabs = true;
 				goTabsUnivercity.SetActive(true);
 				break;
-			case 27:
+			case CommonConstants.BuildingType.WAR_ACADEMY:
 				hasTabs = true;
 				goTabsWarAcademy.SetActive(true);
 				break;
-			case 32:
+			case CommonConstants.BuildingType.HOSPITAL:
 				this.AddSubsciption(DALBELIXDataSources.HospitalTroop, 0, "UpdateControl");
 				hasTabs = true;
 				goTabsHospital.SetActive(true);
@@ -282,7 +282,7 @@ namespace dalbelix.ui.building_info
 					tabs[7].value = true;
 				}
 				break;
-			case 19:
+			case CommonConstants.BuildingType.CASTLE:
 				this.AddSubsciption(DALBELIXDataSources.CityRoom, 0, "UpdateControl");
 				this.AddSubsciption(DALBELIXDataSources.CityRoomBonus, 0, "UpdateControl");
 				hasTabs = true;
@@ -302,7 +302,7 @@ namespace dalbelix.ui.building_info
 					tabs[9].value = true;
 				}
 				break;
-			case 13:
+			case CommonConstants.BuildingType.BLACKSMITH:
 				this.AddSubsciption(DALBELIXDataSources.HeroUserMaterials, 0, "UpdateControl");
 				hasTabs = true;
 				goTabsCraft.SetActive(true);
@@ -327,7 +327,7 @@ namespace dalbelix.ui.building_info
 					tabs[1].value = true;
 				}
 				break;
-			case 11:
+			case CommonConstants.BuildingType.MARKET:
 				this.AddSubsciption(DALBELIXDataSources.TradeLot, 0, "UpdateControl");
 				this.AddSubsciption(DALBELIXDataSources.TradeCarriage, 0, "UpdateControl");
 				hasTabs = true;
@@ -445,18 +445,18 @@ namespace dalbelix.ui.building_info
 			{
 				switch (_buildingType)
 				{
-				case 13:
+				case CommonConstants.BuildingType.BLACKSMITH:
 					craftEquipmentWindow.ShowControl();
 					break;
-				case 11:
+				case CommonConstants.BuildingType.MARKET:
 					marketBuyWindow.setParentControl(this).ShowControl();
 					break;
-				case 9:
-				case 14:
-				case 23:
-				case 24:
-				case 25:
-				case 28:
+				case CommonConstants.BuildingType.BARRACKS:
+				case CommonConstants.BuildingType.WORKSHOP:
+				case CommonConstants.BuildingType.SHOOTING_RANGE:
+				case CommonConstants.BuildingType.STABLE:
+				case CommonConstants.BuildingType.MAGE_TOWER:
+				case CommonConstants.BuildingType.ARMORY:
 					// The card id is used once and then cleared, so a later show of this panel
 					// does not reopen the same unit.
 					if (_cardId > 0)
@@ -468,7 +468,7 @@ namespace dalbelix.ui.building_info
 					// while the troop shop is already showing.
 					tabHireClick(tabs[12].gameObject);
 					break;
-				case 7:
+				case CommonConstants.BuildingType.WALL:
 					if (_cardId > 0)
 					{
 						troopShopWindow.SetUnit(_cardId);
@@ -476,7 +476,7 @@ namespace dalbelix.ui.building_info
 					_cardId = 0;
 					tabHireClick(tabs[14].gameObject);
 					break;
-				case 19:
+				case CommonConstants.BuildingType.CASTLE:
 					if (_cardId > 0)
 					{
 						departmentWindow.SetRoom(_cardId);
@@ -484,21 +484,21 @@ namespace dalbelix.ui.building_info
 					_cardId = 0;
 					tabHeadquartersClick(tabs[9].gameObject);
 					break;
-				case 32:
+				case CommonConstants.BuildingType.HOSPITAL:
 					hospitalWoundedWindow.ShowControl();
 					break;
 				}
 			}
 			else if (_activeTabNum == 3)
 			{
-				if (_buildingType == 11)
+				if (_buildingType == CommonConstants.BuildingType.MARKET)
 				{
 					marketSellWindow.setParentControl(this).ShowControl();
 				}
 			}
 			else if (_activeTabNum == 4)
 			{
-				if (_buildingType == 11)
+				if (_buildingType == CommonConstants.BuildingType.MARKET)
 				{
 					marketMyLotsWindow.setParentControl(this).ShowControl();
 				}
@@ -519,25 +519,25 @@ namespace dalbelix.ui.building_info
 			// open separate controls, so they refresh no window here.
 			switch (_buildingType)
 			{
-			case 7:
-			case 9:
-			case 14:
-			case 23:
-			case 24:
-			case 25:
-			case 28:
+			case CommonConstants.BuildingType.WALL:
+			case CommonConstants.BuildingType.BARRACKS:
+			case CommonConstants.BuildingType.WORKSHOP:
+			case CommonConstants.BuildingType.SHOOTING_RANGE:
+			case CommonConstants.BuildingType.STABLE:
+			case CommonConstants.BuildingType.MAGE_TOWER:
+			case CommonConstants.BuildingType.ARMORY:
 				troopShopWindow.UpdateControl();
 				break;
-			case 32:
+			case CommonConstants.BuildingType.HOSPITAL:
 				hospitalWoundedWindow.UpdateControl();
 				break;
-			case 19:
+			case CommonConstants.BuildingType.CASTLE:
 				departmentWindow.UpdateControl();
 				break;
-			case 13:
+			case CommonConstants.BuildingType.BLACKSMITH:
 				craftMaterialsWindow.UpdateControl();
 				break;
-			case 11:
+			case CommonConstants.BuildingType.MARKET:
 				marketBuyWindow.UpdateControl();
 				marketSellWindow.UpdateControl();
 				marketMyLotsWindow.UpdateControl();
@@ -672,38 +672,38 @@ namespace dalbelix.ui.building_info
 			// structures instead and returns early. A kind not listed here gets an empty list.
 			switch (_buildingType)
 			{
-			case 7:
+			case CommonConstants.BuildingType.WALL:
 				troopShopWindow.SetDefenceStructures();
 				troopShopWindow.ShowControl();
 				return true;
-			case 9:
+			case CommonConstants.BuildingType.BARRACKS:
 				troopIds.Add(1);
 				troopIds.Add(2);
 				troopIds.Add(3);
 				troopIds.Add(4);
 				break;
-			case 23:
+			case CommonConstants.BuildingType.SHOOTING_RANGE:
 				troopIds.Add(9);
 				troopIds.Add(10);
 				troopIds.Add(11);
 				troopIds.Add(12);
 				break;
-			case 24:
+			case CommonConstants.BuildingType.STABLE:
 				troopIds.Add(5);
 				troopIds.Add(6);
 				troopIds.Add(7);
 				troopIds.Add(8);
 				break;
-			case 25:
+			case CommonConstants.BuildingType.MAGE_TOWER:
 				troopIds.Add(13);
 				troopIds.Add(14);
 				troopIds.Add(15);
 				troopIds.Add(16);
 				break;
-			case 28:
+			case CommonConstants.BuildingType.ARMORY:
 				troopIds.Add(17);
 				break;
-			case 14:
+			case CommonConstants.BuildingType.WORKSHOP:
 				troopIds.Add(18);
 				troopIds.Add(19);
 				break;

@@ -150,7 +150,7 @@ namespace dalbelix.ui.building_info {
 			goBlockedPanel.SetActive(false);
 			goProcessPanel.SetActive(false);
 			goMaxLevelPanel.SetActive(false);
-			goDestructionButton.SetActive(_building.FType != 7 && _building.FType != 19 && _building.FType != 25);
+			goDestructionButton.SetActive(_building.FType != CommonConstants.BuildingType.WALL && _building.FType != CommonConstants.BuildingType.CASTLE && _building.FType != CommonConstants.BuildingType.MAGE_TOWER);
 			// Cleared before SetLevelDescriptionPanel refills it, so a building at max level ends
 			// up with an empty list.
 			_restrictions.Clear();
@@ -640,7 +640,7 @@ namespace dalbelix.ui.building_info {
 			} else {
 				if (CheckBuildState()) {
 					var locationId = 0;
-					if (_building.FType == 7) {
+					if (_building.FType == CommonConstants.BuildingType.WALL) {
 						// The wall building always uses the fixed wall tile, packed as x * 10000 +
 						// y. For example, x 12 and y 34 give 120034, which is unambiguous only
 						// while y stays below 10000.
