@@ -63,7 +63,7 @@ namespace dalbelix.ui.army {
 		bool armyUpgradeButtonClick(GameObject go) {
             // A building Id above 0 means the academy exists. Otherwise the player gets a message
             // asking them to build it.
-            CityBuilding cb = getCity().getCityBuildingByType((int)BuildingType.MILITARY_ACADEMY);
+            CityBuilding cb = getCity().getCityBuildingByType(BuildingType.MILITARY_ACADEMY);
 			if (cb.Id > 0) {
                 TroopUpgradeControl auc = Controls.get<TroopUpgradeControl>(null);
 				auc.SetParentControl(this).ShowControl();

@@ -251,44 +251,44 @@ namespace dalbelix.ui.building_info
                 case 3:
                 case 4:
                     building =
-                        GameState.selfCity.getBuildingInCityByType((int) BuildingType.BARRACK);
+                        GameState.selfCity.getBuildingInCityByType(BuildingType.BARRACK);
                     break;
                 case 9:
                 case 10:
                 case 11:
                 case 12:
                     building =
-                        GameState.selfCity.getBuildingInCityByType((int) BuildingType.AIRPORT);
+                        GameState.selfCity.getBuildingInCityByType(BuildingType.AIRPORT);
                     break;
                 case 5:
                 case 6:
                 case 7:
                 case 8:
                     building =
-                        GameState.selfCity.getBuildingInCityByType((int) BuildingType.PORT);
+                        GameState.selfCity.getBuildingInCityByType(BuildingType.PORT);
                     break;
                 case 13:
                 case 14:
                 case 15:
                 case 16:
                     building =
-                        GameState.selfCity.getBuildingInCityByType((int) BuildingType.FACTORY);
+                        GameState.selfCity.getBuildingInCityByType(BuildingType.FACTORY);
                     break;
                 case 17:
                     building =
-                        GameState.selfCity.getBuildingInCityByType((int) BuildingType.ARCHENERGY);
+                        GameState.selfCity.getBuildingInCityByType(BuildingType.ARCHENERGY);
                     break;
                 case 18:
                 case 19:
                     building = 
-                        GameState.selfCity.getBuildingInCityByType((int)BuildingType.MAGMAGENERATOR);
+                        GameState.selfCity.getBuildingInCityByType(BuildingType.MAGMAGENERATOR);
                     break;
             }
 
             if (troop.FType == (int) TroopType.TRAP)
             {
                 building =
-                    GameState.selfCity.getBuildingInCityByType((int) BuildingType.LIGHT_FACTORY);
+                    GameState.selfCity.getBuildingInCityByType(BuildingType.LIGHT_FACTORY);
             }
 
             return building;
