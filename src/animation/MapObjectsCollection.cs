@@ -488,7 +488,7 @@ namespace dalbelix.animation
 			if (idx > 0)
 			{
 				MapIndicator mapIndicator = MapObjectsCollection.connectedIndicatorsCollection.ContainsKey(idx) ? MapObjectsCollection.connectedIndicatorsCollection[idx] : null;
-				if (!((UnityEngine.Object)mapIndicator != (UnityEngine.Object)null))
+				if (!(mapIndicator != null))
 					return;
 				mapIndicator.HideControl();
 				MapObjectsCollection.connectedIndicatorsCollection.Remove(idx);
@@ -539,7 +539,7 @@ namespace dalbelix.animation
 			else
 			{
 				MapIndicator mapIndicator = MapObjectsCollection.connectedIndicatorsCollection[op.idx];
-				if (!((UnityEngine.Object)mapIndicator != (UnityEngine.Object)null))
+				if (!(mapIndicator != null))
 					return;
 				mapIndicator.UpdateControl();
 			}
@@ -570,7 +570,7 @@ namespace dalbelix.animation
 					if (userGuardType <= 1 || !this.guardsCollection.ContainsKey(op.idx))
 						return;
 					MapEffect mapEffect = this.guardsCollection.ContainsKey(op.idx) ? this.guardsCollection[op.idx] : null;
-					if (!((UnityEngine.Object)mapEffect != (UnityEngine.Object)null))
+					if (!(mapEffect != null))
 						return;
 					mapEffect.UpdatePosition(new Vector3(op.Pos.x, op.Pos.y, -500f));
 				}
@@ -601,7 +601,7 @@ namespace dalbelix.animation
 
 		public void removeHelicopter(WorldMapArmyMovementLine armyMovement)
 		{
-			if (!((UnityEngine.Object)armyMovement.helicopter != (UnityEngine.Object)null))
+			if (!(armyMovement.helicopter != null))
 				return;
 			armyMovement.helicopter.DeActivate();
 			armyMovement.helicopter = null;
@@ -644,7 +644,7 @@ namespace dalbelix.animation
 		{
 			string name = tileInfo.mapObject.Name;
 			MapFireEffect mapFireEffect = MapHelper.createFireEffect(name);
-			if (!((UnityEngine.Object)mapFireEffect != (UnityEngine.Object)null))
+			if (!(mapFireEffect != null))
 				return;
 			int lastAttackTime = CityHelper.getLastAttackTime(tileInfo);
 			int timeToEnd = lastAttackTime + 150 - (int)GameState.currentServerTime;
@@ -662,7 +662,7 @@ namespace dalbelix.animation
 			{
 				case MapHelper.MapEffectType.FIRE:
 					mapEffect = this.firesCollection.ContainsKey(idx) ? this.firesCollection[idx] : null;
-					if ((UnityEngine.Object)mapEffect != (UnityEngine.Object)null)
+					if (mapEffect != null)
 					{
 						// The entry is removed from its collection before deactivation. A type
 						// without a case here leaves everything as it was.
@@ -672,7 +672,7 @@ namespace dalbelix.animation
 					break;
 				case MapHelper.MapEffectType.GUARD:
 					mapEffect = this.guardsCollection.ContainsKey(idx) ? this.guardsCollection[idx] : null;
-					if ((UnityEngine.Object)mapEffect != (UnityEngine.Object)null)
+					if (mapEffect != null)
 					{
 						this.guardsCollection.Remove(idx);
 						break;
@@ -680,14 +680,14 @@ namespace dalbelix.animation
 					break;
 				case MapHelper.MapEffectType.RESOURCE_POINT_EFFECT:
 					mapEffect = this.resourceEffectsCollection.ContainsKey(idx) ? this.resourceEffectsCollection[idx] : null;
-					if ((UnityEngine.Object)mapEffect != (UnityEngine.Object)null)
+					if (mapEffect != null)
 					{
 						this.resourceEffectsCollection.Remove(idx);
 						break;
 					}
 					break;
 			}
-			if (!((UnityEngine.Object)mapEffect != (UnityEngine.Object)null))
+			if (!(mapEffect != null))
 				return;
 			mapEffect.DeActivate();
 		}
