@@ -217,11 +217,11 @@ namespace dalbelix.ui.army_moving
 
     public override void ShowControl()
     {
-      DALBELIXHelper.AddSubsciption((synelix.subscription.SubscribeAble<Component>) this, DALBELIXDataSources.User, 0, nameof (UpdateControl));
-      DALBELIXHelper.AddSubsciption((synelix.subscription.SubscribeAble<Component>) this, DALBELIXDataSources.City, 0, nameof (UpdateControl));
+      DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.User, 0, nameof (UpdateControl));
+      DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.City, 0, nameof (UpdateControl));
       if (this._army.Id > 0)
       {
-        DALBELIXHelper.AddSubsciption((synelix.subscription.SubscribeAble<Component>) this, DALBELIXDataSources.Army, this._army.Id, nameof (UpdateControl));
+        DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.Army, this._army.Id, nameof (UpdateControl));
         City cityById = this.getCityById(this._army.DestCityId);
         List<int> ownCityIds = GameState.citysList.Where<City>(x => x.UserId == GameState.selfUserId).Select<City, int>(x => x.Id).ToList<int>();
         // The help button needs all of the following: the player is in a clan and has a city, the
@@ -239,7 +239,7 @@ namespace dalbelix.ui.army_moving
       }
       else if (this._carriage.Id > 0)
       {
-        DALBELIXHelper.AddSubsciption((synelix.subscription.SubscribeAble<Component>) this, DALBELIXDataSources.TradeCarriage, this._carriage.Id, nameof (UpdateControl));
+        DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.TradeCarriage, this._carriage.Id, nameof (UpdateControl));
         this.goHelpButton.SetActive(false);
         this.goHelpSentLabel.SetActive(false);
       }
