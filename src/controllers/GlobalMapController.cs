@@ -795,7 +795,7 @@ namespace dalbelix.controllers
 			{
 				ObjectPosition pos = mRenderer.objectsCollection.Get(count % max);
 				// Object types 6 and 4 are never hidden by this sweep.
-				if (null != pos && pos.VisiblePassive && pos.ObjectType != 6 && pos.ObjectType != 4)
+				if (null != pos && pos.VisiblePassive && pos.ObjectType != MapObjectsCollection.TypeArmyMovement && pos.ObjectType != MapObjectsCollection.TypeUserMark)
 				{
 					// Hide object that is out of range
 					if (Math.Abs(pos.Pos.x - p.x) > pixelShowingDistanceDX || Math.Abs(pos.Pos.y - p.y) > pixelShowingDistanceDY)

@@ -108,11 +108,11 @@ namespace dalbelix.ui.indicators
 			// Queue lookup depends on ObjectType: 7 matches obj.Id in the player's own city, 8
 			// searches the destroy queue, anything else matches this building's own location and
 			// city.
-			if(obj.ObjectType == 7)
+			if(obj.ObjectType == CityMapController.OP_TYPE_FIRST_LEVEL_BUILDING_QUEUE)
 			{
 				i = GameState.cityQueueBuildingsList.FindIndex(x => x.LocationId == obj.Id && x.CityId == GameState.selfCityId);
 			}
-			else if(obj.ObjectType == 8)
+			else if(obj.ObjectType == CityMapController.OP_TYPE_BUILDING_DESTROY_QUEUE)
 			{
 				i = GameState.cityQueueBuildingDestroysList.FindIndex(x => x.LocationId == cityBuilding.LocationId && x.CityId == GameState.selfCityId);
 			}
@@ -123,7 +123,7 @@ namespace dalbelix.ui.indicators
 
 			if (i >= 0) 
 			{
-				if (obj.ObjectType == 8)
+				if (obj.ObjectType == CityMapController.OP_TYPE_BUILDING_DESTROY_QUEUE)
 				{
 					goIndicatorNormal.SetActive (false);
 					goIndicatorProgress.SetActive (true);
