@@ -886,7 +886,7 @@ public class ArmySendControl : Control {
 		// Payload shape: { "<cityId>": { "<troopId>": count, ... }, "heroes": { "<cityId>": heroId
 		// } }. For example, city 12 sending 50 of troop 3 and 10 of troop 7 with hero 5 gives
 		// {"12":{"3":50,"7":10},"heroes":{"12":5}}. Troops with a zero selection are left out.
-		JSONObject obj = new JSONObject();
+		JSONObject armyJson = new JSONObject();
 		JSONObject cityCards = new JSONObject();
 
 		int count = 0;
@@ -897,12 +897,12 @@ public class ArmySendControl : Control {
 			}
 		}
 
-		obj.putObject(CityId.ToString(), cityCards);
+		armyJson.putObject(CityId.ToString(), cityCards);
 
 		if (withHero) {
 			JSONObject heroCard = new JSONObject();
 			heroCard.putInt(CityId.ToString(), GameState.selfHeroId);
-			obj.putObject("heroes", heroCard);
+			armyJson.putObject("heroes", heroCard);
 		}
 
 		// The count is taken again from the cards rather than from checkedTroopsCount. If no card
@@ -917,16 +917,16 @@ public class ArmySendControl : Control {
 		// This works because the camp type constants share the values of SINGLE and GROUP.
 		if (_destCity.State == ResourcePointState.STATE_CAMP && _destCity.UserId != UserId && mission != Missions.MISSION_SCOUTS) {
 			if (attackType == ATTACK_TYPE_SINGLE) {
-				Action_WRAPPER_ARMY_SEND.create(CityId, _destCityId, Missions.MISSION_ATTACK, obj);
+				Action_WRAPPER_ARMY_SEND.create(CityId, _destCityId, Missions.MISSION_ATTACK, armyJson);
 			}else if(attackType == ATTACK_TYPE_GROUP){
-				Action_WRAPPER_ARMY_SEND.create(CityId, _destCityId, Missions.MISSION_ESTABLISH_CAMP, obj);
+				Action_WRAPPER_ARMY_SEND.create(CityId, _destCityId, Missions.MISSION_ESTABLISH_CAMP, armyJson);
 			}
 		}else{
 			switch (mission) {
 				case Missions.MISSION_ATTACK:
             	case Missions.MISSION_ZONE_ATTACK:
 					if (clanAttackId > 0) {
-						Action_WRAPPER_ARMY_JOIN_CLAN_ATTACK.create(CityId, clanAttackId, obj);
+						Action_WRAPPER_ARMY_JOIN_CLAN_ATTACK.create(CityId, clanAttackId, armyJson);
 					} else {
 						// This overwrites the mission field itself, not only the request. The
 						// change stays after the screen is hidden, because HideControl does not
@@ -937,10 +937,10 @@ public class ArmySendControl : Control {
 						if (attackType == ATTACK_TYPE_GROUP) {
 							// wait_time is sent only when a new group attack is created. Joining
 							// an existing clan attack does not send it.
-							obj.putInt("wait_time", groupAttackTime);
-							Action_WRAPPER_ARMY_CREATE_CLAN_ATTACK.create(CityId, _destCityId, mission, obj);
+							armyJson.putInt("wait_time", groupAttackTime);
+							Action_WRAPPER_ARMY_CREATE_CLAN_ATTACK.create(CityId, _destCityId, mission, armyJson);
 						} else {
-							Action_WRAPPER_ARMY_SEND.create(CityId, _destCityId, mission, obj);
+							Action_WRAPPER_ARMY_SEND.create(CityId, _destCityId, mission, armyJson);
 						}
 					}
 					break;
@@ -949,7 +949,7 @@ public class ArmySendControl : Control {
 				case Missions.MISSION_DEFEND:
 				case Missions.MISSION_ESTABLISH_CAMP_MARKER:
 				case Missions.MISSION_ESTABLISH_CAMP:
-					Action_WRAPPER_ARMY_SEND.create(CityId, _destCityId, mission, obj);
+					Action_WRAPPER_ARMY_SEND.create(CityId, _destCityId, mission, armyJson);
 					break;
 			}
 		}
