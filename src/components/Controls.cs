@@ -75,8 +75,7 @@ namespace dalbelix.components
             }
 
             var Control = instance.typeRegistry[type];
-            T Result = Control as T;
-            return Result;
+            return Control as T;
         }
 
         private Control createNewInstance(Control prefab, GameObject parent = null)
@@ -165,8 +164,7 @@ namespace dalbelix.components
             if (null != Prefab)
             {
                 var control = instance.get(Prefab, parent);
-                T Result = control as T;
-                return Result;
+                return control as T;
             }
 
             return null;
