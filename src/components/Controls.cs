@@ -74,8 +74,8 @@ namespace dalbelix.components
                 return null;
             }
 
-            var Control = instance.typeRegistry[type];
-            return Control as T;
+            var prefab = instance.typeRegistry[type];
+            return prefab as T;
         }
 
         private Control createNewInstance(Control prefab, GameObject parent = null)
