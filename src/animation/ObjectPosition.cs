@@ -638,10 +638,10 @@ namespace dalbelix.animation
 
         public int serverPosition()
         {
-            Vector2 pos2 = tilePosition();
+            Vector2 tilePos = tilePosition();
             // Packs as x * 10000 + y, so (2, 1) becomes 20001. The packing is unambiguous only
             // while y stays within 0..9999.
-            return (int)(pos2.y + pos2.x * 10000);
+            return (int)(tilePos.y + tilePos.x * 10000);
         }
 
 		/// <summary>

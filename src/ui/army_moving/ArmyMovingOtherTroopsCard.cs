@@ -251,22 +251,22 @@ namespace dalbelix.ui.army_moving
     public override void UpdateControl()
     {
       base.UpdateControl();
-      int cityID1 = 0;
-      int cityID2 = 0;
+      int homeCityId = 0;
+      int destCityId = 0;
       if (this._army.Id > 0)
       {
-        cityID1 = this._army.HomeCityId;
-        cityID2 = this._army.DestCityId;
+        homeCityId = this._army.HomeCityId;
+        destCityId = this._army.DestCityId;
       }
       else if (this._carriage.Id > 0)
       {
-        cityID1 = this._carriage.HomeCityId;
-        cityID2 = this._carriage.DestCityId;
+        homeCityId = this._carriage.HomeCityId;
+        destCityId = this._carriage.DestCityId;
       }
-      this.attackerCity = this.getCityById(cityID1);
+      this.attackerCity = this.getCityById(homeCityId);
       if (this.attackerCity.Id < 1)
       {
-        communication.MyConn.GetData(DALBELIXDataSources.City, new int[1]{ cityID1 });
+        communication.MyConn.GetData(DALBELIXDataSources.City, new int[1]{ homeCityId });
       }
       else
       {
@@ -312,12 +312,12 @@ namespace dalbelix.ui.army_moving
           this.goAttackerUserBorderVipImage.SetActive(false);
           this.goAttackerAllianceImage.SetActive(false);
         }
-        if (cityID2 > 0)
+        if (destCityId > 0)
         {
-          this.defenderCity = this.getCityById(cityID2);
+          this.defenderCity = this.getCityById(destCityId);
           if (this.defenderCity.Id < 1)
           {
-            communication.MyConn.GetData(DALBELIXDataSources.City, new int[1]{ cityID2 });
+            communication.MyConn.GetData(DALBELIXDataSources.City, new int[1]{ destCityId });
             return;
           }
           if (this.defenderCity.UserId > 0)
