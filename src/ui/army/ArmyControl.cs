@@ -77,7 +77,7 @@ namespace dalbelix.ui.army {
 
 		bool armyInCityButtonClick(GameObject go) {
             CityArmyControl cac = Controls.get<CityArmyControl>(null);
-            cac.SetParentControl(this).SetTab((int)CityArmyControlTab.MY_ARMY).ShowControl();
+            cac.SetParentControl(this).SetTab(CityArmyControlTab.MY_ARMY).ShowControl();
             return true;
 		}
 
@@ -85,7 +85,7 @@ namespace dalbelix.ui.army {
         {
             ArmyMovingControl amc = Controls.get<ArmyMovingControl>(null);
             amc.SetParentControl(this);
-            amc.SetTab((int)ArmyMovingTab.FROM_CITY);
+            amc.SetTab(ArmyMovingTab.FROM_CITY);
             amc.ShowControl();
 			return true;
 		}

@@ -109,9 +109,9 @@ namespace dalbelix.ui.army_moving
                 case 8: KHAWUIHelper.setControlImage(spriteCityIcon, "player_encampment_1_miniature"); break;
                 case 1:
                     {
-                        Building cityHall = city.getBuildingInCityByType((int)BUILDING_TYPES.CITY_HALL);
+                        Building cityHall = city.getBuildingInCityByType(BUILDING_TYPES.CITY_HALL);
                         // Falls back to the arsenal when the city has no city hall.
-                        if (cityHall.Id < 1) cityHall = city.getBuildingInCityByType((int)BUILDING_TYPES.ARSENAL);
+                        if (cityHall.Id < 1) cityHall = city.getBuildingInCityByType(BUILDING_TYPES.ARSENAL);
 
                         string avatar = "player_city_lvl_1_miniature";
 
@@ -163,7 +163,7 @@ namespace dalbelix.ui.army_moving
                 int upgradeLevel = 0;
 
                 TroopUpgrade AccuracyUpgrade = Defaults.TroopUpgrade;
-                Research AccuracyResearch = ResearchHelper.GetUnitUpgradeResearchInCity(troop.TroopId, (int)RESEARCH_UPGRADE_TYPES.ACCURACY, _army.HomeCityId);
+                Research AccuracyResearch = ResearchHelper.GetUnitUpgradeResearchInCity(troop.TroopId, RESEARCH_UPGRADE_TYPES.ACCURACY, _army.HomeCityId);
 
                 if (AccuracyResearch.Id > 0)
                 {
@@ -172,7 +172,7 @@ namespace dalbelix.ui.army_moving
                 }
 
                 TroopUpgrade DefenceUpgrade = Defaults.TroopUpgrade;
-                Research DefenceResearch = ResearchHelper.GetUnitUpgradeResearchInCity(troop.TroopId, (int)RESEARCH_UPGRADE_TYPES.DEFENCE, _army.HomeCityId);
+                Research DefenceResearch = ResearchHelper.GetUnitUpgradeResearchInCity(troop.TroopId, RESEARCH_UPGRADE_TYPES.DEFENCE, _army.HomeCityId);
 
                 if (DefenceResearch.Id > 0)
                 {

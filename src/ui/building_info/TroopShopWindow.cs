@@ -285,7 +285,7 @@ namespace dalbelix.ui.building_info
                     break;
             }
 
-            if (troop.FType == (int) TroopType.TRAP)
+            if (troop.FType == TroopType.TRAP)
             {
                 building =
                     GameState.selfCity.getBuildingInCityByType(BuildingType.LIGHT_FACTORY);
@@ -609,8 +609,8 @@ namespace dalbelix.ui.building_info
                 return null;
             }
 
-            if (_selectedCard.FType == (int) TroopType.ARMY ||
-                _selectedCard.FType == (int) TroopType.RESEARCH)
+            if (_selectedCard.FType == TroopType.ARMY ||
+                _selectedCard.FType == TroopType.RESEARCH)
             {
                 return String.Format("{0} {1}", Localization.Get("TEACH"),
                     DALBELIXHelper.getFormattedNumber(_selectedUnitCount));
@@ -866,8 +866,8 @@ namespace dalbelix.ui.building_info
                 return null;
             }
 
-            return Localization.Get(_selectedCard.FType == (int) TroopType.ARMY
-                                    || _selectedCard.FType == (int) TroopType.RESEARCH
+            return Localization.Get(_selectedCard.FType == TroopType.ARMY
+                                    || _selectedCard.FType == TroopType.RESEARCH
                 ? "STUDYING"
                 : "PRODUCTION");
         }
@@ -886,14 +886,14 @@ namespace dalbelix.ui.building_info
             if (GameState.selfCity.productionTroops().ContainsKey(_productionSameTypeTroop.Id))
             {
                 int countInQueue = GameState.selfCity.productionTroops()[_productionSameTypeTroop.Id].TroopCount;
-                if (_productionSameTypeTroop.FType == (int) TroopType.TRAP)
+                if (_productionSameTypeTroop.FType == TroopType.TRAP)
                 {
                     return String.Format(Localization.Get("PRODUCE_TRAPS_QUEUE_NOT_EMPTY"),
                         TroopExt.GetName(_productionSameTypeTroop), countInQueue);
                 }
 
-                if (_productionSameTypeTroop.FType == (int) TroopType.ARMY ||
-                    _productionSameTypeTroop.FType == (int) TroopType.RESEARCH)
+                if (_productionSameTypeTroop.FType == TroopType.ARMY ||
+                    _productionSameTypeTroop.FType == TroopType.RESEARCH)
                 {
                     return String.Format(Localization.Get("STUDING_TROOPS_QUEUE_NOT_EMPTY"),
                         TroopExt.GetName(_productionSameTypeTroop), countInQueue);
