@@ -366,7 +366,7 @@ namespace dalbelix.components.RenderAtlas
             // index _i must stay aligned.
             for (_i = 0; _i < this.t2.DictKeys.Length; ++_i)
             {
-                if ((int)this.t2.DictKeys[_i] == (int)this.t2.InvalidKey)
+                if (this.t2.DictKeys[_i] == this.t2.InvalidKey)
                 {
                     break;
                 }
