@@ -972,7 +972,7 @@ namespace dalbelix.controllers
 		private bool isArmyVisibleInViewport(Army army)
 		{
 			// Mission type 6 with no last position is tested as a single point at its destination.
-			Vector3 fromCoords = army.MissionType == 6 && army.LastCoordinates == 0 ? DALBELIXHelper.getVectorCoordinates(army.DestCoordinates) : DALBELIXHelper.getVectorCoordinates(army.LastCoordinates);
+			Vector3 fromCoords = army.MissionType == ArmyHelper.MISSION_TYPE_ATTACK_FIELD && army.LastCoordinates == 0 ? DALBELIXHelper.getVectorCoordinates(army.DestCoordinates) : DALBELIXHelper.getVectorCoordinates(army.LastCoordinates);
 			Vector3 toCoords = DALBELIXHelper.getVectorCoordinates(army.DestCoordinates);
 			return isLineIntersectViewport(fromCoords, toCoords);
 		}

@@ -157,7 +157,7 @@ namespace dalbelix.ui.alliance {
 
 					// Keeps armies that want this clan's help, leaving out mission type 4 and any
 					// army heading to one of the player's own cities.
-					_needReinforceAttacks = GameState.armysList.FindAll(army => army.NeedClanHelp == GameState.selfClanId && army.MissionType != 4 && !myCities.Contains(army.DestCityId));
+					_needReinforceAttacks = GameState.armysList.FindAll(army => army.NeedClanHelp == GameState.selfClanId && army.MissionType != ArmyHelper.MISSION_TYPE_COMEBACK && !myCities.Contains(army.DestCityId));
 
 					_maxPages = _needReinforceAttacks.Count > 0 ? Mathf.CeilToInt((float)_needReinforceAttacks.Count / (float)_maxItemsOnPage) : 1;
 

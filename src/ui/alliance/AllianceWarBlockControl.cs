@@ -98,15 +98,15 @@ namespace dalbelix.ui.alliance {
 
             // Tab 1 filter. It excludes clan attacks and armies whose destination is their home
             // city. Mission type 5 is excluded from all three lists.
-            this._armiesFromClan = GameState.armysList.Where(x => myClanMembersUserIds.Contains(x.UserId) && x.ClanAttack != 1 && x.HomeCityId != x.DestCityId && !(x.StationedCityId > 0 && x.MissionType == 9) && !(x.StationedCityId > 0 && x.MissionType == 6) && x.MissionType != 3 && !(x.StationedCityId > 0 && x.SendMissionType == 3) && x.MissionType != 5).ToList();
+            this._armiesFromClan = GameState.armysList.Where(x => myClanMembersUserIds.Contains(x.UserId) && x.ClanAttack != 1 && x.HomeCityId != x.DestCityId && !(x.StationedCityId > 0 && x.MissionType == ArmyHelper.MISSION_TYPE_FOUND_CAMP) && !(x.StationedCityId > 0 && x.MissionType == ArmyHelper.MISSION_TYPE_ATTACK_FIELD) && x.MissionType != ArmyHelper.MISSION_TYPE_DEFENCE && !(x.StationedCityId > 0 && x.SendMissionType == ArmyHelper.MISSION_TYPE_DEFENCE) && x.MissionType != ArmyHelper.MISSION_TYPE_SCOUTING).ToList();
 
             // Tab 2 filter. It checks only members' main cities, so an army heading for another
             // city of a member is not listed. Concealed armies are left out.
-            this._armiesAttackOnAlliance = GameState.armysList.Where(x => !myClanMembersUserIds.Contains(x.UserId) && myClanMembersCityIds.Contains(x.DestCityId) && x.MissionType != 5 && !x.isArmyUnderConcealment()).ToList();
+            this._armiesAttackOnAlliance = GameState.armysList.Where(x => !myClanMembersUserIds.Contains(x.UserId) && myClanMembersCityIds.Contains(x.DestCityId) && x.MissionType != ArmyHelper.MISSION_TYPE_SCOUTING && !x.isArmyUnderConcealment()).ToList();
 
             // Tab 3 filter. Only armies with InitiatorArmyId 0 are kept, so each joint attack
             // appears once and not once per joining army.
-            this._armiesAlliance = GameState.armysList.Where(x => myClanMembersUserIds.Contains(x.UserId) && x.ClanAttack == 1 && x.InitiatorArmyId == 0 && x.HomeCityId != x.DestCityId && x.MissionType != 5).ToList();
+            this._armiesAlliance = GameState.armysList.Where(x => myClanMembersUserIds.Contains(x.UserId) && x.ClanAttack == 1 && x.InitiatorArmyId == 0 && x.HomeCityId != x.DestCityId && x.MissionType != ArmyHelper.MISSION_TYPE_SCOUTING).ToList();
 
             List<int> userIds = new List<int>();
             List<int> cityIds = new List<int>();
@@ -202,11 +202,11 @@ namespace dalbelix.ui.alliance {
             }
             
 
-            this._armiesFromClan = GameState.armysList.Where(x => myClanMembersUserIds.Contains(x.UserId) && x.ClanAttack != 1 && x.HomeCityId != x.DestCityId && !(x.StationedCityId > 0 && x.MissionType == 9) && !(x.StationedCityId > 0 && x.MissionType == 6) && x.MissionType != 3 && !(x.StationedCityId > 0 && x.SendMissionType == 3) && x.MissionType != 5).ToList();
+            this._armiesFromClan = GameState.armysList.Where(x => myClanMembersUserIds.Contains(x.UserId) && x.ClanAttack != 1 && x.HomeCityId != x.DestCityId && !(x.StationedCityId > 0 && x.MissionType == ArmyHelper.MISSION_TYPE_FOUND_CAMP) && !(x.StationedCityId > 0 && x.MissionType == ArmyHelper.MISSION_TYPE_ATTACK_FIELD) && x.MissionType != ArmyHelper.MISSION_TYPE_DEFENCE && !(x.StationedCityId > 0 && x.SendMissionType == ArmyHelper.MISSION_TYPE_DEFENCE) && x.MissionType != ArmyHelper.MISSION_TYPE_SCOUTING).ToList();
 
-            this._armiesAttackOnAlliance = GameState.armysList.Where(x => !myClanMembersUserIds.Contains(x.UserId) && myClanMembersCityIds.Contains(x.DestCityId) && x.MissionType != 5 && !x.isArmyUnderConcealment()).ToList();
+            this._armiesAttackOnAlliance = GameState.armysList.Where(x => !myClanMembersUserIds.Contains(x.UserId) && myClanMembersCityIds.Contains(x.DestCityId) && x.MissionType != ArmyHelper.MISSION_TYPE_SCOUTING && !x.isArmyUnderConcealment()).ToList();
 
-            this._armiesAlliance = GameState.armysList.Where(x => myClanMembersUserIds.Contains(x.UserId) && x.ClanAttack == 1 && x.InitiatorArmyId == 0 && x.HomeCityId != x.DestCityId && x.MissionType != 5).ToList();
+            this._armiesAlliance = GameState.armysList.Where(x => myClanMembersUserIds.Contains(x.UserId) && x.ClanAttack == 1 && x.InitiatorArmyId == 0 && x.HomeCityId != x.DestCityId && x.MissionType != ArmyHelper.MISSION_TYPE_SCOUTING).ToList();
 
             foreach (Army army in _armiesFromClan)
             {

@@ -91,7 +91,7 @@ namespace dalbelix.ui.army_moving
       {
         // An army with no mission yet but sent as mission type 3 is shown with the reinforcement
         // card, even when it is the player's own.
-        if (_army.MissionType < 1 && _army.SendMissionType == 3)
+        if (_army.MissionType < 1 && _army.SendMissionType == ArmyHelper.MISSION_TYPE_DEFENCE)
         {
           _card = Controls.get<ArmyMovingReinforcementTroopsCard>(goMovingCard)
                               .SetArmy(_army,true);
@@ -158,7 +158,7 @@ namespace dalbelix.ui.army_moving
         {
           bool firstNotUnderConcealment = false;
           // The flag is set only for mission type 3 and is passed to the grid card.
-          if (_army.MissionType == 3)
+          if (_army.MissionType == ArmyHelper.MISSION_TYPE_DEFENCE)
           {
             firstNotUnderConcealment = true;
           }
@@ -179,7 +179,7 @@ namespace dalbelix.ui.army_moving
 
             // The first entry is always the opened army; type 10 skips all buffs, leaving the
             // count at 0 and the list empty.
-            if (_allArmies[0].MissionType != 10 && _allArmies[0].SendMissionType != 10)
+            if (_allArmies[0].MissionType != ArmyHelper.MISSION_TYPE_ATTACK_MONSTER && _allArmies[0].SendMissionType != ArmyHelper.MISSION_TYPE_ATTACK_MONSTER)
             {
               foreach (var a in _allArmies)
               {

@@ -93,7 +93,7 @@ namespace dalbelix.ui.army_moving
       this._armyMissionType = "???";
       KHAWUIHelper.setControlImage(this.spriteMissionTypeImage, string.Empty);
       // Mission type 3 gets a blue background and arrow; every other type gets red.
-      if (army.MissionType == 3)
+      if (army.MissionType == ArmyHelper.MISSION_TYPE_DEFENCE)
       {
         this.spriteProgressArrow.color = KHAWUIHelper.SetColor(112f, 115f, 172f, 255f);
         this.goBlueBG.SetActive(true);
@@ -111,7 +111,7 @@ namespace dalbelix.ui.army_moving
       // stationary, with the CITY_ARMY status text and the timers stopped.
       if (this._army.MoveStart > 0 && this._army.MoveFinish > 0)
       {
-        if (this.intelligenceLevel > 6 || this._army.MissionType == 3)
+        if (this.intelligenceLevel > 6 || this._army.MissionType == ArmyHelper.MISSION_TYPE_DEFENCE)
         {
           // While the countdown runs, the label is left to it. Otherwise the label is code managed
           // and reads _armyStatus through getTimeLabelText.
@@ -146,7 +146,7 @@ namespace dalbelix.ui.army_moving
       // Scouting gates, all bypassed for mission type 3: time needs more than 6, mission type more
       // than 8, attacker name more than 2, attacker city and coordinates more than 4, attacker
       // alliance 11 or more.
-      if (this.intelligenceLevel > 8 || this._army.MissionType == 3)
+      if (this.intelligenceLevel > 8 || this._army.MissionType == ArmyHelper.MISSION_TYPE_DEFENCE)
       {
         // A positive MissionType wins. SendMissionType is only consulted when MissionType is zero
         // or less.
@@ -178,7 +178,7 @@ namespace dalbelix.ui.army_moving
               break;
           }
         }
-        else if (this._army.SendMissionType == 3)
+        else if (this._army.SendMissionType == ArmyHelper.MISSION_TYPE_DEFENCE)
         {
           this._armyMissionType = Localization.Get("DEFENCE");
           KHAWUIHelper.setControlImage(this.spriteMissionTypeImage, "icon_table_marker_defend_mob");
@@ -227,8 +227,8 @@ namespace dalbelix.ui.army_moving
         // The help button needs all of the following: the player is in a clan and has a city, the
         // destination is one of the player's own cities, help was not already asked, the mission
         // type is not 3, and the destination state is neither 8 nor 5.
-        this.goHelpButton.SetActive(GameState.selfClanId > 0 && GameState.selfCityId > 0 && ownCityIds.Contains(this._army.DestCityId) && this._army.NeedClanHelp == 0 && this._army.MissionType != 3 && cityById.State != 8 && cityById.State != 5);
-        this.goHelpSentLabel.SetActive(GameState.selfClanId > 0 && GameState.selfCityId > 0 && this._army.NeedClanHelp > 0 && this._army.MissionType != 3);
+        this.goHelpButton.SetActive(GameState.selfClanId > 0 && GameState.selfCityId > 0 && ownCityIds.Contains(this._army.DestCityId) && this._army.NeedClanHelp == 0 && this._army.MissionType != ArmyHelper.MISSION_TYPE_DEFENCE && cityById.State != 8 && cityById.State != 5);
+        this.goHelpSentLabel.SetActive(GameState.selfClanId > 0 && GameState.selfCityId > 0 && this._army.NeedClanHelp > 0 && this._army.MissionType != ArmyHelper.MISSION_TYPE_DEFENCE);
         // attackerCity still holds whatever the previous UpdateControl found. On the first show it
         // is the default, because UpdateControl only runs at the end of this method.
         if (this.attackerCity.Id > 0 && this.attackerCity.UserId > 0)
@@ -302,7 +302,7 @@ namespace dalbelix.ui.army_moving
           // This must run after the clan branch, because it overrides the SetActive(true) above.
           // Below scouting level 11 the attacker's alliance stays hidden unless the mission type
           // is 3.
-          if (this.intelligenceLevel < 11 && this._army.MissionType != 3)
+          if (this.intelligenceLevel < 11 && this._army.MissionType != ArmyHelper.MISSION_TYPE_DEFENCE)
             this.goAttackerAllianceImage.SetActive(false);
         }
         else
@@ -418,7 +418,7 @@ namespace dalbelix.ui.army_moving
     private string getMissionTypeLabelText(ManagedLabel mLabel)
     {
       // This repeats the gate from SetArmy, so a card that was never gated still shows "???".
-      if (this.intelligenceLevel > 8 || this._army.MissionType == 3)
+      if (this.intelligenceLevel > 8 || this._army.MissionType == ArmyHelper.MISSION_TYPE_DEFENCE)
         return this._armyMissionType;
       return "???";
     }
@@ -431,7 +431,7 @@ namespace dalbelix.ui.army_moving
     private string getAttackerPlayerLabelText(ManagedLabel mLabel)
     {
       DALBELIXHelper.AddSubsciption(mLabel, DALBELIXDataSources.User, 0);
-      if (this.intelligenceLevel > 2 || this._army.MissionType == 3)
+      if (this.intelligenceLevel > 2 || this._army.MissionType == ArmyHelper.MISSION_TYPE_DEFENCE)
       {
         // A negative UserId is looked up among the dark legion leaders. Such cities take the rebel
         // branch in UpdateControl, so attackerUser is the default there.
@@ -450,7 +450,7 @@ namespace dalbelix.ui.army_moving
       DALBELIXHelper.AddSubsciption(mLabel, DALBELIXDataSources.City, 0);
       if (this.attackerCity.Id < 1)
         return null;
-      if (this.intelligenceLevel > 4 || this._army.MissionType == 3)
+      if (this.intelligenceLevel > 4 || this._army.MissionType == ArmyHelper.MISSION_TYPE_DEFENCE)
         return DALBELIXHelper.translitString(this.attackerCity.Name);
       return "???";
     }
@@ -460,7 +460,7 @@ namespace dalbelix.ui.army_moving
       DALBELIXHelper.AddSubsciption(mLabel, DALBELIXDataSources.City, 0);
       if (this.attackerCity.Id < 1)
         return null;
-      if (this.intelligenceLevel > 4 || this._army.MissionType == 3)
+      if (this.intelligenceLevel > 4 || this._army.MissionType == ArmyHelper.MISSION_TYPE_DEFENCE)
         return string.Format("({0})", this.attackerCity.GetCoordString());
       return "???";
     }
@@ -470,7 +470,7 @@ namespace dalbelix.ui.army_moving
       DALBELIXHelper.AddSubsciption(mLabel, DALBELIXDataSources.Clan, 0);
       // The gate comes before the load check, so an unscouted card shows "???" even while the clan
       // is loading.
-      if (this.intelligenceLevel < 11 && this._army.MissionType != 3)
+      if (this.intelligenceLevel < 11 && this._army.MissionType != ArmyHelper.MISSION_TYPE_DEFENCE)
         return "???";
       if (this.attackerClan.Id < 1)
         return null;

@@ -334,7 +334,7 @@ namespace dalbelix.ui.city_army {
         private void FillReinforceInCity() {
             ClearReinforceCards();
             // Armies stationed in this city, filtered by the mission values exactly as given.
-            List<Army> armys = GameState.armysList.Where(x => x.MissionType < 1 && x.SendMissionType == 3 && x.StationedCityId == getCity().Id).ToList();
+            List<Army> armys = GameState.armysList.Where(x => x.MissionType < 1 && x.SendMissionType == ArmyHelper.MISSION_TYPE_DEFENCE && x.StationedCityId == getCity().Id).ToList();
             if(armys.Count > 0) {
                 goNoReinforceInCityPanel.SetActive(false);
                 foreach(Army army in armys) {
