@@ -209,7 +209,7 @@ namespace dalbelix.ui.alliance
 				// A city in state 2 is treated as having no owning user. The defender stays
 				// default, the rebel image is shown, and a click on it opens the map instead of a
 				// profile.
-				if(_defenderCity.State == 2)
+				if(_defenderCity.State == CommonConstants.CityStateTypes.CITY_STATE_ZOMBIE)
 				{
 					_defender = Defaults.User;
 				}
@@ -480,7 +480,7 @@ namespace dalbelix.ui.alliance
 				return false;
 			}
 
-			if (_defenderCity.Id > 0 && _defenderCity.State == 2)
+			if (_defenderCity.Id > 0 && _defenderCity.State == CommonConstants.CityStateTypes.CITY_STATE_ZOMBIE)
 			{
 				Vector2 cellCoord = _defenderCity.getVectorCoordinates ();	
 				GameController.ShowGlobalMapOnTile (cellCoord, delegate { 

@@ -117,7 +117,7 @@ namespace dalbelix.ui.alliance
 							resultString = resultString + " (" + userClan.Name + ")";
 						}
 					}	
-				} else if(city.State == 5 || city.State == 2 || city.State == 11){
+				} else if(city.State == CommonConstants.CityStateTypes.CITY_STATE_FIELD || city.State == CommonConstants.CityStateTypes.CITY_STATE_ZOMBIE || city.State == CommonConstants.CityStateTypes.CITY_STATE_MONSTER){
 					resultString = DALBELIXHelper.translitString(city.Name, 0);
 				}
 			}

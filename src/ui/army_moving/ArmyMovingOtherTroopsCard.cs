@@ -227,7 +227,7 @@ namespace dalbelix.ui.army_moving
         // The help button needs all of the following: the player is in a clan and has a city, the
         // destination is one of the player's own cities, help was not already asked, the mission
         // type is not 3, and the destination state is neither 8 nor 5.
-        this.goHelpButton.SetActive(GameState.selfClanId > 0 && GameState.selfCityId > 0 && ownCityIds.Contains(this._army.DestCityId) && this._army.NeedClanHelp == 0 && this._army.MissionType != ArmyHelper.MISSION_TYPE_DEFENCE && cityById.State != 8 && cityById.State != 5);
+        this.goHelpButton.SetActive(GameState.selfClanId > 0 && GameState.selfCityId > 0 && ownCityIds.Contains(this._army.DestCityId) && this._army.NeedClanHelp == 0 && this._army.MissionType != ArmyHelper.MISSION_TYPE_DEFENCE && cityById.State != CommonConstants.CityStateTypes.CITY_STATE_CAMP && cityById.State != CommonConstants.CityStateTypes.CITY_STATE_FIELD);
         this.goHelpSentLabel.SetActive(GameState.selfClanId > 0 && GameState.selfCityId > 0 && this._army.NeedClanHelp > 0 && this._army.MissionType != ArmyHelper.MISSION_TYPE_DEFENCE);
         // attackerCity still holds whatever the previous UpdateControl found. On the first show it
         // is the default, because UpdateControl only runs at the end of this method.
@@ -356,7 +356,7 @@ namespace dalbelix.ui.army_moving
           }
           // For state 5 the VIP border and alliance image are hidden after the user branch has set
           // them. The labels then show FIELD as the city and the city name as the player.
-          if (this.defenderCity.State == 5)
+          if (this.defenderCity.State == CommonConstants.CityStateTypes.CITY_STATE_FIELD)
           {
             this.goDefenderUserBorderVipImage.SetActive(false);
             this.goDefenderAllianceImage.SetActive(false);
@@ -483,7 +483,7 @@ namespace dalbelix.ui.army_moving
       if (this.defenderCity.Id < 1)
         return null;
       // State 5 shows the city name as the player, and the user subscription is skipped for it.
-      if (this.defenderCity.State == 5)
+      if (this.defenderCity.State == CommonConstants.CityStateTypes.CITY_STATE_FIELD)
         return DALBELIXHelper.translitString(this.defenderCity.Name);
       DALBELIXHelper.AddSubsciption(mLabel, DALBELIXDataSources.User, 0);
       if (this.defenderUser.Id < 1)
@@ -496,7 +496,7 @@ namespace dalbelix.ui.army_moving
       DALBELIXHelper.AddSubsciption(mLabel, DALBELIXDataSources.City, 0);
       if (this.defenderCity.Id < 1)
         return null;
-      if (this.defenderCity.State == 5)
+      if (this.defenderCity.State == CommonConstants.CityStateTypes.CITY_STATE_FIELD)
         return Localization.Get("FIELD");
       return DALBELIXHelper.translitString(this.defenderCity.Name);
     }
@@ -516,7 +516,7 @@ namespace dalbelix.ui.army_moving
       if (this.defenderCity.Id < 1)
         return null;
       // State 5 shows "login (clan)". It waits for the clan only when the user has one.
-      if (this.defenderCity.State == 5)
+      if (this.defenderCity.State == CommonConstants.CityStateTypes.CITY_STATE_FIELD)
       {
         if (this.defenderUser.Id < 1)
           return null;
