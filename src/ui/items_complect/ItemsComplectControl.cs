@@ -74,8 +74,8 @@ namespace dalbelix.ui.items_complect
 			haveCollectedCount = 0;
 			// Ordering by Id makes the lowest-Id piece of each slot the one kept below, so the
 			// default shown per slot is its base piece.
-			var tmp = GameStateStatic.heroItemsStaticsDict.Values.Where (x => x.ComplectId == _complect.Id).OrderBy (x => x.Id).ToList();
-			foreach (var item in tmp) {
+			var setPieces = GameStateStatic.heroItemsStaticsDict.Values.Where (x => x.ComplectId == _complect.Id).OrderBy (x => x.Id).ToList();
+			foreach (var item in setPieces) {
 				// Later pieces for an already filled slot are skipped; a higher-Id piece only
 				// replaces the base one in checkMyComplectItem.
 				if(!_complectItems.ContainsKey(item.Slot))
@@ -257,11 +257,11 @@ namespace dalbelix.ui.items_complect
 		string getComplectBonusLabelText(ManagedLabel mLabel)
 		{
 			if(_complect.Id < 1) return null;
-			var tmp = GameStateStatic.heroComplectBonusStaticsDict.Values.Where(x => x.ComplectId == _complect.Id).Select(x => new Bonus( x.BonusType, x.Amount, x.FStatic)).ToList();
+			var bonuses = GameStateStatic.heroComplectBonusStaticsDict.Values.Where(x => x.ComplectId == _complect.Id).Select(x => new Bonus( x.BonusType, x.Amount, x.FStatic)).ToList();
 			
-			if(tmp.Count > 0)
+			if(bonuses.Count > 0)
 			{
-				return Bonus.getBonusesDescription(tmp);
+				return Bonus.getBonusesDescription(bonuses);
 			}
 			else
 			{
@@ -285,11 +285,11 @@ namespace dalbelix.ui.items_complect
 		string getCapBonusLabelText(ManagedLabel mLabel)
 		{
 			if (_complect.Id < 1) return null;
-			var tmp = GameStateStatic.heroItemsBonusDict.Values.Where(x => x.ItemId == 
+			var bonuses = GameStateStatic.heroItemsBonusDict.Values.Where(x => x.ItemId == 
 			                                                          _complectItems[1].Id).Select(x => new Bonus(x.BonusType, x.Amount, x.FStatic)).ToList();
-			if(tmp.Count>0)
+			if(bonuses.Count>0)
 			{
-				return Bonus.getBonusesDescription(tmp);
+				return Bonus.getBonusesDescription(bonuses);
 			}
 			else
 			{
@@ -305,11 +305,11 @@ namespace dalbelix.ui.items_complect
 		string getArmorBonusLabelText(ManagedLabel mLabel)
 		{
 			if (_complect.Id < 1) return null;
-			var tmp = GameStateStatic.heroItemsBonusDict.Values.Where(x => x.ItemId == 
+			var bonuses = GameStateStatic.heroItemsBonusDict.Values.Where(x => x.ItemId == 
 			                                                          _complectItems[2].Id).Select(x => new Bonus(x.BonusType, x.Amount, x.FStatic)).ToList();
-			if(tmp.Count>0)
+			if(bonuses.Count>0)
 			{
-				return Bonus.getBonusesDescription(tmp);
+				return Bonus.getBonusesDescription(bonuses);
 			}
 			else
 			{
@@ -325,11 +325,11 @@ namespace dalbelix.ui.items_complect
 		string getJewelBonusLabelText(ManagedLabel mLabel)
 		{
 			if (_complect.Id < 1) return null;
-			var tmp = GameStateStatic.heroItemsBonusDict.Values.Where(x => x.ItemId == 
+			var bonuses = GameStateStatic.heroItemsBonusDict.Values.Where(x => x.ItemId == 
 			                                                          _complectItems[3].Id).Select(x => new Bonus(x.BonusType, x.Amount, x.FStatic)).ToList();
-			if(tmp.Count>0)
+			if(bonuses.Count>0)
 			{
-				return Bonus.getBonusesDescription(tmp);
+				return Bonus.getBonusesDescription(bonuses);
 			}
 			else
 			{
@@ -345,11 +345,11 @@ namespace dalbelix.ui.items_complect
 		string getBootsBonusLabelText(ManagedLabel mLabel)
 		{
 			if (_complect.Id < 1) return null;
-			var tmp = GameStateStatic.heroItemsBonusDict.Values.Where(x => x.ItemId == 
+			var bonuses = GameStateStatic.heroItemsBonusDict.Values.Where(x => x.ItemId == 
 			                                                          _complectItems[4].Id).Select(x => new Bonus(x.BonusType, x.Amount, x.FStatic)).ToList();
-			if(tmp.Count>0)
+			if(bonuses.Count>0)
 			{
-				return Bonus.getBonusesDescription(tmp);
+				return Bonus.getBonusesDescription(bonuses);
 			}
 			else
 			{
@@ -366,11 +366,11 @@ namespace dalbelix.ui.items_complect
 		string getWeaponBonusLabelText(ManagedLabel mLabel)
 		{
 			if (_complect.Id < 1) return null;
-			var tmp = GameStateStatic.heroItemsBonusDict.Values.Where(x => x.ItemId == 
+			var bonuses = GameStateStatic.heroItemsBonusDict.Values.Where(x => x.ItemId == 
 			                                                          _complectItems[5].Id).Select(x => new Bonus(x.BonusType, x.Amount, x.FStatic)).ToList();
-			if(tmp.Count>0)
+			if(bonuses.Count>0)
 			{
-				return Bonus.getBonusesDescription(tmp);
+				return Bonus.getBonusesDescription(bonuses);
 			}
 			else
 			{
@@ -388,11 +388,11 @@ namespace dalbelix.ui.items_complect
 		string getGlovesBonusLabelText(ManagedLabel mLabel)
 		{
 			if (_complect.Id < 1) return null;
-			var tmp = GameStateStatic.heroItemsBonusDict.Values.Where(x => x.ItemId == 
+			var bonuses = GameStateStatic.heroItemsBonusDict.Values.Where(x => x.ItemId == 
 			                                                          _complectItems[6].Id).Select(x => new Bonus(x.BonusType, x.Amount, x.FStatic)).ToList();
-			if(tmp.Count>0)
+			if(bonuses.Count>0)
 			{
-				return Bonus.getBonusesDescription(tmp);
+				return Bonus.getBonusesDescription(bonuses);
 			}
 			else
 			{
