@@ -994,16 +994,16 @@ namespace dalbelix.controllers
 		/// </summary>
 		private int getInterSectCoordViewport(Vector3 pos)
 		{
-			int res = 0;
+			int outcode = 0;
 			if (pos.x < viewportTileBorders.x)
-				res |= 1;
+				outcode |= 1;
 			if (pos.x > viewportTileBorders.y)
-				res |= 2;
+				outcode |= 2;
 			if (pos.y < viewportTileBorders.z)
-				res |= 4;
+				outcode |= 4;
 			if (pos.y > viewportTileBorders.w)
-				res |= 8;
-			return res;
+				outcode |= 8;
+			return outcode;
 		}
 
 		private void UpdateShadowPosition()

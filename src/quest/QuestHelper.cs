@@ -824,7 +824,7 @@ namespace dalbelix.quest
             QuestCondition qc = GameStateStatic.questConditionsDict.Values.ToList().Find(x => x.QuestId == questId);
             if (qc.Id > 0)
             {
-                int val = (qc.FType == 11 || qc.FType == 5) ? userId : cityId;
+                int targetId = (qc.FType == 11 || qc.FType == 5) ? userId : cityId;
                 UserQuestCondition uqc = GameState.userQuestConditionsList.Find(x => x.QuestConditionId == qc.Id);
                 if (uqc.Id > 0)
                 {
@@ -832,7 +832,7 @@ namespace dalbelix.quest
                     if (arr == null) return false;
                     for (int i = 0; i < arr.length(); i++)
                     {
-                        if (arr.getInt(i) == val) return true;
+                        if (arr.getInt(i) == targetId) return true;
                     }
                 }
             }
@@ -946,7 +946,7 @@ namespace dalbelix.quest
 
         public static void helpUserWithRestriction(int rType, int rValue, int rValue2 = 0)
         {
-            int val = 0;
+            int talentId = 0;
             switch (rType)
             {
 				// OPEN WINDOW
@@ -1032,20 +1032,20 @@ namespace dalbelix.quest
                     {
                         // Talent level 1 is used here, with rValue as the bare type. Case 8
                         // unpacks both from rValue.
-                        val = HeroTalentExt.GetTalentByLevelAndType(1, rValue).Id;
-                        if (val > 0)
+                        talentId = HeroTalentExt.GetTalentByLevelAndType(1, rValue).Id;
+                        if (talentId > 0)
                         {
                             UserProfileControl profC = Controls.get<UserProfileControl>();
-                            profC.SetTalent(val).SetTab(4).ShowControl();
+                            profC.SetTalent(talentId).SetTab(4).ShowControl();
                         }
                     }break;
                 case 8:
                     {
-                        val = HeroTalentExt.GetTalentByLevelAndType(rValue % 100, rValue / 100).Id;
-                        if (val > 0)
+                        talentId = HeroTalentExt.GetTalentByLevelAndType(rValue % 100, rValue / 100).Id;
+                        if (talentId > 0)
                         {
                             UserProfileControl profC = Controls.get<UserProfileControl>();
-                            profC.SetTalent(val).SetTab(4).ShowControl();
+                            profC.SetTalent(talentId).SetTab(4).ShowControl();
                         }
                     } break;
             }
