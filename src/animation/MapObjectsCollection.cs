@@ -85,7 +85,7 @@ namespace dalbelix.animation
 		/// </summary>
 		public override void flashChanges(int mask, SpriteBatch[] batches)
 		{
-			if ((mask & 1) != 0)
+			if ((mask & MapObjectsCollection.DoRenderCityStaticLayers) != 0)
 			{
 				foreach (int idxEl in this.VisibleObjects)
 				{
@@ -94,7 +94,7 @@ namespace dalbelix.animation
 						ObjectsCollection._op.fillStaticLayers(this.DirtyRenderers, batches);
 				}
 			}
-			if ((mask & 2) != 0)
+			if ((mask & MapObjectsCollection.DoRenderCityAnimation) != 0)
 			{
 				foreach (int idxEl in this.VisibleObjects)
 				{
@@ -105,17 +105,17 @@ namespace dalbelix.animation
 			}
 			// Clearing the shared scratch and the dirty set after both passes means each change is
 			// written once, and the next call starts from nothing dirty.
-			ObjectsCollection._op = (ObjectPosition)null;
+			ObjectsCollection._op = null;
 			this.DirtyRenderers.Clear();
 		}
 
 		public int registerUserMark(UserMark mark, MapObject mo)
 		{
-			ObjectsCollection._op = (ObjectPosition)null;
+			ObjectsCollection._op = null;
 			ObjectsCollection._id = mark.Id;
-			ObjectsCollection._ot = 4;
+			ObjectsCollection._ot = MapObjectsCollection.TypeUserMark;
 			Vector3 mapTilePosition = DALBELIXHelper.getVectorCoordinates(mark.MapCell);
-			int num = -1;
+			int objectIdx = -1;
 			if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 			{
 				ObjectsCollection._idx = this.ObjectsIndex[ObjectsCollection._ot][ObjectsCollection._id];
@@ -126,7 +126,7 @@ namespace dalbelix.animation
 					{
 						ObjectsCollection._op.Visible = true;
 						ObjectsCollection._op.Pos = MapObjectsCollection.MapTilePosition((int)mapTilePosition.x, (int)mapTilePosition.y);
-						num = ObjectsCollection._op.idx;
+						objectIdx = ObjectsCollection._op.idx;
 					}
 				}
 			}
@@ -137,7 +137,7 @@ namespace dalbelix.animation
 				ObjectsCollection._coordId = (int)mapTilePosition.x + 10000 * (int)mapTilePosition.y;
 				// Packs id and type as id * 10 + type, so mark 37 gives 374.
 				// unregisterVisibleCityObjects splits it again with / 10 and % 10.
-				ObjectsCollection._cityElem = ObjectsCollection._id * (int)MapObjectsCollection.MAP_DEPTH_ARMY_LINE_GRAY + ObjectsCollection._ot;
+				ObjectsCollection._cityElem = ObjectsCollection._id * 10 + ObjectsCollection._ot;
 				if (!this.ObjectsByCoords.ContainsKey(ObjectsCollection._coordId))
 					this.ObjectsByCoords.Add(ObjectsCollection._coordId, new HashSet<int>());
 				else if (this.ObjectsByCoords[ObjectsCollection._coordId] == null)
@@ -145,9 +145,9 @@ namespace dalbelix.animation
 				if (!this.ObjectsByCoords[ObjectsCollection._coordId].Contains(ObjectsCollection._cityElem))
 					this.ObjectsByCoords[ObjectsCollection._coordId].Add(ObjectsCollection._cityElem);
 				ObjectsCollection._op = new ObjectPosition(this, ObjectsCollection._id, ObjectsCollection._ot, true, mo, LayerType.Idle, MapObjectsCollection.MapTilePosition((int)mapTilePosition.x, (int)mapTilePosition.y), false, MapObjectsCollection.MAP_DEPTH_MARKS, 3, 0);
-				num = ObjectsCollection._op.idx;
+				objectIdx = ObjectsCollection._op.idx;
 			}
-			return num;
+			return objectIdx;
 		}
 
 		/// <summary>
@@ -170,7 +170,7 @@ namespace dalbelix.animation
 		/// </summary>
 		public void registerMapMovement(WorldMapArmyMovementLine movement)
 		{
-			if (movement.type == 1)
+			if (movement.type == WorldMapArmyMovementLine.MOVEMENT_TYPE_ARMY)
 			{
 				if (this.armyMovements.ContainsKey(movement.armyId))
 					return;
@@ -184,7 +184,7 @@ namespace dalbelix.animation
 			}
 			else
 			{
-				if (movement.type != 2 || this.carriageMovements.ContainsKey(movement.carriage.Id))
+				if (movement.type != WorldMapArmyMovementLine.MOVEMENT_TYPE_TRADE_CARRIAGE || this.carriageMovements.ContainsKey(movement.carriage.Id))
 					return;
 				if (movement.needHelicopter && movement.helicopter == null)
 					this.addHelicopter(movement);
@@ -194,11 +194,11 @@ namespace dalbelix.animation
 
 		public void registerMovementChipObject(WorldMapArmyMovementLine mapMovement)
 		{
-			ObjectsCollection._op = (ObjectPosition)null;
+			ObjectsCollection._op = null;
 			ObjectsCollection._id = mapMovement.getObjectKey();
 			ObjectsCollection._ot = mapMovement.chipMO.ObjectType;
-			Vector3 vector3 = new Vector3((mapMovement.fromCoordinates.x + mapMovement.toCoordinates.x) / 2f, (mapMovement.fromCoordinates.y + mapMovement.toCoordinates.y) / 2f);
-			int num = -1;
+			Vector3 midpoint = new Vector3((mapMovement.fromCoordinates.x + mapMovement.toCoordinates.x) / 2f, (mapMovement.fromCoordinates.y + mapMovement.toCoordinates.y) / 2f);
+			int objectIdx = -1;
 			if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 			{
 				ObjectsCollection._idx = this.ObjectsIndex[ObjectsCollection._ot][ObjectsCollection._id];
@@ -212,18 +212,18 @@ namespace dalbelix.animation
 						if (ObjectsCollection._op.MO.Id == mapMovement.chipMO.Id)
 						{
 							ObjectsCollection._op.Visible = true;
-							num = ObjectsCollection._op.idx;
+							objectIdx = ObjectsCollection._op.idx;
 						}
 						else
 						{
 							this.deleteVisibleCityObject(ObjectsCollection._op);
-							ObjectsCollection._op = (ObjectPosition)null;
+							ObjectsCollection._op = null;
 						}
 					}
 				}
 			}
 			if (ObjectsCollection._op == null)
-				ObjectsCollection._op = new ObjectPosition(this, ObjectsCollection._id, ObjectsCollection._ot, true, mapMovement.chipMO, LayerType.Idle, (Vector2)vector3, false, MapObjectsCollection.MAP_DEPTH_CHIP, 1, 2);
+				ObjectsCollection._op = new ObjectPosition(this, ObjectsCollection._id, ObjectsCollection._ot, true, mapMovement.chipMO, LayerType.Idle, (Vector2)midpoint, false, MapObjectsCollection.MAP_DEPTH_CHIP, 1, 2);
 			// The midpoint used at creation is always overwritten here: the chip sits at the
 			// destination, moved left by its own width and 10 units along y.
 			ObjectsCollection._op.Pos = (Vector2)new Vector3(mapMovement.toCoordinates.x - mapMovement.chipMO.PixelSize.x, mapMovement.toCoordinates.y + 10f);
@@ -232,18 +232,18 @@ namespace dalbelix.animation
 
 		public void registerArmyMovementLineObjects(WorldMapArmyMovementLine armyMovement)
 		{
-			float num = 0.0f;
+			float lineOffset = 0.0f;
 			foreach (MapObject mapObject in armyMovement.lineMapObjects)
 			{
-				ObjectsCollection._op = (ObjectPosition)null;
+				ObjectsCollection._op = null;
 				ObjectsCollection._id = -1;
-				ObjectsCollection._ot = 6;
-				// Segments are laid end to end from fromCoordinates along normVector, and num is
+				ObjectsCollection._ot = MapObjectsCollection.TypeArmyMovement;
+				// Segments are laid end to end from fromCoordinates along normVector, and lineOffset is
 				// the length used so far. With segments 20 wide, segment k starts 20 * k along the
 				// line. Each segment is then moved half its width along the direction, minus half
 				// its width on x and plus half its height on y.
-				Vector3 vector3 = new Vector3((armyMovement.fromCoordinates.x + armyMovement.toCoordinates.x) / 2f, (armyMovement.fromCoordinates.y + armyMovement.toCoordinates.y) / 2f);
-				int num1 = -1;
+				Vector3 midpoint = new Vector3((armyMovement.fromCoordinates.x + armyMovement.toCoordinates.x) / 2f, (armyMovement.fromCoordinates.y + armyMovement.toCoordinates.y) / 2f);
+				int objectIdx = -1;
 				if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 				{
 					ObjectsCollection._idx = this.ObjectsIndex[ObjectsCollection._ot][ObjectsCollection._id];
@@ -253,7 +253,7 @@ namespace dalbelix.animation
 						if (ObjectsCollection._op != null)
 						{
 							ObjectsCollection._op.Visible = true;
-							num1 = ObjectsCollection._op.idx;
+							objectIdx = ObjectsCollection._op.idx;
 						}
 					}
 				}
@@ -262,14 +262,14 @@ namespace dalbelix.animation
 					// colorType goes in the place where other calls pass a draw depth.
 					// animTimeBase is set only for a new segment, so a reused one keeps its
 					// animation timing.
-					ObjectsCollection._op = new ObjectPosition(this, ObjectsCollection._id, ObjectsCollection._ot, true, mapObject, LayerType.Idle, (Vector2)vector3, false, armyMovement.colorType, 0, 2);
+					ObjectsCollection._op = new ObjectPosition(this, ObjectsCollection._id, ObjectsCollection._ot, true, mapObject, LayerType.Idle, (Vector2)midpoint, false, armyMovement.colorType, 0, 2);
 					ObjectsCollection._op.animTimeBase = armyMovement.startAnimationTime;
 				}
-				float x = armyMovement.fromCoordinates.x + num * armyMovement.normVector.x + ObjectsCollection._op.MO.PixelSize.x * armyMovement.normVector.x / 2f - ObjectsCollection._op.MO.PixelSize.x / 2f;
-				float y = armyMovement.fromCoordinates.y + num * armyMovement.normVector.y + ObjectsCollection._op.MO.PixelSize.x * armyMovement.normVector.y / 2f + ObjectsCollection._op.MO.PixelSize.y / 2f;
+				float x = armyMovement.fromCoordinates.x + lineOffset * armyMovement.normVector.x + ObjectsCollection._op.MO.PixelSize.x * armyMovement.normVector.x / 2f - ObjectsCollection._op.MO.PixelSize.x / 2f;
+				float y = armyMovement.fromCoordinates.y + lineOffset * armyMovement.normVector.y + ObjectsCollection._op.MO.PixelSize.x * armyMovement.normVector.y / 2f + ObjectsCollection._op.MO.PixelSize.y / 2f;
 				ObjectsCollection._op.Rotation = armyMovement.rotateZ;
 				ObjectsCollection._op.Pos = (Vector2)new Vector3(x, y);
-				num += ObjectsCollection._op.MO.PixelSize.x;
+				lineOffset += ObjectsCollection._op.MO.PixelSize.x;
 				armyMovement.lineObjectPositions.Add(ObjectsCollection._op);
 			}
 		}
@@ -280,7 +280,7 @@ namespace dalbelix.animation
 			// Clearing both lists lets a later registration build the line from scratch.
 			if (movement.chip != null)
 				movement.chip.Visible = false;
-			if (movement.type == 1)
+			if (movement.type == WorldMapArmyMovementLine.MOVEMENT_TYPE_ARMY)
 			{
 				foreach (ObjectPosition lineObjectPosition in movement.lineObjectPositions)
 					lineObjectPosition.Visible = false;
@@ -291,7 +291,7 @@ namespace dalbelix.animation
 			}
 			else
 			{
-				if (movement.type != 2)
+				if (movement.type != WorldMapArmyMovementLine.MOVEMENT_TYPE_TRADE_CARRIAGE)
 					return;
 				this.removeHelicopter(movement);
 				this.carriageMovements.Remove(movement.carriage.Id);
@@ -301,9 +301,9 @@ namespace dalbelix.animation
 		public int registerVisibleCityObject(int x, int y, MapObject mo, TileInfo tileInfo)
 		{
 			ObjectsCollection._id = tileInfo.mapObjectId;
-			ObjectsCollection._ot = 1;
-			ObjectsCollection._op = (ObjectPosition)null;
-			int num = -1;
+			ObjectsCollection._ot = MapObjectsCollection.TypeCityObject;
+			ObjectsCollection._op = null;
+			int objectIdx = -1;
 			if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 			{
 				ObjectsCollection._idx = this.ObjectsIndex[ObjectsCollection._ot][ObjectsCollection._id];
@@ -318,12 +318,12 @@ namespace dalbelix.animation
 						{
 							ObjectsCollection._op.Visible = true;
 							ObjectsCollection._op.Pos = MapObjectsCollection.MapTileCenter(x, y);
-							num = ObjectsCollection._op.idx;
+							objectIdx = ObjectsCollection._op.idx;
 						}
 						else
 						{
 							this.deleteVisibleCityObject(ObjectsCollection._op);
-							ObjectsCollection._op = (ObjectPosition)null;
+							ObjectsCollection._op = null;
 						}
 					}
 				}
@@ -331,10 +331,10 @@ namespace dalbelix.animation
 			if (ObjectsCollection._op == null)
 			{
 				ObjectsCollection._op = new ObjectPosition(this, ObjectsCollection._id, ObjectsCollection._ot, true, mo, LayerType.Idle, MapObjectsCollection.MapTileCenter(x, y), false, MapObjectsCollection.MAP_DEPTH_CITY, 1, 1);
-				num = ObjectsCollection._op.idx;
+				objectIdx = ObjectsCollection._op.idx;
 			}
 			ObjectsCollection._coordId = x + 10000 * y;
-			ObjectsCollection._cityElem = ObjectsCollection._id * (int)MapObjectsCollection.MAP_DEPTH_ARMY_LINE_GRAY + ObjectsCollection._ot;
+			ObjectsCollection._cityElem = ObjectsCollection._id * 10 + ObjectsCollection._ot;
 			if (!this.ObjectsByCoords.ContainsKey(ObjectsCollection._coordId))
 				this.ObjectsByCoords.Add(ObjectsCollection._coordId, new HashSet<int>());
 			else if (this.ObjectsByCoords[ObjectsCollection._coordId] == null)
@@ -347,12 +347,12 @@ namespace dalbelix.animation
 			// must still be this city when it runs.
 			if (GlobalMapController.getInstance().ShowIndicators)
 				this.addMapIndicatorForObject(ObjectsCollection._op, tileInfo);
-			if ((int)tileInfo.state == 5 && !this.resourceEffectsCollection.ContainsKey(ObjectsCollection._op.idx))
+			if (tileInfo.state == CommonConstants.CityStateTypes.CITY_STATE_FIELD && !this.resourceEffectsCollection.ContainsKey(ObjectsCollection._op.idx))
 				this.addResourceEffect(ObjectsCollection._op, tileInfo);
-			if ((int)tileInfo.state == 1)
+			if (tileInfo.state == CommonConstants.CityStateTypes.CITY_STATE_CITY)
 				this.checkCityGuard(ObjectsCollection._op, tileInfo);
 			this.checkCityFire(ObjectsCollection._op, tileInfo);
-			return num;
+			return objectIdx;
 		}
 
 		public void deleteVisibleCityObject(ObjectPosition _opForDelete)
@@ -374,10 +374,10 @@ namespace dalbelix.animation
 			ObjectsCollection._coordId = x + 10000 * y;
 			if (!this.ObjectsByCoords.ContainsKey(ObjectsCollection._coordId) || this.ObjectsByCoords[ObjectsCollection._coordId] == null || this.ObjectsByCoords[ObjectsCollection._coordId].Count <= 0)
 				return;
-			foreach (int num in this.ObjectsByCoords[ObjectsCollection._coordId])
+			foreach (int packedKey in this.ObjectsByCoords[ObjectsCollection._coordId])
 			{
-				ObjectsCollection._id = num / (int)MapObjectsCollection.MAP_DEPTH_ARMY_LINE_GRAY;
-				ObjectsCollection._ot = num % (int)MapObjectsCollection.MAP_DEPTH_ARMY_LINE_GRAY;
+				ObjectsCollection._id = packedKey / 10;
+				ObjectsCollection._ot = packedKey % 10;
 				if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 				{
 					ObjectsCollection._idx = this.ObjectsIndex[ObjectsCollection._ot][ObjectsCollection._id];
@@ -402,8 +402,8 @@ namespace dalbelix.animation
 		public int registerVisibleTileObject(MapSectorMP mc, MapObject mo, int imageId)
 		{
 			ObjectsCollection._id = mc.X + 10000 * mc.Y;
-			ObjectsCollection._ot = 2;
-			ObjectsCollection._op = (ObjectPosition)null;
+			ObjectsCollection._ot = MapObjectsCollection.TypeTileObject;
+			ObjectsCollection._op = null;
 			if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 			{
 				ObjectsCollection._idx = this.ObjectsIndex[ObjectsCollection._ot][ObjectsCollection._id];
@@ -432,8 +432,8 @@ namespace dalbelix.animation
 		public int registerVisibleBackgroundObject(int x, int y, Vector2 pos, MapObject mo)
 		{
 			ObjectsCollection._id = x + 10000 * y;
-			ObjectsCollection._ot = 3;
-			ObjectsCollection._op = (ObjectPosition)null;
+			ObjectsCollection._ot = MapObjectsCollection.TypeBackground;
+			ObjectsCollection._op = null;
 			if (this.ObjectsIndex.ContainsKey(ObjectsCollection._ot) && this.ObjectsIndex[ObjectsCollection._ot].ContainsKey(ObjectsCollection._id))
 			{
 				ObjectsCollection._idx = this.ObjectsIndex[ObjectsCollection._ot][ObjectsCollection._id];
@@ -462,13 +462,13 @@ namespace dalbelix.animation
 		{
 			// Isometric projection: screen x follows tx - ty and screen y falls with tx + ty. Tile
 			// (3, 1) gives top.x + round(2 * halfX) and top.y - round(4 * halfY).
-			return new Vector2(ObjectsCollection.MapPositionTop.x + Mathf.Round((float)ObjectsCollection.HalfMapTileSize.x * (float)(tPosX - tPosY)), ObjectsCollection.MapPositionTop.y - Mathf.Round((float)ObjectsCollection.HalfMapTileSize.y * (float)(tPosX + tPosY)));
+			return new Vector2(ObjectsCollection.MapPositionTop.x + Mathf.Round(ObjectsCollection.HalfMapTileSize.x * (tPosX - tPosY)), ObjectsCollection.MapPositionTop.y - Mathf.Round(ObjectsCollection.HalfMapTileSize.y * (tPosX + tPosY)));
 		}
 
 		public static Vector2 MapTileCenter(int tPosX, int tPosY)
 		{
 			// Same as MapTilePosition, moved down one more half tile height to the tile centre.
-			return new Vector2(ObjectsCollection.MapPositionTop.x + Mathf.Round((float)ObjectsCollection.HalfMapTileSize.x * (float)(tPosX - tPosY)), ObjectsCollection.MapPositionTop.y - Mathf.Round((float)ObjectsCollection.HalfMapTileSize.y * (float)(tPosX + tPosY)) - (float)ObjectsCollection.HalfMapTileSize.y);
+			return new Vector2(ObjectsCollection.MapPositionTop.x + Mathf.Round(ObjectsCollection.HalfMapTileSize.x * (tPosX - tPosY)), ObjectsCollection.MapPositionTop.y - Mathf.Round(ObjectsCollection.HalfMapTileSize.y * (tPosX + tPosY)) - ObjectsCollection.HalfMapTileSize.y);
 		}
 
 		public static Vector2 MapPixelToTile(Vector3 p)
@@ -476,7 +476,7 @@ namespace dalbelix.animation
 			MapObjectsCollection._fx = (p.x - ObjectsCollection.MapPositionTop.x) / ObjectsCollection.HalfMapTileSize.x / 2f;
 			MapObjectsCollection._fy = (ObjectsCollection.MapPositionTop.y - p.y) / ObjectsCollection.HalfMapTileSize.y / 2f;
 			// Tile x is taken from fy + fx and tile y from fy - fx, both floored.
-			return new Vector2((float)Mathf.FloorToInt(MapObjectsCollection._fy + MapObjectsCollection._fx), (float)Mathf.FloorToInt(MapObjectsCollection._fy - MapObjectsCollection._fx));
+			return new Vector2(Mathf.FloorToInt(MapObjectsCollection._fy + MapObjectsCollection._fx), Mathf.FloorToInt(MapObjectsCollection._fy - MapObjectsCollection._fx));
 		}
 
 		/// <summary>
@@ -487,8 +487,8 @@ namespace dalbelix.animation
 		{
 			if (idx > 0)
 			{
-				MapIndicator mapIndicator = MapObjectsCollection.connectedIndicatorsCollection.ContainsKey(idx) ? MapObjectsCollection.connectedIndicatorsCollection[idx] : (MapIndicator)null;
-				if (!((UnityEngine.Object)mapIndicator != (UnityEngine.Object)null))
+				MapIndicator mapIndicator = MapObjectsCollection.connectedIndicatorsCollection.ContainsKey(idx) ? MapObjectsCollection.connectedIndicatorsCollection[idx] : null;
+				if (!(mapIndicator != null))
 					return;
 				mapIndicator.HideControl();
 				MapObjectsCollection.connectedIndicatorsCollection.Remove(idx);
@@ -513,7 +513,7 @@ namespace dalbelix.animation
 		{
 			// The effect is looked up as "effect_" plus the map object name. When none is created
 			// nothing is recorded, so the next registration tries again.
-			string effectName = string.Format("effect_{0}", (object)tileInfo.mapObject.Name);
+			string effectName = string.Format("effect_{0}", tileInfo.mapObject.Name);
 			MapEffect mapEffect = MapHelper.createResourceEffect(effectName);
 			if (mapEffect == null)
 				return;
@@ -532,14 +532,14 @@ namespace dalbelix.animation
 					MapObjectsCollection.reusableIndicatorsCollection.RemoveAt(0);
 				}
 				else
-					mapIndicator = Controls.get<MapIndicator>((GameObject)null);
+					mapIndicator = Controls.get<MapIndicator>(null);
 				mapIndicator.SetIndicator(op, tileInfo).ShowControl();
 				MapObjectsCollection.connectedIndicatorsCollection.Add(op.idx, mapIndicator);
 			}
 			else
 			{
 				MapIndicator mapIndicator = MapObjectsCollection.connectedIndicatorsCollection[op.idx];
-				if (!((UnityEngine.Object)mapIndicator != (UnityEngine.Object)null))
+				if (!(mapIndicator != null))
 					return;
 				mapIndicator.UpdateControl();
 			}
@@ -556,7 +556,7 @@ namespace dalbelix.animation
 			}
 			else
 			{
-				if (userGuardType > 1 && this.guardsCollection.ContainsKey(op.idx) && (int)MapHelper.getGuardTypeByEffectId(this.guardsCollection[op.idx].effectId) != userGuardType)
+				if (userGuardType > 1 && this.guardsCollection.ContainsKey(op.idx) && MapHelper.getGuardTypeByEffectId(this.guardsCollection[op.idx].effectId) != userGuardType)
 				{
 					this.removeMapEffect(op.idx, MapHelper.MapEffectType.GUARD);
 					this.addCityGuard(ObjectsCollection._op, tileInfo);
@@ -569,8 +569,8 @@ namespace dalbelix.animation
 				{
 					if (userGuardType <= 1 || !this.guardsCollection.ContainsKey(op.idx))
 						return;
-					MapEffect mapEffect = this.guardsCollection.ContainsKey(op.idx) ? this.guardsCollection[op.idx] : (MapEffect)null;
-					if (!((UnityEngine.Object)mapEffect != (UnityEngine.Object)null))
+					MapEffect mapEffect = this.guardsCollection.ContainsKey(op.idx) ? this.guardsCollection[op.idx] : null;
+					if (!(mapEffect != null))
 						return;
 					mapEffect.UpdatePosition(new Vector3(op.Pos.x, op.Pos.y, -500f));
 				}
@@ -579,32 +579,32 @@ namespace dalbelix.animation
 
 		public void addHelicopter(WorldMapArmyMovementLine armyMovement)
 		{
-			MapEffect helicopter = MapHelper.createHelicopter((int)armyMovement.type);
+			MapEffect helicopter = MapHelper.createHelicopter(armyMovement.type);
 			if (helicopter == null)
 				return;
 			helicopter.transform.localRotation = armyMovement.getDefaulthelicopterRotation();
 			helicopter.transform.RotateAround(helicopter.transform.position, helicopter.transform.up, -armyMovement.rotateZ);
-			double num1 = armyMovement.finishTime - armyMovement.startTime;
+			double duration = armyMovement.finishTime - armyMovement.startTime;
 			// Server time is scaled by 0.001 here to compare with startTime. With start 100,
 			// finish 200 and server time 150000, elapsed is 50 and the helicopter starts halfway.
 			// Start and finish must differ, or the speed divides by zero.
-			double num2 = 0.001 * GameState.currentServerTime - armyMovement.startTime;
-			Vector3 vector3_1 = new Vector3();
-			vector3_1.x = (armyMovement.toCoordinates.x - armyMovement.fromCoordinates.x) / (float)num1;
-			vector3_1.y = (armyMovement.toCoordinates.y - armyMovement.fromCoordinates.y) / (float)num1;
-			Vector3 vector3_2 = new Vector3();
-			vector3_2.x = armyMovement.fromCoordinates.x + vector3_1.x * (float)num2;
-			vector3_2.y = armyMovement.fromCoordinates.y + vector3_1.y * (float)num2;
-			helicopter.Activate(vector3_2);
+			double elapsed = 0.001 * GameState.currentServerTime - armyMovement.startTime;
+			Vector3 velocity = new Vector3();
+			velocity.x = (armyMovement.toCoordinates.x - armyMovement.fromCoordinates.x) / (float)duration;
+			velocity.y = (armyMovement.toCoordinates.y - armyMovement.fromCoordinates.y) / (float)duration;
+			Vector3 startPosition = new Vector3();
+			startPosition.x = armyMovement.fromCoordinates.x + velocity.x * (float)elapsed;
+			startPosition.y = armyMovement.fromCoordinates.y + velocity.y * (float)elapsed;
+			helicopter.Activate(startPosition);
 			armyMovement.helicopter = helicopter;
 		}
 
 		public void removeHelicopter(WorldMapArmyMovementLine armyMovement)
 		{
-			if (!((UnityEngine.Object)armyMovement.helicopter != (UnityEngine.Object)null))
+			if (!(armyMovement.helicopter != null))
 				return;
 			armyMovement.helicopter.DeActivate();
-			armyMovement.helicopter = (MapEffect)null;
+			armyMovement.helicopter = null;
 		}
 
 		public void addCityGuard(ObjectPosition op, TileInfo tileInfo)
@@ -635,7 +635,7 @@ namespace dalbelix.animation
 				// a second one.
 				if (this.firesCollection.ContainsKey(op.idx) && this.firesCollection[op.idx].lastAttackTime < lastAttackTime)
 					this.firesCollection[op.idx].correctEffectTime(lastAttackTime + 150 - (int)GameState.currentServerTime, lastAttackTime);
-				else if ((int)tileInfo.state == 1 && this.firesCollection.ContainsKey(op.idx))
+				else if (tileInfo.state == CommonConstants.CityStateTypes.CITY_STATE_CITY && this.firesCollection.ContainsKey(op.idx))
 					this.firesCollection[op.idx].transform.localPosition = new Vector3(op.Pos.x, op.Pos.y, -500f);
 			}
 		}
@@ -644,7 +644,7 @@ namespace dalbelix.animation
 		{
 			string name = tileInfo.mapObject.Name;
 			MapFireEffect mapFireEffect = MapHelper.createFireEffect(name);
-			if (!((UnityEngine.Object)mapFireEffect != (UnityEngine.Object)null))
+			if (!(mapFireEffect != null))
 				return;
 			int lastAttackTime = CityHelper.getLastAttackTime(tileInfo);
 			int timeToEnd = lastAttackTime + 150 - (int)GameState.currentServerTime;
@@ -657,12 +657,12 @@ namespace dalbelix.animation
 
 		public void removeMapEffect(int idx, MapHelper.MapEffectType type)
 		{
-			MapEffect mapEffect = (MapEffect)null;
+			MapEffect mapEffect = null;
 			switch (type)
 			{
 				case MapHelper.MapEffectType.FIRE:
-					mapEffect = this.firesCollection.ContainsKey(idx) ? this.firesCollection[idx] : (MapEffect)null;
-					if ((UnityEngine.Object)mapEffect != (UnityEngine.Object)null)
+					mapEffect = this.firesCollection.ContainsKey(idx) ? this.firesCollection[idx] : null;
+					if (mapEffect != null)
 					{
 						// The entry is removed from its collection before deactivation. A type
 						// without a case here leaves everything as it was.
@@ -671,23 +671,23 @@ namespace dalbelix.animation
 					}
 					break;
 				case MapHelper.MapEffectType.GUARD:
-					mapEffect = this.guardsCollection.ContainsKey(idx) ? this.guardsCollection[idx] : (MapEffect)null;
-					if ((UnityEngine.Object)mapEffect != (UnityEngine.Object)null)
+					mapEffect = this.guardsCollection.ContainsKey(idx) ? this.guardsCollection[idx] : null;
+					if (mapEffect != null)
 					{
 						this.guardsCollection.Remove(idx);
 						break;
 					}
 					break;
 				case MapHelper.MapEffectType.RESOURCE_POINT_EFFECT:
-					mapEffect = this.resourceEffectsCollection.ContainsKey(idx) ? this.resourceEffectsCollection[idx] : (MapEffect)null;
-					if ((UnityEngine.Object)mapEffect != (UnityEngine.Object)null)
+					mapEffect = this.resourceEffectsCollection.ContainsKey(idx) ? this.resourceEffectsCollection[idx] : null;
+					if (mapEffect != null)
 					{
 						this.resourceEffectsCollection.Remove(idx);
 						break;
 					}
 					break;
 			}
-			if (!((UnityEngine.Object)mapEffect != (UnityEngine.Object)null))
+			if (!(mapEffect != null))
 				return;
 			mapEffect.DeActivate();
 		}

@@ -74,9 +74,8 @@ namespace dalbelix.components
                 return null;
             }
 
-            var Control = instance.typeRegistry[type];
-            T Result = Control as T;
-            return Result;
+            var prefab = instance.typeRegistry[type];
+            return prefab as T;
         }
 
         private Control createNewInstance(Control prefab, GameObject parent = null)
@@ -165,8 +164,7 @@ namespace dalbelix.components
             if (null != Prefab)
             {
                 var control = instance.get(Prefab, parent);
-                T Result = control as T;
-                return Result;
+                return control as T;
             }
 
             return null;

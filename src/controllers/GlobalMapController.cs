@@ -795,7 +795,7 @@ namespace dalbelix.controllers
 			{
 				ObjectPosition pos = mRenderer.objectsCollection.Get(count % max);
 				// Object types 6 and 4 are never hidden by this sweep.
-				if (null != pos && pos.VisiblePassive && pos.ObjectType != 6 && pos.ObjectType != 4)
+				if (null != pos && pos.VisiblePassive && pos.ObjectType != MapObjectsCollection.TypeArmyMovement && pos.ObjectType != MapObjectsCollection.TypeUserMark)
 				{
 					// Hide object that is out of range
 					if (Math.Abs(pos.Pos.x - p.x) > pixelShowingDistanceDX || Math.Abs(pos.Pos.y - p.y) > pixelShowingDistanceDY)
@@ -972,7 +972,7 @@ namespace dalbelix.controllers
 		private bool isArmyVisibleInViewport(Army army)
 		{
 			// Mission type 6 with no last position is tested as a single point at its destination.
-			Vector3 fromCoords = army.MissionType == 6 && army.LastCoordinates == 0 ? DALBELIXHelper.getVectorCoordinates(army.DestCoordinates) : DALBELIXHelper.getVectorCoordinates(army.LastCoordinates);
+			Vector3 fromCoords = army.MissionType == ArmyHelper.MISSION_TYPE_ATTACK_FIELD && army.LastCoordinates == 0 ? DALBELIXHelper.getVectorCoordinates(army.DestCoordinates) : DALBELIXHelper.getVectorCoordinates(army.LastCoordinates);
 			Vector3 toCoords = DALBELIXHelper.getVectorCoordinates(army.DestCoordinates);
 			return isLineIntersectViewport(fromCoords, toCoords);
 		}
@@ -994,16 +994,16 @@ namespace dalbelix.controllers
 		/// </summary>
 		private int getInterSectCoordViewport(Vector3 pos)
 		{
-			int res = 0;
+			int outcode = 0;
 			if (pos.x < viewportTileBorders.x)
-				res |= 1;
+				outcode |= 1;
 			if (pos.x > viewportTileBorders.y)
-				res |= 2;
+				outcode |= 2;
 			if (pos.y < viewportTileBorders.z)
-				res |= 4;
+				outcode |= 4;
 			if (pos.y > viewportTileBorders.w)
-				res |= 8;
-			return res;
+				outcode |= 8;
+			return outcode;
 		}
 
 		private void UpdateShadowPosition()

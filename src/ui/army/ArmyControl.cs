@@ -63,7 +63,7 @@ namespace dalbelix.ui.army {
 		bool armyUpgradeButtonClick(GameObject go) {
             // A building Id above 0 means the academy exists. Otherwise the player gets a message
             // asking them to build it.
-            CityBuilding cb = getCity().getCityBuildingByType((int)BuildingType.MILITARY_ACADEMY);
+            CityBuilding cb = getCity().getCityBuildingByType(BuildingType.MILITARY_ACADEMY);
 			if (cb.Id > 0) {
                 TroopUpgradeControl auc = Controls.get<TroopUpgradeControl>(null);
 				auc.SetParentControl(this).ShowControl();
@@ -77,7 +77,7 @@ namespace dalbelix.ui.army {
 
 		bool armyInCityButtonClick(GameObject go) {
             CityArmyControl cac = Controls.get<CityArmyControl>(null);
-            cac.SetParentControl(this).SetTab((int)CityArmyControlTab.MY_ARMY).ShowControl();
+            cac.SetParentControl(this).SetTab(CityArmyControlTab.MY_ARMY).ShowControl();
             return true;
 		}
 
@@ -85,7 +85,7 @@ namespace dalbelix.ui.army {
         {
             ArmyMovingControl amc = Controls.get<ArmyMovingControl>(null);
             amc.SetParentControl(this);
-            amc.SetTab((int)ArmyMovingTab.FROM_CITY);
+            amc.SetTab(ArmyMovingTab.FROM_CITY);
             amc.ShowControl();
 			return true;
 		}

@@ -109,9 +109,9 @@ namespace dalbelix.ui.bank
 				orderby x.promo_type descending
 				select x)
 			{
-				BankControlCard component = Controls.get<BankControlCard>(goBankGrid).SetPromo(item);
-				component.ShowControl();
-				cards.Add(component);
+				BankControlCard card = Controls.get<BankControlCard>(goBankGrid).SetPromo(item);
+				card.ShowControl();
+				cards.Add(card);
 				// Dictionary.Add throws if two active promos share an id.
 				_currentPromos.Add(item.id, item.dateEnd);
 			}

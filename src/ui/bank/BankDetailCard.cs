@@ -76,16 +76,16 @@ namespace dalbelix.ui.bank
 			foreach (int key in _items.Keys)
 			{
 				// Category 1 holds units, so those rows use the mercenary card type 2.
-				BankDetailCardItem component = Controls.get<BankDetailCardItem>(goFrameGrid).SetItem(key, (_category == 1) ? 2 : 1, _items[key]);
-				component.ShowControl();
-				_cards.Add(component);
+				BankDetailCardItem itemCard = Controls.get<BankDetailCardItem>(goFrameGrid).SetItem(key, (_category == BankControl.PREMIUM_ITEM_CATEGORY_UNITS) ? 2 : 1, _items[key]);
+				itemCard.ShowControl();
+				_cards.Add(itemCard);
 			}
-			UIGrid component2 = goFrameGrid.GetComponent<UIGrid>();
-			component2.Reposition();
+			UIGrid grid = goFrameGrid.GetComponent<UIGrid>();
+			grid.Reposition();
 			int count = _items.Keys.Count;
 			// The height is rows times cell height plus DELTA. For example, 3 rows of 100 give
 			// 320.
-			goCenterContainer.GetComponent<UISprite>().height = (int)((float)count * component2.cellHeight) + 20;
+			goCenterContainer.GetComponent<UISprite>().height = (int)((float)count * grid.cellHeight) + 20;
 		}
 
 		protected string getItemsGroupNameLabelText(ManagedLabel mLabel)
@@ -93,15 +93,15 @@ namespace dalbelix.ui.bank
 			// Category 2 returns empty, since resources have their own card.
 			switch (_category)
 			{
-				case 3:
+				case BankControl.PREMIUM_ITEM_CATEGORY_ACCELERATIONS:
 					return Localization.Get("ACCELERATIONS");
-				case 4:
+				case BankControl.PREMIUM_ITEM_CATEGORY_SUBSCRIPTIONS:
 					return Localization.Get("BUFFS");
-				case 5:
+				case BankControl.PREMIUM_ITEM_CATEGORY_HERO_STUFF:
 					return Localization.Get("HERO_OBJECTS");
-				case 6:
+				case BankControl.PREMIUM_ITEM_CATEGORY_OTHER:
 					return Localization.Get("OTHERS");
-				case 1:
+				case BankControl.PREMIUM_ITEM_CATEGORY_UNITS:
 					return Localization.Get("UNITS");
 				default:
 					return string.Empty;

@@ -82,88 +82,88 @@ namespace dalbelix.ui.bank
 			ClearGrid();
 			for (int i = 0; i < PremiumItemsExt.getAward(_item).PremiumItemsLength; i++)
 			{
-				int num = 0;
+				int itemCategory = 0;
 				PremiumItems premiumItem = PremiumItemsExt.getAward(_item).getPremiumItem(i);
-				int value = PremiumItemsExt.getAward(_item).PremiumItems(i).GetValueOrDefault().Count;
+				int count = PremiumItemsExt.getAward(_item).PremiumItems(i).GetValueOrDefault().Count;
 				// Mapping from FType to category: 3 to 1, 2 to 2, 4 to 3, 1 to 4, and 15, 16, 31
 				// and 39 to 5. Anything else goes to 6.
 				switch (premiumItem.FType)
 				{
-					case 2:
-						num = 2;
+					case CommonConstants.PremiumType.RESOURCES:
+						itemCategory = BankControl.PREMIUM_ITEM_CATEGORY_RESOURCES;
 						break;
-					case 4:
-						num = 3;
+					case CommonConstants.PremiumType.TIMER:
+						itemCategory = BankControl.PREMIUM_ITEM_CATEGORY_ACCELERATIONS;
 						break;
-					case 1:
-						num = 4;
+					case CommonConstants.PremiumType.SUBSCRIPTION:
+						itemCategory = BankControl.PREMIUM_ITEM_CATEGORY_SUBSCRIPTIONS;
 						break;
-					case 15:
-					case 16:
-					case 31:
-					case 39:
-						num = 5;
+					case CommonConstants.PremiumType.HERO_PACK:
+					case CommonConstants.PremiumType.HERO_EXPIRIENCE:
+					case CommonConstants.PremiumType.DROP_HERO_TALENTS:
+					case CommonConstants.PremiumType.HERO_ENERGY:
+						itemCategory = BankControl.PREMIUM_ITEM_CATEGORY_HERO_STUFF;
 						break;
-					case 3:
-						num = 1;
+					case CommonConstants.PremiumType.MERCENARIES:
+						itemCategory = BankControl.PREMIUM_ITEM_CATEGORY_UNITS;
 						break;
 					default:
-						num = 6;
+						itemCategory = BankControl.PREMIUM_ITEM_CATEGORY_OTHER;
 						break;
 				}
-				if (!_awardItems.ContainsKey(num))
+				if (!_awardItems.ContainsKey(itemCategory))
 				{
-					_awardItems.Add(num, new Dictionary<int, int>());
+					_awardItems.Add(itemCategory, new Dictionary<int, int>());
 				}
 				// Repeated ids within a category add their counts.
-				if (_awardItems[num].ContainsKey(premiumItem.Id))
+				if (_awardItems[itemCategory].ContainsKey(premiumItem.Id))
 				{
-					_awardItems[num][premiumItem.Id] = _awardItems[num][premiumItem.Id] + value;
+					_awardItems[itemCategory][premiumItem.Id] = _awardItems[itemCategory][premiumItem.Id] + count;
 				}
 				else
 				{
-					_awardItems[num].Add(premiumItem.Id, value);
+					_awardItems[itemCategory].Add(premiumItem.Id, count);
 				}
 			}
 			// Mercenaries fill category 1 as troop id to count.
-			if (_promo.pocketPosition.getPromoPanelItemsType() == 3)
+			if (_promo.pocketPosition.getPromoPanelItemsType() == CommonConstants.PremiumType.MERCENARIES)
 			{
-				_awardItems.Add(1, new Dictionary<int, int>());
+				_awardItems.Add(BankControl.PREMIUM_ITEM_CATEGORY_UNITS, new Dictionary<int, int>());
 				List<Mercenaries> mercenaries = PremiumItemsExt.getAward(_item).getMercenaries();
 				foreach (Mercenaries item in mercenaries)
 				{
-					_awardItems[1].Add(item.TroopId, item.TroopCount);
+					_awardItems[BankControl.PREMIUM_ITEM_CATEGORY_UNITS].Add(item.TroopId, item.TroopCount);
 				}
 			}
-			BankDetailTopCard component = Controls.get<BankDetailTopCard>(goBackgroundTable).SetPromo(_promo);
-			component.ShowControl();
-			bool active = false;
+			BankDetailTopCard topCard = Controls.get<BankDetailTopCard>(goBackgroundTable).SetPromo(_promo);
+			topCard.ShowControl();
+			bool resourcesCardShown = false;
 			// The resources card is always created and tracked, but it is shown only when category
 			// 2 exists.
-			BankDetailResourcesCard component2 = Controls.get<BankDetailResourcesCard>(goBackgroundTable);
-			if (_awardItems.ContainsKey(2))
+			BankDetailResourcesCard resourcesCard = Controls.get<BankDetailResourcesCard>(goBackgroundTable);
+			if (_awardItems.ContainsKey(BankControl.PREMIUM_ITEM_CATEGORY_RESOURCES))
 			{
-				component2.SetResources(_awardItems[2], 1);
-				component2.ShowControl();
-				active = true;
+				resourcesCard.SetResources(_awardItems[BankControl.PREMIUM_ITEM_CATEGORY_RESOURCES], 1);
+				resourcesCard.ShowControl();
+				resourcesCardShown = true;
 			}
-			int num2 = 1;
-			while (num2 <= 6)
+			int category = 1;
+			while (category <= 6)
 			{
 				// Category 2 gets a generic card only when the resources card did not already show
 				// it.
-				if (_awardItems.ContainsKey(num2) && _awardItems[num2].Count > 0 && (num2 != 2 || !active))
+				if (_awardItems.ContainsKey(category) && _awardItems[category].Count > 0 && (category != BankControl.PREMIUM_ITEM_CATEGORY_RESOURCES || !resourcesCardShown))
 				{
-					BankDetailCard component3 = Controls.get<BankDetailCard>(goBackgroundTable).SetParent(this).SetItems(num2);
-					cards.Add(component3);
-					component3.ShowControl();
+					BankDetailCard card = Controls.get<BankDetailCard>(goBackgroundTable).SetParent(this).SetItems(category);
+					cards.Add(card);
+					card.ShowControl();
 				}
-				num2++;
+				category++;
 			}
 			// The top and resources cards are tracked too, so ClearGrid removes them with the
 			// rest.
-			cards.Add(component);
-			cards.Add(component2);
+			cards.Add(topCard);
+			cards.Add(resourcesCard);
 			goBackgroundTable.GetComponent<UITable>().Reposition();
 		}
 

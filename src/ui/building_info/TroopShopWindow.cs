@@ -251,44 +251,44 @@ namespace dalbelix.ui.building_info
                 case 3:
                 case 4:
                     building =
-                        GameState.selfCity.getBuildingInCityByType((int) BuildingType.BARRACK);
+                        GameState.selfCity.getBuildingInCityByType(BuildingType.BARRACK);
                     break;
                 case 9:
                 case 10:
                 case 11:
                 case 12:
                     building =
-                        GameState.selfCity.getBuildingInCityByType((int) BuildingType.AIRPORT);
+                        GameState.selfCity.getBuildingInCityByType(BuildingType.AIRPORT);
                     break;
                 case 5:
                 case 6:
                 case 7:
                 case 8:
                     building =
-                        GameState.selfCity.getBuildingInCityByType((int) BuildingType.PORT);
+                        GameState.selfCity.getBuildingInCityByType(BuildingType.PORT);
                     break;
                 case 13:
                 case 14:
                 case 15:
                 case 16:
                     building =
-                        GameState.selfCity.getBuildingInCityByType((int) BuildingType.FACTORY);
+                        GameState.selfCity.getBuildingInCityByType(BuildingType.FACTORY);
                     break;
                 case 17:
                     building =
-                        GameState.selfCity.getBuildingInCityByType((int) BuildingType.ARCHENERGY);
+                        GameState.selfCity.getBuildingInCityByType(BuildingType.ARCHENERGY);
                     break;
                 case 18:
                 case 19:
                     building = 
-                        GameState.selfCity.getBuildingInCityByType((int)BuildingType.MAGMAGENERATOR);
+                        GameState.selfCity.getBuildingInCityByType(BuildingType.MAGMAGENERATOR);
                     break;
             }
 
-            if (troop.FType == (int) TroopType.TRAP)
+            if (troop.FType == TroopType.TRAP)
             {
                 building =
-                    GameState.selfCity.getBuildingInCityByType((int) BuildingType.LIGHT_FACTORY);
+                    GameState.selfCity.getBuildingInCityByType(BuildingType.LIGHT_FACTORY);
             }
 
             return building;
@@ -609,8 +609,8 @@ namespace dalbelix.ui.building_info
                 return null;
             }
 
-            if (_selectedCard.FType == (int) TroopType.ARMY ||
-                _selectedCard.FType == (int) TroopType.RESEARCH)
+            if (_selectedCard.FType == TroopType.ARMY ||
+                _selectedCard.FType == TroopType.RESEARCH)
             {
                 return String.Format("{0} {1}", Localization.Get("TEACH"),
                     DALBELIXHelper.getFormattedNumber(_selectedUnitCount));
@@ -866,8 +866,8 @@ namespace dalbelix.ui.building_info
                 return null;
             }
 
-            return Localization.Get(_selectedCard.FType == (int) TroopType.ARMY
-                                    || _selectedCard.FType == (int) TroopType.RESEARCH
+            return Localization.Get(_selectedCard.FType == TroopType.ARMY
+                                    || _selectedCard.FType == TroopType.RESEARCH
                 ? "STUDYING"
                 : "PRODUCTION");
         }
@@ -886,14 +886,14 @@ namespace dalbelix.ui.building_info
             if (GameState.selfCity.productionTroops().ContainsKey(_productionSameTypeTroop.Id))
             {
                 int countInQueue = GameState.selfCity.productionTroops()[_productionSameTypeTroop.Id].TroopCount;
-                if (_productionSameTypeTroop.FType == (int) TroopType.TRAP)
+                if (_productionSameTypeTroop.FType == TroopType.TRAP)
                 {
                     return String.Format(Localization.Get("PRODUCE_TRAPS_QUEUE_NOT_EMPTY"),
                         TroopExt.GetName(_productionSameTypeTroop), countInQueue);
                 }
 
-                if (_productionSameTypeTroop.FType == (int) TroopType.ARMY ||
-                    _productionSameTypeTroop.FType == (int) TroopType.RESEARCH)
+                if (_productionSameTypeTroop.FType == TroopType.ARMY ||
+                    _productionSameTypeTroop.FType == TroopType.RESEARCH)
                 {
                     return String.Format(Localization.Get("STUDING_TROOPS_QUEUE_NOT_EMPTY"),
                         TroopExt.GetName(_productionSameTypeTroop), countInQueue);
