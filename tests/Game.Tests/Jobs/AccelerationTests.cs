@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J20: the HUD's progress card of the server's building upgrade opens the speed-ups; buying the rest of the time sends BUILDING_ACCELERATE (55).</summary>
+    /// <summary>The HUD's progress card of the server's building upgrade opens the speed-ups; buying the rest of the time sends BUILDING_ACCELERATE (55).</summary>
     [Collection("Game")]
     public class AccelerationTests
     {

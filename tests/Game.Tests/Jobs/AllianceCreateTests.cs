@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J21: with no clan the HUD's alliance button opens AllianceCreateControl, again on its clans to join; Create sends CLAN_CREATE (140) with the typed name and the chosen emblem.</summary>
+    /// <summary>With no clan the HUD's alliance button opens AllianceCreateControl, again on its clans to join; Create sends CLAN_CREATE (140) with the typed name and the chosen emblem.</summary>
     [Collection("Game")]
     public class AllianceCreateTests
     {

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J41: a platform message written and read back; a tracked event reaching the log.</summary>
+    /// <summary>A platform message written and read back; a tracked event reaching the log.</summary>
     [Collection("Engine")]
     public class AnalyticsTests
     {

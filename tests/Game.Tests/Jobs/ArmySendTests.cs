@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J19: on the world map a tap on a neighbour's city opens the lens; Attack opens ArmySendControl; with all troops chosen Send sends ARMY_SEND (120).</summary>
+    /// <summary>On the world map a tap on a neighbour's city opens the lens; Attack opens ArmySendControl; with all troops chosen Send sends ARMY_SEND (120).</summary>
     [Collection("Game")]
     public class ArmySendTests
     {

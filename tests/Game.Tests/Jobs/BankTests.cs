@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J33: the bank lists the server's promo offers (3002); Buy registers the payment (36) and the store leaves it unpaid.</summary>
+    /// <summary>The bank lists the server's promo offers (3002); Buy registers the payment (36) and the store leaves it unpaid.</summary>
     [Collection("Game")]
     public class BankTests
     {

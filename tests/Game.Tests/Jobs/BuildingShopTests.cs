@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J15: a building bought in the shop is placed on the city and its construction asked of the server.</summary>
+    /// <summary>A building bought in the shop is placed on the city and its construction asked of the server.</summary>
     [Collection("Game")]
     public class BuildingShopTests
     {

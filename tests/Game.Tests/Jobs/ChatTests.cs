@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J27: the HUD's chat panel opens ChatControlMobile; Send sends request 240 with the Base64 text and clan 0 (common chat), and the line comes back into the chat.</summary>
+    /// <summary>The HUD's chat panel opens ChatControlMobile; Send sends request 240 with the Base64 text and clan 0 (common chat), and the line comes back into the chat.</summary>
     [Collection("Game")]
     public class ChatTests
     {

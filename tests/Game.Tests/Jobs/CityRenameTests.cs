@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J23: the city profile's rename opens CityChangeNameControl; with the patent held, Change sends CITY_CHANGE_NAME (42).</summary>
+    /// <summary>The city profile's rename opens CityChangeNameControl; with the patent held, Change sends CITY_CHANGE_NAME (42).</summary>
     [Collection("Game")]
     public class CityRenameTests
     {

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J37: a city's stores grow by their hourly productivity from the server's timestamp, within their caps.</summary>
+    /// <summary>A city's stores grow by their hourly productivity from the server's timestamp, within their caps.</summary>
     public class CityResourcesTests
     {
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J11: the city drawn from the player's buildings; a tap on one opens its window.</summary>
+    /// <summary>The city drawn from the player's buildings; a tap on one opens its window.</summary>
     [Collection("Game")]
     public class CityViewTests
     {

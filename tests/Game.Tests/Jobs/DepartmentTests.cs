@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J16: the headquarters' departments tab lists the server's rooms; a chosen room is built (ROOM_START 60).</summary>
+    /// <summary>The headquarters' departments tab lists the server's rooms; a chosen room is built (ROOM_START 60).</summary>
     [Collection("Game")]
     public class DepartmentTests
     {

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J09: the player is told when the server drops the connection, and the notice goes once it is back; J02: a refused token leads to a new login.</summary>
+    /// <summary>The player is told when the server drops the connection, and the notice goes once it is back; a refused token leads to a new login.</summary>
     [Collection("Game")]
     public class DisconnectTests
     {

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J22: the HUD's avatar opens the hero's profile with the server's hero: level, experience toward the next level, skill points, talents; the war factory crafts an item.</summary>
+    /// <summary>The HUD's avatar opens the hero's profile with the server's hero: level, experience toward the next level, skill points, talents; the war factory crafts an item.</summary>
     [Collection("Game")]
     public class HeroProfileTests
     {

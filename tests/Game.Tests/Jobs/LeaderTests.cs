@@ -17,7 +17,7 @@ namespace Game.Tests.Jobs
     {
     }
 
-    /// <summary>J21, J26, J12 as the clan leader: AllianceControl lists the clan's members, news and help queues; a scout report opens with the
+    /// <summary>As the clan leader: AllianceControl lists the clan's members, news and help queues; a scout report opens with the
     /// troops it saw; a map name asked for comes alone.</summary>
     [Collection("Leader")]
     public class LeaderTests

@@ -6,7 +6,7 @@ using Xunit;
 namespace Game.Tests.Jobs
 {
     /// <summary>
-    /// J30 and J42: games of their own, logged in with another language or as another player (the shared
+    /// Games of their own, logged in with another language or as another player (the shared
     /// game of the "Game" collection stays as it is).
     /// </summary>
     [Collection("Logins")]
@@ -15,7 +15,7 @@ namespace Game.Tests.Jobs
         /// <summary>The login name of the stand-in server's new player, whose tutorial is not finished.</summary>
         const string NewPlayer = "Newcomer";
 
-        /// <summary>J30: the tutorial's first step shows its assistant, points at the More button and ends at the server; the last points at the lens.</summary>
+        /// <summary>The tutorial's first step shows its assistant, points at the More button and ends at the server; the last points at the lens.</summary>
         [Fact]
         public void NewPlayerIsShownTheTutorialsFirstStep()
         {
@@ -40,7 +40,7 @@ namespace Game.Tests.Jobs
             }
         }
 
-        /// <summary>J42: the token's language picks the texts and the quest file.</summary>
+        /// <summary>The token's language picks the texts and the quest file.</summary>
         [Fact]
         public void GermanShowsGermanTextsOnTheHud()
         {

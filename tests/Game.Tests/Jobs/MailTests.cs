@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J25: the HUD's mail opens the dialogs; a dialog shows the server's mail with its time as a date, marks it read (92), and Send sends SEND_MAIL (90).</summary>
+    /// <summary>The HUD's mail opens the dialogs; a dialog shows the server's mail with its time as a date, marks it read (92), and Send sends SEND_MAIL (90).</summary>
     [Collection("Game")]
     public class MailTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J12: world-map data in MessagePack, read back and fed to the map collections.</summary>
+    /// <summary>World-map data in MessagePack, read back and fed to the map collections.</summary>
     [Collection("Engine")]
     public class MapDataTests
     {

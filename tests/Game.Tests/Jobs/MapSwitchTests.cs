@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J10: the HUD's map and city buttons switch the view and the connection's map mode; J12: the loaded map's names.</summary>
+    /// <summary>The HUD's map and city buttons switch the view and the connection's map mode; the loaded map's names.</summary>
     [Collection("Game")]
     public class MapSwitchTests
     {

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J36: a mark from the server's list is renamed through MarkAddControl: request 201 with the cell and the Base64 title.</summary>
+    /// <summary>A mark from the server's list is renamed through MarkAddControl: request 201 with the cell and the Base64 title.</summary>
     [Collection("Game")]
     public class MarkTests
     {

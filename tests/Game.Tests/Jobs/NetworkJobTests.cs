@@ -74,7 +74,7 @@ namespace Game.Tests.Jobs
 
         public NetworkJobTests(PlayModeFixture f) { this.f = f; }
 
-        /// <summary>J06: the 5-second timer asks get_time; the answer sets server 5's clock.</summary>
+        /// <summary>The 5-second timer asks get_time; the answer sets server 5's clock.</summary>
         [Fact]
         public void GetTimeAnswerSetsTheServerClock()
         {
@@ -116,7 +116,7 @@ namespace Game.Tests.Jobs
             Assert.InRange(new ServerTime().getUtcNow(5) - ServerTime.UtcNow, 999.0, 1001.0);
         }
 
-        /// <summary>J08: an m# notification of a science started reaches the quest engine as its event.</summary>
+        /// <summary>An m# notification of a science started reaches the quest engine as its event.</summary>
         [Fact]
         public void ScienceStartNotificationRaisesItsQuestEvent()
         {
@@ -127,7 +127,7 @@ namespace Game.Tests.Jobs
             Assert.Contains("Lab", QuestHelper.unBlockedObjects);
         }
 
-        /// <summary>J42: the token's locale sets the game's language and with it the quest file.</summary>
+        /// <summary>The token's locale sets the game's language and with it the quest file.</summary>
         [Fact]
         public void TokenLocaleChoosesLanguageAndQuestFile()
         {

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J40: the small assistant's confirmation runs the action it was set with.</summary>
+    /// <summary>The small assistant's confirmation runs the action it was set with.</summary>
     [Collection("Game")]
     public class PopupTests
     {

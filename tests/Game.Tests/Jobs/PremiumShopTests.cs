@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J32: the HUD's shop opens TreasureControl with the server's items by tab; Buy sends USER_BUY_PREMIUM_ITEM (33).</summary>
+    /// <summary>The HUD's shop opens TreasureControl with the server's items by tab; Buy sends USER_BUY_PREMIUM_ITEM (33).</summary>
     [Collection("Game")]
     public class PremiumShopTests
     {

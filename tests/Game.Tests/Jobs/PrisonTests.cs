@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J24: the HUD's prison button lists the heroes the server holds in the player's city; releasing one sends HERO_RELEASE (708).</summary>
+    /// <summary>The HUD's prison button lists the heroes the server holds in the player's city; releasing one sends HERO_RELEASE (708).</summary>
     [Collection("Game")]
     public class PrisonTests
     {

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J05, J08: after a login the server's pushes arrive: a research-finished notification pops up, a changed row updates the HUD.</summary>
+    /// <summary>After a login the server's pushes arrive: a research-finished notification pops up, a changed row updates the HUD.</summary>
     [Collection("Game")]
     public class PushTests
     {

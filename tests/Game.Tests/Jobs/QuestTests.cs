@@ -12,7 +12,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J29/J30: quest text parsed into blocks, conditions evaluated on quest events, do-functions run.</summary>
+    /// <summary>Quest text parsed into blocks, conditions evaluated on quest events, do-functions run.</summary>
     [Collection("Engine")]
     public class QuestTests
     {
@@ -61,7 +61,7 @@ namespace Game.Tests.Jobs
         }
     }
 
-    /// <summary>J29: a quest's Help opens its window with the arrow on the quest's button.</summary>
+    /// <summary>A quest's Help opens its window with the arrow on the quest's button.</summary>
     [Collection("Game")]
     public class QuestHelpTests
     {
@@ -80,7 +80,7 @@ namespace Game.Tests.Jobs
         }
     }
 
-    /// <summary>J31: daily quests in finish order, finished by the server clock, with their awards.</summary>
+    /// <summary>Daily quests in finish order, finished by the server clock, with their awards.</summary>
     [Collection("Engine")]
     public class DailyQuestTests
     {

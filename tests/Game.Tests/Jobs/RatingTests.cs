@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J35: the HUD's power button opens the rating on its first tab, which asks the server (get_rating) and shows its rows.</summary>
+    /// <summary>The HUD's power button opens the rating on its first tab, which asks the server (get_rating) and shows its rows.</summary>
     [Collection("Game")]
     public class RatingTests
     {

@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J18: the sciences screen shows the server's science tree; a chosen science is researched (SCIENCE_START 80), from its info window or the screen.</summary>
+    /// <summary>The sciences screen shows the server's science tree; a chosen science is researched (SCIENCE_START 80), from its info window or the screen.</summary>
     [Collection("Game")]
     public class ScienceTests
     {

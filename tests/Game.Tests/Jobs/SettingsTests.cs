@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J38: settings kept in the player's prefs across a quit and a new start; account binding with no network signed in.</summary>
+    /// <summary>Settings kept in the player's prefs across a quit and a new start; account binding with no network signed in.</summary>
     [Collection("Engine")]
     public class SettingsTests
     {

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J39: the sounds list read into tracks and lists; a building click plays its track's clip.</summary>
+    /// <summary>The sounds list read into tracks and lists; a building click plays its track's clip.</summary>
     [Collection("Engine")]
     public class SoundTests
     {

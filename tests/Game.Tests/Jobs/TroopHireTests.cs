@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J17: the army menu's hire screen lists the server's troops and hires the chosen one (TROOP_START 100).</summary>
+    /// <summary>The army menu's hire screen lists the server's troops and hires the chosen one (TROOP_START 100).</summary>
     [Collection("Game")]
     public class TroopHireTests
     {

@@ -2,7 +2,7 @@ using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>J34: the HUD's VIP button shows the player's VIP level and points from the server; VIP points are bought in the shop it opens (USER_BUY_PREMIUM_ITEM 33).</summary>
+    /// <summary>The HUD's VIP button shows the player's VIP level and points from the server; VIP points are bought in the shop it opens (USER_BUY_PREMIUM_ITEM 33).</summary>
     [Collection("Game")]
     public class VipTests
     {

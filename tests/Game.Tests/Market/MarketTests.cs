@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Game.Tests.Market
 {
-    /// <summary>J28: the market's sell tab offers the chosen amount of a resource for silver (TRADE_MAKE_LOT 130).</summary>
+    /// <summary>The market's sell tab offers the chosen amount of a resource for silver (TRADE_MAKE_LOT 130).</summary>
     [Collection("Game")]
     public class MarketTests
     {
