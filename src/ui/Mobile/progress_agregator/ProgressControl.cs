@@ -137,9 +137,9 @@ namespace dalbelix.ui.Mobile.progress_agregator {
 			newArmyMovingCount += _allClanAttacks.Count();
 
             // Compares the armies kept from the last card build with the current ones.
-            bool collectionsEqual = ArmyHelper.compareTwoArmiesList (_currentArmies, _allArmies);
+            bool armiesChanged = ArmyHelper.compareTwoArmiesList (_currentArmies, _allArmies);
 
-			if (!collectionsEqual && !_waitingForUpdate && !updateAnyway && newArmyMovingCount == lastArmyMovingCount) {
+			if (!armiesChanged && !_waitingForUpdate && !updateAnyway && newArmyMovingCount == lastArmyMovingCount) {
 				return;
 			}
 
