@@ -120,10 +120,10 @@ namespace dalbelix.ui.viewport
 			newArmyMovingCount += _allCarriages.Count();
 			newArmyMovingCount += _allClanAttacks.Count();
 			// True forces a refresh, and is passed on as needUpdateArmies.
-			bool flag = ArmyHelper.compareTwoArmiesList(_currentArmies, _allArmies);
+			bool armiesChanged = ArmyHelper.compareTwoArmiesList(_currentArmies, _allArmies);
 			// Skips all work unless the army list changed, a city request is pending, a carriage
 			// update forced it, or the moving count changed.
-			if (!flag && !_waitingForUpdate && !updateAnyway && newArmyMovingCount == lastArmyMovingCount)
+			if (!armiesChanged && !_waitingForUpdate && !updateAnyway && newArmyMovingCount == lastArmyMovingCount)
 			{
 				return;
 			}
@@ -132,7 +132,7 @@ namespace dalbelix.ui.viewport
 			_waitingForUpdate = false;
 			if (_isProgressPanelOpened && _progressType == 3)
 			{
-				fillArmyMovingGrid(flag, updateAnyway);
+				fillArmyMovingGrid(armiesChanged, updateAnyway);
 			}
 			goArmyMovingNotifyIcon.SetActive(newArmyMovingCount > 0);
 			if (lastArmyMovingCount != newArmyMovingCount)
@@ -269,14 +269,14 @@ namespace dalbelix.ui.viewport
 				// across the fill. It is turned on again before Reposition so hidden cards take no
 				// space.
 				_uiGrid.hideInactive = false;
-				int num = 0;
+				int cardIndex = 0;
 				foreach (CityBuildingQueueProduction cityBuildingQueueProduction in getCity().productionTroops().Values)
 				{
 					// A card already at this index is refilled; past the end a new card is created
 					// under goGrid.
-					if (num < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
+						ProgressCard progressCard = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
 							SetTroopHire(cityBuildingQueueProduction);
 						progressCard.ShowControl();
 					}
@@ -286,10 +286,10 @@ namespace dalbelix.ui.viewport
 							SetTroopHire(cityBuildingQueueProduction);
 						progressCard2.ShowControl();
 					}
-					num++;
+					cardIndex++;
 				}
 				// Cards left over from a longer earlier list are hidden, not removed.
-				for (int i = num; i < _uiGrid.GetChildList().Count; i++)
+				for (int i = cardIndex; i < _uiGrid.GetChildList().Count; i++)
 				{
 					_uiGrid.GetChild(i).GetComponent<ProgressCard>().HideControl();
 				}
@@ -312,13 +312,13 @@ namespace dalbelix.ui.viewport
 				goScrollBar.SetActive(true);
 				goScrollBar.GetComponent<UISlider>().value = 0f;
 				_uiGrid.hideInactive = false;
-				int num = 0;
+				int cardIndex = 0;
 				// Card order is new buildings, then rooms, then demolitions, then restorations.
 				foreach (CityQueueBuilding cityQueueBuilding in getCity().productionBuildings().Values)
 				{
-					if (num < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
+						ProgressCard progressCard = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
 							SetBuilding(cityQueueBuilding);
 						progressCard.ShowControl();
 					}
@@ -328,13 +328,13 @@ namespace dalbelix.ui.viewport
 							SetBuilding(cityQueueBuilding);
 						progressCard2.ShowControl();
 					}
-					num++;
+					cardIndex++;
 				}
 				foreach (CityQueueRoom cityQueueRoom in getCity().productionRooms().Values)
 				{
-					if (num < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard3 = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
+						ProgressCard progressCard3 = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
 							SetRoom(cityQueueRoom);
 						progressCard3.ShowControl();
 					}
@@ -344,13 +344,13 @@ namespace dalbelix.ui.viewport
 							SetRoom(cityQueueRoom);
 						progressCard4.ShowControl();
 					}
-					num++;
+					cardIndex++;
 				}
 				foreach (CityQueueBuildingDestroy cityQueueBuildingDestroy in getCity().destroyBuildings().Values)
 				{
-					if (num < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard5 = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
+						ProgressCard progressCard5 = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
 							SetBuildingDestroy(cityQueueBuildingDestroy);
 						// SetBuildingDestroy can yield null, in which case no card is shown but
 						// the index still advances.
@@ -368,13 +368,13 @@ namespace dalbelix.ui.viewport
 							progressCard6.ShowControl();
 						}
 					}
-					num++;
+					cardIndex++;
 				}
 				foreach (CityBuilding cityBuilding in getCity().restoreBuildings())
 				{
-					if (num < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard7 = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
+						ProgressCard progressCard7 = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
 							SetBuildingRestore(cityBuilding);
 						progressCard7.ShowControl();
 					}
@@ -384,9 +384,9 @@ namespace dalbelix.ui.viewport
 							SetBuildingRestore(cityBuilding);
 						progressCard8.ShowControl();
 					}
-					num++;
+					cardIndex++;
 				}
-				for (int i = num; i < _uiGrid.GetChildList().Count; i++)
+				for (int i = cardIndex; i < _uiGrid.GetChildList().Count; i++)
 				{
 					_uiGrid.GetChild(i).GetComponent<ProgressCard>().HideControl();
 				}
@@ -409,15 +409,15 @@ namespace dalbelix.ui.viewport
 				goScrollBar.SetActive(true);
 				goScrollBar.GetComponent<UISlider>().value = 0f;
 				_uiGrid.hideInactive = false;
-				List<int> list = new List<int>();
+				List<int> missingCityIds = new List<int>();
 				using (List<Army>.Enumerator enumerator = _allArmies.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
 						Army army = enumerator.Current;
-						int num = 0;
+						int neededCityId = 0;
 						// Picks which city a card will need loaded for each mission type. Types 4,
-						// 7 and 9 need none, so num stays 0 and they are skipped.
+						// 7 and 9 need none, so neededCityId stays 0 and they are skipped.
 						switch (army.MissionType)
 						{
 						case 1:
@@ -427,7 +427,7 @@ namespace dalbelix.ui.viewport
 						case 11:
 							// This is the other end of the trip: the home city, unless that is our
 							// own city, in which case the destination.
-							num = ((army.HomeCityId != GameState.selfCityId) ? army.HomeCityId : army.DestCityId);
+							neededCityId = ((army.HomeCityId != GameState.selfCityId) ? army.HomeCityId : army.DestCityId);
 							break;
 						case 4:
 						case 7:
@@ -435,27 +435,27 @@ namespace dalbelix.ui.viewport
 							break;
 						case 5:
 						case 10:
-							num = army.DestCityId;
+							neededCityId = army.DestCityId;
 							break;
 						case 6:
 							// Uses the stationed city when the move has a finish time but no start
 							// or no destination. Otherwise it uses the destination.
-							num = ((army.MoveFinish > 0 && (army.MoveStart == 0 || army.DestCityId == 0)) ? army.StationedCityId : army.DestCityId);
+							neededCityId = ((army.MoveFinish > 0 && (army.MoveStart == 0 || army.DestCityId == 0)) ? army.StationedCityId : army.DestCityId);
 							break;
 						default:
 							if (army.MissionType < 1 && army.SendMissionType == 3)
 							{
-								num = ((army.StationedCityId != GameState.selfCityId) ? army.StationedCityId : army.HomeCityId);
+								neededCityId = ((army.StationedCityId != GameState.selfCityId) ? army.StationedCityId : army.HomeCityId);
 							}
 							break;
 						}
 						// A city whose data is missing reads back with Id < 1, so these ids are
 						// the ones that still have to be requested.
-						if (num != 0)
+						if (neededCityId != 0)
 						{
-							if (getCityById(num).Id < 1)
+							if (getCityById(neededCityId).Id < 1)
 							{
-								list.Add(num);
+								missingCityIds.Add(neededCityId);
 							}
 						}
 					}
@@ -465,10 +465,10 @@ namespace dalbelix.ui.viewport
 					while (enumerator2.MoveNext())
 					{
 						TradeCarriage tradeCarriage = enumerator2.Current;
-						int num2 = (tradeCarriage.LastCityId != GameState.selfCityId) ? tradeCarriage.LastCityId : tradeCarriage.DestCityId;
-						if (getCityById(num2).Id < 1)
+						int carriageCityId = (tradeCarriage.LastCityId != GameState.selfCityId) ? tradeCarriage.LastCityId : tradeCarriage.DestCityId;
+						if (getCityById(carriageCityId).Id < 1)
 						{
-							list.Add(num2);
+							missingCityIds.Add(carriageCityId);
 						}
 					}
 				}
@@ -477,10 +477,10 @@ namespace dalbelix.ui.viewport
 					while (enumerator3.MoveNext())
 					{
 						ClanAttack clanAttack = enumerator3.Current;
-						int num3 = clanAttack.DestCityId;
-						if (getCityById(num3).Id < 1)
+						int attackCityId = clanAttack.DestCityId;
+						if (getCityById(attackCityId).Id < 1)
 						{
-							list.Add(num3);
+							missingCityIds.Add(attackCityId);
 						}
 					}
 				}
@@ -488,21 +488,21 @@ namespace dalbelix.ui.viewport
 				// cities are requested. The City subscription calls UpdateArmies when they arrive,
 				// and _waitingForUpdate lets that call past the early return so the grid is built
 				// then.
-				if (list.Count > 0)
+				if (missingCityIds.Count > 0)
 				{
-					MyConn.GetData(DALBELIXDataSources.City, list.ToArray());
+					MyConn.GetData(DALBELIXDataSources.City, missingCityIds.ToArray());
 					_waitingForUpdate = true;
 					return;
 				}
-				int num4 = 0;
+				int cardIndex = 0;
 				// Rebuilt only once every needed city is known, so the next compareTwoArmiesList
 				// call compares against exactly what is on screen.
 				_currentArmies.Clear();
 				foreach (Army army2 in _allArmies)
 				{
-					if (num4 < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard = _uiGrid.GetChild(num4).GetComponent<ProgressCard>().SetArmy(army2);
+						ProgressCard progressCard = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().SetArmy(army2);
 						progressCard.ShowControl();
 					}
 					else
@@ -513,33 +513,33 @@ namespace dalbelix.ui.viewport
 					// Dictionary.Add throws on a repeated key, so army ids in _allArmies must be
 					// unique.
 					_currentArmies.Add(army2.Id, army2);
-					num4++;
+					cardIndex++;
 				}
 				foreach (TradeCarriage tradeCarriage2 in _allCarriages)
 				{
-					if (num4 < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						_uiGrid.GetChild(num4).GetComponent<ProgressCard>().SetTradeCarriage(tradeCarriage2).ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().SetTradeCarriage(tradeCarriage2).ShowControl();
 					}
 					else
 					{
 						goGrid.get<ProgressCard>().SetParentControl(this).SetTradeCarriage(tradeCarriage2).ShowControl();
 					}
-					num4++;
+					cardIndex++;
 				}
 				foreach (ClanAttack clanAttack2 in _allClanAttacks)
 				{
-					if (num4 < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						_uiGrid.GetChild(num4).GetComponent<ProgressCard>().SetAllianceAttack(clanAttack2).ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().SetAllianceAttack(clanAttack2).ShowControl();
 					}
 					else
 					{
 						goGrid.get<ProgressCard>().SetParentControl(this).SetAllianceAttack(clanAttack2).ShowControl();
 					}
-					num4++;
+					cardIndex++;
 				}
-				for (int i = num4; i < _uiGrid.GetChildList().Count; i++)
+				for (int i = cardIndex; i < _uiGrid.GetChildList().Count; i++)
 				{
 					_uiGrid.GetChild(i).GetComponent<ProgressCard>().HideControl();
 				}
@@ -567,12 +567,12 @@ namespace dalbelix.ui.viewport
 				goScrollBar.SetActive(true);
 				goScrollBar.GetComponent<UISlider>().value = 0f;
 				_uiGrid.hideInactive = false;
-				int num = 0;
+				int cardIndex = 0;
 				foreach (CityQueueScience cityQueueScience in GameState.cityQueueSciencesList)
 				{
-					if (num < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
+						ProgressCard progressCard = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
 							SetScience(cityQueueScience);
 						progressCard.ShowControl();
 					}
@@ -582,18 +582,18 @@ namespace dalbelix.ui.viewport
 							SetScience(cityQueueScience);
 						progressCard2.ShowControl();
 					}
-					num++;
+					cardIndex++;
 				}
-				List<CityBuilding> list = (from y in getCity().buildingsValues()
+				List<CityBuilding> researchingBuildings = (from y in getCity().buildingsValues()
 					where y.ResearchId > 0
 					select y).ToList<CityBuilding>();
-				if (list != null)
+				if (researchingBuildings != null)
 				{
-					foreach (CityBuilding cityBuilding in list)
+					foreach (CityBuilding cityBuilding in researchingBuildings)
 					{
-						if (num < _uiGrid.GetChildList().Count)
+						if (cardIndex < _uiGrid.GetChildList().Count)
 						{
-							ProgressCard progressCard3 = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
+							ProgressCard progressCard3 = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
 								SetTroopUpgrade(cityBuilding);
 							progressCard3.ShowControl();
 						}
@@ -603,14 +603,14 @@ namespace dalbelix.ui.viewport
 								SetTroopUpgrade(cityBuilding);
 							progressCard4.ShowControl();
 						}
-						num++;
+						cardIndex++;
 					}
 				}
 				foreach (HeroUserCraftQueue heroUserCraftQueue in GameState.heroUserCraftQueuesList)
 				{
-					if (num < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard5 = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
+						ProgressCard progressCard5 = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
 							SetCraftItem(heroUserCraftQueue);
 						progressCard5.ShowControl();
 					}
@@ -620,9 +620,9 @@ namespace dalbelix.ui.viewport
 							SetCraftItem(heroUserCraftQueue);
 						progressCard6.ShowControl();
 					}
-					num++;
+					cardIndex++;
 				}
-				for (int i = num; i < _uiGrid.GetChildList().Count; i++)
+				for (int i = cardIndex; i < _uiGrid.GetChildList().Count; i++)
 				{
 					_uiGrid.GetChild(i).GetComponent<ProgressCard>().HideControl();
 				}
