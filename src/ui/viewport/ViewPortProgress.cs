@@ -130,7 +130,7 @@ namespace dalbelix.ui.viewport
 			// Cleared before filling, because fillArmyMovingGrid may set it again if more cities
 			// are still unknown.
 			_waitingForUpdate = false;
-			if (_isProgressPanelOpened && _progressType == 3)
+			if (_isProgressPanelOpened && _progressType == PROGRESS_TYPE_ARMY_MOVEMENT)
 			{
 				fillArmyMovingGrid(armiesChanged, updateAnyway);
 			}
@@ -169,7 +169,7 @@ namespace dalbelix.ui.viewport
 			}
 			newScienceCount += GameState.heroUserCraftQueuesList.Count;
 			goScienceNotifyIcon.SetActive(newScienceCount > 0);
-			if (_isProgressPanelOpened && _progressType == 4)
+			if (_isProgressPanelOpened && _progressType == PROGRESS_TYPE_SCIENCES_AND_UPGRADES)
 			{
 				fillScienceQueueGrid();
 			}
@@ -186,7 +186,7 @@ namespace dalbelix.ui.viewport
 			newArmyCount = getCity().productionTroops().Count;
 			// The grid is refilled only while the panel is open on this category. The counters and
 			// alerts update either way.
-			if (_isProgressPanelOpened && _progressType == 1)
+			if (_isProgressPanelOpened && _progressType == PROGRESS_TYPE_TRAIN_TROOPS)
 			{
 				fillArmyProductionGrid();
 			}
@@ -209,7 +209,7 @@ namespace dalbelix.ui.viewport
 			// The building alert stays hidden until the tutorial is finished, even when the queue
 			// is not empty.
 			goBuildingNotifyIcon.SetActive(newBuildingCount > 0 && QuestHelper.isTutorialFinished());
-			if (_isProgressPanelOpened && _progressType == 2)
+			if (_isProgressPanelOpened && _progressType == PROGRESS_TYPE_CONSTRUCTION)
 			{
 				fillBuldingQueueGrid();
 			}
@@ -641,7 +641,7 @@ namespace dalbelix.ui.viewport
 			{
 				return false;
 			}
-			_progressType = 2;
+			_progressType = PROGRESS_TYPE_CONSTRUCTION;
 			if (!_isProgressPanelOpened && !_isAnimatingInProcess)
 			{
 				// StartCoroutine runs up to the first yield at once, so the panel is already
@@ -662,7 +662,7 @@ namespace dalbelix.ui.viewport
 			{
 				return false;
 			}
-			_progressType = 1;
+			_progressType = PROGRESS_TYPE_TRAIN_TROOPS;
 			if (!_isProgressPanelOpened && !_isAnimatingInProcess)
 			{
 				StartCoroutine(OpenProgressPanel());
@@ -681,7 +681,7 @@ namespace dalbelix.ui.viewport
 			{
 				return false;
 			}
-			_progressType = 3;
+			_progressType = PROGRESS_TYPE_ARMY_MOVEMENT;
 			if (!_isProgressPanelOpened)
 			{
 				StartCoroutine(OpenProgressPanel());
@@ -701,7 +701,7 @@ namespace dalbelix.ui.viewport
 			{
 				return false;
 			}
-			_progressType = 3;
+			_progressType = PROGRESS_TYPE_ARMY_MOVEMENT;
 			if (!_isProgressPanelOpened)
 			{
 				StartCoroutine(OpenProgressPanel());
@@ -720,7 +720,7 @@ namespace dalbelix.ui.viewport
 			{
 				return false;
 			}
-			_progressType = 4;
+			_progressType = PROGRESS_TYPE_SCIENCES_AND_UPGRADES;
 			fillScienceQueueGrid();
 			if (!_isProgressPanelOpened)
 			{
@@ -869,13 +869,13 @@ namespace dalbelix.ui.viewport
 		{
 			switch (_progressType)
 			{
-			case 1:
+			case PROGRESS_TYPE_TRAIN_TROOPS:
 				return Localization.Get("TRAIN_TROOPS");
-			case 2:
+			case PROGRESS_TYPE_CONSTRUCTION:
 				return Localization.Get("CONSTRUCTION");
-			case 3:
+			case PROGRESS_TYPE_ARMY_MOVEMENT:
 				return Localization.Get("ARMY_MOVEMENT");
-			case 4:
+			case PROGRESS_TYPE_SCIENCES_AND_UPGRADES:
 				return Localization.Get("SCIENCES_AND_UPGRADES");
 			}
 			// Null when no category has been chosen yet, since _progressType starts at 0.
