@@ -62,10 +62,10 @@ namespace dalbelix.ui.viewport
 		{
 			// A value of 0 refreshes all four sources, and 1 to 4 refresh one source each. The
 			// grid is always rebuilt from all cached lists.
-			bool flag = (updateOnlyType == 0) || (updateOnlyType == 1);
-			bool flag2 = (updateOnlyType == 0) || (updateOnlyType == 2);
-			bool flag3 = (updateOnlyType == 0) || (updateOnlyType == 3);
-			bool flag4 = (updateOnlyType == 0) || (updateOnlyType == 4);
+			bool flag = (updateOnlyType == PROGRESS_TYPE_NONE) || (updateOnlyType == PROGRESS_TYPE_TRAIN_TROOPS);
+			bool flag2 = (updateOnlyType == PROGRESS_TYPE_NONE) || (updateOnlyType == PROGRESS_TYPE_CONSTRUCTION);
+			bool flag3 = (updateOnlyType == PROGRESS_TYPE_NONE) || (updateOnlyType == PROGRESS_TYPE_ARMY_MOVEMENT);
+			bool flag4 = (updateOnlyType == PROGRESS_TYPE_NONE) || (updateOnlyType == PROGRESS_TYPE_SCIENCES_AND_UPGRADES);
 			if (flag)
 			{
 				this.updateArmyProductionCards();

@@ -64,7 +64,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
         /// </summary>
         public override void FillProgressCards(int updateOnlyType = 0)
         {
-            if (updateOnlyType == 0 || updateOnlyType == 1)
+            if (updateOnlyType == PROGRESS_TYPE_NONE || updateOnlyType == PROGRESS_TYPE_TRAIN_TROOPS)
                 {
                     updateArmyProductionCards();
                     // When the count is zero, the card shows its no-progress panel instead of
@@ -78,7 +78,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
                        troopHireCategoryCard.ShowNoProgressPanel();
                     }
                 }
-                if (updateOnlyType == 0 || updateOnlyType == 2)
+                if (updateOnlyType == PROGRESS_TYPE_NONE || updateOnlyType == PROGRESS_TYPE_CONSTRUCTION)
                 {
                     updateBuldingQueueCards();
                     if (newBuildingCount > 0 )
@@ -90,7 +90,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
                       buildingsCategoryCard.ShowNoProgressPanel();
                     }
                 }
-                if (updateOnlyType == 0 || updateOnlyType == 3)
+                if (updateOnlyType == PROGRESS_TYPE_NONE || updateOnlyType == PROGRESS_TYPE_ARMY_MOVEMENT)
                 {
                     updateArmyMovingCards();
                     if (newArmyMovingCount > 0 )
@@ -102,7 +102,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
                        armyMovementsCategoryCard.ShowNoProgressPanel();
                     }
                 }
-                if (updateOnlyType == 0 || updateOnlyType == 4)
+                if (updateOnlyType == PROGRESS_TYPE_NONE || updateOnlyType == PROGRESS_TYPE_SCIENCES_AND_UPGRADES)
                 {
                     updateScienceCards();
                     if (newScienceCount > 0 )
