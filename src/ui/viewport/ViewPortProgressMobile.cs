@@ -62,23 +62,23 @@ namespace dalbelix.ui.viewport
 		{
 			// A value of 0 refreshes all four sources, and 1 to 4 refresh one source each. The
 			// grid is always rebuilt from all cached lists.
-			bool flag = (updateOnlyType == PROGRESS_TYPE_NONE) || (updateOnlyType == PROGRESS_TYPE_TRAIN_TROOPS);
-			bool flag2 = (updateOnlyType == PROGRESS_TYPE_NONE) || (updateOnlyType == PROGRESS_TYPE_CONSTRUCTION);
-			bool flag3 = (updateOnlyType == PROGRESS_TYPE_NONE) || (updateOnlyType == PROGRESS_TYPE_ARMY_MOVEMENT);
-			bool flag4 = (updateOnlyType == PROGRESS_TYPE_NONE) || (updateOnlyType == PROGRESS_TYPE_SCIENCES_AND_UPGRADES);
-			if (flag)
+			bool updateArmyProduction = (updateOnlyType == PROGRESS_TYPE_NONE) || (updateOnlyType == PROGRESS_TYPE_TRAIN_TROOPS);
+			bool updateBuildingQueue = (updateOnlyType == PROGRESS_TYPE_NONE) || (updateOnlyType == PROGRESS_TYPE_CONSTRUCTION);
+			bool updateArmyMoving = (updateOnlyType == PROGRESS_TYPE_NONE) || (updateOnlyType == PROGRESS_TYPE_ARMY_MOVEMENT);
+			bool updateScience = (updateOnlyType == PROGRESS_TYPE_NONE) || (updateOnlyType == PROGRESS_TYPE_SCIENCES_AND_UPGRADES);
+			if (updateArmyProduction)
 			{
 				this.updateArmyProductionCards();
 			}
-			if (flag2)
+			if (updateBuildingQueue)
 			{
 				this.updateBuldingQueueCards();
 			}
-			if (flag3)
+			if (updateArmyMoving)
 			{
 				this.updateArmyMovingCards();
 			}
-			if (flag4)
+			if (updateScience)
 			{
 				this.updateScienceCards();
 			}
@@ -116,34 +116,34 @@ namespace dalbelix.ui.viewport
 
 		private List<ProgressElement> getTopCards()
 		{
-			List<ProgressElement> list = new List<ProgressElement>();
-			list.AddRange(this._armyProductionCards);
-			list.AddRange(this._buildingProductionCards);
-			list.AddRange(this._armyMovingCards);
-			list.AddRange(this._scienceCards);
-			List<ProgressElement> list2 = new List<ProgressElement>();
-			int num = 2;
+			List<ProgressElement> allCards = new List<ProgressElement>();
+			allCards.AddRange(this._armyProductionCards);
+			allCards.AddRange(this._buildingProductionCards);
+			allCards.AddRange(this._armyMovingCards);
+			allCards.AddRange(this._scienceCards);
+			List<ProgressElement> topCards = new List<ProgressElement>();
+			int maxTopCards = 2;
 			// All four card lists are merged and sorted by remaining time, soonest first. Only the
 			// first two are kept. Type 9 cards whose army MoveFinish is below 1 are skipped and
 			// don't use up a slot.
-			foreach (ProgressElement element in list.OrderBy<ProgressElement, float>(x => x.getRemainingTime()).ToList<ProgressElement>())
+			foreach (ProgressElement element in allCards.OrderBy<ProgressElement, float>(x => x.getRemainingTime()).ToList<ProgressElement>())
 			{
 				if ((element.getCardType() == 9) && (element._army.MoveFinish < 1))
 				{
 					continue;
 				}
-				list2.Add(element);
-				if (list2.Count >= num)
+				topCards.Add(element);
+				if (topCards.Count >= maxTopCards)
 				{
 					break;
 				}
 			}
 			// The counter shows every collected card, including skipped and unshown ones. Five
 			// running timers show "5" even though at most two cards appear.
-			this.goProgressCount.SetActive(list.Count > 0);
-			this._cardsCount = list.Count;
+			this.goProgressCount.SetActive(allCards.Count > 0);
+			this._cardsCount = allCards.Count;
 			this.lblProgressDescriptionLabel.SetLabelChanged();
-			return list2;
+			return topCards;
 		}
 
 		public override void UpdateControl()
