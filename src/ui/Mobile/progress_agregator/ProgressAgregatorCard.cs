@@ -126,9 +126,9 @@ namespace dalbelix.ui.Mobile.progress_agregator
 				// The finish threshold is 300 seconds scaled by (1 + bonus 288). With a bonus of
 				// 0.5 it is 450 seconds, so Finish replaces Accelerate once the server time
 				// reaches _buildTime - 450.
-				float num = 1f + Bonus.getBonusAmountByType(288, true);
-				long num2 = _buildTime - (long)(300f * num);
-				if (GameState.currentServerTime >= num2)
+				float freeFinishScale = 1f + Bonus.getBonusAmountByType(288, true);
+				long finishFrom = _buildTime - (long)(300f * freeFinishScale);
+				if (GameState.currentServerTime >= finishFrom)
 				{
 					// Cleared so the swap happens once; the buttons stay swapped until the next
 					// Set call runs ResetValues.
@@ -332,16 +332,16 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			// Two lookups are chained: the research entry's Data is the key into
 			// troopUpgradesDict.
 			TroopUpgrade troopUpgrade = GameStateStatic.troopUpgradesDict[GameStateStatic.researchsDict[_troopUpgradeBuilding.ResearchId].Data];
-			string text = string.Empty;
+			string upgradeTypeName = string.Empty;
 			if (troopUpgrade.UpgradeType == 1)
 			{
-				text = Localization.Get("ATTACK");
+				upgradeTypeName = Localization.Get("ATTACK");
 			}
 			else
 			{
-				text = Localization.Get("DEFENCE");
+				upgradeTypeName = Localization.Get("DEFENCE");
 			}
-			_name = GameStateStatic.troopsDict[troopUpgrade.TroopId].GetName() + ": " + text + " " + string.Format(Localization.Get("TH_LEVEL_2"), troopUpgrade.UpgradeLevel);
+			_name = GameStateStatic.troopsDict[troopUpgrade.TroopId].GetName() + ": " + upgradeTypeName + " " + string.Format(Localization.Get("TH_LEVEL_2"), troopUpgrade.UpgradeLevel);
 			goTimeLabel.SetActive(true);
 			_timeFull = _troopUpgradeBuilding.ResearchFinish - _troopUpgradeBuilding.ResearchStart;
 			_timePassed = (int)(GameState.currentServerTime - _troopUpgradeBuilding.ResearchStart);
@@ -383,20 +383,20 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			_run = false;
 			ResetValues();
 			_army = army;
-			int num = 0;
-			int num2 = 0;
+			int coordX = 0;
+			int coordY = 0;
 			int intelligenceLevel = GameState.selfCity.GetIntelligenceLevel();
 			// Coordinates are packed as y * 10000 + x. For 1230456, x = 456 and y = 123, shown as
 			// "(456,123)". When neither value is positive, both stay 0.
 			if (_army.DestCoordinates > 0)
 			{
-				num = _army.DestCoordinates % 10000;
-				num2 = _army.DestCoordinates / 10000;
+				coordX = _army.DestCoordinates % 10000;
+				coordY = _army.DestCoordinates / 10000;
 			}
 			else if (_army.LastCoordinates > 0)
 			{
-				num = _army.LastCoordinates % 10000;
-				num2 = _army.LastCoordinates / 10000;
+				coordX = _army.LastCoordinates % 10000;
+				coordY = _army.LastCoordinates / 10000;
 			}
 			// Default timing covers the march from MoveStart to MoveFinish. Branches below may
 			// override it before the shared block uses it.
@@ -420,11 +420,11 @@ namespace dalbelix.ui.Mobile.progress_agregator
 					spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
 					if (_army.StationedCityId == GameState.selfCityId)
 					{
-						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_DEFENCE"), cityById2.GetName() + " (" + num + "," + num2 + ")");
+						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_DEFENCE"), cityById2.GetName() + " (" + coordX + "," + coordY + ")");
 					}
 					else if (_army.HomeCityId == GameState.selfCityId)
 					{
-						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_REINFORCEMENT"), cityById.GetName() + " (" + num + "," + num2 + ")");
+						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_REINFORCEMENT"), cityById.GetName() + " (" + coordX + "," + coordY + ")");
 					}
 					break;
 				}
@@ -554,7 +554,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						SetProgressSmall();
 						goAccelerateButton.SetActive(true);
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-						_name = Localization.Get("DISMANTLING_CAMP") + " (" + num + "," + num2 + ")";
+						_name = Localization.Get("DISMANTLING_CAMP") + " (" + coordX + "," + coordY + ")";
 						_timeFull = 1800f;
 						// If MoveStart is 600 seconds ahead of the server time, passed = 1800 -
 						// 600 = 1200 and the countdown shows 600.
@@ -565,7 +565,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						SetProgressSmall();
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
 						goDisbandButton.SetActive(true);
-						_name = Localization.Get("CAMP") + " " + Localization.Get("IN") + " (" + num + "," + num2 + ")";
+						_name = Localization.Get("CAMP") + " " + Localization.Get("IN") + " (" + coordX + "," + coordY + ")";
 						progressFill = false;
 						_progressBar.stop();
 						_progressBar.full = 1f;
@@ -576,7 +576,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						SetProgressSmall();
 						goCancelButton.SetActive(true);
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-						_name = string.Format(Localization.Get("BASE_CAMP_TO"), "(" + num + "," + num2 + ")");
+						_name = string.Format(Localization.Get("BASE_CAMP_TO"), "(" + coordX + "," + coordY + ")");
 					}
 					break;
 				case 6:
@@ -633,7 +633,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 					SetProgressSmall();
 					goCancelButton.SetActive(true);
 					spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-					_name = string.Format(Localization.Get("HIKE_TO_MONSTER"), "(" + num + "," + num2 + ")");
+					_name = string.Format(Localization.Get("HIKE_TO_MONSTER"), "(" + coordX + "," + coordY + ")");
 					break;
 				}
 			}
@@ -658,7 +658,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			_tradeCarriage = tradeCarriage;
 			// Names the other end of the trip: the destination when the carriage was last at the
 			// player's city, otherwise its last city.
-			int num = ((_tradeCarriage.LastCityId != GameState.selfCityId) ? _tradeCarriage.LastCityId : _tradeCarriage.DestCityId);
+			int otherCityId = ((_tradeCarriage.LastCityId != GameState.selfCityId) ? _tradeCarriage.LastCityId : _tradeCarriage.DestCityId);
 			if (_tradeCarriage.HomeCityId == GameState.selfCityId)
 			{
 				if (_tradeCarriage.DestCityId != GameState.selfCityId)
@@ -671,18 +671,18 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						SetProgressSmall();
 					}
 					spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_yellow");
-					_name = Localization.Get("SENDING_RESOURCES") + " " + Localization.Get("IN") + " " + getCityById(num).Name;
+					_name = Localization.Get("SENDING_RESOURCES") + " " + Localization.Get("IN") + " " + getCityById(otherCityId).Name;
 				}
 				else
 				{
 					spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_green");
-					_name = Localization.Get("COMEBACK_TRUCKS") + " " + Localization.Get("FROM") + " " + getCityById(num).Name;
+					_name = Localization.Get("COMEBACK_TRUCKS") + " " + Localization.Get("FROM") + " " + getCityById(otherCityId).Name;
 				}
 			}
 			else if (_tradeCarriage.DestCityId == GameState.selfCityId)
 			{
 				spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_yellow");
-				_name = Localization.Get("SENDING_RESOURCES") + " " + Localization.Get("FROM") + " " + getCityById(num).Name;
+				_name = Localization.Get("SENDING_RESOURCES") + " " + Localization.Get("FROM") + " " + getCityById(otherCityId).Name;
 			}
 			goTimeLabel.SetActive(true);
 			_timeFull = _tradeCarriage.MoveFinish - _tradeCarriage.MoveStart;
@@ -833,19 +833,19 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			}
 			else if (_building.Id > 0)
 			{
-				List<CityBuilding> list = getCity().buildingsValues();
+				List<CityBuilding> cityBuildings = getCity().buildingsValues();
 				// The info screen is opened only when a building still stands at that location.
-				if (list.Any((CityBuilding x) => x.LocationId == _building.LocationId))
+				if (cityBuildings.Any((CityBuilding x) => x.LocationId == _building.LocationId))
 				{
-					CityBuilding city = list.Find((CityBuilding x) => x.LocationId == _building.LocationId);
-					Controls.get<BuildingInfoControl>().SetParentControl(null).SetBuilding(city, 1)
+					CityBuilding standingBuilding = cityBuildings.Find((CityBuilding x) => x.LocationId == _building.LocationId);
+					Controls.get<BuildingInfoControl>().SetParentControl(null).SetBuilding(standingBuilding, 1)
 						.ShowControl();
 				}
 			}
 			else if (_buildingDestroy.Id > 0)
 			{
-				CityBuilding city = getCity().buildingsValues().FirstOrDefault((CityBuilding x) => x.LocationId == _buildingDestroy.LocationId);
-				Controls.get<BuildingInfoControl>().SetParentControl(null).SetBuilding(city, 1)
+				CityBuilding standingBuilding = getCity().buildingsValues().FirstOrDefault((CityBuilding x) => x.LocationId == _buildingDestroy.LocationId);
+				Controls.get<BuildingInfoControl>().SetParentControl(null).SetBuilding(standingBuilding, 1)
 					.ShowControl();
 			}
 			else if (_buildingRestore.Id > 0)
