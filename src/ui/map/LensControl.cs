@@ -854,7 +854,7 @@ namespace dalbelix.ui.map
 			if (this._ownerClanId > 0 && this._ownerClanId == dalbelix.data.GameState.selfClanId)
 			{
 				// Without a type 11 building the player is told the market is missing.
-				if (dalbelix.data.model.BuildingHelper.getMyCityBuildingByType(11).Id > 0)
+				if (dalbelix.data.model.BuildingHelper.getMyCityBuildingByType(CommonConstants.BuildingType.MARKET).Id > 0)
 				{
 					dalbelix.components.Controls.get<dalbelix.ui.alliance.AllianceSendResourceControl>(null).SetParentControl(this).SetRecipient(this._userId, 2).SetCity(this._cityId).ShowControl();
 				}

@@ -857,7 +857,7 @@ namespace dalbelix.ui.science
             {
                 // The last argument is 0 here and 1 in buyButtonClick. It separates paying with
                 // resources from paying with premium currency.
-                return Action_WRAPPER_SCIENCE_START.create(BuildingHelper.getMyCityBuildingByType(12).Id, _scienceNextLevel.Id, 0);
+                return Action_WRAPPER_SCIENCE_START.create(BuildingHelper.getMyCityBuildingByType(CommonConstants.BuildingType.UNIVERSITY).Id, _scienceNextLevel.Id, 0);
             }
             // When resources are short, the click still counts as handled and the treasury
             // assistant is shown.
@@ -886,7 +886,7 @@ namespace dalbelix.ui.science
             // A premium cost equal to the balance, including zero, is enough to start.
             if (cost <= getUser().Money)
             {
-                return Action_WRAPPER_SCIENCE_START.create(BuildingHelper.getMyCityBuildingByType(12).Id, _scienceNextLevel.Id, 1);
+                return Action_WRAPPER_SCIENCE_START.create(BuildingHelper.getMyCityBuildingByType(CommonConstants.BuildingType.UNIVERSITY).Id, _scienceNextLevel.Id, 1);
             }
             // When premium currency is short, the bank assistant is shown instead of starting
             // research.

@@ -214,7 +214,7 @@ namespace dalbelix.ui.troop_shop
 
 			// A type 27 building with Id > 0 opens TroopUpgradeControl with this window as parent.
 			// Otherwise an assistant popup says the building is needed. Both paths return true.
-			if (getCity().getCityBuildingByType(27).Id > 0)
+			if (getCity().getCityBuildingByType(CommonConstants.BuildingType.WAR_ACADEMY).Id > 0)
 			{
 				dalbelix.components.Controls.get<TroopUpgradeControl>(null).SetParentControl(this).SetTroop(_unit).ShowControl();
 			}

@@ -969,7 +969,7 @@ namespace dalbelix.ui.troop_upgrade
 		private bool tabInfoClick(GameObject go)
 		{
 			// The building info is shown first, and this screen is hidden after it.
-			Controls.get<BuildingInfoControl>(null).SetBuilding(getCity().getCityBuildingByType(27), 1).ShowControl();
+			Controls.get<BuildingInfoControl>(null).SetBuilding(getCity().getCityBuildingByType(CommonConstants.BuildingType.WAR_ACADEMY), 1).ShowControl();
 			HideControl();
 			return true;
 		}

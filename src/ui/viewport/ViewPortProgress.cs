@@ -780,7 +780,7 @@ namespace dalbelix.ui.viewport
 		private bool upgradeTroopsButtonClick(GameObject go)
 		{
 			// Id > 0 is the test that the building exists. Without it only a notice is shown.
-			if (getCity().getCityBuildingByType(27).Id > 0)
+			if (getCity().getCityBuildingByType(CommonConstants.BuildingType.WAR_ACADEMY).Id > 0)
 			{
 				Controls.get<TroopUpgradeControl>().
 					SetParentControl(null).
@@ -801,7 +801,7 @@ namespace dalbelix.ui.viewport
 
 		private bool scienceButtonClick(GameObject go)
 		{
-			if (getCity().getCityBuildingByType(12).Id > 0)
+			if (getCity().getCityBuildingByType(CommonConstants.BuildingType.UNIVERSITY).Id > 0)
 			{
 				Controls.get<ScienceControl>().ShowControl();
 			}
@@ -820,7 +820,7 @@ namespace dalbelix.ui.viewport
 
 		private bool createItemsButtonClick(GameObject go)
 		{
-			CityBuilding cityBuildingByType = getCity().getCityBuildingByType(13);
+			CityBuilding cityBuildingByType = getCity().getCityBuildingByType(CommonConstants.BuildingType.BLACKSMITH);
 			if (cityBuildingByType.Id > 0)
 			{
 				Controls.get<BuildingInfoControl>().

@@ -855,7 +855,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			}
 			else if (_room.Id > 0)
 			{
-				Controls.get<BuildingInfoControl>().SetParentControl(null).SetBuildingByType(19, 2)
+				Controls.get<BuildingInfoControl>().SetParentControl(null).SetBuildingByType(CommonConstants.BuildingType.CASTLE, 2)
 					.SetCard(_room.FType)
 					.ShowControl();
 			}
@@ -874,7 +874,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			{
 				// Crafting opens the building found by type 13, and only if the city has one (Id >
 				// 0).
-				CityBuilding cityBuildingByType = getCity().getCityBuildingByType(13);
+				CityBuilding cityBuildingByType = getCity().getCityBuildingByType(CommonConstants.BuildingType.BLACKSMITH);
 				if (cityBuildingByType.Id > 0)
 				{
 					Controls.get<BuildingInfoControl>().SetParentControl(null).SetBuilding(cityBuildingByType, 2)
