@@ -189,7 +189,7 @@ namespace dalbelix.ui.mail
     public override void ShowControl()
     {
       this.idUser = 0;
-      int num = 0;
+      int vipLevel = 0;
       // Defaults.Vip stays when the VIP level is missing from vipsDict, and for monster and
       // resource reports.
       Vip vip = Defaults.Vip;
@@ -231,41 +231,41 @@ namespace dalbelix.ui.mail
           {
             this.spriteUserIcon.setControlImage(this._report.AttackerInfo.UserAvatar.getUserAvatar());
             this.idUser = this._report.AttackerInfo.UserId;
-            num = this._report.AttackerInfo.UserVip;
+            vipLevel = this._report.AttackerInfo.UserVip;
           }
           else if (this._report.DefenderInfo.UserId > 0)
           {
             this.spriteUserIcon.setControlImage(this._report.DefenderInfo.UserAvatar.getUserAvatar());
             this.idUser = this._report.DefenderInfo.UserId;
-            num = this._report.DefenderInfo.UserVip;
+            vipLevel = this._report.DefenderInfo.UserVip;
           }
           else
           {
             this.spriteUserIcon.setControlImage("rebel_1");
             // Dark legion leaders get VIP level 0. Other negative ids reuse the attacker's VIP
             // level.
-            num = !GameStateStatic.darkLegionLeadersDict.ContainsKey(this._report.DefenderInfo.UserId) ? this._report.AttackerInfo.UserVip : 0;
+            vipLevel = !GameStateStatic.darkLegionLeadersDict.ContainsKey(this._report.DefenderInfo.UserId) ? this._report.AttackerInfo.UserVip : 0;
           }
         }
         else if (this._report.AttackerInfo.UserId == 0)
         {
           this.spriteUserIcon.setControlImage(this._report.DefenderInfo.UserAvatar.getUserAvatar());
           this.idUser = this._report.DefenderInfo.UserId;
-          num = this._report.DefenderInfo.UserVip;
+          vipLevel = this._report.DefenderInfo.UserVip;
         }
         else if (this._report.AttackerInfo.UserId > 0)
         {
           this.spriteUserIcon.setControlImage(this._report.AttackerInfo.UserAvatar.getUserAvatar());
           this.idUser = this._report.AttackerInfo.UserId;
-          num = this._report.AttackerInfo.UserVip;
+          vipLevel = this._report.AttackerInfo.UserVip;
         }
         else
         {
           this.spriteUserIcon.setControlImage("rebel_1");
-          num = !GameStateStatic.darkLegionLeadersDict.ContainsKey(this._report.AttackerInfo.UserId) ? this._report.DefenderInfo.UserVip : 0;
+          vipLevel = !GameStateStatic.darkLegionLeadersDict.ContainsKey(this._report.AttackerInfo.UserId) ? this._report.DefenderInfo.UserVip : 0;
         }
-        if (GameStateStatic.vipsDict.ContainsKey(num))
-          vip = GameStateStatic.vipsDict[num];
+        if (GameStateStatic.vipsDict.ContainsKey(vipLevel))
+          vip = GameStateStatic.vipsDict[vipLevel];
       }
       this.goVipImage.GetComponent<VipImageCard>().SetVipCard(vip);
       base.ShowControl();
@@ -302,28 +302,28 @@ namespace dalbelix.ui.mail
     {
       if (this._report.MonsterAttack != null || this._report.Type == 18)
         return (string) null;
-      string format1 = string.Empty;
-      string format2 = string.Empty;
+      string leaderName = string.Empty;
+      string cityNameFormat = string.Empty;
       if (this._report.getAttackerInfo().UserId == GameState.selfUserId)
       {
         if (GameStateStatic.darkLegionLeadersDict.ContainsKey(this._report.getDefenderInfo().UserId))
-          format1 = GameStateStatic.darkLegionLeadersDict[this._report.getDefenderInfo().UserId].GetName();
+          leaderName = GameStateStatic.darkLegionLeadersDict[this._report.getDefenderInfo().UserId].GetName();
         // If the defender id is 0, the player's own city is shown.
-        format2 = this._report.getDefenderInfo().UserId != 0 ? this._report.getDefenderInfo().getCityName().translitString(0) : this._report.getAttackerInfo().getCityName().translitString(0);
+        cityNameFormat = this._report.getDefenderInfo().UserId != 0 ? this._report.getDefenderInfo().getCityName().translitString(0) : this._report.getAttackerInfo().getCityName().translitString(0);
       }
       else
       {
         if (GameStateStatic.darkLegionLeadersDict.ContainsKey(this._report.getAttackerInfo().UserId))
-          format1 = GameStateStatic.darkLegionLeadersDict[this._report.getAttackerInfo().UserId].GetName();
-        format2 = this._report.getAttackerInfo().getCityName().translitString(0);
+          leaderName = GameStateStatic.darkLegionLeadersDict[this._report.getAttackerInfo().UserId].GetName();
+        cityNameFormat = this._report.getAttackerInfo().getCityName().translitString(0);
       }
       try
       {
-        return string.Format(format2, (object) format1);
+        return string.Format(cityNameFormat, (object) leaderName);
       }
       catch (FormatException)
       {
-        return format2;
+        return cityNameFormat;
       }
     }
 
@@ -331,24 +331,24 @@ namespace dalbelix.ui.mail
     {
       if (this._report.MonsterAttack != null || this._report.Type == 18)
         return (string) null;
-      int num1 = 0;
-      int num2 = 0;
+      int coordX = 0;
+      int coordY = 0;
       // MapCoords packs Y*10000+X, e.g. 1230456 gives X 456 and Y 123. A defender value of 9000900
       // makes it fall back to the attacker's coordinates.
       if (this._report.getAttackerInfo().UserId == GameState.selfUserId && this._report.getDefenderInfo().MapCoords != 9000900)
       {
-        num2 = this._report.getDefenderInfo().MapCoords / 10000;
-        num1 = this._report.getDefenderInfo().MapCoords % 10000;
+        coordY = this._report.getDefenderInfo().MapCoords / 10000;
+        coordX = this._report.getDefenderInfo().MapCoords % 10000;
       }
       else
       {
-        num2 = this._report.getAttackerInfo().MapCoords / 10000;
-        num1 = this._report.getAttackerInfo().MapCoords % 10000;
+        coordY = this._report.getAttackerInfo().MapCoords / 10000;
+        coordX = this._report.getAttackerInfo().MapCoords % 10000;
       }
       // (0,0) is treated as no location, so the label is left empty.
-      if (num1 == 0 && num2 == 0)
+      if (coordX == 0 && coordY == 0)
         return (string) null;
-      return string.Format("(X:{0}; Y:{1})", (object) num1, (object) num2);
+      return string.Format("(X:{0}; Y:{1})", (object) coordX, (object) coordY);
     }
 
     private string getMonsterCoordsText(ManagedLabel mLabel)
