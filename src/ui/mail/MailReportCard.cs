@@ -301,7 +301,7 @@ namespace dalbelix.ui.mail
     protected override string getCityNameText(ManagedLabel mLabel)
     {
       if (this._report.MonsterAttack != null || this._report.Type == 18)
-        return (string) null;
+        return null;
       string leaderName = string.Empty;
       string cityNameFormat = string.Empty;
       if (this._report.getAttackerInfo().UserId == GameState.selfUserId)
@@ -319,7 +319,7 @@ namespace dalbelix.ui.mail
       }
       try
       {
-        return string.Format(cityNameFormat, (object) leaderName);
+        return string.Format(cityNameFormat, leaderName);
       }
       catch (FormatException)
       {
@@ -330,7 +330,7 @@ namespace dalbelix.ui.mail
     private string getCityCoordsText(ManagedLabel mLabel)
     {
       if (this._report.MonsterAttack != null || this._report.Type == 18)
-        return (string) null;
+        return null;
       int coordX = 0;
       int coordY = 0;
       // MapCoords packs Y*10000+X, e.g. 1230456 gives X 456 and Y 123. A defender value of 9000900
@@ -347,8 +347,8 @@ namespace dalbelix.ui.mail
       }
       // (0,0) is treated as no location, so the label is left empty.
       if (coordX == 0 && coordY == 0)
-        return (string) null;
-      return string.Format("(X:{0}; Y:{1})", (object) coordX, (object) coordY);
+        return null;
+      return string.Format("(X:{0}; Y:{1})", coordX, coordY);
     }
 
     private string getMonsterCoordsText(ManagedLabel mLabel)
@@ -356,10 +356,10 @@ namespace dalbelix.ui.mail
       // This is the counterpart of getCityCoordsText: only monster and type 18 reports show these
       // coordinates.
       if (this._report.MonsterAttack == null && this._report.Type != 18)
-        return (string) null;
+        return null;
       if (this._report.DefenderInfo.MapCoords == 0)
-        return (string) null;
-      return string.Format("(X:{0}; Y:{1})", (object) (this._report.DefenderInfo.MapCoords % 10000), (object) (this._report.DefenderInfo.MapCoords / 10000));
+        return null;
+      return string.Format("(X:{0}; Y:{1})", this._report.DefenderInfo.MapCoords % 10000, this._report.DefenderInfo.MapCoords / 10000);
     }
 
     /// <summary>

@@ -129,15 +129,15 @@ namespace dalbelix.ui.mail
         else
         {
           // Sorted by id so that cards are appended oldest first.
-          List<Mail> list = GameState.selfUser.getMailListWithUser(this._userId).OrderBy<Mail, int>((Func<Mail, int>) (x => x.Id)).ToList<Mail>();
+          List<Mail> list = GameState.selfUser.getMailListWithUser(this._userId).OrderBy<Mail, int>(x => x.Id).ToList<Mail>();
           this.goScrollView.GetComponent<UIScrollView>().ResetPosition();
           // Request 92 is sent only when some mail addressed to self is unread.
-          if (list.Any<Mail>((Func<Mail, bool>) (x =>
+          if (list.Any<Mail>(x =>
           {
             if (x.ReceiverRead == 0)
               return x.ReceiverId == GameState.selfUserId;
             return false;
-          })))
+          }))
             WrapperHelper.wrapperRequest(92, this._userId.ToString());
           foreach (Mail mail in list)
           {
@@ -152,14 +152,14 @@ namespace dalbelix.ui.mail
                 {
                   MyMessageCard component = Controls.get<MyMessageCard>(this.goTable).SetMail(mail);
                   component.ShowControl();
-                  this._cards.Add((Control) component);
+                  this._cards.Add(component);
                 }
               }
               else if (mail.SenderId == -1)
               {
                 SystemMessageCard component = Controls.get<SystemMessageCard>(this.goTable).SetMail(mail);
                 component.ShowControl();
-                this._cards.Add((Control) component);
+                this._cards.Add(component);
               }
               else
               {
@@ -168,7 +168,7 @@ namespace dalbelix.ui.mail
                 if (!component.isInviteMessage())
                 {
                   component.ShowControl();
-                  this._cards.Add((Control) component);
+                  this._cards.Add(component);
                 }
               }
             }
@@ -197,7 +197,7 @@ namespace dalbelix.ui.mail
     public override void HideControl()
     {
       // Clears the input and destroys the cards; ShowControl rebuilds them.
-      this.goColliderInputMessage.GetComponent<UIInput>().value = (string) null;
+      this.goColliderInputMessage.GetComponent<UIInput>().value = null;
       this.goScrollView.GetComponent<UIScrollView>().ResetPosition();
       foreach (Control card in this._cards)
         card.RemoveControl();
@@ -211,7 +211,7 @@ namespace dalbelix.ui.mail
     {
       DALBELIXHelper.AddSubsciption(mLabel, DALBELIXDataSources.User, 0);
       if (this.getUserById(this._userId).Id > 0)
-        return string.Format(Localization.Get("DIALOG_WITH"), (object) this.getUserById(this._userId).Login);
+        return string.Format(Localization.Get("DIALOG_WITH"), this.getUserById(this._userId).Login);
       if (this._userId == -1)
         return string.Format(Localization.Get("DIALOG_WITH"), (object) "Admin");
       return Localization.Get("MESSAGE_TO_SUPPORT");
@@ -224,7 +224,7 @@ namespace dalbelix.ui.mail
       // whitespace.
       if (switchToDialog == null || switchToDialog == string.Empty)
         return false;
-      this.goColliderInputMessage.GetComponent<UIInput>().value = (string) null;
+      this.goColliderInputMessage.GetComponent<UIInput>().value = null;
       return Action_WRAPPER_SEND_MAIL.create(this._userId, switchToDialog);
     }
 
@@ -233,7 +233,7 @@ namespace dalbelix.ui.mail
       string switchToDialog = this.goColliderInputMessage.GetComponent<UIInput>().value;
       if (switchToDialog == null || switchToDialog == string.Empty || switchToDialog.Trim().Length <= 0)
         return;
-      this.goColliderInputMessage.GetComponent<UIInput>().value = (string) null;
+      this.goColliderInputMessage.GetComponent<UIInput>().value = null;
       Action_WRAPPER_SEND_MAIL.create(this._userId, switchToDialog);
     }
 
@@ -284,7 +284,7 @@ namespace dalbelix.ui.mail
             // instead of the accept action.
             if (GameState.selfClanMember.isClanLeader())
             {
-              Controls.get<AssistantSmallControl>().Set(1, Localization.Get("YOU_ARE_LEADER_CANT_INVITE_INTO_CLAN"), Localization.Get("OK"), (Control) null).ShowControl();
+              Controls.get<AssistantSmallControl>().Set(1, Localization.Get("YOU_ARE_LEADER_CANT_INVITE_INTO_CLAN"), Localization.Get("OK"), null).ShowControl();
             }
             else
             {
@@ -299,7 +299,7 @@ namespace dalbelix.ui.mail
           }
         }
         else
-          Controls.get<AssistantSmallControl>().Set(1, Localization.Get("CLAN_MEMBER_IS_FULL"), Localization.Get("CLOSE"), (Control) null).ShowControl();
+          Controls.get<AssistantSmallControl>().Set(1, Localization.Get("CLAN_MEMBER_IS_FULL"), Localization.Get("CLOSE"), null).ShowControl();
       }
       else if (this._inviteType == 3)
       {
