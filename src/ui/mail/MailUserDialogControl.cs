@@ -129,17 +129,17 @@ namespace dalbelix.ui.mail
         else
         {
           // Sorted by id so that cards are appended oldest first.
-          List<Mail> list = GameState.selfUser.getMailListWithUser(this._userId).OrderBy<Mail, int>(x => x.Id).ToList<Mail>();
+          List<Mail> dialogMails = GameState.selfUser.getMailListWithUser(this._userId).OrderBy<Mail, int>(x => x.Id).ToList<Mail>();
           this.goScrollView.GetComponent<UIScrollView>().ResetPosition();
           // Request 92 is sent only when some mail addressed to self is unread.
-          if (list.Any<Mail>(x =>
+          if (dialogMails.Any<Mail>(x =>
           {
             if (x.ReceiverRead == 0)
               return x.ReceiverId == GameState.selfUserId;
             return false;
           }))
             WrapperHelper.wrapperRequest(92, this._userId.ToString());
-          foreach (Mail mail in list)
+          foreach (Mail mail in dialogMails)
           {
             // _mailsIds keeps each mail to one card across repeated updates.
             if (!this._mailsIds.Contains(mail.Id))
