@@ -391,8 +391,8 @@ namespace Host {
 					button.transform.SetParent(holder.transform, false);
 			}
 			foreach (KeyValuePair<string, GameObject> f in fields) {
-				foreach (string list in new[] { "Grid", "Table" }) {
-					if (f.Key.Contains("ScrollView") && fields.TryGetValue(f.Key.Replace("ScrollView", list), out holder))
+				foreach (string container in new[] { "Grid", "Table" }) {
+					if (f.Key.Contains("ScrollView") && fields.TryGetValue(f.Key.Replace("ScrollView", container), out holder))
 						holder.transform.SetParent(f.Value.transform, false);
 				}
 			}
@@ -1575,8 +1575,8 @@ namespace Host {
 			ManagedFormat format = ManagedFormat.None;
 			for (int i = 0; il != null && i + 5 <= il.Length; i++) {
 				try {
-					MethodBase text = il[i] == Call ? getter.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)) : null;
-					if (text == null || text.Name != "ToString" || !text.DeclaringType.IsPrimitive || text.GetParameters().Length > 0)
+					MethodBase callee = il[i] == Call ? getter.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)) : null;
+					if (callee == null || callee.Name != "ToString" || !callee.DeclaringType.IsPrimitive || callee.GetParameters().Length > 0)
 						continue;
 					format = ManagedFormat.TimePeriod;
 					// the member read, then its value stored and its address loaded: call, stloc.N or stloc.s, ldloca.s
