@@ -164,8 +164,8 @@ namespace dalbelix.ui.Mobile.chat
 			{
 				if (_messages.Count > 0)
 				{
-					_message = GameState.redisChatMessages[(int)GameState.redisChatMessages.Count - 1];
-					_message = GameState.redisChatMessages[(int)GameState.redisChatMessages.Count - 1];
+					_message = GameState.redisChatMessages[GameState.redisChatMessages.Count - 1];
+					_message = GameState.redisChatMessages[GameState.redisChatMessages.Count - 1];
 				}
 				else
 				{
