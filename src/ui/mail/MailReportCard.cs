@@ -421,7 +421,7 @@ namespace dalbelix.ui.mail
           return false;
         // The map centers on the tile, then zooms in, then the lens opens on the decoded tile. The
         // stack controls hide right away, before these callbacks run.
-        GameController.ShowGlobalMapOnTile(cellCoord, (Action) (() => GlobalMapController.getInstance().ZoomMapIn((Action) (() => Controls.get<LensControl>().SetMapObject(GlobalMapController.decode(cellCoord)).ShowControl()))));
+        GameController.ShowGlobalMapOnTile(cellCoord, () => GlobalMapController.getInstance().ZoomMapIn(() => Controls.get<LensControl>().SetMapObject(GlobalMapController.decode(cellCoord)).ShowControl()));
         ControlManager.HideAllVisibleStackControls();
       }
       return true;
@@ -436,7 +436,7 @@ namespace dalbelix.ui.mail
         cellCoord = new Vector2((float) (this._report.AttackerInfo.MapCoords % 10000), (float) (this._report.AttackerInfo.MapCoords / 10000));
       if (cellCoord == Vector2.zero)
         return false;
-      GameController.ShowGlobalMapOnTile(cellCoord, (Action) (() => GlobalMapController.getInstance().ZoomMapIn((Action) (() => Controls.get<LensControl>().SetMapObject(GlobalMapController.decode(cellCoord)).ShowControl()))));
+      GameController.ShowGlobalMapOnTile(cellCoord, () => GlobalMapController.getInstance().ZoomMapIn(() => Controls.get<LensControl>().SetMapObject(GlobalMapController.decode(cellCoord)).ShowControl()));
       ControlManager.HideAllVisibleStackControls();
       return true;
     }

@@ -206,7 +206,7 @@ namespace dalbelix.ui.reports
         {
             if (!_report.AttackerInfo.hasClanId())
             {
-                return (string)null;
+                return null;
             }
 
             return _report.AttackerInfo.getClanName();
@@ -216,7 +216,7 @@ namespace dalbelix.ui.reports
         {
             if (!_report.DefenderInfo.hasClanId())
             {
-                return (string)null;
+                return null;
             }
 
             return _report.DefenderInfo.getClanName();

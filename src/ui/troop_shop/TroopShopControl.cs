@@ -619,7 +619,7 @@ namespace dalbelix.ui.troop_shop
         {
             // Resets the bottom navigation, removes restriction cards and clears all selection
             // state, so the next ShowControl starts without a selected card or preselected unit.
-            Controls.get<ViewPortBottomMobile>((GameObject) null).ResetButtons();
+            Controls.get<ViewPortBottomMobile>(null).ResetButtons();
             foreach (Transform t in goGridRestrictions.GetComponent<UIGrid>().GetChildList())
             {
                 t.GetComponent<Control>().HideControl();
@@ -1096,7 +1096,7 @@ namespace dalbelix.ui.troop_shop
             // Speeds up the production entry of this city for the selected unit.
             var Id = GameState.cityBuildingQueueProductionsList
                 .Find(x => x.CityId == CityId && x.TroopId == _selectedCard.Id).Id;
-            Controls.get<AccelerationControl>((GameObject)null).SetParentControl(this)
+            Controls.get<AccelerationControl>(null).SetParentControl(this)
                 .SetQueue((int) AcceleratorType.TROOP_PRODUCTION, Id).ShowControl();
             return true;
         }
@@ -1119,9 +1119,9 @@ namespace dalbelix.ui.troop_shop
 
             // On a shortage the player is pointed to the treasury instead, and the click still
             // counts as handled.
-            Controls.get<AssistantSmallControl>((GameObject) null)
+            Controls.get<AssistantSmallControl>(null)
                 .Set(2, Localization.Get("NOT_ENOUGH_RES_GO_TO_PREMIUM"), Localization.Get("TREASURY"),
-                    Controls.get<TreasureLightControl>((GameObject) null).SetCategory(3))
+                    Controls.get<TreasureLightControl>(null).SetCategory(3))
                 .ShowControl();
             return true;
         }
@@ -1140,9 +1140,9 @@ namespace dalbelix.ui.troop_shop
             // starts.
             if (cost > getUser().Money)
             {
-                Controls.get<AssistantSmallControl>((GameObject) null)
+                Controls.get<AssistantSmallControl>(null)
                     .Set(2, Localization.Get("NOT_ENOUGH_CRYSTALS"), Localization.Get("BANK_TITLE"),
-                        Controls.get<BankControl>((GameObject) null).SetParentControl(this)).ShowControl();
+                        Controls.get<BankControl>(null).SetParentControl(this)).ShowControl();
                 return true;
             }
             else
