@@ -35,10 +35,10 @@ namespace dalbelix.ui.resourcesdetail
             return this;
         }
 
-        public ResourceDetailTextCard SetText(string text1, string text2 = " ", Color32 color = default(Color32))
+        public ResourceDetailTextCard SetText(string nameText, string countText = " ", Color32 color = default(Color32))
         {
-            this.text1 = text1;
-            this.text2 = text2;
+            this.nameText = nameText;
+            this.countText = countText;
 
             // The background is set from the current value before it is flipped. After SetFirst,
             // rows come out plain, striped, plain, and so on.
@@ -61,9 +61,9 @@ namespace dalbelix.ui.resourcesdetail
 
         public override void ShowControl()
         {
-            // A null text2 hides the count column. The default " " keeps the column but leaves it
+            // A null countText hides the count column. The default " " keeps the column but leaves it
             // blank.
-            if (text2 == null)
+            if (countText == null)
             {
                 goCount.SetActive(false);
             }
@@ -84,12 +84,12 @@ namespace dalbelix.ui.resourcesdetail
         #region Methods
         protected string getNameText(ManagedLabel managedLabel)
         {
-            return text1;
+            return nameText;
         }
 
         protected string getCountText(ManagedLabel managedLabel)
         {
-            return text2;
+            return countText;
         }
 
         #endregion
@@ -105,8 +105,8 @@ namespace dalbelix.ui.resourcesdetail
         [SerializeField]
         GameObject goBg;
 
-        string text1;
-        string text2;
+        string nameText;
+        string countText;
         /// <summary>
         /// This field is static, so the alternation is shared by every instance of the card, not
         /// kept per row.
