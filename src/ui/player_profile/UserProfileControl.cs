@@ -646,7 +646,7 @@ namespace dalbelix.ui.player_profile {
         }
 
         private string getTitleProgress() {
-            string temp = string.Empty;
+            string progressText = string.Empty;
             UserQuestCondition userQuestCondition = Defaults.UserQuestCondition;
             // Looks for the first started, unfinished quest that has a GET_UPKEEP condition. That
             // condition's points and target become the progress text.
@@ -667,7 +667,7 @@ namespace dalbelix.ui.player_profile {
                 }
             }
             if (userQuestCondition.Id > 0) {
-                temp = string.Format("{0}/{1}", DALBELIXHelper.getFormattedNumber(userQuestCondition.Points),
+                progressText = string.Format("{0}/{1}", DALBELIXHelper.getFormattedNumber(userQuestCondition.Points),
                     DALBELIXHelper.getFormattedNumber(GameStateStatic.questConditionsDict[userQuestCondition.QuestConditionId].Data1));
             } else {
                 // Without such a quest, the next title's NeedUpkeep shows as "0/x". At the last
@@ -676,11 +676,11 @@ namespace dalbelix.ui.player_profile {
                 // title 4 reads title 5's upkeep and title 10 reads its own.
                 int upkeep = getUser().Title + 1 <= GameStateStatic.userTitlesDict.Count ? (GameStateStatic.userTitlesDict[getUser().Title + 1]).NeedUpkeep : (GameStateStatic.userTitlesDict[getUser().Title]).NeedUpkeep;
                 if (getUser().Title + 1 <= GameStateStatic.userTitlesDict.Count)
-                    temp = string.Format("0/{0}", DALBELIXHelper.getFormattedNumber(upkeep));
+                    progressText = string.Format("0/{0}", DALBELIXHelper.getFormattedNumber(upkeep));
                 else
-                    temp = string.Format("{0}/{1}", DALBELIXHelper.getFormattedNumber(upkeep), DALBELIXHelper.getFormattedNumber(upkeep));
+                    progressText = string.Format("{0}/{1}", DALBELIXHelper.getFormattedNumber(upkeep), DALBELIXHelper.getFormattedNumber(upkeep));
             }
-            return temp;
+            return progressText;
         }
 
         private string getTitleNameText(ManagedLabel label) {

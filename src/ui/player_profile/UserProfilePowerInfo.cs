@@ -595,21 +595,21 @@ namespace dalbelix.ui.player_profile
         {
             // A null label is skipped, so a record may leave any column unassigned.
             if (label == null) return;
-            string str = "0" ;
+            string valueText = "0" ;
             switch (Format)
             {
                 // The value is taken as a fraction, rounded to 4 decimals, then multiplied by 100.
                 // For example, 0.25 shows as "25%".
                 case RecordValueFormat.Procent:
-                    str = Math.Round(value, 4) *100+"%" ;
+                    valueText = Math.Round(value, 4) *100+"%" ;
                     break;
                 case RecordValueFormat.Count:
                     // Count prints the raw float. A Format outside these two cases leaves the text
                     // "0".
-                    str = value+"" ;
+                    valueText = value+"" ;
                     break;
             }
-            label.text = str;
+            label.text = valueText;
             // Only positive values turn green. Zero and negative values use COLOR_LABEL_DEFAULT.
             label.color = value > 0 ? Color.green : (Color)COLOR_LABEL_DEFAULT;
         }

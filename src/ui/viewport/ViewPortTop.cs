@@ -170,18 +170,18 @@ namespace dalbelix.ui.viewport {
 		/// the same stock with production -10 is red.
 		/// </summary>
 		private string setLabel(long currentVal, int maxVal, int productivityType) {
-			var str = DALBELIXHelper.AsQuantityString(currentVal);
+			var quantityText = DALBELIXHelper.AsQuantityString(currentVal);
 			// productivityType indexes the city's productivity array. These indexes (plastic 1,
 			// fuel 2, metal 3, energy 4, money 35) are not the same as the detail-screen tab
 			// numbers.
 			var productivity = CityExt.productivity(getCity())[(int)productivityType];
 
 			if((productivity < 0) || currentVal < 0) {
-				return string.Format("[E0000C]{0}[-]", str);
+				return string.Format("[E0000C]{0}[-]", quantityText);
 			} else if(currentVal >= maxVal && maxVal != 0) {
-				return string.Format("[4BBE00]{0}[-]", str);
+				return string.Format("[4BBE00]{0}[-]", quantityText);
 			} else {
-				return string.Format("[3B8D9A]{0}[-]", str);
+				return string.Format("[3B8D9A]{0}[-]", quantityText);
 			}
 		}
 		private string getFuelStoreAmountText(ManagedLabel mLabel) {
