@@ -266,7 +266,7 @@ namespace dalbelix.ui.market {
 			// through the button state.
 			if (_carriageCount > GameState.selfCity.CarriageCount) {
 				Controls.get<AssistantSmallControl>().Set(
-					(int)AssistantStates.NotificationMode,
+					AssistantStates.NotificationMode,
 					Localization.Get("NOT_ENOUGH_CARRIAGES"),
 					Localization.Get("OK"),
 					null

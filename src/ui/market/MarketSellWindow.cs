@@ -93,7 +93,7 @@ public class MarketSellWindow
 
 			// The city must have a Storage building. Its Specific2 is the tax as a fraction: 0.1
 			// is shown as 10%.
-			Building building = getCity().getBuildingInCityByType((int)EBuildingType.Storage);
+			Building building = getCity().getBuildingInCityByType(EBuildingType.Storage);
 			taxPercent = building.Specific2;
 
 			goSliderFuel.GetComponent<UISlider>().value = 0;
@@ -154,7 +154,7 @@ public class MarketSellWindow
 			// The amount is the maximum times the slider value, truncated. For example, 1800 × 0.5
 			// gives 900.
 			FuelCount = (int)(MaxFuelCount * goSliderFuel.GetComponent<UISlider>().value);
-			_resource = (int)EResource.Fuel;
+			_resource = EResource.Fuel;
 			_resourceCount = FuelCount;
 			requiredCarriageCount = carriagesRequired(_resourceCount);
 			SetControlChanged();
@@ -169,7 +169,7 @@ public class MarketSellWindow
 			MetalCount = 0;
 			KHAWUIHelper.setControlImage(spriteResourceSellIcon, "icon_resources_plast_small_mob");
 			PlasticCount = (int)(MaxPlasticCount * goSliderPlastic.GetComponent<UISlider>().value);
-			_resource = (int)EResource.Plastic;
+			_resource = EResource.Plastic;
 			_resourceCount = PlasticCount;
 			requiredCarriageCount = carriagesRequired(_resourceCount);
 			SetControlChanged();
@@ -184,7 +184,7 @@ public class MarketSellWindow
 			MetalCount = 0;
 			KHAWUIHelper.setControlImage(spriteResourceSellIcon, "icon_resources_energy_small_mob");
 			EnergyCount = (int)(MaxEnergyCount * goSliderEnergy.GetComponent<UISlider>().value);
-			_resource = (int)EResource.Energy;
+			_resource = EResource.Energy;
 			_resourceCount = EnergyCount;
 			requiredCarriageCount = carriagesRequired(_resourceCount);
 			SetControlChanged();
@@ -199,7 +199,7 @@ public class MarketSellWindow
 			EnergyCount = 0;
 			KHAWUIHelper.setControlImage(spriteResourceSellIcon, "icon_resources_metall_small_mob");
 			MetalCount = (int)(MaxMetalCount * goSliderMetal.GetComponent<UISlider>().value);
-			_resource = (int)EResource.Metal;
+			_resource = EResource.Metal;
 			_resourceCount = MetalCount;
 			requiredCarriageCount = carriagesRequired(_resourceCount);
 			SetControlChanged();

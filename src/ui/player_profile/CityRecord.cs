@@ -83,18 +83,18 @@ namespace dalbelix.ui.player_profile
 
             switch (city_State)
             {
-                case (int)CityTypes.P_STATE_CAMP:
+                case CityTypes.P_STATE_CAMP:
                     KHAWUIHelper.setControlImage(spriteCityIcon, "player_encampment_1_miniature");
                     break;
-                case (int)CityTypes.P_STATE_PLAYER:
-                    var cityHall = _city.getBuildingInCityByTypes(new[]{ (int)CityBuildingType.CITY_HALL,(int)CityBuildingType.HOME }, false);
+                case CityTypes.P_STATE_PLAYER:
+                    var cityHall = _city.getBuildingInCityByTypes(new[]{ CityBuildingType.CITY_HALL,CityBuildingType.HOME }, false);
                     var cityHallLevel = cityHall.Level;
                     // For another player's city with no hall or home loaded, both building types
                     // are requested from the server. The icon is left unchanged on this pass.
                     if (cityHall.Id <= 0 && GameState.selfUserId != _city.UserId)
                     {
-                        dalbelix.communication.MyConn.GetCityBuildingsByBuildingTypeAndCityId((int)CityBuildingType.CITY_HALL, _city.Id);
-                        dalbelix.communication.MyConn.GetCityBuildingsByBuildingTypeAndCityId((int)CityBuildingType.HOME, _city.Id);
+                        dalbelix.communication.MyConn.GetCityBuildingsByBuildingTypeAndCityId(CityBuildingType.CITY_HALL, _city.Id);
+                        dalbelix.communication.MyConn.GetCityBuildingsByBuildingTypeAndCityId(CityBuildingType.HOME, _city.Id);
                         break; //dont update header
                     }
 
@@ -140,7 +140,7 @@ namespace dalbelix.ui.player_profile
             {
                 // Own cities open CityProfile, other players' cities open CityProfileEnemy, and
                 // camps open CampControl. Other states do nothing.
-                if (_city.State == (int)CityTypes.P_STATE_PLAYER)
+                if (_city.State == CityTypes.P_STATE_PLAYER)
                 {
                     if (_city.UserId == GameState.selfUserId)
                     {
@@ -151,7 +151,7 @@ namespace dalbelix.ui.player_profile
                         Controls.get<CityProfileEnemy>().SetParentControl(this).SetCity(_city.Id).ShowControl();
                     }
                 }
-                else if (_city.State == (int)CityTypes.P_STATE_CAMP)
+                else if (_city.State == CityTypes.P_STATE_CAMP)
                 {
                     Controls.get<CampControl>().SetParentControl(this).SetCamp(_city.Id).ShowControl();
                 }
@@ -180,10 +180,10 @@ namespace dalbelix.ui.player_profile
             // Camps show the localized CAMP label. Every other state shows the city's own name.
             switch (_city.State)
             {
-                case (int)CityTypes.P_STATE_CAMP:
+                case CityTypes.P_STATE_CAMP:
                     cityName = Localization.Get("CAMP");
                     break;
-                case (int)CityTypes.P_STATE_PLAYER:
+                case CityTypes.P_STATE_PLAYER:
                     cityName = _city.Name;
                     break;
                 default:

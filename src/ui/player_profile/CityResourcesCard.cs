@@ -63,11 +63,11 @@ namespace dalbelix.ui.player_profile
             }
             // Stock is cast to int, dropping any fraction. Output is read from productivity() at
             // each resource type's index.
-            _cityResourses["fuel"].Set((int)_city.getStoreFuel(), _city.productivity()[(int)CResourcesTypes.CITY_RESOURCES_FUEL_TYPE]);
-            _cityResourses["plastic"].Set((int)_city.getStorePlastic(), _city.productivity()[(int)CResourcesTypes.CITY_RESOURCES_PLASTICS_TYPE]);
-            _cityResourses["money"].Set((int)_city.getStoreMoney(), _city.productivity()[(int)CResourcesTypes.CITY_RESOURCES_MONEY_TYPE]);
-            _cityResourses["metal"].Set((int)_city.getStoreMetal(), _city.productivity()[(int)CResourcesTypes.CITY_RESOURCES_METAL_TYPE]);
-            _cityResourses["energy"].Set((int)_city.getStoreEnergy(), _city.productivity()[(int)CResourcesTypes.CITY_RESOURCES_ENERGY_TYPE]);
+            _cityResourses["fuel"].Set((int)_city.getStoreFuel(), _city.productivity()[CResourcesTypes.CITY_RESOURCES_FUEL_TYPE]);
+            _cityResourses["plastic"].Set((int)_city.getStorePlastic(), _city.productivity()[CResourcesTypes.CITY_RESOURCES_PLASTICS_TYPE]);
+            _cityResourses["money"].Set((int)_city.getStoreMoney(), _city.productivity()[CResourcesTypes.CITY_RESOURCES_MONEY_TYPE]);
+            _cityResourses["metal"].Set((int)_city.getStoreMetal(), _city.productivity()[CResourcesTypes.CITY_RESOURCES_METAL_TYPE]);
+            _cityResourses["energy"].Set((int)_city.getStoreEnergy(), _city.productivity()[CResourcesTypes.CITY_RESOURCES_ENERGY_TYPE]);
         }
         #endregion
         #region UI DELEGATES

@@ -46,7 +46,7 @@ namespace dalbelix.ui.player_profile
         bool addButtonClick(GameObject go)
         {
             // A building Id above 0 means the war fabric exists. Crafting cannot open without it.
-            if (GameState.selfCity.getCityBuildingByType((int) EnumCityBuildingType.WAR_FABRIC).Id > 0)
+            if (GameState.selfCity.getCityBuildingByType(EnumCityBuildingType.WAR_FABRIC).Id > 0)
             {
                 Controls.get<CraftEquipmentControl>().SetSlot(_slot).ShowControl();
             }

@@ -118,7 +118,7 @@ namespace dalbelix.ui.player_profile
             {
                 // Crafting requires a war fabric building with Id above 0; without one, a notice
                 // is shown instead.
-                if (getCity().getCityBuildingByType((int)EnumCityBuildingType.WAR_FABRIC).Id > 0)
+                if (getCity().getCityBuildingByType(EnumCityBuildingType.WAR_FABRIC).Id > 0)
                 {
                     Controls.get<CraftEquipmentControl>().SetSlot(_itemCategory).ShowControl();
                 }

@@ -77,7 +77,7 @@ namespace dalbelix.ui.player_profile
             // below is null.
             foreach (var avatar in GameStateStatic.avatarsDict.Values)
             {
-                if (avatar.FType == (int)TypeAvatar.SUPER_HERO)
+                if (avatar.FType == TypeAvatar.SUPER_HERO)
                 {
                     continue;
                 }

@@ -655,7 +655,7 @@ namespace dalbelix.ui.player_profile {
                     List<UserQuestCondition> userQuestConditions = GameState.userQuestConditionsList.Where(x => x.UserQuestId == startQuest.Id).ToList();
                     foreach (UserQuestCondition condition in userQuestConditions) {
                         int qcType = GameStateStatic.questConditionsDict[condition.QuestConditionId].FType;
-                        if (qcType == (int) (QuestConditionTypes.GET_UPKEEP)) {
+                        if (qcType == QuestConditionTypes.GET_UPKEEP) {
                             userQuestCondition = condition;
                             break;
                         }

@@ -116,7 +116,7 @@ namespace dalbelix.ui.popups {
 		private void fillImage() {
 			int level = 0;
 			switch (_tileInfo.state) {
-				case (int)TileObject.CITY_PLAYER:
+				case TileObject.CITY_PLAYER:
 					if (_tileInfo.mapObjectId > 0) {
 						level = _tileInfo.level;
 						int newLevel = 0;
@@ -138,7 +138,7 @@ namespace dalbelix.ui.popups {
 						_image = string.Format("icon_player_city_{0}_sm", newLevel.ToString());
 					}
 					break;
-				case (int)TileObject.CITY_NPC:
+				case TileObject.CITY_NPC:
 					if (_tileInfo.mapObjectId > 0) {
 						level = _tileInfo.level;
 						// NPC city levels up to 5 are used as the tier directly. For example,
@@ -150,7 +150,7 @@ namespace dalbelix.ui.popups {
 						_image = string.Format("icon_npc_city_{0}_sm", newLevel.ToString());
 					}
 					break;
-				case (int)TileObject.CITY_NPC_MINE:
+				case TileObject.CITY_NPC_MINE:
 					if (_tileInfo.mapObjectId > 0) {
 						level = _tileInfo.level;
 						int newLevel = 1;
@@ -172,10 +172,10 @@ namespace dalbelix.ui.popups {
 						_image = string.Format("icon_npc_city_{0}_sm", newLevel.ToString());
 					}
 					break;
-				case (int)TileObject.CITY_NPC_DESTROYED:
+				case TileObject.CITY_NPC_DESTROYED:
 					_image = "icon_npc_city_destroyed_sm";
 					break;
-				case (int)TileObject.MANUF:
+				case TileObject.MANUF:
 					switch (_tileInfo.mapObject.Name) {
 						case "plastic_resource_global":
 							_image = "icon_plastic_resource_sm";
@@ -201,13 +201,13 @@ namespace dalbelix.ui.popups {
 							break;
 					}
 					break;
-				case (int)TileObject.CITY_RAID:
+				case TileObject.CITY_RAID:
 					_image = "icon_player_encampment_sm";
 					break;
-				case (int)TileObject.BLOCKPOST:
+				case TileObject.BLOCKPOST:
 					_image = "icon_npc_blockpost";
 					break;
-				case (int)TileObject.BLOCKPOST_DESTROYED:
+				case TileObject.BLOCKPOST_DESTROYED:
 					_image = "icon_npc_blockpost_destroyed";
 					break;
 				default:

@@ -653,7 +653,7 @@ namespace dalbelix.ui.reports {
                 goAttackerResourcesPanel.SetActive (!goAttackerResourcesPanel.activeSelf);
             } else {
                 // A defender whose city state is CAPITOL never switches to the resources panel.
-                if (!_user.hasCityState() || _user.CityState != (int)CityState.CAPITOL) {
+                if (!_user.hasCityState() || _user.CityState != CityState.CAPITOL) {
                     goDefenderTroopsPanel.SetActive (!goDefenderTroopsPanel.activeSelf);
                     goDefenderResouces.SetActive (!goDefenderResouces.activeSelf);
                 }

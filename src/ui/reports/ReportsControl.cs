@@ -83,15 +83,15 @@ namespace dalbelix.ui.reports
 			switch(_report.getType())
 			{
 				// MonsterAttack
-				case (int)ReportType.R_MONSTER_ATTACK:
+				case ReportType.R_MONSTER_ATTACK:
 					this._titleText = Localization.Get("ATTACK");
 					this._reportTypeText = Localization.Get("ATACK_WIN2");
 					break;
 
 				// Dungeons
-				case (int)ReportType.R_DUNGEONS_STATUS:
-				case (int)ReportType.R_DUNGEONS_COMPLETE:
-				case (int)ReportType.R_DUNGEONS_ATTACK:
+				case ReportType.R_DUNGEONS_STATUS:
+				case ReportType.R_DUNGEONS_COMPLETE:
+				case ReportType.R_DUNGEONS_ATTACK:
 					this._titleText = Localization.Get("ATTACK");
 					this._reportTypeText = string.Empty;
 					this._reportDescription = string.Empty;
@@ -123,8 +123,8 @@ namespace dalbelix.ui.reports
 					break;
 
 				// NPC Attack
-				case (int)ReportType.R_ATTACK:
-				case (int)ReportType.R_NPC_ATTACK:
+				case ReportType.R_ATTACK:
+				case ReportType.R_NPC_ATTACK:
 					this._titleText = Localization.Get("ATTACK");
 					if(_report.getWinner() == 1)
 					{
@@ -137,8 +137,8 @@ namespace dalbelix.ui.reports
 					break;
 			
 				// Attack + Reinforcement
-				case (int)ReportType.R_RESOURCE_ATTACK:
-				case (int)ReportType.R_SELF_REINFORCE_ATTACK:
+				case ReportType.R_RESOURCE_ATTACK:
+				case ReportType.R_SELF_REINFORCE_ATTACK:
 					// A shared ClanId counts only when it is above 0, so two players without a
 					// clan are never treated as reinforcing each other. The same test chooses the
 					// cards in the table switch.
@@ -181,7 +181,7 @@ namespace dalbelix.ui.reports
 					goGrayTop.SetActive(true);
 					break;
 
-				case (int)ReportType.R_RECONNAITRE:
+				case ReportType.R_RECONNAITRE:
 					this._titleText = Localization.Get("SCOUTS");
 					this._reportTypeText = string.Empty;
 					this._reportDescription = string.Empty;
@@ -201,7 +201,7 @@ namespace dalbelix.ui.reports
 					goGrayTop.SetActive(true);
 					break;
 
-				case (int)ReportType.R_DEFENCE:
+				case ReportType.R_DEFENCE:
 					this._titleText = Localization.Get("DEFENCE");
 					if(_report.getWinner() == 1)
 					{
@@ -213,7 +213,7 @@ namespace dalbelix.ui.reports
 					}
 					break;
 			
-				case (int)ReportType.R_SCOUT:
+				case ReportType.R_SCOUT:
 					this._titleText = Localization.Get("SCOUTS");
 					if(_report.getWinner() == 1)
 					{
@@ -225,7 +225,7 @@ namespace dalbelix.ui.reports
 					}
 					break;
 			
-				case (int)ReportType.R_REINFORCE:
+				case ReportType.R_REINFORCE:
 					this._titleText = Localization.Get("REINFORCEMENT");
 					this._reportTypeText = string.Empty;
 					this._reportDescription = string.Empty;
@@ -234,7 +234,7 @@ namespace dalbelix.ui.reports
 					goGreenTop.SetActive(true);
 					break;
 			
-				case (int)ReportType.R_TRADE:
+				case ReportType.R_TRADE:
 					userName = string.Empty;
 					cityName = string.Empty;
 					if(_report.getAttackerInfo().UserId > 0)
@@ -248,12 +248,12 @@ namespace dalbelix.ui.reports
 					// Only market buy and sell are trades, and any other FromMarket value is a
 					// resource delivery. For a sell, the two names swap places in
 					// USER_BUY_LOT_FROM.
-					if(_report.TradeRecord.FromMarket == (int)FromMarket.RESAOURCE_MARKET_BUY)
+					if(_report.TradeRecord.FromMarket == FromMarket.RESAOURCE_MARKET_BUY)
 					{
 						_titleText = Localization.Get("DEAL_FINISHED");
 						_reportDescriptionCentral = String.Format(Localization.Get("USER_BUY_LOT_FROM"), userName, cityName);
 					}
-					else if(_report.TradeRecord.FromMarket == (int)FromMarket.RESAOURCE_MARKET_SELL)
+					else if(_report.TradeRecord.FromMarket == FromMarket.RESAOURCE_MARKET_SELL)
 					{
 						_titleText = Localization.Get("DEAL_FINISHED");
 						_reportDescriptionCentral = String.Format(Localization.Get("USER_BUY_LOT_FROM"), cityName, userName);
@@ -267,7 +267,7 @@ namespace dalbelix.ui.reports
 					_reportDescription = string.Empty;
 					goGreenTop.SetActive(true);
 					break;
-				case (int)ReportType.R_FIELD:
+				case ReportType.R_FIELD:
 					_titleText = Localization.Get("FIELD_WIN");
 					_reportTypeText = string.Empty;
 					_reportDescription = string.Empty;
@@ -303,11 +303,11 @@ namespace dalbelix.ui.reports
 			// any monster attack gets the green top, and a loss gets the red one.
 			switch(_report.getType())
 			{
-				case (int)ReportType.R_ATTACK:
-				case (int)ReportType.R_NPC_ATTACK:
-				case (int)ReportType.R_DEFENCE:
-				case (int)ReportType.R_MONSTER_ATTACK:
-				case (int)ReportType.R_SCOUT:
+				case ReportType.R_ATTACK:
+				case ReportType.R_NPC_ATTACK:
+				case ReportType.R_DEFENCE:
+				case ReportType.R_MONSTER_ATTACK:
+				case ReportType.R_SCOUT:
 					// Header part
 					userName = string.Empty;
 					if(_report.getAttackerInfo().UserId > 0)
@@ -343,7 +343,7 @@ namespace dalbelix.ui.reports
 					}
 					_reportDescription = String.Format(Localization.Get("REPORT_TYPE_ATTACK"), userName, cityName);
 					_reportDescriptionCentral = String.Empty;
-					if(_report.getWinner() == 1 || _report.getType() == (int)ReportType.R_MONSTER_ATTACK)
+					if(_report.getWinner() == 1 || _report.getType() == ReportType.R_MONSTER_ATTACK)
 					{
 						goGreenTop.SetActive(true);
 					}
@@ -369,7 +369,7 @@ namespace dalbelix.ui.reports
 			// Fill table
 			switch(_report.getType())
 			{
-				case (int)ReportType.R_MONSTER_ATTACK:
+				case ReportType.R_MONSTER_ATTACK:
 					Controls.get<ReportMonsterHeaderCard>(goTable).SetMonsterHeader(_report).ShowControl();
 				
 					int prizesCount = 0;
@@ -393,21 +393,21 @@ namespace dalbelix.ui.reports
 					Controls.get<ReportBattleMaterialsAndRunesCard>(goTable).SetMonsterPrizes(_report.MonsterAttack.Prizes, false).ShowControl();
 					break;
 
-				case (int)ReportType.R_DUNGEONS_STATUS:
-				case (int)ReportType.R_DUNGEONS_COMPLETE:
-				case (int)ReportType.R_DUNGEONS_ATTACK:
+				case ReportType.R_DUNGEONS_STATUS:
+				case ReportType.R_DUNGEONS_COMPLETE:
+				case ReportType.R_DUNGEONS_ATTACK:
 					Controls.get<ReportMonsterHeaderCard>(goTable).SetMonsterHeader(_report).ShowControl();
 					break;
 
-				case (int)ReportType.R_ATTACK:
-				case (int)ReportType.R_DEFENCE:
-				case (int)ReportType.R_NPC_ATTACK:
+				case ReportType.R_ATTACK:
+				case ReportType.R_DEFENCE:
+				case ReportType.R_NPC_ATTACK:
 					FillAttackHeader();
 					FillAttackBattleDetail();
 					FillAttackBattleMaterials();
 					break;
 
-				case (int)ReportType.R_SCOUT:
+				case ReportType.R_SCOUT:
 					FillScoutingHeader();
 					// The details rely on BattleRecords[0], which exists whenever _isUserAttacker
 					// is true for a scout report.
@@ -417,13 +417,13 @@ namespace dalbelix.ui.reports
 					}
 					break;
 
-				case (int)ReportType.R_REINFORCE:
+				case ReportType.R_REINFORCE:
 					FillReinforceReport();
 					break;
 			
-				case (int)ReportType.R_TRADE:
-					if(_report.TradeRecord.FromMarket == (int)FromMarket.RESAOURCE_MARKET_BUY 
-						|| _report.TradeRecord.FromMarket == (int)FromMarket.RESAOURCE_MARKET_SELL)
+				case ReportType.R_TRADE:
+					if(_report.TradeRecord.FromMarket == FromMarket.RESAOURCE_MARKET_BUY 
+						|| _report.TradeRecord.FromMarket == FromMarket.RESAOURCE_MARKET_SELL)
 					{
 						FillTradeReport();
 					}
@@ -433,12 +433,12 @@ namespace dalbelix.ui.reports
 					}
 					break;
 
-				case (int)ReportType.R_FIELD:
+				case ReportType.R_FIELD:
 					FillFieldReport();
 					break;
 			
-				case (int)ReportType.R_RESOURCE_ATTACK:
-				case (int)ReportType.R_SELF_REINFORCE_ATTACK:
+				case ReportType.R_RESOURCE_ATTACK:
+				case ReportType.R_SELF_REINFORCE_ATTACK:
 					if(_report.getAttackerInfo().ClanId > 0 && _report.getAttackerInfo().ClanId == _report.getDefenderInfo().ClanId)
 					{
 						FillReinforceReport();
@@ -448,7 +448,7 @@ namespace dalbelix.ui.reports
 						FillHeaderWhenAttackProtect();
 					}
 					break;
-				case (int)ReportType.R_RECONNAITRE:
+				case ReportType.R_RECONNAITRE:
 					FillHeaderWhenReconnaitreProtect();
 					break;
 			}
@@ -498,9 +498,9 @@ namespace dalbelix.ui.reports
 					}
 				}
 			}
-			else if(_report.getType() == (int)ReportType.R_RESOURCE_ATTACK
-				|| _report.getType() == (int)ReportType.R_RECONNAITRE
-				|| _report.getType() == (int)ReportType.R_SELF_REINFORCE_ATTACK)
+			else if(_report.getType() == ReportType.R_RESOURCE_ATTACK
+				|| _report.getType() == ReportType.R_RECONNAITRE
+				|| _report.getType() == ReportType.R_SELF_REINFORCE_ATTACK)
 			{
 				return _report.AttackerInfo.UserId == userId;
 			}
@@ -859,7 +859,7 @@ namespace dalbelix.ui.reports
 			Controls.get<ReportReinforceHeaderCard>(goTable).SetCard(_report).ShowControl();
 		
 			// A self-reinforce attack shows only the header card.
-			if(_report.Type != (int)ReportType.R_SELF_REINFORCE_ATTACK)
+			if(_report.Type != ReportType.R_SELF_REINFORCE_ATTACK)
 			{
 				int count = 0;
 				if(_report.ReinforceReport.Troops.Count > 0)
@@ -919,12 +919,12 @@ namespace dalbelix.ui.reports
 		/// </summary>
 		private void FillTradeReport()
 		{
-			if(_report.TradeRecord.FromMarket == (int)FromMarket.RESAOURCE_MARKET_BUY)
+			if(_report.TradeRecord.FromMarket == FromMarket.RESAOURCE_MARKET_BUY)
 			{
 				var receiver = Controls.get<ReportUserTradeHeaderCard>(goTable).SetReceiver(_report, _report.AttackerInfo);
 				receiver.ShowControl();
 			}
-			else if(_report.TradeRecord.FromMarket == (int)FromMarket.RESAOURCE_MARKET_SELL)
+			else if(_report.TradeRecord.FromMarket == FromMarket.RESAOURCE_MARKET_SELL)
 			{
 				var receiver = Controls.get<ReportUserTradeHeaderCard>(goTable).SetReceiver(_report, _report.DefenderInfo);
 				receiver.ShowControl();
@@ -933,12 +933,12 @@ namespace dalbelix.ui.reports
 			var taxCard = Controls.get<ReportTradeTaxCard>(goTable).SetTax(_report.TradeRecord);
 			taxCard.ShowControl();
 
-			if(_report.TradeRecord.FromMarket == (int)FromMarket.RESAOURCE_MARKET_BUY)
+			if(_report.TradeRecord.FromMarket == FromMarket.RESAOURCE_MARKET_BUY)
 			{
 				var sender = Controls.get<ReportUserTradeHeaderCard>(goTable).SetSender(_report, _report.DefenderInfo);
 				sender.ShowControl();
 			}
-			else if(_report.TradeRecord.FromMarket == (int)FromMarket.RESAOURCE_MARKET_SELL)
+			else if(_report.TradeRecord.FromMarket == FromMarket.RESAOURCE_MARKET_SELL)
 			{
 				var sender = Controls.get<ReportUserTradeHeaderCard>(goTable).SetSender(_report, _report.AttackerInfo);
 				sender.ShowControl();

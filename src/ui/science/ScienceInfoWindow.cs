@@ -660,13 +660,13 @@ namespace dalbelix.ui.science
             if (CheckResearchState())
             {
                 //success
-                return Action_WRAPPER_SCIENCE_START.create(BuildingHelper.getMyCityBuildingByType((int)BuildType.Laboratory).Id, _scienceNextLevel.Id, (int)ResearchTypes.Resources);
+                return Action_WRAPPER_SCIENCE_START.create(BuildingHelper.getMyCityBuildingByType(BuildType.Laboratory).Id, _scienceNextLevel.Id, ResearchTypes.Resources);
             }
             else
             { //not enough
                 // When resources are short, the assistant offers the treasury's special category.
                 Controls.get<AssistantSmallControl>()
-                    .Set(AssistantCloud.HELP, Localization.Get("NOT_ENOUGH_RES_GO_TO_PREMIUM"), Localization.Get("TREASURY"), Controls.get<TreasureLightControl>().SetCategory((int) TreasureType.Special))
+                    .Set(AssistantCloud.HELP, Localization.Get("NOT_ENOUGH_RES_GO_TO_PREMIUM"), Localization.Get("TREASURY"), Controls.get<TreasureLightControl>().SetCategory(TreasureType.Special))
                     .ShowControl();
             }
             return true;
@@ -696,7 +696,7 @@ namespace dalbelix.ui.science
             if (cost <= getUser().Money)
             {
                 //success
-                return Action_WRAPPER_SCIENCE_START.create(BuildingHelper.getMyCityBuildingByType((int)BuildType.Laboratory).Id, _scienceNextLevel.Id, (int)ResearchTypes.Crystals);
+                return Action_WRAPPER_SCIENCE_START.create(BuildingHelper.getMyCityBuildingByType(BuildType.Laboratory).Id, _scienceNextLevel.Id, ResearchTypes.Crystals);
             }
             else
             { //not enough

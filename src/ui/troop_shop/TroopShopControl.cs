@@ -259,39 +259,39 @@ namespace dalbelix.ui.troop_shop
                 case 2:
                 case 3:
                 case 4:
-                    building = GameState.selfCity.getBuildingInCityByType((int) BuildingType.SOLDIER_BASE);
+                    building = GameState.selfCity.getBuildingInCityByType(BuildingType.SOLDIER_BASE);
                     break;
                 case 9:
                 case 10:
                 case 11:
                 case 12:
-                    building = GameState.selfCity.getBuildingInCityByType((int) BuildingType.PLANE_BASE);
+                    building = GameState.selfCity.getBuildingInCityByType(BuildingType.PLANE_BASE);
                     break;
                 case 5:
                 case 6:
                 case 7:
                 case 8:
-                    building = GameState.selfCity.getBuildingInCityByType((int) BuildingType.INFANTRY_BASE);
+                    building = GameState.selfCity.getBuildingInCityByType(BuildingType.INFANTRY_BASE);
                     break;
                 case 13:
                 case 14:
                 case 15:
                 case 16:
-                    building = GameState.selfCity.getBuildingInCityByType((int) BuildingType.TANK_BASE);
+                    building = GameState.selfCity.getBuildingInCityByType(BuildingType.TANK_BASE);
                     break;
                 case 17:
-                    building = GameState.selfCity.getBuildingInCityByType((int) BuildingType.MISSLE_BASE);
+                    building = GameState.selfCity.getBuildingInCityByType(BuildingType.MISSLE_BASE);
                     break;
                 case 18:
                 case 19:
-                    building = GameState.selfCity.getBuildingInCityByType((int) BuildingType.BALLOON_BASE);
+                    building = GameState.selfCity.getBuildingInCityByType(BuildingType.BALLOON_BASE);
                     break;
             }
 
             // FType 10 overrides the Id mapping above and always resolves to the DEFENCE building.
             if (troop.FType == 10)
             {
-                building = GameState.selfCity.getBuildingInCityByType((int) BuildingType.DEFENCE);
+                building = GameState.selfCity.getBuildingInCityByType(BuildingType.DEFENCE);
             }
 
             return building;
@@ -1097,7 +1097,7 @@ namespace dalbelix.ui.troop_shop
             var Id = GameState.cityBuildingQueueProductionsList
                 .Find(x => x.CityId == CityId && x.TroopId == _selectedCard.Id).Id;
             Controls.get<AccelerationControl>(null).SetParentControl(this)
-                .SetQueue((int) AcceleratorType.TROOP_PRODUCTION, Id).ShowControl();
+                .SetQueue(AcceleratorType.TROOP_PRODUCTION, Id).ShowControl();
             return true;
         }
 

@@ -274,7 +274,7 @@ namespace dalbelix.ui.Mobile.progress_agregator {
 				default:
 					// Only mission types ordered before Attack that were sent as scouts get a
 					// city. This depends on the order of the enum values.
-					if (army.MissionType < (int) ArmyMissionType.Attack && army.SendMissionType == (int) ArmySendType.Scouts) {
+					if (army.MissionType < ArmyMissionType.Attack && army.SendMissionType == ArmySendType.Scouts) {
 						cityId = (army.StationedCityId == GameState.selfCityId) ? army.HomeCityId : army.StationedCityId;
 					}
 					break;
