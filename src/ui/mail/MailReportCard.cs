@@ -402,10 +402,10 @@ namespace dalbelix.ui.mail
     private bool userIconClick(GameObject go)
     {
       if (this.idUser == GameState.selfUserId)
-        Controls.get<UserProfileControl>().SetParentControl((Control) this).ShowControl();
+        Controls.get<UserProfileControl>().SetParentControl(this).ShowControl();
       else if (this.idUser > 0)
       {
-        Controls.get<UserProfileEnemyControl>().SetParentControl((Control) this).SetUser(this.idUser).ShowControl();
+        Controls.get<UserProfileEnemyControl>().SetParentControl(this).SetUser(this.idUser).ShowControl();
       }
       else
       {
@@ -413,9 +413,9 @@ namespace dalbelix.ui.mail
         // getCityCoordsText.
         Vector2 cellCoord;
         if (this._report.getAttackerInfo().UserId == GameState.selfUserId && this._report.getDefenderInfo().MapCoords != 9000900)
-          cellCoord = new Vector2((float) (this._report.DefenderInfo.MapCoords % 10000), (float) (this._report.DefenderInfo.MapCoords / 10000));
+          cellCoord = new Vector2(this._report.DefenderInfo.MapCoords % 10000, this._report.DefenderInfo.MapCoords / 10000);
         else
-          cellCoord = new Vector2((float) (this._report.AttackerInfo.MapCoords % 10000), (float) (this._report.AttackerInfo.MapCoords / 10000));
+          cellCoord = new Vector2(this._report.AttackerInfo.MapCoords % 10000, this._report.AttackerInfo.MapCoords / 10000);
         // Zero coordinates mean no location, so the click is rejected.
         if (cellCoord == Vector2.zero)
           return false;
@@ -431,9 +431,9 @@ namespace dalbelix.ui.mail
     {
       Vector2 cellCoord;
       if (this._report.getAttackerInfo().UserId == GameState.selfUserId && this._report.getDefenderInfo().MapCoords != 9000900)
-        cellCoord = new Vector2((float) (this._report.DefenderInfo.MapCoords % 10000), (float) (this._report.DefenderInfo.MapCoords / 10000));
+        cellCoord = new Vector2(this._report.DefenderInfo.MapCoords % 10000, this._report.DefenderInfo.MapCoords / 10000);
       else
-        cellCoord = new Vector2((float) (this._report.AttackerInfo.MapCoords % 10000), (float) (this._report.AttackerInfo.MapCoords / 10000));
+        cellCoord = new Vector2(this._report.AttackerInfo.MapCoords % 10000, this._report.AttackerInfo.MapCoords / 10000);
       if (cellCoord == Vector2.zero)
         return false;
       GameController.ShowGlobalMapOnTile(cellCoord, () => GlobalMapController.getInstance().ZoomMapIn(() => Controls.get<LensControl>().SetMapObject(GlobalMapController.decode(cellCoord)).ShowControl()));

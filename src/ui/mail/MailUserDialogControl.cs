@@ -75,8 +75,8 @@ namespace dalbelix.ui.mail
     {
       // Cleared so that every mail gets a fresh card; HideControl removed the previous cards.
       this._mailsIds.Clear();
-      DALBELIXHelper.AddSubsciption((SubscribeAble<Component>) this, DALBELIXDataSources.Mail, 0, "UpdateControl");
-      DALBELIXHelper.AddSubsciption((SubscribeAble<Component>) this, DALBELIXDataSources.ClanInvite, 0, "UpdateInvite");
+      DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.Mail, 0, "UpdateControl");
+      DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.ClanInvite, 0, "UpdateInvite");
       base.ShowControl();
       // Child panels take this panel's depth so they draw together with it.
       this.goScrollView.GetComponent<UIPanel>().depth = this.GetComponent<UIPanel>().depth;
@@ -213,7 +213,7 @@ namespace dalbelix.ui.mail
       if (this.getUserById(this._userId).Id > 0)
         return string.Format(Localization.Get("DIALOG_WITH"), this.getUserById(this._userId).Login);
       if (this._userId == -1)
-        return string.Format(Localization.Get("DIALOG_WITH"), (object) "Admin");
+        return string.Format(Localization.Get("DIALOG_WITH"), "Admin");
       return Localization.Get("MESSAGE_TO_SUPPORT");
     }
 

@@ -509,7 +509,7 @@ namespace dalbelix.ui.map
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("RALLY_POINT_EXCEPTION"), string.Empty).ShowControl();
 			}
-			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3((float)this._tileInfo.x, (float)this._tileInfo.y)))
+			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3(this._tileInfo.x, this._tileInfo.y)))
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("DISTANCE_EXCEPTION"), string.Empty).ShowControl();
 			}
@@ -544,7 +544,7 @@ namespace dalbelix.ui.map
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("RALLY_POINT_EXCEPTION"), string.Empty).ShowControl();
 			}
-			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3((float)this._tileInfo.x, (float)this._tileInfo.y)))
+			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3(this._tileInfo.x, this._tileInfo.y)))
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("DISTANCE_EXCEPTION"), string.Empty).ShowControl();
 			}
@@ -695,7 +695,7 @@ namespace dalbelix.ui.map
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("RALLY_POINT_EXCEPTION"), string.Empty).ShowControl();
 			}
-			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3((float)this._tileInfo.x, (float)this._tileInfo.y)))
+			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3(this._tileInfo.x, this._tileInfo.y)))
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("DISTANCE_EXCEPTION"), string.Empty).ShowControl();
 			}
@@ -767,7 +767,7 @@ namespace dalbelix.ui.map
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("RALLY_POINT_EXCEPTION"), string.Empty).ShowControl();
 			}
-			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3((float)this._tileInfo.x, (float)this._tileInfo.y)))
+			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3(this._tileInfo.x, this._tileInfo.y)))
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("DISTANCE_EXCEPTION"), string.Empty).ShowControl();
 			}

@@ -108,7 +108,7 @@ namespace dalbelix.ui.market {
 				}
 			} else {
 				// my lot
-				count = (int)(_offer / getCity().carriageCapacity());
+				count = _offer / getCity().carriageCapacity();
 				// find count
 				if (_offer % getCity().carriageCapacity() > 0) {
 					count++;

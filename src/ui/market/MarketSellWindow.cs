@@ -117,10 +117,10 @@ public class MarketSellWindow
 			// Each sellable maximum is capped by total truck capacity and by stock. For example, 3
 			// trucks of 1000 with 1800 fuel stored gives 1800.
 			carriagesCapacity = getCity().CarriageCount * getCity().carriageCapacity();
-			MaxFuelCount = (int)Math.Min((long)carriagesCapacity, getCity().getStoreFuel());
-			MaxPlasticCount = (int)Math.Min((long)carriagesCapacity, getCity().getStorePlastic());
-			MaxEnergyCount = (int)Math.Min((long)carriagesCapacity, getCity().getStoreEnergy());
-			MaxMetalCount = (int)Math.Min((long)carriagesCapacity, getCity().getStoreMetal());
+			MaxFuelCount = (int)Math.Min(carriagesCapacity, getCity().getStoreFuel());
+			MaxPlasticCount = (int)Math.Min(carriagesCapacity, getCity().getStorePlastic());
+			MaxEnergyCount = (int)Math.Min(carriagesCapacity, getCity().getStoreEnergy());
+			MaxMetalCount = (int)Math.Min(carriagesCapacity, getCity().getStoreMetal());
 
             // Without trucks, the offer panel is hidden and the truck-limit panel is shown on a
             // red background.

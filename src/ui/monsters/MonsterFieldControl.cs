@@ -340,7 +340,7 @@ namespace dalbelix.ui.monsters {
 		}
 
 		protected bool reinforcementButtonClick(GameObject go) {
-			((ArmySendControl)Controls.get<ArmySendControl>()).SetParentControl(this).SetControl(CityId, 6, -1).ShowControl();
+			Controls.get<ArmySendControl>().SetParentControl(this).SetControl(CityId, 6, -1).ShowControl();
 			HideControl();
 			return true;
 		}
@@ -356,11 +356,11 @@ namespace dalbelix.ui.monsters {
 			// Requires a building of type 8 in the player's own city and the target within attack
 			// distance. Each failure shows a notice, returns false and leaves the panel open.
 			if (GameState.selfCity.getBuildingInCityByType(8).Id <= 0) {
-				((NotificationControl)Controls.get<NotificationControl>()).SetMessage(Localization.Get("RALLY_POINT_EXCEPTION"), string.Empty).ShowControl();
+				Controls.get<NotificationControl>().SetMessage(Localization.Get("RALLY_POINT_EXCEPTION"), string.Empty).ShowControl();
 				return false;
 			}
 			if (!ArmyHelper.canArmyAttackOnDistance(new Vector3(city.CellCoordinates.getVectorCoordinates().x, city.CellCoordinates.getVectorCoordinates().y))) {
-				((NotificationControl)Controls.get<NotificationControl>()).SetMessage(Localization.Get("DISTANCE_EXCEPTION"), string.Empty).ShowControl();
+				Controls.get<NotificationControl>().SetMessage(Localization.Get("DISTANCE_EXCEPTION"), string.Empty).ShowControl();
 				return false;
 			}
 
@@ -368,16 +368,16 @@ namespace dalbelix.ui.monsters {
 			// For a clanmate's field, the clanmate explanation is shown first. With protection 4
 			// or 6, one more prompt comes before it and passes it on as the next control.
 			if (city.UserId > 0 && user.Id > 0 && user.ClanId > 0 && user.ClanId == GameState.selfClanId) {
-				Control tempControl = ((AssistantSmallControl)Controls.get<AssistantSmallControl>()).Set(2, Localization.Get("FIELD_CLANMATE_EXPLICATION"), Localization.Get("SCOUT"), null).SetAction(9, _cityId);
+				Control tempControl = Controls.get<AssistantSmallControl>().Set(2, Localization.Get("FIELD_CLANMATE_EXPLICATION"), Localization.Get("SCOUT"), null).SetAction(9, _cityId);
 				if (protection == 4 || protection == 6) {
-					((AssistantSmallControl)Controls.get<AssistantSmallControl>()).Set(2, Localization.Get("DROP_SCOUT_EXPL"), Localization.Get("SCOUT"), tempControl).ShowControl();
+					Controls.get<AssistantSmallControl>().Set(2, Localization.Get("DROP_SCOUT_EXPL"), Localization.Get("SCOUT"), tempControl).ShowControl();
 				} else {
 					tempControl.ShowControl();
 				}
 			} else if (GameState.selfUser.getUserProtectionType() > 2) {
-				((AssistantSmallControl)Controls.get<AssistantSmallControl>()).Set(2, Localization.Get("DROP_SCOUT_EXPL"), Localization.Get("SCOUT"), ((ArmySendControl)Controls.get<ArmySendControl>()).SetControl(CityId, 5, -1)).ShowControl();
+				Controls.get<AssistantSmallControl>().Set(2, Localization.Get("DROP_SCOUT_EXPL"), Localization.Get("SCOUT"), Controls.get<ArmySendControl>().SetControl(CityId, 5, -1)).ShowControl();
 			} else {
-				((ArmySendControl)Controls.get<ArmySendControl>()).SetParentControl(this).SetControl(CityId, 5, -1).ShowControl();
+				Controls.get<ArmySendControl>().SetParentControl(this).SetControl(CityId, 5, -1).ShowControl();
 			}
 			// The panel closes whichever prompt or send screen was opened.
 			HideControl();
@@ -386,28 +386,28 @@ namespace dalbelix.ui.monsters {
 
 		protected bool attackButtonClick(GameObject go) {
 			if (GameState.selfCity.getBuildingInCityByType(8).Id <= 0) {
-				((NotificationControl)Controls.get<NotificationControl>()).SetMessage(Localization.Get("RALLY_POINT_EXCEPTION"), string.Empty).ShowControl();
+				Controls.get<NotificationControl>().SetMessage(Localization.Get("RALLY_POINT_EXCEPTION"), string.Empty).ShowControl();
 				return false;
 			}
 			if (!ArmyHelper.canArmyAttackOnDistance(new Vector3(city.CellCoordinates.getVectorCoordinates().x, city.CellCoordinates.getVectorCoordinates().y))) {
-				((NotificationControl)Controls.get<NotificationControl>()).SetMessage(Localization.Get("DISTANCE_EXCEPTION"), string.Empty).ShowControl();
+				Controls.get<NotificationControl>().SetMessage(Localization.Get("DISTANCE_EXCEPTION"), string.Empty).ShowControl();
 				return false;
 			}
 
 			int protection = GameState.selfUser.getUserProtectionType();
 			if (city.UserId > 0 && user.Id > 0 && user.ClanId > 0 && user.ClanId == GameState.selfClanId) {
-				Control tempControl = ((AssistantSmallControl)Controls.get<AssistantSmallControl>()).Set(2, Localization.Get("FIELD_CLANMATE_EXPLICATION"), Localization.Get("CAPTURE"), null).SetAction(7, _cityId);
+				Control tempControl = Controls.get<AssistantSmallControl>().Set(2, Localization.Get("FIELD_CLANMATE_EXPLICATION"), Localization.Get("CAPTURE"), null).SetAction(7, _cityId);
 				// Protection 2 or 6 adds the DROP_IMMORTAL_EXPL prompt ahead of the clanmate
 				// prompt.
 				if (protection == 2 || protection == 6) {
-					((AssistantSmallControl)Controls.get<AssistantSmallControl>()).Set(2, Localization.Get("DROP_IMMORTAL_EXPL"), Localization.Get("CAPTURE"), tempControl).ShowControl();
+					Controls.get<AssistantSmallControl>().Set(2, Localization.Get("DROP_IMMORTAL_EXPL"), Localization.Get("CAPTURE"), tempControl).ShowControl();
 				} else {
 					tempControl.ShowControl();
 				}
 			} else if (protection == 2 || protection == 6) {
-				((AssistantSmallControl)Controls.get<AssistantSmallControl>()).Set(2, Localization.Get("DROP_IMMORTAL_EXPL"), Localization.Get("CAPTURE"), ((ArmySendControl)Controls.get<ArmySendControl>()).SetControl(CityId, 6, -1)).ShowControl();
+				Controls.get<AssistantSmallControl>().Set(2, Localization.Get("DROP_IMMORTAL_EXPL"), Localization.Get("CAPTURE"), Controls.get<ArmySendControl>().SetControl(CityId, 6, -1)).ShowControl();
 			} else {
-				((ArmySendControl)Controls.get<ArmySendControl>()).SetParentControl(this).SetControl(CityId, 6, -1).ShowControl();
+				Controls.get<ArmySendControl>().SetParentControl(this).SetControl(CityId, 6, -1).ShowControl();
 			}
 			HideControl();
 			return true;

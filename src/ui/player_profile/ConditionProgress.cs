@@ -25,7 +25,7 @@ namespace dalbelix.ui.player_profile
             string str = Localization.Get("FROM");
             // Both amounts go through AsQuantityString and are joined by the localized "FROM" word
             // with single spaces.
-            progress.lbl.text = string.Format("{0} {1} {2}", (object) _pointsProgress.AsQuantityString(), (object) str, (object) _pointsNeeded.AsQuantityString());
+            progress.lbl.text = string.Format("{0} {1} {2}", _pointsProgress.AsQuantityString(), str, _pointsNeeded.AsQuantityString());
             description.lbl.text = _description;
         }
     }

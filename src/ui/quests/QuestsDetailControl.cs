@@ -335,7 +335,7 @@ namespace dalbelix.ui.quests
 
                     conditionValueStr = _questCondition.Data1.AsQuantityString();
 
-                    if (_userQuest.IsFinished == 1 || (long)(lastCalcCooldown + bonusResourceValue) >(long)_questCondition.Data1)
+                    if (_userQuest.IsFinished == 1 || (long)(lastCalcCooldown + bonusResourceValue) >_questCondition.Data1)
                     {
                         currentValueStr = conditionValueStr;
                     }

@@ -53,8 +53,8 @@ namespace dalbelix.ui.reports {
 			// Attacker
 			foreach (BattleRecord battle in _report.getBattleRecords()) {
 
-				battleRecord = battle as BattleRecord;
-				battleRecordMember = battleRecord.Attacker as BattleRecordMember;
+				battleRecord = battle;
+				battleRecordMember = battleRecord.Attacker;
 
 				// A per-army header row is added only when there is more than one battle record. A
 				// single attacker gets just its bonus grid.
@@ -75,7 +75,7 @@ namespace dalbelix.ui.reports {
 
 			// Defender
 			for (int i = 0; i < _report.getDefenderInfo().Armies.Count; i++) {
-				var defenderArmyMember = battleRecordMember = _report.getDefenderInfo().Armies[i] as BattleRecordMember;
+				var defenderArmyMember = battleRecordMember = _report.getDefenderInfo().Armies[i];
 				
 				if (_report.getDefenderInfo().Armies.Count > 1) {
 					goDefenderGrid.get<ReportBattleDetailUnitCard>()
@@ -133,7 +133,7 @@ namespace dalbelix.ui.reports {
 			tmpBonuses.AddRange(army.BonusesRoom);
 			tmpBonuses.AddRange(army.BonusesScience);
 			tmpBonuses.AddRange(army.BonusesVip);
-			if (army.hasHeroDetails() && (army.HeroDetails as BattleHeroDetails).Level > 0) {
+			if (army.hasHeroDetails() && army.HeroDetails.Level > 0) {
 				tmpBonuses.AddRange(army.BonusesItem);
 				tmpBonuses.AddRange(army.BonusesTalent);
 			}
@@ -169,10 +169,10 @@ namespace dalbelix.ui.reports {
 
 					foreach (ReportBonusRecord bonus in tmpBonuses) {
 						if (pillageBonuses.Contains(bonus.Type) && GameStateStatic.bonusTypesDict.ContainsKey(bonus.Type)) {
-							if (!attackerBonuses.ContainsKey((int)bonus.Type)) {
-								attackerBonuses.Add((int)bonus.Type, bonus.Amount);
+							if (!attackerBonuses.ContainsKey(bonus.Type)) {
+								attackerBonuses.Add(bonus.Type, bonus.Amount);
 							} else {
-								attackerBonuses[(int)bonus.Type] += bonus.Amount;
+								attackerBonuses[bonus.Type] += bonus.Amount;
 							}
 
 						}
@@ -201,7 +201,7 @@ namespace dalbelix.ui.reports {
 							attackerBonusesIds.Add(283);
 							attackerBonusesIds.Add(357);
 							
-							if (army.hasHeroDetails() && (army.HeroDetails as BattleHeroDetails).Level > 0) {
+							if (army.hasHeroDetails() && army.HeroDetails.Level > 0) {
 								attackerBonusesIds.Add(24);
 								attackerBonusesIds.Add(25);
 							}
@@ -250,11 +250,11 @@ namespace dalbelix.ui.reports {
 								}
 							}
 							foreach (ReportBonusRecord bonus in tmpBonuses) {
-								if (attackerBonusesIds.Contains((int)bonus.Type) && GameStateStatic.bonusTypesDict.ContainsKey(bonus.Type)) {
-									if (!attackerBonuses.ContainsKey((int)bonus.Type)) {
-										attackerBonuses.Add((int)bonus.Type, bonus.Amount);
+								if (attackerBonusesIds.Contains(bonus.Type) && GameStateStatic.bonusTypesDict.ContainsKey(bonus.Type)) {
+									if (!attackerBonuses.ContainsKey(bonus.Type)) {
+										attackerBonuses.Add(bonus.Type, bonus.Amount);
 									} else {
-										attackerBonuses[(int)bonus.Type] += bonus.Amount;
+										attackerBonuses[bonus.Type] += bonus.Amount;
 									}
 								}
 							}
@@ -274,7 +274,7 @@ namespace dalbelix.ui.reports {
 							attackerBonusesIds.Add(279);
 							attackerBonusesIds.Add(356);
 							
-							if (army.hasHeroDetails() && (army.HeroDetails as BattleHeroDetails).Level > 0) {
+							if (army.hasHeroDetails() && army.HeroDetails.Level > 0) {
 								attackerBonusesIds.Add(23);
 							}
 
@@ -308,17 +308,17 @@ namespace dalbelix.ui.reports {
 							// defenderCityBonuses is set and its type is in
 							// Bonus.defenceCityBonuses.
 							foreach (ReportBonusRecord bonus in tmpBonuses) {
-								if (attackerBonusesIds.Contains((int)bonus.Type) && GameStateStatic.bonusTypesDict.ContainsKey(bonus.Type)) {
-									if (!attackerBonuses.ContainsKey((int)bonus.Type)) {
-										attackerBonuses.Add((int)bonus.Type, bonus.Amount);
+								if (attackerBonusesIds.Contains(bonus.Type) && GameStateStatic.bonusTypesDict.ContainsKey(bonus.Type)) {
+									if (!attackerBonuses.ContainsKey(bonus.Type)) {
+										attackerBonuses.Add(bonus.Type, bonus.Amount);
 									} else {
-										attackerBonuses[(int)bonus.Type] += bonus.Amount;
+										attackerBonuses[bonus.Type] += bonus.Amount;
 									}
-								} else if (defenderCityBonuses && Bonus.defenceCityBonuses.Contains((int)bonus.Type) && GameStateStatic.bonusTypesDict.ContainsKey(bonus.Type)) {
-									if (!attackerBonuses.ContainsKey((int)bonus.Type)) {
-										attackerBonuses.Add((int)bonus.Type, bonus.Amount);
+								} else if (defenderCityBonuses && Bonus.defenceCityBonuses.Contains(bonus.Type) && GameStateStatic.bonusTypesDict.ContainsKey(bonus.Type)) {
+									if (!attackerBonuses.ContainsKey(bonus.Type)) {
+										attackerBonuses.Add(bonus.Type, bonus.Amount);
 									} else {
-										attackerBonuses[(int)bonus.Type] += bonus.Amount;
+										attackerBonuses[bonus.Type] += bonus.Amount;
 									}
 								}
 							}
@@ -331,27 +331,27 @@ namespace dalbelix.ui.reports {
 						// defenderCityBonuses is set.
 						if (!defenderBonuses) {
 							foreach(ReportBonusRecord bonus in tmpBonuses) {
-								if (Bonus.attackBonuses.Contains((int)bonus.Type) && GameStateStatic.bonusTypesDict.ContainsKey(bonus.Type)) {
-									if (!attackerBonuses.ContainsKey((int)bonus.Type)) {
-										attackerBonuses.Add((int)bonus.Type, bonus.Amount);
+								if (Bonus.attackBonuses.Contains(bonus.Type) && GameStateStatic.bonusTypesDict.ContainsKey(bonus.Type)) {
+									if (!attackerBonuses.ContainsKey(bonus.Type)) {
+										attackerBonuses.Add(bonus.Type, bonus.Amount);
 									} else {
-										attackerBonuses[(int)bonus.Type] += bonus.Amount;
+										attackerBonuses[bonus.Type] += bonus.Amount;
 									}
 								}
 							}
 						} else {
 							foreach (ReportBonusRecord bonus in tmpBonuses) {
-								if (Bonus.defenceBonuses.Contains((int)bonus.Type) && GameStateStatic.bonusTypesDict.ContainsKey(bonus.Type)) {
-									if (!attackerBonuses.ContainsKey((int)bonus.Type)) {
-										attackerBonuses.Add((int)bonus.Type, bonus.Amount);
+								if (Bonus.defenceBonuses.Contains(bonus.Type) && GameStateStatic.bonusTypesDict.ContainsKey(bonus.Type)) {
+									if (!attackerBonuses.ContainsKey(bonus.Type)) {
+										attackerBonuses.Add(bonus.Type, bonus.Amount);
 									} else {
-										attackerBonuses[(int)bonus.Type] += bonus.Amount;
+										attackerBonuses[bonus.Type] += bonus.Amount;
 									}
-								} else if (defenderCityBonuses && Bonus.defenceCityBonuses.Contains((int)bonus.Type) && GameStateStatic.bonusTypesDict.ContainsKey(bonus.Type)) {
-									if (!attackerBonuses.ContainsKey((int)bonus.Type)) {
-										attackerBonuses.Add((int)bonus.Type, bonus.Amount);
+								} else if (defenderCityBonuses && Bonus.defenceCityBonuses.Contains(bonus.Type) && GameStateStatic.bonusTypesDict.ContainsKey(bonus.Type)) {
+									if (!attackerBonuses.ContainsKey(bonus.Type)) {
+										attackerBonuses.Add(bonus.Type, bonus.Amount);
 									} else {
-										attackerBonuses[(int)bonus.Type] += bonus.Amount;
+										attackerBonuses[bonus.Type] += bonus.Amount;
 									}
 								}
 							}

@@ -273,7 +273,7 @@ namespace dalbelix.ui.reports
 			// Placing the collider centre half its height below the origin makes it span from the
 			// origin down to the widget's bottom edge, matching the new height.
 			goColliderBG.GetComponent<BoxCollider>().center = new Vector3(0, -goColliderBG.GetComponent<UIWidget>().height / 2f);
-			goColliderBG.GetComponent<BoxCollider>().size = new Vector3((float) goColliderBG.GetComponent<UIWidget>().width, (float) goColliderBG.GetComponent<UIWidget>().height);
+			goColliderBG.GetComponent<BoxCollider>().size = new Vector3(goColliderBG.GetComponent<UIWidget>().width, goColliderBG.GetComponent<UIWidget>().height);
 		}
 
 		public override void HideControl()

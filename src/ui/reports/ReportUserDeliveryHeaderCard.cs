@@ -259,11 +259,11 @@ namespace dalbelix.ui.reports
         {
             if (GameState.selfUserId == _report.AttackerInfo.UserId)
             {
-                Controls.get<UserProfileControl>().SetParentControl((Control)this).ShowControl();
+                Controls.get<UserProfileControl>().SetParentControl(this).ShowControl();
             }
             else if (_report.AttackerInfo.UserId > 0)
             {
-                Controls.get<UserProfileEnemyControl>().SetParentControl((Control)this).SetUser(_report.AttackerInfo.UserId).ShowControl();
+                Controls.get<UserProfileEnemyControl>().SetParentControl(this).SetUser(_report.AttackerInfo.UserId).ShowControl();
             }
 
             return true;
@@ -273,11 +273,11 @@ namespace dalbelix.ui.reports
         {
             if (GameState.selfUserId == _report.DefenderInfo.UserId)
             {
-                Controls.get<UserProfileControl>().SetParentControl((Control)this).ShowControl();
+                Controls.get<UserProfileControl>().SetParentControl(this).ShowControl();
             }
             else if (_report.DefenderInfo.UserId > 0)
             {
-                Controls.get<UserProfileEnemyControl>().SetParentControl((Control)this).SetUser(_report.DefenderInfo.UserId).ShowControl();
+                Controls.get<UserProfileEnemyControl>().SetParentControl(this).SetUser(_report.DefenderInfo.UserId).ShowControl();
             }
 
             return true;

@@ -618,7 +618,7 @@ namespace dalbelix.ui.reports {
             } else {
                 // This uses the same packing as the coordinate label: the remainder is x and the
                 // quotient is y.
-                var cellCoord = new Vector2((int)(_user.MapCoords % 10000), (int)(_user.MapCoords / 10000));
+                var cellCoord = new Vector2(_user.MapCoords % 10000, _user.MapCoords / 10000);
                 GameController.ShowGlobalMapOnTile (cellCoord, delegate {
                     GlobalMapController.getInstance().ZoomMapIn(delegate {
                         Controls.get<LensControl>(null).SetMapObject(GlobalMapController.decode(cellCoord)).ShowControl();
@@ -636,7 +636,7 @@ namespace dalbelix.ui.reports {
             } else if (_user.UserId > 0) {
                 Controls.get<UserProfileEnemyControl>(null).SetParentControl(this).SetUser(_user.UserId).ShowControl();
             } else {
-                var cellCoord = new Vector2((int)(_user.MapCoords % 10000), (int)(_user.MapCoords / 10000));
+                var cellCoord = new Vector2(_user.MapCoords % 10000, _user.MapCoords / 10000);
                 GameController.ShowGlobalMapOnTile (cellCoord, delegate {
                     GlobalMapController.getInstance().ZoomMapIn(delegate {
                         Controls.get<LensControl>(null).SetMapObject(GlobalMapController.decode(cellCoord)).ShowControl();

@@ -531,7 +531,7 @@ namespace dalbelix.ui.reports
 						_report.getType(),
 						br,
 						_isUserAttacker, _report.Winner, 
-						_report.getDefenderInfo().CityState == (int)RecordInfo.CityState.NPC_CITADEL).ShowControl();
+						_report.getDefenderInfo().CityState == RecordInfo.CityState.NPC_CITADEL).ShowControl();
 				}
 			}
 			
@@ -566,7 +566,7 @@ namespace dalbelix.ui.reports
 						_report.getType(),
 						_report.getDefenderInfo().Armies[i],
 						_isUserAttacker, _report.Winner, false,
-						i == 0 && _report.getDefenderInfo().CityState == (int)RecordInfo.CityState.NPC_CITADEL).ShowControl();
+						i == 0 && _report.getDefenderInfo().CityState == RecordInfo.CityState.NPC_CITADEL).ShowControl();
 				}
 			}
 		}
@@ -703,7 +703,7 @@ namespace dalbelix.ui.reports
 					                                                                 _report.getDefenderInfo().Armies[i],
 					                                                                 _isUserAttacker,
 					                                                                 _report.Winner,
-					                                                                 true, i == 0 && _report.getDefenderInfo().CityState == (int)RecordInfo.CityState.NPC_CITADEL).ShowControl();
+					                                                                 true, i == 0 && _report.getDefenderInfo().CityState == RecordInfo.CityState.NPC_CITADEL).ShowControl();
 				}
 			}
 		}
@@ -732,7 +732,7 @@ namespace dalbelix.ui.reports
 				scoutLevel = _report.BattleRecords[0].HouseOfShadowLevel;
 			}
 			
-			if(_report.DefenderInfo.getCityState() != (int)RecordInfo.CityState.NPC_CITY)
+			if(_report.DefenderInfo.getCityState() != RecordInfo.CityState.NPC_CITY)
 			{
 				var res = _report.BattleRecords[0].WasRes;
 				// The cast makes the sum long, so 2,000,000,000 stone plus 500,000,000 wood gives

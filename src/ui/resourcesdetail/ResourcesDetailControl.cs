@@ -531,14 +531,14 @@ namespace dalbelix.ui.resourcesdetail
         }
         private void createCityUpkeepBlock()
         {
-            _cityUpkeep = (int)city.Population;
+            _cityUpkeep = city.Population;
             cards.Add(Controls.get<ResourceDetailTextCard>(goGrid).SetText(Localization.Get("BUILDING_UPKEEP"), string.Format("-{0} {1}", DALBELIXHelper.getFormattedNumber(_cityUpkeep), Localization.Get("SPACE_IN_HOUR")), COLOR_RED));
         }
         private void createTroopsUpkeepBlock()
         {
             // Troop upkeep is whatever Upkeep leaves after Population, which counts as city
             // upkeep. Example: Upkeep 500 and Population 300 give 200 for troops.
-            _troopsUpkeep = (int)city.Upkeep - (int)city.Population;
+            _troopsUpkeep = city.Upkeep - city.Population;
             cards.Add(Controls.get<ResourceDetailTextCard>(goGrid).SetText(Localization.Get("ARMY_UPKEEP"), string.Format("-{0} {1}", DALBELIXHelper.getFormattedNumber(_troopsUpkeep), Localization.Get("SPACE_IN_HOUR")), COLOR_RED));
         }
         private void createProductivityAllBlock()

@@ -102,7 +102,7 @@ namespace dalbelix.ui.science
         {
             if (_run)
             {
-                float research_bonus = 1 + Bonus.getBonusAmountByType((int)BonusType.VipFasterScience, true);
+                float research_bonus = 1 + Bonus.getBonusAmountByType(BonusType.VipFasterScience, true);
                 long bonus_finish_time = _researchTime - (long)(300f * research_bonus);
                 if (GameState.currentServerTime >= bonus_finish_time && QuestHelper.isTutorialFinished())
                 {
@@ -718,7 +718,7 @@ namespace dalbelix.ui.science
 
             Controls.get<AccelerationControl>()
                 .SetParentControl(this)
-                .SetQueue((int)sq.QTYPE_SCIENCE, _productionSciences.Id)
+                .SetQueue(sq.QTYPE_SCIENCE, _productionSciences.Id)
                 .ShowControl();
             return true;
         }

@@ -101,10 +101,10 @@ namespace dalbelix.ui.troop_shop
 					spriteRestrictionScienceImage.gameObject.SetActive(false);
 					spriteRestrictionImage.gameObject.SetActive(true);
 
-					KHAWUIHelper.setControlImage(spriteRestrictionImage, GameStateStatic.troopsDict[(int)unitPos].GetImageIcon());
+					KHAWUIHelper.setControlImage(spriteRestrictionImage, GameStateStatic.troopsDict[unitPos].GetImageIcon());
 
 					level = rValue%100;
-					str = string.Format("{0}\r\n\"{1} {2}", Localization.Get("TROOP_UPGRADE_NEEDED"), GameStateStatic.troopsDict[(int)unitPos].GetName(), level);
+					str = string.Format("{0}\r\n\"{1} {2}", Localization.Get("TROOP_UPGRADE_NEEDED"), GameStateStatic.troopsDict[unitPos].GetName(), level);
 					str = string.Format("{0} {1}\"", str, Localization.Get("LVL"));
 				}
 					break;
@@ -199,7 +199,7 @@ namespace dalbelix.ui.troop_shop
 					var buildingLevel = rValue % 100;
 
 					return
-						!GameState.selfCity.checkCityBuildingByLevel(buildingLevel, (int) buildingType);
+						!GameState.selfCity.checkCityBuildingByLevel(buildingLevel, buildingType);
 				}
 				case 5:
 				{
@@ -211,7 +211,7 @@ namespace dalbelix.ui.troop_shop
 					var unitType = rValue / 100;
 					var needLevel= rValue % 100;
 
-					var unitLevel = ResearchHelper.GetUnitLevel((int)unitType);
+					var unitLevel = ResearchHelper.GetUnitLevel(unitType);
 
 					// Met once the researched unit level reaches the needed level.
 					return unitLevel < needLevel;

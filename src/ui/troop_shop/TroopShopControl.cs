@@ -209,7 +209,7 @@ namespace dalbelix.ui.troop_shop
                                             else if (_maxUnitCount > 0)
                                             {
                                                 var unitForHire = (float)_selectedCard.GetCountUnitForHire(_maxUnitCount);
-                                                var percentage = unitForHire/ (float) _maxUnitCount;
+                                                var percentage = unitForHire/ _maxUnitCount;
                                                 goSlider.GetComponent<UISlider>().value = percentage;
                                             }
                                             else
@@ -529,12 +529,12 @@ namespace dalbelix.ui.troop_shop
             _city = getCityById(_cityId);
             // Every one of these data sources calls UpdateControl, which refreshes all cards and
             // the selection.
-            DALBELIXHelper.AddSubsciption((SubscribeAble<Component>) this, DALBELIXDataSources.City, CityId, "UpdateControl");
-            DALBELIXHelper.AddSubsciption((SubscribeAble<Component>) this, DALBELIXDataSources.CityBuildingQueueProduction, 0, "UpdateControl");
-            DALBELIXHelper.AddSubsciption((SubscribeAble<Component>) this, DALBELIXDataSources.CityTroop, 0, "UpdateControl");
-            DALBELIXHelper.AddSubsciption((SubscribeAble<Component>) this, DALBELIXDataSources.CityBuilding, 0, "UpdateControl");
-            DALBELIXHelper.AddSubsciption((SubscribeAble<Component>) this, DALBELIXDataSources.CityResearch, 0, "UpdateControl");
-            DALBELIXHelper.AddSubsciption((SubscribeAble<Component>) this, DALBELIXDataSources.CityScience, 0, "UpdateControl");
+            DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.City, CityId, "UpdateControl");
+            DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.CityBuildingQueueProduction, 0, "UpdateControl");
+            DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.CityTroop, 0, "UpdateControl");
+            DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.CityBuilding, 0, "UpdateControl");
+            DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.CityResearch, 0, "UpdateControl");
+            DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.CityScience, 0, "UpdateControl");
 
             // The lists are rebuilt on every show. Zombie units are skipped, and units with IsTrap
             // other than 0 or 1 appear on neither tab.

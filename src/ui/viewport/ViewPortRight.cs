@@ -507,7 +507,7 @@ namespace dalbelix.ui.viewport
             // CellCoordinates packs x + y * 10000. For example, 1234567 gives x = 4567 and y = 123
             // through integer division.
             Vector2 centerPoint = new Vector2(GameState.selfCity.CellCoordinates % 10000,
-                (float) (GameState.selfCity.CellCoordinates / 10000));
+                GameState.selfCity.CellCoordinates / 10000);
             GlobalMapController.getInstance().MoveGlobalMapToTile(centerPoint, 0.001f);
             return false;
         }

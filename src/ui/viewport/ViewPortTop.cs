@@ -174,7 +174,7 @@ namespace dalbelix.ui.viewport {
 			// productivityType indexes the city's productivity array. These indexes (plastic 1,
 			// fuel 2, metal 3, energy 4, money 35) are not the same as the detail-screen tab
 			// numbers.
-			var productivity = CityExt.productivity(getCity())[(int)productivityType];
+			var productivity = CityExt.productivity(getCity())[productivityType];
 
 			if((productivity < 0) || currentVal < 0) {
 				return string.Format("[E0000C]{0}[-]", quantityText);

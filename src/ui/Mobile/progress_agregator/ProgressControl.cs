@@ -253,20 +253,20 @@ namespace dalbelix.ui.Mobile.progress_agregator {
 			foreach (Army army in _allArmies) {
 				int cityId = 0;
 				switch (army.MissionType) {
-				case (sbyte) ArmyMissionType.Attack:
-				case (sbyte) ArmyMissionType.Trade:
-				case (sbyte) ArmyMissionType.Reinforcement:
-				case (sbyte) ArmyMissionType.Pillage:
-				case (sbyte) ArmyMissionType.LostVillage:
+				case ArmyMissionType.Attack:
+				case ArmyMissionType.Trade:
+				case ArmyMissionType.Reinforcement:
+				case ArmyMissionType.Pillage:
+				case ArmyMissionType.LostVillage:
 					// Takes the end that is not the own city. For example, home 10 (own) and
 					// destination 25 gives 25, and home 25 also gives 25.
 					cityId = (army.HomeCityId == GameState.selfCityId) ? army.DestCityId : army.HomeCityId;
 					break;
-				case (sbyte) ArmyMissionType.Returning:
-				case (sbyte) ArmyMissionType.ClanAttackReturning:
+				case ArmyMissionType.Returning:
+				case ArmyMissionType.ClanAttackReturning:
 					cityId = army.DestCityId;
 					break;
-				case (sbyte) ArmyMissionType.Moving:
+				case ArmyMissionType.Moving:
 					// Uses the stationed city when the move has a finish time but no start or no
 					// destination. Otherwise it uses the destination.
 					cityId = (army.MoveFinish > 0 && (army.MoveStart == 0 || army.DestCityId == 0)) ? army.StationedCityId : army.DestCityId;
