@@ -32,7 +32,7 @@ namespace dalbelix.ui.troop_shop
 		private int _rType;
 		private int _rValue;
 		private int _rValue2;
-		private string str = string.Empty;
+		private string restrictionText = string.Empty;
 		#endregion
 
 		#region Public Methods
@@ -72,8 +72,8 @@ namespace dalbelix.ui.troop_shop
 					KHAWUIHelper.setControlImage(spriteRestrictionImage, building.GetImageIcon());
 
 					level = building.Level;
-					str = string.Format("{0}\r\n\"{1} {2}",Localization.Get("BUILDING_NEEDED"), building.GetName(), level);
-					str = string.Format("{0} {1}\"", str, Localization.Get("LVL"));
+					restrictionText = string.Format("{0}\r\n\"{1} {2}",Localization.Get("BUILDING_NEEDED"), building.GetName(), level);
+					restrictionText = string.Format("{0} {1}\"", restrictionText, Localization.Get("LVL"));
 				}
 					break;
 				case 5:
@@ -88,8 +88,8 @@ namespace dalbelix.ui.troop_shop
 						KHAWUIHelper.setControlImage(spriteRestrictionScienceImage, science.Image);
 
 						level = science.Level;
-						str = string.Format("{0}\r\n\"{1} {2}", Localization.Get("SCIENCE_NEEDED"), science.GetName(), level);
-						str = string.Format("{0} {1}\"", str, Localization.Get("LVL"));
+						restrictionText = string.Format("{0}\r\n\"{1} {2}", Localization.Get("SCIENCE_NEEDED"), science.GetName(), level);
+						restrictionText = string.Format("{0} {1}\"", restrictionText, Localization.Get("LVL"));
 					}
 				}
 					break;
@@ -104,8 +104,8 @@ namespace dalbelix.ui.troop_shop
 					KHAWUIHelper.setControlImage(spriteRestrictionImage, GameStateStatic.troopsDict[unitPos].GetImageIcon());
 
 					level = rValue%100;
-					str = string.Format("{0}\r\n\"{1} {2}", Localization.Get("TROOP_UPGRADE_NEEDED"), GameStateStatic.troopsDict[unitPos].GetName(), level);
-					str = string.Format("{0} {1}\"", str, Localization.Get("LVL"));
+					restrictionText = string.Format("{0}\r\n\"{1} {2}", Localization.Get("TROOP_UPGRADE_NEEDED"), GameStateStatic.troopsDict[unitPos].GetName(), level);
+					restrictionText = string.Format("{0} {1}\"", restrictionText, Localization.Get("LVL"));
 				}
 					break;
 				
@@ -121,8 +121,8 @@ namespace dalbelix.ui.troop_shop
 						KHAWUIHelper.setControlImage(spriteRestrictionImage, room.GetImageIcon());
 
 						level = room.Level;
-						str = string.Format("{0}\r\n\"{1} {2}", Localization.Get("DEPARTMENT_NEEDED"), room.GetName(), level);
-						str = string.Format("{0} {1}\"", str, Localization.Get("LVL"));
+						restrictionText = string.Format("{0}\r\n\"{1} {2}", Localization.Get("DEPARTMENT_NEEDED"), room.GetName(), level);
+						restrictionText = string.Format("{0} {1}\"", restrictionText, Localization.Get("LVL"));
 					}
 				}
 					break;
@@ -138,7 +138,7 @@ namespace dalbelix.ui.troop_shop
 
 					KHAWUIHelper.setControlImage(spriteRestrictionScienceImage, talent.Image);
 
-					str = string.Format("{0}\r\n\"{1}\"", Localization.Get("NEED2"), HeroTalentExt.GetName(talent));
+					restrictionText = string.Format("{0}\r\n\"{1}\"", Localization.Get("NEED2"), HeroTalentExt.GetName(talent));
 					level = 1;
 				}
 					break;
@@ -155,8 +155,8 @@ namespace dalbelix.ui.troop_shop
 
 					KHAWUIHelper.setControlImage(spriteRestrictionScienceImage, talent.Image);
 
-					str = string.Format("{0}\r\n\"{1}\" {2}", Localization.Get("NEED2"), HeroTalentExt.GetName(talent), level);
-					str = string.Format("{0} {1}", str, Localization.Get("LVL"));
+					restrictionText = string.Format("{0}\r\n\"{1}\" {2}", Localization.Get("NEED2"), HeroTalentExt.GetName(talent), level);
+					restrictionText = string.Format("{0} {1}", restrictionText, Localization.Get("LVL"));
 
 				}
 					break;
@@ -257,7 +257,7 @@ namespace dalbelix.ui.troop_shop
 
 		private string getRestrictionLabelText(ManagedLabel mLabel)
 		{
-			return str;
+			return restrictionText;
 		}
 
 		private string getLevelLabelText(ManagedLabel mLabel)
