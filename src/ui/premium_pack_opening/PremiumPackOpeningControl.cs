@@ -212,8 +212,8 @@ namespace dalbelix.ui.premium_pack_opening {
             // With hideInactive off, GetChildList also returns inactive children, so old cards are
             // all removed. It is switched back on before clear.
             _grid.hideInactive = false;
-            var list = _grid.GetChildList();
-            foreach (var entry in list) {
+            var gridChildren = _grid.GetChildList();
+            foreach (var entry in gridChildren) {
                 Control control = entry.GetComponent<Control>();
                 if (control != null) {
                     control.RemoveControl();

@@ -261,8 +261,8 @@ namespace dalbelix.ui.quests
 						{
 							try
 							{
-                                object obj = Json.Decode(userQuestCondition.Data);
-								Dictionary<String, System.Object> jsonDictionary = obj as Dictionary<String, System.Object>;
+                                object json = Json.Decode(userQuestCondition.Data);
+								Dictionary<String, System.Object> jsonDictionary = json as Dictionary<String, System.Object>;
 								if (jsonDictionary.ContainsKey("last_res"))
 								{
                                     lastRes = (Double)jsonDictionary["last_res"];

@@ -209,7 +209,7 @@ namespace dalbelix.ui.science
                         }
                         // Only level-1 entries go to the card, so each row is shown by the first
                         // level of its chain.
-                        List<Science> list = pair.Value.Where(x => x.Level == 1).ToList();
+                        List<Science> firstLevels = pair.Value.Where(x => x.Level == 1).ToList();
                         ScienceLevelCard card = Controls.get<ScienceLevelCard>(_currentGrid.gameObject).SetParentControl(this);
                         if (_unitId > 0)
                         {
@@ -221,7 +221,7 @@ namespace dalbelix.ui.science
                         }
                         // i == 0 marks the very first card of the whole tab, not the first card of
                         // each level.
-                        card.SetLevel(pairs.Key, list, isFirst, lastInRow, terminalIndex, i == 0);
+                        card.SetLevel(pairs.Key, firstLevels, isFirst, lastInRow, terminalIndex, i == 0);
                         isFirst = false;
                         j++;
                         i++;

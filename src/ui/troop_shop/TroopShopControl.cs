@@ -173,10 +173,10 @@ namespace dalbelix.ui.troop_shop
                                         // Troops are capped by their production building's
                                         // Specific value; a card with no matching building leaves
                                         // _maxUnitCount unchanged.
-                                        var b = getTroopBuilding(_selectedCard);
-                                        if (b.Id > 0)
+                                        var troopBuilding = getTroopBuilding(_selectedCard);
+                                        if (troopBuilding.Id > 0)
                                         {
-                                            _maxUnitCount = (int) b.Specific;
+                                            _maxUnitCount = (int) troopBuilding.Specific;
                                         }
                                     }
 

@@ -160,12 +160,12 @@ namespace dalbelix.ui.viewport
 			// The science count is queued sciences, plus buildings with ResearchId > 0, plus hero
 			// craft queue entries.
 			newScienceCount = GameState.cityQueueSciencesList.Count;
-			List<CityBuilding> list = (from x in getCity().buildingsValues()
+			List<CityBuilding> researchingBuildings = (from x in getCity().buildingsValues()
 				where x.ResearchId > 0
 				select x).ToList<CityBuilding>();
-			if (list != null)
+			if (researchingBuildings != null)
 			{
-				newScienceCount += list.Count;
+				newScienceCount += researchingBuildings.Count;
 			}
 			newScienceCount += GameState.heroUserCraftQueuesList.Count;
 			goScienceNotifyIcon.SetActive(newScienceCount > 0);

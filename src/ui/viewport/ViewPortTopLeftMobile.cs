@@ -366,8 +366,8 @@ namespace dalbelix.ui.viewport
 		private bool bonusesButtonClick(GameObject go)
 		{
 			// Bonuses open only when this user has at least one. Otherwise the treasury opens.
-			List<UserBonus> list = GameState.userBonusList.Where(x => x.UserId == this.UserId).ToList();
-			if (list.Count > 0)
+			List<UserBonus> userBonuses = GameState.userBonusList.Where(x => x.UserId == this.UserId).ToList();
+			if (userBonuses.Count > 0)
 			{
 				Controls.get<BonusesControl>(null).ShowControl();
 			}

@@ -417,20 +417,20 @@ namespace dalbelix.ui.vip
         {
             DALBELIXHelper.AddSubsciption(mLabel, DALBELIXDataSources.UserVipInfo, 0);
             _currentVip = UserExt.getCurrentVip(GameState.selfUser);
-            string s = Localization.Get("VIP_ACTIVATE_BUTTON");
+            string buttonFormat = Localization.Get("VIP_ACTIVATE_BUTTON");
             string status = Localization.Get("VIP_VIP");
 
             // An active status turns "activate" into "add time". The argument names VIP or
             // prestige.
             if (VipExt.isVipActive(_currentVip, UserExt.getVipInfo(GameState.selfUser).ExpireDate))
             {
-                s = Localization.Get("VIP_ADD_VIP_TIME");
+                buttonFormat = Localization.Get("VIP_ADD_VIP_TIME");
             }
             if (_currentVip.FType == 2)
             {
                 status = Localization.Get("VIP_PRESTIGE");
             }
-            return String.Format(s, status);
+            return String.Format(buttonFormat, status);
         }
 
         string getCostLabelText(ManagedLabel mLabel)

@@ -133,8 +133,8 @@ namespace dalbelix.ui.vip
         {
             // Each card is taken off the grid before RemoveControl. NGUI's GetChildList returns a
             // new list, so removing children inside the loop does not disturb it.
-            List<Transform> list = goBonusGrid.GetComponent<UIGrid>().GetChildList();
-            foreach (Transform item in list)
+            List<Transform> bonusCards = goBonusGrid.GetComponent<UIGrid>().GetChildList();
+            foreach (Transform item in bonusCards)
             {
                 goBonusGrid.GetComponent<UIGrid>().RemoveChild(item);
                 item.GetComponent<Control>().RemoveControl();

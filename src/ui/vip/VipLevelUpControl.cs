@@ -93,8 +93,8 @@ namespace dalbelix.ui.vip
         {
             // Each card is taken off the grid before RemoveControl. GetChildList returns a new
             // list, so removal does not disturb the loop.
-            List<Transform> list = goBonusGrid.GetComponent<UIGrid>().GetChildList();
-            foreach (Transform item in list)
+            List<Transform> bonusCards = goBonusGrid.GetComponent<UIGrid>().GetChildList();
+            foreach (Transform item in bonusCards)
             {
                 goBonusGrid.GetComponent<UIGrid>().RemoveChild(item);
                 item.GetComponent<Control>().RemoveControl();
