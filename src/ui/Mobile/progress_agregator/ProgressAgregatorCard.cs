@@ -802,7 +802,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			{
 				return string.Empty;
 			}
-			float num = _resourcePoint.getResourceCollectSpeed(GameState.selfUserId, false);
+			float collectSpeed = _resourcePoint.getResourceCollectSpeed(GameState.selfUserId, false);
 			int collectFullCount = _resourcePoint.getCollectFullCount(_army, _resourcePointCity);
 			int collectProgressCount = _resourcePoint.getCollectProgressCount(_army, collectFullCount);
 			return string.Format("{0}/{1}", DALBELIXHelper.getFormattedNumber(collectProgressCount), DALBELIXHelper.getFormattedNumber(collectFullCount));
@@ -814,7 +814,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			{
 				return string.Empty;
 			}
-			float num = _resourcePoint.getResourceCollectSpeed(GameState.selfUserId, false);
+			float collectSpeed = _resourcePoint.getResourceCollectSpeed(GameState.selfUserId, false);
 			int collectFullCount = _resourcePoint.getCollectFullCount(_army, _resourcePointCity);
 			int collectProgressCount = _resourcePoint.getCollectProgressCount(_army, collectFullCount);
 			return string.Format("{0}/{1}", DALBELIXHelper.getFormattedNumber(collectProgressCount), DALBELIXHelper.getFormattedNumber(collectFullCount));
