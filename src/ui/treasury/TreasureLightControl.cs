@@ -227,8 +227,7 @@ namespace dalbelix.ui.treasury
 				break;
 			}
 			// Unlike the header in SetCategory, amounts here pass through getFormattedNumber.
-			string text = string.Format ("{0}: {1}/{2}", itemName, DALBELIXHelper.getFormattedNumber (itemLabelData), DALBELIXHelper.getFormattedNumber (itemLabelMaxData));
-			return text;
+			return string.Format ("{0}: {1}/{2}", itemName, DALBELIXHelper.getFormattedNumber (itemLabelData), DALBELIXHelper.getFormattedNumber (itemLabelMaxData));
 		}
 	}
 }
