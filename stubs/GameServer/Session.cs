@@ -305,7 +305,7 @@ namespace GameServer {
 				await chat(Wire.Text(p[2]) ?? p[2], int.Parse(p[3]));
 			JObject answer = store.data["answers"]?[request.id.ToString()] as JObject;
 			if (answer != null) {
-				JObject entry = new JObject { { "ans", (int)WrapperErrorCodes.OK }, { "getter_id", request.id } };
+				JObject entry = new JObject { { "ans", WrapperErrorCodes.OK }, { "getter_id", request.id } };
 				entry.Merge(answer.DeepClone());
 				// A payment registration is of the item the request names.
 				if (request.id == WrapperHelper.RegisterPayment && p.Count > 5 && entry["data"] is JObject)
