@@ -501,9 +501,9 @@ namespace Host {
 		/// </summary>
 		static UILabel outputLabel(GameObject go, string input) {
 			int i = input.IndexOf("Input", StringComparison.Ordinal);
-			foreach (UILabel l in go.GetComponentsInChildren<UILabel>(true)) {
-				if (i >= 0 && l.name == "Output" + input.Substring(i + "Input".Length))
-					return l;
+			foreach (UILabel label in go.GetComponentsInChildren<UILabel>(true)) {
+				if (i >= 0 && label.name == "Output" + input.Substring(i + "Input".Length))
+					return label;
 			}
 			return null;
 		}
@@ -620,9 +620,9 @@ namespace Host {
 							    && m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)).Name == "get_Level" && read(m, il, i + 7)
 							    && (!highest.ContainsKey(list) || highest[list] < Levels - 1))
 								highest[list] = Levels - 1;
-							if (il[i] == Ldfld && m.Module.ResolveField(BitConverter.ToInt32(il, i + 1)) is FieldInfo l && l.DeclaringType == t
-							    && (l.IsPublic || l.IsDefined(typeof(SerializeField))) && (l.GetValue(ctrl) as System.Collections.ICollection)?.Count == 0)
-								list = l;
+							if (il[i] == Ldfld && m.Module.ResolveField(BitConverter.ToInt32(il, i + 1)) is FieldInfo loaded && loaded.DeclaringType == t
+							    && (loaded.IsPublic || loaded.IsDefined(typeof(SerializeField))) && (loaded.GetValue(ctrl) as System.Collections.ICollection)?.Count == 0)
+								list = loaded;
 						} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
 							// not an instruction start
 						}
@@ -666,9 +666,9 @@ namespace Host {
 							// not an instruction start
 						}
 					}
-					foreach (KeyValuePair<FieldInfo, int> l in looped) {
-						if (bounds.ContainsKey(l.Value) && (!highest.ContainsKey(l.Key) || highest[l.Key] < bounds[l.Value] - 1))
-							highest[l.Key] = bounds[l.Value] - 1;
+					foreach (KeyValuePair<FieldInfo, int> loop in looped) {
+						if (bounds.ContainsKey(loop.Value) && (!highest.ContainsKey(loop.Key) || highest[loop.Key] < bounds[loop.Value] - 1))
+							highest[loop.Key] = bounds[loop.Value] - 1;
 					}
 				}
 				foreach (KeyValuePair<FieldInfo, int> h in highest) {
@@ -1554,8 +1554,8 @@ namespace Host {
 		}
 
 		static void label(GameObject go, Control ctrl, string name) {
-			GameObject l = child(go, name);
-			ManagedLabel managed = l.GetComponent<ManagedLabel>() ?? l.AddComponent<ManagedLabel>();
+			GameObject labelObject = child(go, name);
+			ManagedLabel managed = labelObject.GetComponent<ManagedLabel>() ?? labelObject.AddComponent<ManagedLabel>();
 			managed.managedType = ManagedType.CodeManaged;
 			managed.ctrl = ctrl;
 			managed.managedFormat = timeFormat(ctrl.GetType(), name);
