@@ -405,8 +405,8 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			progressFill = true;
 			if (_army.MissionType < 1)
 			{
-				City cityById = getCityById(army.StationedCityId);
-				City cityById2 = getCityById(army.HomeCityId);
+				City stationedCity = getCityById(army.StationedCityId);
+				City homeCity = getCityById(army.HomeCityId);
 				switch (_army.SendMissionType)
 				{
 				case 3:
@@ -420,19 +420,19 @@ namespace dalbelix.ui.Mobile.progress_agregator
 					spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
 					if (_army.StationedCityId == GameState.selfCityId)
 					{
-						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_DEFENCE"), cityById2.GetName() + " (" + coordX + "," + coordY + ")");
+						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_DEFENCE"), homeCity.GetName() + " (" + coordX + "," + coordY + ")");
 					}
 					else if (_army.HomeCityId == GameState.selfCityId)
 					{
-						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_REINFORCEMENT"), cityById.GetName() + " (" + coordX + "," + coordY + ")");
+						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_REINFORCEMENT"), stationedCity.GetName() + " (" + coordX + "," + coordY + ")");
 					}
 					break;
 				}
 			}
 			else
 			{
-				City cityById = getCityById(army.DestCityId);
-				City cityById2 = getCityById(army.HomeCityId);
+				City destCity = getCityById(army.DestCityId);
+				City homeCity = getCityById(army.HomeCityId);
 				switch (_army.MissionType)
 				{
 				case 1:
@@ -454,7 +454,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						}
 						goCancelButton.SetActive(_army.ClanAttack != 1);
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_ATTACK_2"), cityById.GetName() + string.Format(" ({0})", cityById.GetCoordString()));
+						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_ATTACK_2"), destCity.GetName() + string.Format(" ({0})", destCity.GetCoordString()));
 					}
 					else
 					{
@@ -463,7 +463,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						// NeedClanHelp == 0, and the target city's State is neither 8 nor 5. The
 						// bar is narrowed only when the button is visible, so the two never
 						// overlap.
-						goHelpButton.SetActive(GameState.selfClanId > 0 && _army.NeedClanHelp == 0 && cityById.State != 8 && cityById.State != 5);
+						goHelpButton.SetActive(GameState.selfClanId > 0 && _army.NeedClanHelp == 0 && destCity.State != 8 && destCity.State != 5);
 						if (goHelpButton.activeSelf)
 						{
 							SetProgressSmall();
@@ -474,11 +474,11 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						}
 						else if (intelligenceLevel > 8)
 						{
-							_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_DANGEROUS"), cityById2.GetName() + string.Format(" ({0})", cityById2.GetCoordString()));
+							_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_DANGEROUS"), homeCity.GetName() + string.Format(" ({0})", homeCity.GetCoordString()));
 						}
 						else if (intelligenceLevel > 4)
 						{
-							_name = "??? " + cityById2.GetName() + string.Format(" ({0})", cityById2.GetCoordString());
+							_name = "??? " + homeCity.GetName() + string.Format(" ({0})", homeCity.GetCoordString());
 						}
 						else
 						{
@@ -506,13 +506,13 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						SetProgressSmall();
 						goCancelButton.SetActive(true);
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_REINFORCEMENT"), cityById.GetName() + string.Format(" ({0})", cityById.GetCoordString()));
+						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_REINFORCEMENT"), destCity.GetName() + string.Format(" ({0})", destCity.GetCoordString()));
 					}
 					else
 					{
 						goCancelButton.SetActive(false);
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_DEFENCE"), cityById2.GetName() + string.Format(" ({0})", cityById2.GetCoordString()));
+						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_DEFENCE"), homeCity.GetName() + string.Format(" ({0})", homeCity.GetCoordString()));
 					}
 					break;
 				case 5:
@@ -521,7 +521,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						SetProgressSmall();
 						goCancelButton.SetActive(true);
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_SCOUT"), cityById.GetName() + string.Format(" ({0})", cityById.GetCoordString()));
+						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_SCOUT"), destCity.GetName() + string.Format(" ({0})", destCity.GetCoordString()));
 					}
 					else
 					{
@@ -534,11 +534,11 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						}
 						if (intelligenceLevel > 8)
 						{
-							_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_SCOUT_FROM"), cityById2.GetName() + string.Format(" ({0})", cityById2.GetCoordString()));
+							_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_SCOUT_FROM"), homeCity.GetName() + string.Format(" ({0})", homeCity.GetCoordString()));
 						}
 						else if (intelligenceLevel > 4)
 						{
-							_name = "??? " + cityById2.GetName() + string.Format(" ({0})", cityById2.GetCoordString());
+							_name = "??? " + homeCity.GetName() + string.Format(" ({0})", homeCity.GetCoordString());
 						}
 						else
 						{
@@ -617,17 +617,17 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						SetProgressSmall();
 						goCancelButton.SetActive(true);
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-						_name = string.Format(Localization.Get("FILED_PROGRESS"), cityById.GetName() + string.Format(" ({0})", cityById.GetCoordString()));
+						_name = string.Format(Localization.Get("FILED_PROGRESS"), destCity.GetName() + string.Format(" ({0})", destCity.GetCoordString()));
 					}
 					else
 					{
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_red");
-						_name = string.Format(Localization.Get("ENEMY_ATTACKS"), cityById.GetName() + string.Format(" ({0})", cityById.GetCoordString()));
+						_name = string.Format(Localization.Get("ENEMY_ATTACKS"), destCity.GetName() + string.Format(" ({0})", destCity.GetCoordString()));
 					}
 					break;
 				case 4:
 					spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-					_name = string.Format(Localization.Get("COMEBACK_TO"), cityById2.Name + string.Format(" ({0})", cityById2.GetCoordString()));
+					_name = string.Format(Localization.Get("COMEBACK_TO"), homeCity.Name + string.Format(" ({0})", homeCity.GetCoordString()));
 					break;
 				case 10:
 					SetProgressSmall();
@@ -701,12 +701,12 @@ namespace dalbelix.ui.Mobile.progress_agregator
 		/// </summary>
 		public ProgressAgregatorCard SetAllianceAttack(ClanAttack attack)
 		{
-			City cityById = getCityById(attack.DestCityId);
+			City destCity = getCityById(attack.DestCityId);
 			_run = false;
 			ResetValues();
 			spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
 			_allianceAttack = attack;
-			_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_ATTACK_2"), cityById.GetName() + string.Format(" ({0})", cityById.GetCoordString()));
+			_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_ATTACK_2"), destCity.GetName() + string.Format(" ({0})", destCity.GetCoordString()));
 			goTimeLabel.SetActive(true);
 			// An alliance attack counts from CreateTime to its StartTime, not to arrival.
 			_timeFull = _allianceAttack.StartTime - _allianceAttack.CreateTime;
