@@ -93,12 +93,12 @@ namespace dalbelix {
         /// </summary>
         public static void ResetControl(this UIToggledObjects toggledObjects) {
             var toggle = toggledObjects.GetComponent<UIToggle>();
-            var val = toggle != null && toggle.value;
+            var isOn = toggle != null && toggle.value;
             foreach (var go in toggledObjects.activate) {
-                if (go != null) go.SetActive(val);
+                if (go != null) go.SetActive(isOn);
             }
             foreach (var go in toggledObjects.deactivate) {
-                if (go != null) go.SetActive(!val);
+                if (go != null) go.SetActive(!isOn);
             }
         }
 
