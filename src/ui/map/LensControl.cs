@@ -429,8 +429,7 @@ namespace dalbelix.ui.map
 			int y = this._tileInfo.y;
 			int mapMineId = y * 10000 + this._tileInfo.x;
 			// Time from the own city's cell to the packed tile cell, in seconds (the label shows a period).
-			int value = ArmyHelper.getHeroTimeToWalk(dalbelix.data.GameState.selfCity.CellCoordinates, mapMineId);
-			return value.ToString();
+			return ArmyHelper.getHeroTimeToWalk(dalbelix.data.GameState.selfCity.CellCoordinates, mapMineId).ToString();
 		}
 		protected string getObjectNameLabelText(dalbelix.components.ManagedLabel mLabel)
 		{
