@@ -276,15 +276,13 @@ namespace dalbelix.ui.viewport
 					// under goGrid.
 					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
-							SetTroopHire(cityBuildingQueueProduction);
-						progressCard.ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
+							SetTroopHire(cityBuildingQueueProduction).ShowControl();
 					}
 					else
 					{
-						ProgressCard progressCard2 = goGrid.get<ProgressCard>().SetParentControl(this).
-							SetTroopHire(cityBuildingQueueProduction);
-						progressCard2.ShowControl();
+						goGrid.get<ProgressCard>().SetParentControl(this).
+							SetTroopHire(cityBuildingQueueProduction).ShowControl();
 					}
 					cardIndex++;
 				}
@@ -318,15 +316,13 @@ namespace dalbelix.ui.viewport
 				{
 					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
-							SetBuilding(cityQueueBuilding);
-						progressCard.ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
+							SetBuilding(cityQueueBuilding).ShowControl();
 					}
 					else
 					{
-						ProgressCard progressCard2 = goGrid.get<ProgressCard>().SetParentControl(this).
-							SetBuilding(cityQueueBuilding);
-						progressCard2.ShowControl();
+						goGrid.get<ProgressCard>().SetParentControl(this).
+							SetBuilding(cityQueueBuilding).ShowControl();
 					}
 					cardIndex++;
 				}
@@ -334,15 +330,13 @@ namespace dalbelix.ui.viewport
 				{
 					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard3 = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
-							SetRoom(cityQueueRoom);
-						progressCard3.ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
+							SetRoom(cityQueueRoom).ShowControl();
 					}
 					else
 					{
-						ProgressCard progressCard4 = goGrid.get<ProgressCard>().SetParentControl(this).
-							SetRoom(cityQueueRoom);
-						progressCard4.ShowControl();
+						goGrid.get<ProgressCard>().SetParentControl(this).
+							SetRoom(cityQueueRoom).ShowControl();
 					}
 					cardIndex++;
 				}
@@ -350,22 +344,22 @@ namespace dalbelix.ui.viewport
 				{
 					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard5 = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
+						ProgressCard destroyCard = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
 							SetBuildingDestroy(cityQueueBuildingDestroy);
 						// SetBuildingDestroy can yield null, in which case no card is shown but
 						// the index still advances.
-						if (progressCard5 != null)
+						if (destroyCard != null)
 						{
-							progressCard5.ShowControl();
+							destroyCard.ShowControl();
 						}
 					}
 					else
 					{
-						ProgressCard progressCard6 = goGrid.get<ProgressCard>().SetParentControl(this).
+						ProgressCard destroyCard = goGrid.get<ProgressCard>().SetParentControl(this).
 							SetBuildingDestroy(cityQueueBuildingDestroy);
-						if (progressCard6 != null)
+						if (destroyCard != null)
 						{
-							progressCard6.ShowControl();
+							destroyCard.ShowControl();
 						}
 					}
 					cardIndex++;
@@ -374,15 +368,13 @@ namespace dalbelix.ui.viewport
 				{
 					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard7 = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
-							SetBuildingRestore(cityBuilding);
-						progressCard7.ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
+							SetBuildingRestore(cityBuilding).ShowControl();
 					}
 					else
 					{
-						ProgressCard progressCard8 = goGrid.get<ProgressCard>().SetParentControl(this).
-							SetBuildingRestore(cityBuilding);
-						progressCard8.ShowControl();
+						goGrid.get<ProgressCard>().SetParentControl(this).
+							SetBuildingRestore(cityBuilding).ShowControl();
 					}
 					cardIndex++;
 				}
@@ -502,13 +494,11 @@ namespace dalbelix.ui.viewport
 				{
 					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().SetArmy(army2);
-						progressCard.ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().SetArmy(army2).ShowControl();
 					}
 					else
 					{
-						ProgressCard progressCard2 = goGrid.get<ProgressCard>().SetParentControl(this).SetArmy(army2);
-						progressCard2.ShowControl();
+						goGrid.get<ProgressCard>().SetParentControl(this).SetArmy(army2).ShowControl();
 					}
 					// Dictionary.Add throws on a repeated key, so army ids in _allArmies must be
 					// unique.
@@ -572,15 +562,13 @@ namespace dalbelix.ui.viewport
 				{
 					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
-							SetScience(cityQueueScience);
-						progressCard.ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
+							SetScience(cityQueueScience).ShowControl();
 					}
 					else
 					{
-						ProgressCard progressCard2 = goGrid.get<ProgressCard>().SetParentControl(this).
-							SetScience(cityQueueScience);
-						progressCard2.ShowControl();
+						goGrid.get<ProgressCard>().SetParentControl(this).
+							SetScience(cityQueueScience).ShowControl();
 					}
 					cardIndex++;
 				}
@@ -593,15 +581,13 @@ namespace dalbelix.ui.viewport
 					{
 						if (cardIndex < _uiGrid.GetChildList().Count)
 						{
-							ProgressCard progressCard3 = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
-								SetTroopUpgrade(cityBuilding);
-							progressCard3.ShowControl();
+							_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
+								SetTroopUpgrade(cityBuilding).ShowControl();
 						}
 						else
 						{
-							ProgressCard progressCard4 = goGrid.get<ProgressCard>().SetParentControl(this).
-								SetTroopUpgrade(cityBuilding);
-							progressCard4.ShowControl();
+							goGrid.get<ProgressCard>().SetParentControl(this).
+								SetTroopUpgrade(cityBuilding).ShowControl();
 						}
 						cardIndex++;
 					}
@@ -610,15 +596,13 @@ namespace dalbelix.ui.viewport
 				{
 					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard5 = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
-							SetCraftItem(heroUserCraftQueue);
-						progressCard5.ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
+							SetCraftItem(heroUserCraftQueue).ShowControl();
 					}
 					else
 					{
-						ProgressCard progressCard6 = goGrid.get<ProgressCard>().SetParentControl(this).
-							SetCraftItem(heroUserCraftQueue);
-						progressCard6.ShowControl();
+						goGrid.get<ProgressCard>().SetParentControl(this).
+							SetCraftItem(heroUserCraftQueue).ShowControl();
 					}
 					cardIndex++;
 				}
