@@ -391,8 +391,8 @@ namespace Host {
 					button.transform.SetParent(holder.transform, false);
 			}
 			foreach (KeyValuePair<string, GameObject> f in fields) {
-				foreach (string list in new[] { "Grid", "Table" }) {
-					if (f.Key.Contains("ScrollView") && fields.TryGetValue(f.Key.Replace("ScrollView", list), out holder))
+				foreach (string container in new[] { "Grid", "Table" }) {
+					if (f.Key.Contains("ScrollView") && fields.TryGetValue(f.Key.Replace("ScrollView", container), out holder))
 						holder.transform.SetParent(f.Value.transform, false);
 				}
 			}
@@ -501,9 +501,9 @@ namespace Host {
 		/// </summary>
 		static UILabel outputLabel(GameObject go, string input) {
 			int i = input.IndexOf("Input", StringComparison.Ordinal);
-			foreach (UILabel l in go.GetComponentsInChildren<UILabel>(true)) {
-				if (i >= 0 && l.name == "Output" + input.Substring(i + "Input".Length))
-					return l;
+			foreach (UILabel label in go.GetComponentsInChildren<UILabel>(true)) {
+				if (i >= 0 && label.name == "Output" + input.Substring(i + "Input".Length))
+					return label;
 			}
 			return null;
 		}
@@ -620,9 +620,9 @@ namespace Host {
 							    && m.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)).Name == "get_Level" && read(m, il, i + 7)
 							    && (!highest.ContainsKey(list) || highest[list] < Levels - 1))
 								highest[list] = Levels - 1;
-							if (il[i] == Ldfld && m.Module.ResolveField(BitConverter.ToInt32(il, i + 1)) is FieldInfo l && l.DeclaringType == t
-							    && (l.IsPublic || l.IsDefined(typeof(SerializeField))) && (l.GetValue(ctrl) as System.Collections.ICollection)?.Count == 0)
-								list = l;
+							if (il[i] == Ldfld && m.Module.ResolveField(BitConverter.ToInt32(il, i + 1)) is FieldInfo loaded && loaded.DeclaringType == t
+							    && (loaded.IsPublic || loaded.IsDefined(typeof(SerializeField))) && (loaded.GetValue(ctrl) as System.Collections.ICollection)?.Count == 0)
+								list = loaded;
 						} catch (Exception e) when (e is ArgumentException || e is BadImageFormatException) {
 							// not an instruction start
 						}
@@ -666,9 +666,9 @@ namespace Host {
 							// not an instruction start
 						}
 					}
-					foreach (KeyValuePair<FieldInfo, int> l in looped) {
-						if (bounds.ContainsKey(l.Value) && (!highest.ContainsKey(l.Key) || highest[l.Key] < bounds[l.Value] - 1))
-							highest[l.Key] = bounds[l.Value] - 1;
+					foreach (KeyValuePair<FieldInfo, int> loop in looped) {
+						if (bounds.ContainsKey(loop.Value) && (!highest.ContainsKey(loop.Key) || highest[loop.Key] < bounds[loop.Value] - 1))
+							highest[loop.Key] = bounds[loop.Value] - 1;
 					}
 				}
 				foreach (KeyValuePair<FieldInfo, int> h in highest) {
@@ -1554,8 +1554,8 @@ namespace Host {
 		}
 
 		static void label(GameObject go, Control ctrl, string name) {
-			GameObject l = child(go, name);
-			ManagedLabel managed = l.GetComponent<ManagedLabel>() ?? l.AddComponent<ManagedLabel>();
+			GameObject labelObject = child(go, name);
+			ManagedLabel managed = labelObject.GetComponent<ManagedLabel>() ?? labelObject.AddComponent<ManagedLabel>();
 			managed.managedType = ManagedType.CodeManaged;
 			managed.ctrl = ctrl;
 			managed.managedFormat = timeFormat(ctrl.GetType(), name);
@@ -1575,8 +1575,8 @@ namespace Host {
 			ManagedFormat format = ManagedFormat.None;
 			for (int i = 0; il != null && i + 5 <= il.Length; i++) {
 				try {
-					MethodBase text = il[i] == Call ? getter.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)) : null;
-					if (text == null || text.Name != "ToString" || !text.DeclaringType.IsPrimitive || text.GetParameters().Length > 0)
+					MethodBase callee = il[i] == Call ? getter.Module.ResolveMethod(BitConverter.ToInt32(il, i + 1)) : null;
+					if (callee == null || callee.Name != "ToString" || !callee.DeclaringType.IsPrimitive || callee.GetParameters().Length > 0)
 						continue;
 					format = ManagedFormat.TimePeriod;
 					// the member read, then its value stored and its address loaded: call, stloc.N or stloc.s, ldloca.s

@@ -429,8 +429,7 @@ namespace dalbelix.ui.map
 			int y = this._tileInfo.y;
 			int mapMineId = y * 10000 + this._tileInfo.x;
 			// Time from the own city's cell to the packed tile cell, in seconds (the label shows a period).
-			int value = ArmyHelper.getHeroTimeToWalk(dalbelix.data.GameState.selfCity.CellCoordinates, mapMineId);
-			return value.ToString();
+			return ArmyHelper.getHeroTimeToWalk(dalbelix.data.GameState.selfCity.CellCoordinates, mapMineId).ToString();
 		}
 		protected string getObjectNameLabelText(dalbelix.components.ManagedLabel mLabel)
 		{
@@ -509,7 +508,7 @@ namespace dalbelix.ui.map
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("RALLY_POINT_EXCEPTION"), string.Empty).ShowControl();
 			}
-			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3((float)this._tileInfo.x, (float)this._tileInfo.y)))
+			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3(this._tileInfo.x, this._tileInfo.y)))
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("DISTANCE_EXCEPTION"), string.Empty).ShowControl();
 			}
@@ -544,7 +543,7 @@ namespace dalbelix.ui.map
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("RALLY_POINT_EXCEPTION"), string.Empty).ShowControl();
 			}
-			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3((float)this._tileInfo.x, (float)this._tileInfo.y)))
+			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3(this._tileInfo.x, this._tileInfo.y)))
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("DISTANCE_EXCEPTION"), string.Empty).ShowControl();
 			}
@@ -695,7 +694,7 @@ namespace dalbelix.ui.map
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("RALLY_POINT_EXCEPTION"), string.Empty).ShowControl();
 			}
-			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3((float)this._tileInfo.x, (float)this._tileInfo.y)))
+			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3(this._tileInfo.x, this._tileInfo.y)))
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("DISTANCE_EXCEPTION"), string.Empty).ShowControl();
 			}
@@ -767,7 +766,7 @@ namespace dalbelix.ui.map
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("RALLY_POINT_EXCEPTION"), string.Empty).ShowControl();
 			}
-			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3((float)this._tileInfo.x, (float)this._tileInfo.y)))
+			else if (!ArmyHelper.canArmyAttackOnDistance(new Vector3(this._tileInfo.x, this._tileInfo.y)))
 			{
 				dalbelix.components.Controls.get<dalbelix.ui.popups.NotificationControl>(null).SetMessage(Localization.Get("DISTANCE_EXCEPTION"), string.Empty).ShowControl();
 			}
@@ -854,7 +853,7 @@ namespace dalbelix.ui.map
 			if (this._ownerClanId > 0 && this._ownerClanId == dalbelix.data.GameState.selfClanId)
 			{
 				// Without a type 11 building the player is told the market is missing.
-				if (dalbelix.data.model.BuildingHelper.getMyCityBuildingByType(11).Id > 0)
+				if (dalbelix.data.model.BuildingHelper.getMyCityBuildingByType(CommonConstants.BuildingType.MARKET).Id > 0)
 				{
 					dalbelix.components.Controls.get<dalbelix.ui.alliance.AllianceSendResourceControl>(null).SetParentControl(this).SetRecipient(this._userId, 2).SetCity(this._cityId).ShowControl();
 				}

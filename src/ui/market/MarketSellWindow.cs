@@ -93,7 +93,7 @@ public class MarketSellWindow
 
 			// The city must have a Storage building. Its Specific2 is the tax as a fraction: 0.1
 			// is shown as 10%.
-			Building building = getCity().getBuildingInCityByType((int)EBuildingType.Storage);
+			Building building = getCity().getBuildingInCityByType(EBuildingType.Storage);
 			taxPercent = building.Specific2;
 
 			goSliderFuel.GetComponent<UISlider>().value = 0;
@@ -117,10 +117,10 @@ public class MarketSellWindow
 			// Each sellable maximum is capped by total truck capacity and by stock. For example, 3
 			// trucks of 1000 with 1800 fuel stored gives 1800.
 			carriagesCapacity = getCity().CarriageCount * getCity().carriageCapacity();
-			MaxFuelCount = (int)Math.Min((long)carriagesCapacity, getCity().getStoreFuel());
-			MaxPlasticCount = (int)Math.Min((long)carriagesCapacity, getCity().getStorePlastic());
-			MaxEnergyCount = (int)Math.Min((long)carriagesCapacity, getCity().getStoreEnergy());
-			MaxMetalCount = (int)Math.Min((long)carriagesCapacity, getCity().getStoreMetal());
+			MaxFuelCount = (int)Math.Min(carriagesCapacity, getCity().getStoreFuel());
+			MaxPlasticCount = (int)Math.Min(carriagesCapacity, getCity().getStorePlastic());
+			MaxEnergyCount = (int)Math.Min(carriagesCapacity, getCity().getStoreEnergy());
+			MaxMetalCount = (int)Math.Min(carriagesCapacity, getCity().getStoreMetal());
 
             // Without trucks, the offer panel is hidden and the truck-limit panel is shown on a
             // red background.
@@ -154,7 +154,7 @@ public class MarketSellWindow
 			// The amount is the maximum times the slider value, truncated. For example, 1800 × 0.5
 			// gives 900.
 			FuelCount = (int)(MaxFuelCount * goSliderFuel.GetComponent<UISlider>().value);
-			_resource = (int)EResource.Fuel;
+			_resource = EResource.Fuel;
 			_resourceCount = FuelCount;
 			requiredCarriageCount = carriagesRequired(_resourceCount);
 			SetControlChanged();
@@ -169,7 +169,7 @@ public class MarketSellWindow
 			MetalCount = 0;
 			KHAWUIHelper.setControlImage(spriteResourceSellIcon, "icon_resources_plast_small_mob");
 			PlasticCount = (int)(MaxPlasticCount * goSliderPlastic.GetComponent<UISlider>().value);
-			_resource = (int)EResource.Plastic;
+			_resource = EResource.Plastic;
 			_resourceCount = PlasticCount;
 			requiredCarriageCount = carriagesRequired(_resourceCount);
 			SetControlChanged();
@@ -184,7 +184,7 @@ public class MarketSellWindow
 			MetalCount = 0;
 			KHAWUIHelper.setControlImage(spriteResourceSellIcon, "icon_resources_energy_small_mob");
 			EnergyCount = (int)(MaxEnergyCount * goSliderEnergy.GetComponent<UISlider>().value);
-			_resource = (int)EResource.Energy;
+			_resource = EResource.Energy;
 			_resourceCount = EnergyCount;
 			requiredCarriageCount = carriagesRequired(_resourceCount);
 			SetControlChanged();
@@ -199,7 +199,7 @@ public class MarketSellWindow
 			EnergyCount = 0;
 			KHAWUIHelper.setControlImage(spriteResourceSellIcon, "icon_resources_metall_small_mob");
 			MetalCount = (int)(MaxMetalCount * goSliderMetal.GetComponent<UISlider>().value);
-			_resource = (int)EResource.Metal;
+			_resource = EResource.Metal;
 			_resourceCount = MetalCount;
 			requiredCarriageCount = carriagesRequired(_resourceCount);
 			SetControlChanged();

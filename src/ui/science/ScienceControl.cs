@@ -209,7 +209,7 @@ namespace dalbelix.ui.science
                         }
                         // Only level-1 entries go to the card, so each row is shown by the first
                         // level of its chain.
-                        List<Science> list = pair.Value.Where(x => x.Level == 1).ToList();
+                        List<Science> firstLevels = pair.Value.Where(x => x.Level == 1).ToList();
                         ScienceLevelCard card = Controls.get<ScienceLevelCard>(_currentGrid.gameObject).SetParentControl(this);
                         if (_unitId > 0)
                         {
@@ -221,7 +221,7 @@ namespace dalbelix.ui.science
                         }
                         // i == 0 marks the very first card of the whole tab, not the first card of
                         // each level.
-                        card.SetLevel(pairs.Key, list, isFirst, lastInRow, terminalIndex, i == 0);
+                        card.SetLevel(pairs.Key, firstLevels, isFirst, lastInRow, terminalIndex, i == 0);
                         isFirst = false;
                         j++;
                         i++;
@@ -857,7 +857,7 @@ namespace dalbelix.ui.science
             {
                 // The last argument is 0 here and 1 in buyButtonClick. It separates paying with
                 // resources from paying with premium currency.
-                return Action_WRAPPER_SCIENCE_START.create(BuildingHelper.getMyCityBuildingByType(12).Id, _scienceNextLevel.Id, 0);
+                return Action_WRAPPER_SCIENCE_START.create(BuildingHelper.getMyCityBuildingByType(CommonConstants.BuildingType.UNIVERSITY).Id, _scienceNextLevel.Id, 0);
             }
             // When resources are short, the click still counts as handled and the treasury
             // assistant is shown.
@@ -886,7 +886,7 @@ namespace dalbelix.ui.science
             // A premium cost equal to the balance, including zero, is enough to start.
             if (cost <= getUser().Money)
             {
-                return Action_WRAPPER_SCIENCE_START.create(BuildingHelper.getMyCityBuildingByType(12).Id, _scienceNextLevel.Id, 1);
+                return Action_WRAPPER_SCIENCE_START.create(BuildingHelper.getMyCityBuildingByType(CommonConstants.BuildingType.UNIVERSITY).Id, _scienceNextLevel.Id, 1);
             }
             // When premium currency is short, the bank assistant is shown instead of starting
             // research.

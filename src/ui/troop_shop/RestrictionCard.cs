@@ -32,7 +32,7 @@ namespace dalbelix.ui.troop_shop
 		private int _rType;
 		private int _rValue;
 		private int _rValue2;
-		private string str = string.Empty;
+		private string restrictionText = string.Empty;
 		#endregion
 
 		#region Public Methods
@@ -72,8 +72,8 @@ namespace dalbelix.ui.troop_shop
 					KHAWUIHelper.setControlImage(spriteRestrictionImage, building.GetImageIcon());
 
 					level = building.Level;
-					str = string.Format("{0}\r\n\"{1} {2}",Localization.Get("BUILDING_NEEDED"), building.GetName(), level);
-					str = string.Format("{0} {1}\"", str, Localization.Get("LVL"));
+					restrictionText = string.Format("{0}\r\n\"{1} {2}",Localization.Get("BUILDING_NEEDED"), building.GetName(), level);
+					restrictionText = string.Format("{0} {1}\"", restrictionText, Localization.Get("LVL"));
 				}
 					break;
 				case 5:
@@ -88,8 +88,8 @@ namespace dalbelix.ui.troop_shop
 						KHAWUIHelper.setControlImage(spriteRestrictionScienceImage, science.Image);
 
 						level = science.Level;
-						str = string.Format("{0}\r\n\"{1} {2}", Localization.Get("SCIENCE_NEEDED"), science.GetName(), level);
-						str = string.Format("{0} {1}\"", str, Localization.Get("LVL"));
+						restrictionText = string.Format("{0}\r\n\"{1} {2}", Localization.Get("SCIENCE_NEEDED"), science.GetName(), level);
+						restrictionText = string.Format("{0} {1}\"", restrictionText, Localization.Get("LVL"));
 					}
 				}
 					break;
@@ -101,11 +101,11 @@ namespace dalbelix.ui.troop_shop
 					spriteRestrictionScienceImage.gameObject.SetActive(false);
 					spriteRestrictionImage.gameObject.SetActive(true);
 
-					KHAWUIHelper.setControlImage(spriteRestrictionImage, GameStateStatic.troopsDict[(int)unitPos].GetImageIcon());
+					KHAWUIHelper.setControlImage(spriteRestrictionImage, GameStateStatic.troopsDict[unitPos].GetImageIcon());
 
 					level = rValue%100;
-					str = string.Format("{0}\r\n\"{1} {2}", Localization.Get("TROOP_UPGRADE_NEEDED"), GameStateStatic.troopsDict[(int)unitPos].GetName(), level);
-					str = string.Format("{0} {1}\"", str, Localization.Get("LVL"));
+					restrictionText = string.Format("{0}\r\n\"{1} {2}", Localization.Get("TROOP_UPGRADE_NEEDED"), GameStateStatic.troopsDict[unitPos].GetName(), level);
+					restrictionText = string.Format("{0} {1}\"", restrictionText, Localization.Get("LVL"));
 				}
 					break;
 				
@@ -121,8 +121,8 @@ namespace dalbelix.ui.troop_shop
 						KHAWUIHelper.setControlImage(spriteRestrictionImage, room.GetImageIcon());
 
 						level = room.Level;
-						str = string.Format("{0}\r\n\"{1} {2}", Localization.Get("DEPARTMENT_NEEDED"), room.GetName(), level);
-						str = string.Format("{0} {1}\"", str, Localization.Get("LVL"));
+						restrictionText = string.Format("{0}\r\n\"{1} {2}", Localization.Get("DEPARTMENT_NEEDED"), room.GetName(), level);
+						restrictionText = string.Format("{0} {1}\"", restrictionText, Localization.Get("LVL"));
 					}
 				}
 					break;
@@ -138,7 +138,7 @@ namespace dalbelix.ui.troop_shop
 
 					KHAWUIHelper.setControlImage(spriteRestrictionScienceImage, talent.Image);
 
-					str = string.Format("{0}\r\n\"{1}\"", Localization.Get("NEED2"), HeroTalentExt.GetName(talent));
+					restrictionText = string.Format("{0}\r\n\"{1}\"", Localization.Get("NEED2"), HeroTalentExt.GetName(talent));
 					level = 1;
 				}
 					break;
@@ -155,8 +155,8 @@ namespace dalbelix.ui.troop_shop
 
 					KHAWUIHelper.setControlImage(spriteRestrictionScienceImage, talent.Image);
 
-					str = string.Format("{0}\r\n\"{1}\" {2}", Localization.Get("NEED2"), HeroTalentExt.GetName(talent), level);
-					str = string.Format("{0} {1}", str, Localization.Get("LVL"));
+					restrictionText = string.Format("{0}\r\n\"{1}\" {2}", Localization.Get("NEED2"), HeroTalentExt.GetName(talent), level);
+					restrictionText = string.Format("{0} {1}", restrictionText, Localization.Get("LVL"));
 
 				}
 					break;
@@ -199,7 +199,7 @@ namespace dalbelix.ui.troop_shop
 					var buildingLevel = rValue % 100;
 
 					return
-						!GameState.selfCity.checkCityBuildingByLevel(buildingLevel, (int) buildingType);
+						!GameState.selfCity.checkCityBuildingByLevel(buildingLevel, buildingType);
 				}
 				case 5:
 				{
@@ -211,7 +211,7 @@ namespace dalbelix.ui.troop_shop
 					var unitType = rValue / 100;
 					var needLevel= rValue % 100;
 
-					var unitLevel = ResearchHelper.GetUnitLevel((int)unitType);
+					var unitLevel = ResearchHelper.GetUnitLevel(unitType);
 
 					// Met once the researched unit level reaches the needed level.
 					return unitLevel < needLevel;
@@ -257,7 +257,7 @@ namespace dalbelix.ui.troop_shop
 
 		private string getRestrictionLabelText(ManagedLabel mLabel)
 		{
-			return str;
+			return restrictionText;
 		}
 
 		private string getLevelLabelText(ManagedLabel mLabel)

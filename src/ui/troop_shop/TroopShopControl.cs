@@ -173,10 +173,10 @@ namespace dalbelix.ui.troop_shop
                                         // Troops are capped by their production building's
                                         // Specific value; a card with no matching building leaves
                                         // _maxUnitCount unchanged.
-                                        var b = getTroopBuilding(_selectedCard);
-                                        if (b.Id > 0)
+                                        var troopBuilding = getTroopBuilding(_selectedCard);
+                                        if (troopBuilding.Id > 0)
                                         {
-                                            _maxUnitCount = (int) b.Specific;
+                                            _maxUnitCount = (int) troopBuilding.Specific;
                                         }
                                     }
 
@@ -209,7 +209,7 @@ namespace dalbelix.ui.troop_shop
                                             else if (_maxUnitCount > 0)
                                             {
                                                 var unitForHire = (float)_selectedCard.GetCountUnitForHire(_maxUnitCount);
-                                                var percentage = unitForHire/ (float) _maxUnitCount;
+                                                var percentage = unitForHire/ _maxUnitCount;
                                                 goSlider.GetComponent<UISlider>().value = percentage;
                                             }
                                             else
@@ -259,39 +259,39 @@ namespace dalbelix.ui.troop_shop
                 case 2:
                 case 3:
                 case 4:
-                    building = GameState.selfCity.getBuildingInCityByType((int) BuildingType.SOLDIER_BASE);
+                    building = GameState.selfCity.getBuildingInCityByType(BuildingType.SOLDIER_BASE);
                     break;
                 case 9:
                 case 10:
                 case 11:
                 case 12:
-                    building = GameState.selfCity.getBuildingInCityByType((int) BuildingType.PLANE_BASE);
+                    building = GameState.selfCity.getBuildingInCityByType(BuildingType.PLANE_BASE);
                     break;
                 case 5:
                 case 6:
                 case 7:
                 case 8:
-                    building = GameState.selfCity.getBuildingInCityByType((int) BuildingType.INFANTRY_BASE);
+                    building = GameState.selfCity.getBuildingInCityByType(BuildingType.INFANTRY_BASE);
                     break;
                 case 13:
                 case 14:
                 case 15:
                 case 16:
-                    building = GameState.selfCity.getBuildingInCityByType((int) BuildingType.TANK_BASE);
+                    building = GameState.selfCity.getBuildingInCityByType(BuildingType.TANK_BASE);
                     break;
                 case 17:
-                    building = GameState.selfCity.getBuildingInCityByType((int) BuildingType.MISSLE_BASE);
+                    building = GameState.selfCity.getBuildingInCityByType(BuildingType.MISSLE_BASE);
                     break;
                 case 18:
                 case 19:
-                    building = GameState.selfCity.getBuildingInCityByType((int) BuildingType.BALLOON_BASE);
+                    building = GameState.selfCity.getBuildingInCityByType(BuildingType.BALLOON_BASE);
                     break;
             }
 
             // FType 10 overrides the Id mapping above and always resolves to the DEFENCE building.
             if (troop.FType == 10)
             {
-                building = GameState.selfCity.getBuildingInCityByType((int) BuildingType.DEFENCE);
+                building = GameState.selfCity.getBuildingInCityByType(BuildingType.DEFENCE);
             }
 
             return building;
@@ -529,12 +529,12 @@ namespace dalbelix.ui.troop_shop
             _city = getCityById(_cityId);
             // Every one of these data sources calls UpdateControl, which refreshes all cards and
             // the selection.
-            DALBELIXHelper.AddSubsciption((SubscribeAble<Component>) this, DALBELIXDataSources.City, CityId, "UpdateControl");
-            DALBELIXHelper.AddSubsciption((SubscribeAble<Component>) this, DALBELIXDataSources.CityBuildingQueueProduction, 0, "UpdateControl");
-            DALBELIXHelper.AddSubsciption((SubscribeAble<Component>) this, DALBELIXDataSources.CityTroop, 0, "UpdateControl");
-            DALBELIXHelper.AddSubsciption((SubscribeAble<Component>) this, DALBELIXDataSources.CityBuilding, 0, "UpdateControl");
-            DALBELIXHelper.AddSubsciption((SubscribeAble<Component>) this, DALBELIXDataSources.CityResearch, 0, "UpdateControl");
-            DALBELIXHelper.AddSubsciption((SubscribeAble<Component>) this, DALBELIXDataSources.CityScience, 0, "UpdateControl");
+            DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.City, CityId, "UpdateControl");
+            DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.CityBuildingQueueProduction, 0, "UpdateControl");
+            DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.CityTroop, 0, "UpdateControl");
+            DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.CityBuilding, 0, "UpdateControl");
+            DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.CityResearch, 0, "UpdateControl");
+            DALBELIXHelper.AddSubsciption(this, DALBELIXDataSources.CityScience, 0, "UpdateControl");
 
             // The lists are rebuilt on every show. Zombie units are skipped, and units with IsTrap
             // other than 0 or 1 appear on neither tab.
@@ -619,7 +619,7 @@ namespace dalbelix.ui.troop_shop
         {
             // Resets the bottom navigation, removes restriction cards and clears all selection
             // state, so the next ShowControl starts without a selected card or preselected unit.
-            Controls.get<ViewPortBottomMobile>((GameObject) null).ResetButtons();
+            Controls.get<ViewPortBottomMobile>(null).ResetButtons();
             foreach (Transform t in goGridRestrictions.GetComponent<UIGrid>().GetChildList())
             {
                 t.GetComponent<Control>().HideControl();
@@ -1096,8 +1096,8 @@ namespace dalbelix.ui.troop_shop
             // Speeds up the production entry of this city for the selected unit.
             var Id = GameState.cityBuildingQueueProductionsList
                 .Find(x => x.CityId == CityId && x.TroopId == _selectedCard.Id).Id;
-            Controls.get<AccelerationControl>((GameObject)null).SetParentControl(this)
-                .SetQueue((int) AcceleratorType.TROOP_PRODUCTION, Id).ShowControl();
+            Controls.get<AccelerationControl>(null).SetParentControl(this)
+                .SetQueue(AcceleratorType.TROOP_PRODUCTION, Id).ShowControl();
             return true;
         }
 
@@ -1119,9 +1119,9 @@ namespace dalbelix.ui.troop_shop
 
             // On a shortage the player is pointed to the treasury instead, and the click still
             // counts as handled.
-            Controls.get<AssistantSmallControl>((GameObject) null)
+            Controls.get<AssistantSmallControl>(null)
                 .Set(2, Localization.Get("NOT_ENOUGH_RES_GO_TO_PREMIUM"), Localization.Get("TREASURY"),
-                    Controls.get<TreasureLightControl>((GameObject) null).SetCategory(3))
+                    Controls.get<TreasureLightControl>(null).SetCategory(3))
                 .ShowControl();
             return true;
         }
@@ -1140,9 +1140,9 @@ namespace dalbelix.ui.troop_shop
             // starts.
             if (cost > getUser().Money)
             {
-                Controls.get<AssistantSmallControl>((GameObject) null)
+                Controls.get<AssistantSmallControl>(null)
                     .Set(2, Localization.Get("NOT_ENOUGH_CRYSTALS"), Localization.Get("BANK_TITLE"),
-                        Controls.get<BankControl>((GameObject) null).SetParentControl(this)).ShowControl();
+                        Controls.get<BankControl>(null).SetParentControl(this)).ShowControl();
                 return true;
             }
             else

@@ -120,19 +120,19 @@ namespace dalbelix.ui.viewport
 			newArmyMovingCount += _allCarriages.Count();
 			newArmyMovingCount += _allClanAttacks.Count();
 			// True forces a refresh, and is passed on as needUpdateArmies.
-			bool flag = ArmyHelper.compareTwoArmiesList(_currentArmies, _allArmies);
+			bool armiesChanged = ArmyHelper.compareTwoArmiesList(_currentArmies, _allArmies);
 			// Skips all work unless the army list changed, a city request is pending, a carriage
 			// update forced it, or the moving count changed.
-			if (!flag && !_waitingForUpdate && !updateAnyway && newArmyMovingCount == lastArmyMovingCount)
+			if (!armiesChanged && !_waitingForUpdate && !updateAnyway && newArmyMovingCount == lastArmyMovingCount)
 			{
 				return;
 			}
 			// Cleared before filling, because fillArmyMovingGrid may set it again if more cities
 			// are still unknown.
 			_waitingForUpdate = false;
-			if (_isProgressPanelOpened && _progressType == 3)
+			if (_isProgressPanelOpened && _progressType == PROGRESS_TYPE_ARMY_MOVEMENT)
 			{
-				fillArmyMovingGrid(flag, updateAnyway);
+				fillArmyMovingGrid(armiesChanged, updateAnyway);
 			}
 			goArmyMovingNotifyIcon.SetActive(newArmyMovingCount > 0);
 			if (lastArmyMovingCount != newArmyMovingCount)
@@ -160,16 +160,16 @@ namespace dalbelix.ui.viewport
 			// The science count is queued sciences, plus buildings with ResearchId > 0, plus hero
 			// craft queue entries.
 			newScienceCount = GameState.cityQueueSciencesList.Count;
-			List<CityBuilding> list = (from x in getCity().buildingsValues()
+			List<CityBuilding> researchingBuildings = (from x in getCity().buildingsValues()
 				where x.ResearchId > 0
 				select x).ToList<CityBuilding>();
-			if (list != null)
+			if (researchingBuildings != null)
 			{
-				newScienceCount += list.Count;
+				newScienceCount += researchingBuildings.Count;
 			}
 			newScienceCount += GameState.heroUserCraftQueuesList.Count;
 			goScienceNotifyIcon.SetActive(newScienceCount > 0);
-			if (_isProgressPanelOpened && _progressType == 4)
+			if (_isProgressPanelOpened && _progressType == PROGRESS_TYPE_SCIENCES_AND_UPGRADES)
 			{
 				fillScienceQueueGrid();
 			}
@@ -186,7 +186,7 @@ namespace dalbelix.ui.viewport
 			newArmyCount = getCity().productionTroops().Count;
 			// The grid is refilled only while the panel is open on this category. The counters and
 			// alerts update either way.
-			if (_isProgressPanelOpened && _progressType == 1)
+			if (_isProgressPanelOpened && _progressType == PROGRESS_TYPE_TRAIN_TROOPS)
 			{
 				fillArmyProductionGrid();
 			}
@@ -209,7 +209,7 @@ namespace dalbelix.ui.viewport
 			// The building alert stays hidden until the tutorial is finished, even when the queue
 			// is not empty.
 			goBuildingNotifyIcon.SetActive(newBuildingCount > 0 && QuestHelper.isTutorialFinished());
-			if (_isProgressPanelOpened && _progressType == 2)
+			if (_isProgressPanelOpened && _progressType == PROGRESS_TYPE_CONSTRUCTION)
 			{
 				fillBuldingQueueGrid();
 			}
@@ -269,27 +269,25 @@ namespace dalbelix.ui.viewport
 				// across the fill. It is turned on again before Reposition so hidden cards take no
 				// space.
 				_uiGrid.hideInactive = false;
-				int num = 0;
+				int cardIndex = 0;
 				foreach (CityBuildingQueueProduction cityBuildingQueueProduction in getCity().productionTroops().Values)
 				{
 					// A card already at this index is refilled; past the end a new card is created
 					// under goGrid.
-					if (num < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
-							SetTroopHire(cityBuildingQueueProduction);
-						progressCard.ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
+							SetTroopHire(cityBuildingQueueProduction).ShowControl();
 					}
 					else
 					{
-						ProgressCard progressCard2 = goGrid.get<ProgressCard>().SetParentControl(this).
-							SetTroopHire(cityBuildingQueueProduction);
-						progressCard2.ShowControl();
+						goGrid.get<ProgressCard>().SetParentControl(this).
+							SetTroopHire(cityBuildingQueueProduction).ShowControl();
 					}
-					num++;
+					cardIndex++;
 				}
 				// Cards left over from a longer earlier list are hidden, not removed.
-				for (int i = num; i < _uiGrid.GetChildList().Count; i++)
+				for (int i = cardIndex; i < _uiGrid.GetChildList().Count; i++)
 				{
 					_uiGrid.GetChild(i).GetComponent<ProgressCard>().HideControl();
 				}
@@ -312,81 +310,75 @@ namespace dalbelix.ui.viewport
 				goScrollBar.SetActive(true);
 				goScrollBar.GetComponent<UISlider>().value = 0f;
 				_uiGrid.hideInactive = false;
-				int num = 0;
+				int cardIndex = 0;
 				// Card order is new buildings, then rooms, then demolitions, then restorations.
 				foreach (CityQueueBuilding cityQueueBuilding in getCity().productionBuildings().Values)
 				{
-					if (num < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
-							SetBuilding(cityQueueBuilding);
-						progressCard.ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
+							SetBuilding(cityQueueBuilding).ShowControl();
 					}
 					else
 					{
-						ProgressCard progressCard2 = goGrid.get<ProgressCard>().SetParentControl(this).
-							SetBuilding(cityQueueBuilding);
-						progressCard2.ShowControl();
+						goGrid.get<ProgressCard>().SetParentControl(this).
+							SetBuilding(cityQueueBuilding).ShowControl();
 					}
-					num++;
+					cardIndex++;
 				}
 				foreach (CityQueueRoom cityQueueRoom in getCity().productionRooms().Values)
 				{
-					if (num < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard3 = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
-							SetRoom(cityQueueRoom);
-						progressCard3.ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
+							SetRoom(cityQueueRoom).ShowControl();
 					}
 					else
 					{
-						ProgressCard progressCard4 = goGrid.get<ProgressCard>().SetParentControl(this).
-							SetRoom(cityQueueRoom);
-						progressCard4.ShowControl();
+						goGrid.get<ProgressCard>().SetParentControl(this).
+							SetRoom(cityQueueRoom).ShowControl();
 					}
-					num++;
+					cardIndex++;
 				}
 				foreach (CityQueueBuildingDestroy cityQueueBuildingDestroy in getCity().destroyBuildings().Values)
 				{
-					if (num < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard5 = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
+						ProgressCard destroyCard = _uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
 							SetBuildingDestroy(cityQueueBuildingDestroy);
 						// SetBuildingDestroy can yield null, in which case no card is shown but
 						// the index still advances.
-						if (progressCard5 != null)
+						if (destroyCard != null)
 						{
-							progressCard5.ShowControl();
+							destroyCard.ShowControl();
 						}
 					}
 					else
 					{
-						ProgressCard progressCard6 = goGrid.get<ProgressCard>().SetParentControl(this).
+						ProgressCard destroyCard = goGrid.get<ProgressCard>().SetParentControl(this).
 							SetBuildingDestroy(cityQueueBuildingDestroy);
-						if (progressCard6 != null)
+						if (destroyCard != null)
 						{
-							progressCard6.ShowControl();
+							destroyCard.ShowControl();
 						}
 					}
-					num++;
+					cardIndex++;
 				}
 				foreach (CityBuilding cityBuilding in getCity().restoreBuildings())
 				{
-					if (num < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard7 = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
-							SetBuildingRestore(cityBuilding);
-						progressCard7.ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
+							SetBuildingRestore(cityBuilding).ShowControl();
 					}
 					else
 					{
-						ProgressCard progressCard8 = goGrid.get<ProgressCard>().SetParentControl(this).
-							SetBuildingRestore(cityBuilding);
-						progressCard8.ShowControl();
+						goGrid.get<ProgressCard>().SetParentControl(this).
+							SetBuildingRestore(cityBuilding).ShowControl();
 					}
-					num++;
+					cardIndex++;
 				}
-				for (int i = num; i < _uiGrid.GetChildList().Count; i++)
+				for (int i = cardIndex; i < _uiGrid.GetChildList().Count; i++)
 				{
 					_uiGrid.GetChild(i).GetComponent<ProgressCard>().HideControl();
 				}
@@ -409,15 +401,15 @@ namespace dalbelix.ui.viewport
 				goScrollBar.SetActive(true);
 				goScrollBar.GetComponent<UISlider>().value = 0f;
 				_uiGrid.hideInactive = false;
-				List<int> list = new List<int>();
+				List<int> missingCityIds = new List<int>();
 				using (List<Army>.Enumerator enumerator = _allArmies.GetEnumerator())
 				{
 					while (enumerator.MoveNext())
 					{
 						Army army = enumerator.Current;
-						int num = 0;
+						int neededCityId = 0;
 						// Picks which city a card will need loaded for each mission type. Types 4,
-						// 7 and 9 need none, so num stays 0 and they are skipped.
+						// 7 and 9 need none, so neededCityId stays 0 and they are skipped.
 						switch (army.MissionType)
 						{
 						case 1:
@@ -427,7 +419,7 @@ namespace dalbelix.ui.viewport
 						case 11:
 							// This is the other end of the trip: the home city, unless that is our
 							// own city, in which case the destination.
-							num = ((army.HomeCityId != GameState.selfCityId) ? army.HomeCityId : army.DestCityId);
+							neededCityId = ((army.HomeCityId != GameState.selfCityId) ? army.HomeCityId : army.DestCityId);
 							break;
 						case 4:
 						case 7:
@@ -435,27 +427,27 @@ namespace dalbelix.ui.viewport
 							break;
 						case 5:
 						case 10:
-							num = army.DestCityId;
+							neededCityId = army.DestCityId;
 							break;
 						case 6:
 							// Uses the stationed city when the move has a finish time but no start
 							// or no destination. Otherwise it uses the destination.
-							num = ((army.MoveFinish > 0 && (army.MoveStart == 0 || army.DestCityId == 0)) ? army.StationedCityId : army.DestCityId);
+							neededCityId = ((army.MoveFinish > 0 && (army.MoveStart == 0 || army.DestCityId == 0)) ? army.StationedCityId : army.DestCityId);
 							break;
 						default:
 							if (army.MissionType < 1 && army.SendMissionType == 3)
 							{
-								num = ((army.StationedCityId != GameState.selfCityId) ? army.StationedCityId : army.HomeCityId);
+								neededCityId = ((army.StationedCityId != GameState.selfCityId) ? army.StationedCityId : army.HomeCityId);
 							}
 							break;
 						}
 						// A city whose data is missing reads back with Id < 1, so these ids are
 						// the ones that still have to be requested.
-						if (num != 0)
+						if (neededCityId != 0)
 						{
-							if (getCityById(num).Id < 1)
+							if (getCityById(neededCityId).Id < 1)
 							{
-								list.Add(num);
+								missingCityIds.Add(neededCityId);
 							}
 						}
 					}
@@ -465,10 +457,10 @@ namespace dalbelix.ui.viewport
 					while (enumerator2.MoveNext())
 					{
 						TradeCarriage tradeCarriage = enumerator2.Current;
-						int num2 = (tradeCarriage.LastCityId != GameState.selfCityId) ? tradeCarriage.LastCityId : tradeCarriage.DestCityId;
-						if (getCityById(num2).Id < 1)
+						int carriageCityId = (tradeCarriage.LastCityId != GameState.selfCityId) ? tradeCarriage.LastCityId : tradeCarriage.DestCityId;
+						if (getCityById(carriageCityId).Id < 1)
 						{
-							list.Add(num2);
+							missingCityIds.Add(carriageCityId);
 						}
 					}
 				}
@@ -477,10 +469,10 @@ namespace dalbelix.ui.viewport
 					while (enumerator3.MoveNext())
 					{
 						ClanAttack clanAttack = enumerator3.Current;
-						int num3 = clanAttack.DestCityId;
-						if (getCityById(num3).Id < 1)
+						int attackCityId = clanAttack.DestCityId;
+						if (getCityById(attackCityId).Id < 1)
 						{
-							list.Add(num3);
+							missingCityIds.Add(attackCityId);
 						}
 					}
 				}
@@ -488,58 +480,56 @@ namespace dalbelix.ui.viewport
 				// cities are requested. The City subscription calls UpdateArmies when they arrive,
 				// and _waitingForUpdate lets that call past the early return so the grid is built
 				// then.
-				if (list.Count > 0)
+				if (missingCityIds.Count > 0)
 				{
-					MyConn.GetData(DALBELIXDataSources.City, list.ToArray());
+					MyConn.GetData(DALBELIXDataSources.City, missingCityIds.ToArray());
 					_waitingForUpdate = true;
 					return;
 				}
-				int num4 = 0;
+				int cardIndex = 0;
 				// Rebuilt only once every needed city is known, so the next compareTwoArmiesList
 				// call compares against exactly what is on screen.
 				_currentArmies.Clear();
 				foreach (Army army2 in _allArmies)
 				{
-					if (num4 < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard = _uiGrid.GetChild(num4).GetComponent<ProgressCard>().SetArmy(army2);
-						progressCard.ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().SetArmy(army2).ShowControl();
 					}
 					else
 					{
-						ProgressCard progressCard2 = goGrid.get<ProgressCard>().SetParentControl(this).SetArmy(army2);
-						progressCard2.ShowControl();
+						goGrid.get<ProgressCard>().SetParentControl(this).SetArmy(army2).ShowControl();
 					}
 					// Dictionary.Add throws on a repeated key, so army ids in _allArmies must be
 					// unique.
 					_currentArmies.Add(army2.Id, army2);
-					num4++;
+					cardIndex++;
 				}
 				foreach (TradeCarriage tradeCarriage2 in _allCarriages)
 				{
-					if (num4 < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						_uiGrid.GetChild(num4).GetComponent<ProgressCard>().SetTradeCarriage(tradeCarriage2).ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().SetTradeCarriage(tradeCarriage2).ShowControl();
 					}
 					else
 					{
 						goGrid.get<ProgressCard>().SetParentControl(this).SetTradeCarriage(tradeCarriage2).ShowControl();
 					}
-					num4++;
+					cardIndex++;
 				}
 				foreach (ClanAttack clanAttack2 in _allClanAttacks)
 				{
-					if (num4 < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						_uiGrid.GetChild(num4).GetComponent<ProgressCard>().SetAllianceAttack(clanAttack2).ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().SetAllianceAttack(clanAttack2).ShowControl();
 					}
 					else
 					{
 						goGrid.get<ProgressCard>().SetParentControl(this).SetAllianceAttack(clanAttack2).ShowControl();
 					}
-					num4++;
+					cardIndex++;
 				}
-				for (int i = num4; i < _uiGrid.GetChildList().Count; i++)
+				for (int i = cardIndex; i < _uiGrid.GetChildList().Count; i++)
 				{
 					_uiGrid.GetChild(i).GetComponent<ProgressCard>().HideControl();
 				}
@@ -567,62 +557,56 @@ namespace dalbelix.ui.viewport
 				goScrollBar.SetActive(true);
 				goScrollBar.GetComponent<UISlider>().value = 0f;
 				_uiGrid.hideInactive = false;
-				int num = 0;
+				int cardIndex = 0;
 				foreach (CityQueueScience cityQueueScience in GameState.cityQueueSciencesList)
 				{
-					if (num < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
-							SetScience(cityQueueScience);
-						progressCard.ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
+							SetScience(cityQueueScience).ShowControl();
 					}
 					else
 					{
-						ProgressCard progressCard2 = goGrid.get<ProgressCard>().SetParentControl(this).
-							SetScience(cityQueueScience);
-						progressCard2.ShowControl();
+						goGrid.get<ProgressCard>().SetParentControl(this).
+							SetScience(cityQueueScience).ShowControl();
 					}
-					num++;
+					cardIndex++;
 				}
-				List<CityBuilding> list = (from y in getCity().buildingsValues()
+				List<CityBuilding> researchingBuildings = (from y in getCity().buildingsValues()
 					where y.ResearchId > 0
 					select y).ToList<CityBuilding>();
-				if (list != null)
+				if (researchingBuildings != null)
 				{
-					foreach (CityBuilding cityBuilding in list)
+					foreach (CityBuilding cityBuilding in researchingBuildings)
 					{
-						if (num < _uiGrid.GetChildList().Count)
+						if (cardIndex < _uiGrid.GetChildList().Count)
 						{
-							ProgressCard progressCard3 = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
-								SetTroopUpgrade(cityBuilding);
-							progressCard3.ShowControl();
+							_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
+								SetTroopUpgrade(cityBuilding).ShowControl();
 						}
 						else
 						{
-							ProgressCard progressCard4 = goGrid.get<ProgressCard>().SetParentControl(this).
-								SetTroopUpgrade(cityBuilding);
-							progressCard4.ShowControl();
+							goGrid.get<ProgressCard>().SetParentControl(this).
+								SetTroopUpgrade(cityBuilding).ShowControl();
 						}
-						num++;
+						cardIndex++;
 					}
 				}
 				foreach (HeroUserCraftQueue heroUserCraftQueue in GameState.heroUserCraftQueuesList)
 				{
-					if (num < _uiGrid.GetChildList().Count)
+					if (cardIndex < _uiGrid.GetChildList().Count)
 					{
-						ProgressCard progressCard5 = _uiGrid.GetChild(num).GetComponent<ProgressCard>().
-							SetCraftItem(heroUserCraftQueue);
-						progressCard5.ShowControl();
+						_uiGrid.GetChild(cardIndex).GetComponent<ProgressCard>().
+							SetCraftItem(heroUserCraftQueue).ShowControl();
 					}
 					else
 					{
-						ProgressCard progressCard6 = goGrid.get<ProgressCard>().SetParentControl(this).
-							SetCraftItem(heroUserCraftQueue);
-						progressCard6.ShowControl();
+						goGrid.get<ProgressCard>().SetParentControl(this).
+							SetCraftItem(heroUserCraftQueue).ShowControl();
 					}
-					num++;
+					cardIndex++;
 				}
-				for (int i = num; i < _uiGrid.GetChildList().Count; i++)
+				for (int i = cardIndex; i < _uiGrid.GetChildList().Count; i++)
 				{
 					_uiGrid.GetChild(i).GetComponent<ProgressCard>().HideControl();
 				}
@@ -641,7 +625,7 @@ namespace dalbelix.ui.viewport
 			{
 				return false;
 			}
-			_progressType = 2;
+			_progressType = PROGRESS_TYPE_CONSTRUCTION;
 			if (!_isProgressPanelOpened && !_isAnimatingInProcess)
 			{
 				// StartCoroutine runs up to the first yield at once, so the panel is already
@@ -662,7 +646,7 @@ namespace dalbelix.ui.viewport
 			{
 				return false;
 			}
-			_progressType = 1;
+			_progressType = PROGRESS_TYPE_TRAIN_TROOPS;
 			if (!_isProgressPanelOpened && !_isAnimatingInProcess)
 			{
 				StartCoroutine(OpenProgressPanel());
@@ -681,7 +665,7 @@ namespace dalbelix.ui.viewport
 			{
 				return false;
 			}
-			_progressType = 3;
+			_progressType = PROGRESS_TYPE_ARMY_MOVEMENT;
 			if (!_isProgressPanelOpened)
 			{
 				StartCoroutine(OpenProgressPanel());
@@ -701,7 +685,7 @@ namespace dalbelix.ui.viewport
 			{
 				return false;
 			}
-			_progressType = 3;
+			_progressType = PROGRESS_TYPE_ARMY_MOVEMENT;
 			if (!_isProgressPanelOpened)
 			{
 				StartCoroutine(OpenProgressPanel());
@@ -720,7 +704,7 @@ namespace dalbelix.ui.viewport
 			{
 				return false;
 			}
-			_progressType = 4;
+			_progressType = PROGRESS_TYPE_SCIENCES_AND_UPGRADES;
 			fillScienceQueueGrid();
 			if (!_isProgressPanelOpened)
 			{
@@ -780,7 +764,7 @@ namespace dalbelix.ui.viewport
 		private bool upgradeTroopsButtonClick(GameObject go)
 		{
 			// Id > 0 is the test that the building exists. Without it only a notice is shown.
-			if (getCity().getCityBuildingByType(27).Id > 0)
+			if (getCity().getCityBuildingByType(CommonConstants.BuildingType.WAR_ACADEMY).Id > 0)
 			{
 				Controls.get<TroopUpgradeControl>().
 					SetParentControl(null).
@@ -801,7 +785,7 @@ namespace dalbelix.ui.viewport
 
 		private bool scienceButtonClick(GameObject go)
 		{
-			if (getCity().getCityBuildingByType(12).Id > 0)
+			if (getCity().getCityBuildingByType(CommonConstants.BuildingType.UNIVERSITY).Id > 0)
 			{
 				Controls.get<ScienceControl>().ShowControl();
 			}
@@ -820,7 +804,7 @@ namespace dalbelix.ui.viewport
 
 		private bool createItemsButtonClick(GameObject go)
 		{
-			CityBuilding cityBuildingByType = getCity().getCityBuildingByType(13);
+			CityBuilding cityBuildingByType = getCity().getCityBuildingByType(CommonConstants.BuildingType.BLACKSMITH);
 			if (cityBuildingByType.Id > 0)
 			{
 				Controls.get<BuildingInfoControl>().
@@ -869,13 +853,13 @@ namespace dalbelix.ui.viewport
 		{
 			switch (_progressType)
 			{
-			case 1:
+			case PROGRESS_TYPE_TRAIN_TROOPS:
 				return Localization.Get("TRAIN_TROOPS");
-			case 2:
+			case PROGRESS_TYPE_CONSTRUCTION:
 				return Localization.Get("CONSTRUCTION");
-			case 3:
+			case PROGRESS_TYPE_ARMY_MOVEMENT:
 				return Localization.Get("ARMY_MOVEMENT");
-			case 4:
+			case PROGRESS_TYPE_SCIENCES_AND_UPGRADES:
 				return Localization.Get("SCIENCES_AND_UPGRADES");
 			}
 			// Null when no category has been chosen yet, since _progressType starts at 0.

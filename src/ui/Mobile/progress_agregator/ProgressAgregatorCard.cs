@@ -126,9 +126,9 @@ namespace dalbelix.ui.Mobile.progress_agregator
 				// The finish threshold is 300 seconds scaled by (1 + bonus 288). With a bonus of
 				// 0.5 it is 450 seconds, so Finish replaces Accelerate once the server time
 				// reaches _buildTime - 450.
-				float num = 1f + Bonus.getBonusAmountByType(288, true);
-				long num2 = _buildTime - (long)(300f * num);
-				if (GameState.currentServerTime >= num2)
+				float freeFinishScale = 1f + Bonus.getBonusAmountByType(288, true);
+				long finishFrom = _buildTime - (long)(300f * freeFinishScale);
+				if (GameState.currentServerTime >= finishFrom)
 				{
 					// Cleared so the swap happens once; the buttons stay swapped until the next
 					// Set call runs ResetValues.
@@ -332,16 +332,16 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			// Two lookups are chained: the research entry's Data is the key into
 			// troopUpgradesDict.
 			TroopUpgrade troopUpgrade = GameStateStatic.troopUpgradesDict[GameStateStatic.researchsDict[_troopUpgradeBuilding.ResearchId].Data];
-			string text = string.Empty;
+			string upgradeTypeName = string.Empty;
 			if (troopUpgrade.UpgradeType == 1)
 			{
-				text = Localization.Get("ATTACK");
+				upgradeTypeName = Localization.Get("ATTACK");
 			}
 			else
 			{
-				text = Localization.Get("DEFENCE");
+				upgradeTypeName = Localization.Get("DEFENCE");
 			}
-			_name = GameStateStatic.troopsDict[troopUpgrade.TroopId].GetName() + ": " + text + " " + string.Format(Localization.Get("TH_LEVEL_2"), troopUpgrade.UpgradeLevel);
+			_name = GameStateStatic.troopsDict[troopUpgrade.TroopId].GetName() + ": " + upgradeTypeName + " " + string.Format(Localization.Get("TH_LEVEL_2"), troopUpgrade.UpgradeLevel);
 			goTimeLabel.SetActive(true);
 			_timeFull = _troopUpgradeBuilding.ResearchFinish - _troopUpgradeBuilding.ResearchStart;
 			_timePassed = (int)(GameState.currentServerTime - _troopUpgradeBuilding.ResearchStart);
@@ -383,20 +383,20 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			_run = false;
 			ResetValues();
 			_army = army;
-			int num = 0;
-			int num2 = 0;
+			int coordX = 0;
+			int coordY = 0;
 			int intelligenceLevel = GameState.selfCity.GetIntelligenceLevel();
 			// Coordinates are packed as y * 10000 + x. For 1230456, x = 456 and y = 123, shown as
 			// "(456,123)". When neither value is positive, both stay 0.
 			if (_army.DestCoordinates > 0)
 			{
-				num = _army.DestCoordinates % 10000;
-				num2 = _army.DestCoordinates / 10000;
+				coordX = _army.DestCoordinates % 10000;
+				coordY = _army.DestCoordinates / 10000;
 			}
 			else if (_army.LastCoordinates > 0)
 			{
-				num = _army.LastCoordinates % 10000;
-				num2 = _army.LastCoordinates / 10000;
+				coordX = _army.LastCoordinates % 10000;
+				coordY = _army.LastCoordinates / 10000;
 			}
 			// Default timing covers the march from MoveStart to MoveFinish. Branches below may
 			// override it before the shared block uses it.
@@ -405,8 +405,8 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			progressFill = true;
 			if (_army.MissionType < 1)
 			{
-				City cityById = getCityById(army.StationedCityId);
-				City cityById2 = getCityById(army.HomeCityId);
+				City stationedCity = getCityById(army.StationedCityId);
+				City homeCity = getCityById(army.HomeCityId);
 				switch (_army.SendMissionType)
 				{
 				case 3:
@@ -420,19 +420,19 @@ namespace dalbelix.ui.Mobile.progress_agregator
 					spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
 					if (_army.StationedCityId == GameState.selfCityId)
 					{
-						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_DEFENCE"), cityById2.GetName() + " (" + num + "," + num2 + ")");
+						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_DEFENCE"), homeCity.GetName() + " (" + coordX + "," + coordY + ")");
 					}
 					else if (_army.HomeCityId == GameState.selfCityId)
 					{
-						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_REINFORCEMENT"), cityById.GetName() + " (" + num + "," + num2 + ")");
+						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_REINFORCEMENT"), stationedCity.GetName() + " (" + coordX + "," + coordY + ")");
 					}
 					break;
 				}
 			}
 			else
 			{
-				City cityById = getCityById(army.DestCityId);
-				City cityById2 = getCityById(army.HomeCityId);
+				City destCity = getCityById(army.DestCityId);
+				City homeCity = getCityById(army.HomeCityId);
 				switch (_army.MissionType)
 				{
 				case 1:
@@ -454,7 +454,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						}
 						goCancelButton.SetActive(_army.ClanAttack != 1);
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_ATTACK_2"), cityById.GetName() + string.Format(" ({0})", cityById.GetCoordString()));
+						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_ATTACK_2"), destCity.GetName() + string.Format(" ({0})", destCity.GetCoordString()));
 					}
 					else
 					{
@@ -463,7 +463,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						// NeedClanHelp == 0, and the target city's State is neither 8 nor 5. The
 						// bar is narrowed only when the button is visible, so the two never
 						// overlap.
-						goHelpButton.SetActive(GameState.selfClanId > 0 && _army.NeedClanHelp == 0 && cityById.State != 8 && cityById.State != 5);
+						goHelpButton.SetActive(GameState.selfClanId > 0 && _army.NeedClanHelp == 0 && destCity.State != 8 && destCity.State != 5);
 						if (goHelpButton.activeSelf)
 						{
 							SetProgressSmall();
@@ -474,11 +474,11 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						}
 						else if (intelligenceLevel > 8)
 						{
-							_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_DANGEROUS"), cityById2.GetName() + string.Format(" ({0})", cityById2.GetCoordString()));
+							_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_DANGEROUS"), homeCity.GetName() + string.Format(" ({0})", homeCity.GetCoordString()));
 						}
 						else if (intelligenceLevel > 4)
 						{
-							_name = "??? " + cityById2.GetName() + string.Format(" ({0})", cityById2.GetCoordString());
+							_name = "??? " + homeCity.GetName() + string.Format(" ({0})", homeCity.GetCoordString());
 						}
 						else
 						{
@@ -506,13 +506,13 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						SetProgressSmall();
 						goCancelButton.SetActive(true);
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_REINFORCEMENT"), cityById.GetName() + string.Format(" ({0})", cityById.GetCoordString()));
+						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_REINFORCEMENT"), destCity.GetName() + string.Format(" ({0})", destCity.GetCoordString()));
 					}
 					else
 					{
 						goCancelButton.SetActive(false);
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_DEFENCE"), cityById2.GetName() + string.Format(" ({0})", cityById2.GetCoordString()));
+						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_DEFENCE"), homeCity.GetName() + string.Format(" ({0})", homeCity.GetCoordString()));
 					}
 					break;
 				case 5:
@@ -521,7 +521,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						SetProgressSmall();
 						goCancelButton.SetActive(true);
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_SCOUT"), cityById.GetName() + string.Format(" ({0})", cityById.GetCoordString()));
+						_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_SCOUT"), destCity.GetName() + string.Format(" ({0})", destCity.GetCoordString()));
 					}
 					else
 					{
@@ -534,11 +534,11 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						}
 						if (intelligenceLevel > 8)
 						{
-							_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_SCOUT_FROM"), cityById2.GetName() + string.Format(" ({0})", cityById2.GetCoordString()));
+							_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_SCOUT_FROM"), homeCity.GetName() + string.Format(" ({0})", homeCity.GetCoordString()));
 						}
 						else if (intelligenceLevel > 4)
 						{
-							_name = "??? " + cityById2.GetName() + string.Format(" ({0})", cityById2.GetCoordString());
+							_name = "??? " + homeCity.GetName() + string.Format(" ({0})", homeCity.GetCoordString());
 						}
 						else
 						{
@@ -554,7 +554,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						SetProgressSmall();
 						goAccelerateButton.SetActive(true);
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-						_name = Localization.Get("DISMANTLING_CAMP") + " (" + num + "," + num2 + ")";
+						_name = Localization.Get("DISMANTLING_CAMP") + " (" + coordX + "," + coordY + ")";
 						_timeFull = 1800f;
 						// If MoveStart is 600 seconds ahead of the server time, passed = 1800 -
 						// 600 = 1200 and the countdown shows 600.
@@ -565,7 +565,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						SetProgressSmall();
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
 						goDisbandButton.SetActive(true);
-						_name = Localization.Get("CAMP") + " " + Localization.Get("IN") + " (" + num + "," + num2 + ")";
+						_name = Localization.Get("CAMP") + " " + Localization.Get("IN") + " (" + coordX + "," + coordY + ")";
 						progressFill = false;
 						_progressBar.stop();
 						_progressBar.full = 1f;
@@ -576,7 +576,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						SetProgressSmall();
 						goCancelButton.SetActive(true);
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-						_name = string.Format(Localization.Get("BASE_CAMP_TO"), "(" + num + "," + num2 + ")");
+						_name = string.Format(Localization.Get("BASE_CAMP_TO"), "(" + coordX + "," + coordY + ")");
 					}
 					break;
 				case 6:
@@ -617,23 +617,23 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						SetProgressSmall();
 						goCancelButton.SetActive(true);
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-						_name = string.Format(Localization.Get("FILED_PROGRESS"), cityById.GetName() + string.Format(" ({0})", cityById.GetCoordString()));
+						_name = string.Format(Localization.Get("FILED_PROGRESS"), destCity.GetName() + string.Format(" ({0})", destCity.GetCoordString()));
 					}
 					else
 					{
 						spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_red");
-						_name = string.Format(Localization.Get("ENEMY_ATTACKS"), cityById.GetName() + string.Format(" ({0})", cityById.GetCoordString()));
+						_name = string.Format(Localization.Get("ENEMY_ATTACKS"), destCity.GetName() + string.Format(" ({0})", destCity.GetCoordString()));
 					}
 					break;
 				case 4:
 					spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-					_name = string.Format(Localization.Get("COMEBACK_TO"), cityById2.Name + string.Format(" ({0})", cityById2.GetCoordString()));
+					_name = string.Format(Localization.Get("COMEBACK_TO"), homeCity.Name + string.Format(" ({0})", homeCity.GetCoordString()));
 					break;
 				case 10:
 					SetProgressSmall();
 					goCancelButton.SetActive(true);
 					spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
-					_name = string.Format(Localization.Get("HIKE_TO_MONSTER"), "(" + num + "," + num2 + ")");
+					_name = string.Format(Localization.Get("HIKE_TO_MONSTER"), "(" + coordX + "," + coordY + ")");
 					break;
 				}
 			}
@@ -658,7 +658,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			_tradeCarriage = tradeCarriage;
 			// Names the other end of the trip: the destination when the carriage was last at the
 			// player's city, otherwise its last city.
-			int num = ((_tradeCarriage.LastCityId != GameState.selfCityId) ? _tradeCarriage.LastCityId : _tradeCarriage.DestCityId);
+			int otherCityId = ((_tradeCarriage.LastCityId != GameState.selfCityId) ? _tradeCarriage.LastCityId : _tradeCarriage.DestCityId);
 			if (_tradeCarriage.HomeCityId == GameState.selfCityId)
 			{
 				if (_tradeCarriage.DestCityId != GameState.selfCityId)
@@ -671,18 +671,18 @@ namespace dalbelix.ui.Mobile.progress_agregator
 						SetProgressSmall();
 					}
 					spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_yellow");
-					_name = Localization.Get("SENDING_RESOURCES") + " " + Localization.Get("IN") + " " + getCityById(num).Name;
+					_name = Localization.Get("SENDING_RESOURCES") + " " + Localization.Get("IN") + " " + getCityById(otherCityId).Name;
 				}
 				else
 				{
 					spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_green");
-					_name = Localization.Get("COMEBACK_TRUCKS") + " " + Localization.Get("FROM") + " " + getCityById(num).Name;
+					_name = Localization.Get("COMEBACK_TRUCKS") + " " + Localization.Get("FROM") + " " + getCityById(otherCityId).Name;
 				}
 			}
 			else if (_tradeCarriage.DestCityId == GameState.selfCityId)
 			{
 				spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_yellow");
-				_name = Localization.Get("SENDING_RESOURCES") + " " + Localization.Get("FROM") + " " + getCityById(num).Name;
+				_name = Localization.Get("SENDING_RESOURCES") + " " + Localization.Get("FROM") + " " + getCityById(otherCityId).Name;
 			}
 			goTimeLabel.SetActive(true);
 			_timeFull = _tradeCarriage.MoveFinish - _tradeCarriage.MoveStart;
@@ -701,12 +701,12 @@ namespace dalbelix.ui.Mobile.progress_agregator
 		/// </summary>
 		public ProgressAgregatorCard SetAllianceAttack(ClanAttack attack)
 		{
-			City cityById = getCityById(attack.DestCityId);
+			City destCity = getCityById(attack.DestCityId);
 			_run = false;
 			ResetValues();
 			spriteProgressBody.setControlImage("viewport_progress_body" + _progressSize + "_blue");
 			_allianceAttack = attack;
-			_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_ATTACK_2"), cityById.GetName() + string.Format(" ({0})", cityById.GetCoordString()));
+			_name = string.Format(Localization.Get("PROGRESS_TEXT_MOVEMENT_ATTACK_2"), destCity.GetName() + string.Format(" ({0})", destCity.GetCoordString()));
 			goTimeLabel.SetActive(true);
 			// An alliance attack counts from CreateTime to its StartTime, not to arrival.
 			_timeFull = _allianceAttack.StartTime - _allianceAttack.CreateTime;
@@ -802,7 +802,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			{
 				return string.Empty;
 			}
-			float num = _resourcePoint.getResourceCollectSpeed(GameState.selfUserId, false);
+			float collectSpeed = _resourcePoint.getResourceCollectSpeed(GameState.selfUserId, false);
 			int collectFullCount = _resourcePoint.getCollectFullCount(_army, _resourcePointCity);
 			int collectProgressCount = _resourcePoint.getCollectProgressCount(_army, collectFullCount);
 			return string.Format("{0}/{1}", DALBELIXHelper.getFormattedNumber(collectProgressCount), DALBELIXHelper.getFormattedNumber(collectFullCount));
@@ -814,7 +814,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			{
 				return string.Empty;
 			}
-			float num = _resourcePoint.getResourceCollectSpeed(GameState.selfUserId, false);
+			float collectSpeed = _resourcePoint.getResourceCollectSpeed(GameState.selfUserId, false);
 			int collectFullCount = _resourcePoint.getCollectFullCount(_army, _resourcePointCity);
 			int collectProgressCount = _resourcePoint.getCollectProgressCount(_army, collectFullCount);
 			return string.Format("{0}/{1}", DALBELIXHelper.getFormattedNumber(collectProgressCount), DALBELIXHelper.getFormattedNumber(collectFullCount));
@@ -833,19 +833,19 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			}
 			else if (_building.Id > 0)
 			{
-				List<CityBuilding> list = getCity().buildingsValues();
+				List<CityBuilding> cityBuildings = getCity().buildingsValues();
 				// The info screen is opened only when a building still stands at that location.
-				if (list.Any((CityBuilding x) => x.LocationId == _building.LocationId))
+				if (cityBuildings.Any((CityBuilding x) => x.LocationId == _building.LocationId))
 				{
-					CityBuilding city = list.Find((CityBuilding x) => x.LocationId == _building.LocationId);
-					Controls.get<BuildingInfoControl>().SetParentControl(null).SetBuilding(city, 1)
+					CityBuilding standingBuilding = cityBuildings.Find((CityBuilding x) => x.LocationId == _building.LocationId);
+					Controls.get<BuildingInfoControl>().SetParentControl(null).SetBuilding(standingBuilding, 1)
 						.ShowControl();
 				}
 			}
 			else if (_buildingDestroy.Id > 0)
 			{
-				CityBuilding city = getCity().buildingsValues().FirstOrDefault((CityBuilding x) => x.LocationId == _buildingDestroy.LocationId);
-				Controls.get<BuildingInfoControl>().SetParentControl(null).SetBuilding(city, 1)
+				CityBuilding standingBuilding = getCity().buildingsValues().FirstOrDefault((CityBuilding x) => x.LocationId == _buildingDestroy.LocationId);
+				Controls.get<BuildingInfoControl>().SetParentControl(null).SetBuilding(standingBuilding, 1)
 					.ShowControl();
 			}
 			else if (_buildingRestore.Id > 0)
@@ -855,7 +855,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			}
 			else if (_room.Id > 0)
 			{
-				Controls.get<BuildingInfoControl>().SetParentControl(null).SetBuildingByType(19, 2)
+				Controls.get<BuildingInfoControl>().SetParentControl(null).SetBuildingByType(CommonConstants.BuildingType.CASTLE, 2)
 					.SetCard(_room.FType)
 					.ShowControl();
 			}
@@ -874,7 +874,7 @@ namespace dalbelix.ui.Mobile.progress_agregator
 			{
 				// Crafting opens the building found by type 13, and only if the city has one (Id >
 				// 0).
-				CityBuilding cityBuildingByType = getCity().getCityBuildingByType(13);
+				CityBuilding cityBuildingByType = getCity().getCityBuildingByType(CommonConstants.BuildingType.BLACKSMITH);
 				if (cityBuildingByType.Id > 0)
 				{
 					Controls.get<BuildingInfoControl>().SetParentControl(null).SetBuilding(cityBuildingByType, 2)
