@@ -326,7 +326,7 @@ namespace dalbelix.data.model
         /// Returns true on a new id, or on a change of mission type, last or destination
         /// coordinates, or stationed city.
         /// </summary>
-        public static bool compareTwoArmiesList(Dictionary<int, Army> oldArmies, List<Army> newArmies)
+        public static bool armiesListsDiffer(Dictionary<int, Army> oldArmies, List<Army> newArmies)
         {
             List<Army> unmatchedOldArmies = oldArmies.Values.ToList();
             foreach (Army army in newArmies)
@@ -354,10 +354,10 @@ namespace dalbelix.data.model
         }
 
         /// <summary>
-        /// Same check as compareTwoArmiesList, but a change in MoveStart or MoveFinish also counts,
+        /// Same check as armiesListsDiffer, but a change in MoveStart or MoveFinish also counts,
         /// so a retimed march is reported.
         /// </summary>
-        public static bool compareTwoArmiesListForWarBlock(Dictionary<int, Army> oldArmies, List<Army> newArmies)
+        public static bool armiesListsDifferForWarBlock(Dictionary<int, Army> oldArmies, List<Army> newArmies)
         {
             List<Army> unmatchedOldArmies = oldArmies.Values.ToList();
             foreach (Army army in newArmies)

@@ -356,7 +356,7 @@ namespace dalbelix.ui.alliance {
 
 		/// <summary>
 		/// Builds _newArmies for the current tab. Cards are recreated only when
-		/// compareTwoArmiesListForWarBlock returns true, and rows are numbered from 1.
+		/// armiesListsDifferForWarBlock returns true, and rows are numbered from 1.
 		/// </summary>
 		void fillGrid() {
 			int limit = 0;
@@ -382,7 +382,7 @@ namespace dalbelix.ui.alliance {
 					_newArmies.Add(armiesData[0]);
 					armiesData.RemoveAt(0);
 				}
-				if (ArmyHelper.compareTwoArmiesListForWarBlock(_currentArmies, _newArmies)) {
+				if (ArmyHelper.armiesListsDifferForWarBlock(_currentArmies, _newArmies)) {
 					foreach (Transform t in _currentGrid.GetComponent<UIGrid>().GetChildList()) {
 						t.GetComponent<Control>().HideControl();
 						t.GetComponent<Control>().RemoveControl();
@@ -409,7 +409,7 @@ namespace dalbelix.ui.alliance {
 					}
 				}
                 // Tab 2 cards are only built when intelligenceLevel is above 0.
-                if(intelligenceLevel > 0 && ArmyHelper.compareTwoArmiesListForWarBlock(_currentArmies, _newArmies)) {
+                if(intelligenceLevel > 0 && ArmyHelper.armiesListsDifferForWarBlock(_currentArmies, _newArmies)) {
 					foreach (Transform t in _currentGrid.GetComponent<UIGrid>().GetChildList()) {
 						t.GetComponent<Control>().HideControl();
 						t.GetComponent<Control>().RemoveControl();
@@ -429,7 +429,7 @@ namespace dalbelix.ui.alliance {
 					_newArmies.Add(armiesData[0]);
 					armiesData.RemoveAt(0);
 				}
-				if (ArmyHelper.compareTwoArmiesListForWarBlock(_currentArmies, _newArmies)) {
+				if (ArmyHelper.armiesListsDifferForWarBlock(_currentArmies, _newArmies)) {
 					foreach (Transform t in _currentGrid.GetComponent<UIGrid>().GetChildList()) {
 						t.GetComponent<Control>().HideControl();
 						t.GetComponent<Control>().RemoveControl();

@@ -142,12 +142,12 @@ namespace dalbelix.ui.army_moving
         
 		/// <summary>
 		/// Rebuilds when forced, when the combined army and carriage count differs from the last
-		/// build, or when compareTwoArmiesList reports a change. The snapshot saved here is what
+		/// build, or when armiesListsDiffer reports a change. The snapshot saved here is what
 		/// later checks compare against.
 		/// </summary>
 		private void FillArmies(int tabId, bool updateAnyway = false)
 		{
-			bool armiesChanged = ArmyHelper.compareTwoArmiesList(_currentArmies, allArmies);
+			bool armiesChanged = ArmyHelper.armiesListsDiffer(_currentArmies, allArmies);
 			if (updateAnyway || _lastMovementsCount != (allArmies.Count + allCarriages.Count) || 
 				armiesChanged)
 			{

@@ -120,7 +120,7 @@ namespace dalbelix.ui.viewport
 			newArmyMovingCount += _allCarriages.Count();
 			newArmyMovingCount += _allClanAttacks.Count();
 			// True forces a refresh, and is passed on as needUpdateArmies.
-			bool armiesChanged = ArmyHelper.compareTwoArmiesList(_currentArmies, _allArmies);
+			bool armiesChanged = ArmyHelper.armiesListsDiffer(_currentArmies, _allArmies);
 			// Skips all work unless the army list changed, a city request is pending, a carriage
 			// update forced it, or the moving count changed.
 			if (!armiesChanged && !_waitingForUpdate && !updateAnyway && newArmyMovingCount == lastArmyMovingCount)
@@ -487,7 +487,7 @@ namespace dalbelix.ui.viewport
 					return;
 				}
 				int cardIndex = 0;
-				// Rebuilt only once every needed city is known, so the next compareTwoArmiesList
+				// Rebuilt only once every needed city is known, so the next armiesListsDiffer
 				// call compares against exactly what is on screen.
 				_currentArmies.Clear();
 				foreach (Army army2 in _allArmies)

@@ -137,7 +137,7 @@ namespace dalbelix.ui.Mobile.progress_agregator {
 			newArmyMovingCount += _allClanAttacks.Count();
 
             // Compares the armies kept from the last card build with the current ones.
-            bool armiesChanged = ArmyHelper.compareTwoArmiesList (_currentArmies, _allArmies);
+            bool armiesChanged = ArmyHelper.armiesListsDiffer (_currentArmies, _allArmies);
 
 			if (!armiesChanged && !_waitingForUpdate && !updateAnyway && newArmyMovingCount == lastArmyMovingCount) {
 				return;
