@@ -234,10 +234,9 @@ namespace dalbelix.quest
                     Debug.Log("Error here");
                 }
                 int result = this.eventComparers[index].isTrueOrFalse();
-                // Terms fold left to right with no precedence. The loop stops when the running
-                // value equals the next operator code (0 before AND, 1 before OR), and that value
-                // is returned. So with A false, A & B | C gives 0. Any -1 also stops it.
-                while (result >= 0 && index < this.eventLogicOperators.Count && this.eventLogicOperators[index] != result)
+                // Terms fold left to right with no precedence, so with A false, A & B | C gives C.
+                // Any -1 stops the fold and is returned.
+                while (result >= 0 && index < this.eventLogicOperators.Count)
                 {
                     // Needs a comparer after every operator.
                     int nextResult = this.eventComparers[index + 1].isTrueOrFalse();

@@ -53,6 +53,7 @@ namespace Game.Tests.Jobs
         [InlineData("[EVENT_BUILDING;;P2=\"9\"]", true)]
         [InlineData("[EVENT_SCIENCE;;P2=9]", false)]
         [InlineData("[EVENT_BUILDING;BUILDING_END_BUILD;P2!=9] || {!other}", true)]
+        [InlineData("[EVENT_BUILDING;BUILDING_END_BUILD;P2=1 & P3>2 | P2=9]", true)]
         public void NeedIsWeighedAgainstTheEvent(string need, bool fires)
         {
             Load("QUEST\nNAME = Q\nCONDITION\nNAME = c\nNEED = " + need + "\nDO = unblockmapobjectbyname(\"X\")\nENDCOND\nENDQUEST\n");
