@@ -280,8 +280,8 @@ namespace dalbelix.quest
             handlingInProcess++;
             int subeventHash;
 
-			QuestEvent qev = getFirstQuestEvent();
 			isEventRemoved = false;
+			QuestEvent qev = getFirstQuestEvent();
 
 			do
 			{

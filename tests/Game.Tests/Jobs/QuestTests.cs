@@ -60,6 +60,18 @@ namespace Game.Tests.Jobs
             QuestHelper.generateQuestEvent(QuestType.IMPROVE, QuestAction.BUILD, "9", "2");
             Assert.Equal(fires, QuestHelper.unBlockedObjects.Contains("X"));
         }
+
+        [Fact]
+        public void SubNeedQueuedWhileNoEventIsHandledLeavesTheNextEventWhole()
+        {
+            Load("QUEST\nNAME = Q_HOLD\nCONDITION\nNAME = hold\nNEED = true\nDO = startsustainedblock()\nENDCOND\n" +
+                 "CONDITION\nNAME = release\nNEED = [EVENT_BUILDING;BUILDING_END_BUILD;P2=9]\nDO = stopsustainedblock()\nENDFLAG = true\nENDCOND\nENDQUEST\n" +
+                 "QUEST\nNAME = Q_WAIT\nCONDITION\nNAME = c\nNEED = [EVENT_SCIENCE;;P2=9]\nSUBNEED = true || [EVENT_BUILDING;;P2=9]\n" +
+                 "SUBDO = unblockmapobjectbyname(\"X\")\nENDCOND\nENDQUEST\n");
+            QuestHelper.generateQuestEvent(QuestType.IMPROVE, QuestAction.BUILD, "9", "2");
+            Assert.Equal(new[] { "X" }, QuestHelper.unBlockedObjects);
+            Assert.Null(QuestEventHandler.currentQuest);
+        }
     }
 
     /// <summary>A quest's Help opens its window with the arrow on the quest's button.</summary>
