@@ -189,7 +189,7 @@ namespace dalbelix.communication.action {
 		}
 		
         public override void eventFinish() {
-			SoundPlayerFunctions.PlaySound(hexSounds.UI_Error);
+			SoundPlayerFunctions.PlaySound(hexSounds.Any_constructionStart);
 			synelix.Log.d("Action_WRAPPER_BUILDING_START finished");
         }
 

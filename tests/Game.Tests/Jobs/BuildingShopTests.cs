@@ -1,10 +1,12 @@
 using System.Text.RegularExpressions;
+using dalbelix.components;
 using dalbelix.controllers;
+using UnityEngine;
 using Xunit;
 
 namespace Game.Tests.Jobs
 {
-    /// <summary>A building bought in the shop is placed on the city and its construction asked of the server.</summary>
+    /// <summary>A building bought in the shop is placed on the city and its construction asked of the server, whose finish plays the building-start sound.</summary>
     [Collection("Game")]
     public class BuildingShopTests
     {
@@ -31,6 +33,9 @@ namespace Game.Tests.Jobs
             Assert.True(game.ServerSaid("wrapper 50 "), game.Printed());
             Assert.Matches(@"wrapper 50 \(.*\): 2001 \| 301 \| \d+ \| \{""for_money"":true", game.Printed());
             Assert.True(GameFixture.RunUntil(() => GameController.CurrentCityMode == CityMode.Normal));
+            // the server's finish plays the building-start track
+            GameObject sounds = GameObject.Find("SoundHelper").GetComponent<SoundHelper>().sceneSoundObject;
+            Assert.True(GameFixture.RunUntil(() => sounds.GetComponent<AudioSource>()?.clip?.name == "action_building_start"));
         }
 
         [Fact]
