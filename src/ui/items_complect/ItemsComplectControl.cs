@@ -167,16 +167,16 @@ namespace dalbelix.ui.items_complect
 					id = 2;
 					break;
 				case "ItemGloves":
-					id = 3;
+					id = 6;
 					break;
 				case "ItemBoots":
 					id = 4;
 					break;
 				case "ItemJewel":
-					id = 5;
+					id = 3;
 					break;
 				case "ItemWeapon":
-					id = 6;
+					id = 5;
 					break;
             }
 	        return id;
