@@ -340,8 +340,9 @@ namespace dalbelix.ui.marks
 
 		/// <summary>
 		/// Outside the marks tab, a data update drops all cards and marks every tab dirty. Only the
-		/// current tab is rebuilt now; the others are rebuilt when selected. On the marks tab
-		/// nothing is cleared unless the marks were flagged, for example through SetMarkChanged.
+		/// current tab is rebuilt now; the others are rebuilt when selected. On the marks tab the
+		/// cities and points tabs are marked dirty, but nothing is cleared and the marks are not
+		/// rebuilt unless they were flagged, for example through SetMarkChanged.
 		/// </summary>
 		public override void UpdateControl()
 		{
@@ -359,6 +360,11 @@ namespace dalbelix.ui.marks
 				if (_isMarksChanged)
 				{
 					ClearCards();
+					_isResourcePointChanged = true;
+					_isCityChanged = true;
+				}
+				else
+				{
 					_isResourcePointChanged = true;
 					_isCityChanged = true;
 				}
