@@ -103,8 +103,8 @@ namespace dalbelix.ui.additional_materials
         }
 
 		/// <summary>
-		/// Only the crystal type sets an image and a description. Types 1 to 5 and unknown values
-		/// do only the reset, so the sprite keeps whatever image it had before.
+		/// Types 1 to 6 set the resource's image and description. Unknown values do only the
+		/// reset, so the sprite keeps whatever image it had before.
 		/// </summary>
 		public MaterialAndRuneCard SetResource(int resource, int count = 0)
         {
@@ -120,11 +120,33 @@ namespace dalbelix.ui.additional_materials
 			switch (resource) 
 			{
 				case TYPE_WOOD:
+				{
+					_description = Localization.Get ("PLASTIC");
+					KHAWUIHelper.setControlImage(spriteColliderMaterialImage, "icon_resources_plast_small_mob");
+					break;
+				}
 				case TYPE_FOOD:
+				{
+					_description = Localization.Get ("ENERGY");
+					KHAWUIHelper.setControlImage(spriteColliderMaterialImage, "icon_resources_energy_small_mob");
+					break;
+				}
 				case TYPE_SILVER:
+				{
+					_description = Localization.Get ("MONEY");
+					KHAWUIHelper.setControlImage(spriteColliderMaterialImage, "icon_resources_money_small_mob");
+					break;
+				}
 				case TYPE_IRON:
+				{
+					_description = Localization.Get ("METAL");
+					KHAWUIHelper.setControlImage(spriteColliderMaterialImage, "icon_resources_metall_small_mob");
+					break;
+				}
 				case TYPE_STONE:
 				{
+					_description = Localization.Get ("FUEL");
+					KHAWUIHelper.setControlImage(spriteColliderMaterialImage, "icon_resources_oil_small_mob");
 					break;
 				}
 				case TYPE_CRYSTALL:

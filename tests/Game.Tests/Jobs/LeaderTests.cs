@@ -1,7 +1,9 @@
 using System;
 using System.IO;
 using dalbelix.communication;
+using dalbelix.components;
 using dalbelix.data;
+using dalbelix.ui.additional_materials;
 using Xunit;
 
 namespace Game.Tests.Jobs
@@ -18,7 +20,7 @@ namespace Game.Tests.Jobs
     }
 
     /// <summary>As the clan leader: AllianceControl lists the clan's members, news and help queues; a scout report opens with the
-    /// troops it saw; a map name asked for comes alone.</summary>
+    /// troops it saw, a report's resource card names its resource; a map name asked for comes alone.</summary>
     [Collection("Leader")]
     public class LeaderTests
     {
@@ -91,6 +93,18 @@ namespace Game.Tests.Jobs
             Assert.True(GameFixture.RunUntil(() => game.Screen().Contains("ReportScoutingUnitCard_instance1/ItemName: label \"Spearman\"")
                 && game.Screen().Contains("ReportScoutingUnitCard_instance1/Count: label \"40\"")), game.Screen());
             game.Click("ReportsControl_instance1/ControlCloseButton");
+        }
+
+        [Fact]
+        public void ResourceCardShowsTheResourcesNameAndCount()
+        {
+            MaterialAndRuneCard card = Controls.get<MaterialAndRuneCard>().SetResource(1, 5);
+            card.ShowControl();
+            game.Run(0);
+            string screen = game.Screen();
+            card.RemoveControl();
+            Assert.Contains("MaterialAndRuneCard_instance1/MaterialNameLabel: label \"Plastic\"", screen);
+            Assert.Contains("MaterialAndRuneCard_instance1/MaterialCountLabel: label \"x5\"", screen);
         }
     }
 }
