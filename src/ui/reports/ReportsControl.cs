@@ -630,12 +630,12 @@ namespace dalbelix.ui.reports
 			{
 				if(!allRemats.ContainsKey(rm.Id))
 				{
-					allRemats.Add(rm.Id, rm);
+					allRemats.Add(rm.Id, new BattleReceivedMaterials { Id = rm.Id, MaterialCount = rm.MaterialCount });
 				}
 				else
 				{
-					// The first record for each Id is kept and its MaterialCount is raised in
-					// place, so that object in the report changes. Two records with Id 5 and
+					// Each Id gets a copy of its first record, whose MaterialCount is raised here,
+					// so the report's own records stay as they came. Two records with Id 5 and
 					// counts 3 and 4 leave one entry with 7.
 					allRemats[rm.Id].MaterialCount += rm.MaterialCount;
 				}
@@ -655,7 +655,7 @@ namespace dalbelix.ui.reports
 			{
 				if(!allRunes.ContainsKey(rune.Id))
 				{
-					allRunes.Add(rune.Id, rune);
+					allRunes.Add(rune.Id, new BattleReceivedRunes { Id = rune.Id, RuneCount = rune.RuneCount });
 				}
 				else
 				{
