@@ -8,7 +8,6 @@ namespace dalbelix
     {
         public const int Any_constructionComplete = 5;
         public const int Any_constructionStart = 38;
-        public const int UI_Error = 3;
         public const int Any_marchOut = 9;
         public const int Any_attackArmyMarchOut = 11;
     }
