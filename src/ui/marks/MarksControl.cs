@@ -360,14 +360,9 @@ namespace dalbelix.ui.marks
 				if (_isMarksChanged)
 				{
 					ClearCards();
-					_isResourcePointChanged = true;
-					_isCityChanged = true;
 				}
-				else
-				{
-					_isResourcePointChanged = true;
-					_isCityChanged = true;
-				}
+				_isResourcePointChanged = true;
+				_isCityChanged = true;
 			}
 			
 			FillGrid();
